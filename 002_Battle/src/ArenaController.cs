@@ -1,0 +1,20 @@
+using UnityEngine;
+using LovePackage5.Scripts.Controller;
+/// <summary>
+/// Both Unity callbacks are empty, so this component adds no behaviour.
+/// </summary>
+public class ArenaController : MonoBehaviour
+{
+
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+
+}

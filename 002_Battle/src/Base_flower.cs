@@ -1,0 +1,13 @@
+/// <summary>
+/// Flower table row.
+/// </summary>
+public class Base_flower
+{
+    public Base_flower() { }
+    public int id { get; set; }
+    public string name { get; set; }
+    public int openVip { get; set; }
+    public int price { get; set; }
+    public string give { get; set; }
+    public string gain { get; set; }
+}

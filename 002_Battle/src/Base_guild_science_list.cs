@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+
+/// <summary>
+/// Row listing one guild science.
+/// </summary>
+public class Base_guild_science_list
+{
+    public Base_guild_science_list() { }
+    public int id { get; set; }
+    public string name { get; set; }
+    public int type { get; set; }
+    public string info { get; set; }
+    public string urlPic { get; set; }
+}

@@ -1,0 +1,31 @@
+public class Base_point_shop
+{
+	public Base_point_shop ()
+	{}
+
+	public Base_point_shop(LitJson.JsonData jdata)
+	{
+		SetData(jdata);
+	}
+
+	public int id {get;set;}
+	public string award {get;set;}
+	public int payType {get;set;}
+	public int price {get;set;}
+	public int hot {get;set;}
+	public int isShow {get;set;}
+
+	/// <summary>
+	/// All six keys are required. The casts need id and the numeric keys as JSON ints and award as
+	/// a string.
+	/// </summary>
+	public void SetData(LitJson.JsonData jdata)
+	{
+		id = (int)jdata["id"];
+		award = (string)jdata["award"];
+		payType = (int)jdata["payType"];
+		price = (int)jdata["price"];
+		hot = (int)jdata["hot"];
+		isShow = (int)jdata["isShow"];
+	}
+}

@@ -1,0 +1,68 @@
+namespace Battle.Buff
+{
+    /// <summary>
+    /// Strips every called buff entry that has a finite positive duration, across all buffs on the
+    /// controller.
+    /// </summary>
+    public class DisperseBuffData : BaseBuff.BaseBuffData
+    {
+        public DisperseBuffData()
+        {
+        }
+        public override void ResolveData(BaseBuff buff)
+        {
+            base.ResolveData(buff);
+ 
+        }
+        public override void ImmediatelyProcessData(BaseBuff baseBuff, float deltaTime)
+        {
+            // Every buff entry on the controller is scanned.
+            for (int i = 0; i < baseBuff.buffController.buffs.Count; i++)
+            {
+                for (int j = 0; j < baseBuff.buffController.buffs[i].buffs.Count; j++)
+                {
+                    if ( baseBuff.buffController.buffs[i].buffs[j].state == BuffState.Called)
+                    {
+                        // Entries whose duration is zero or below, or 99999 and above, are kept.
+                        // Only timed entries are removed.
+                        if (duration > 0 && duration < 99999)
+                        {
+                            baseBuff.buffController.buffs[i].buffs[j].RemoveBuffData(baseBuff.buffController.buffs[i]);
+                            baseBuff.buffController.buffs[i].buffs.RemoveAt(j);
+                            // After RemoveAt the next entry shifts into slot j. Stepping back
+                            // makes sure it is still checked.
+                            j--;
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+
+    public class DisperseBuff : BaseBuff
+    {
+        public DisperseBuff()
+        {
+        }
+
+
+        public override bool ProcessBuff(float deltaTime)
+        {
+            if (base.ProcessBuff(deltaTime))
+            {
+                // While this buff runs, it sets isChangeAnimal rather than any flag about
+                // dispelling.
+                buffController.isChangeAnimal = true;
+                return true;
+            }
+            return false;
+        }
+
+        protected override BaseBuffData CreateBuffData()
+        {
+            return new TurnedSmallAnimalsBuffData();
+        }
+
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty data object for the draw button switcher.
+/// </summary>
+public class CardDrawButtonVo
+{
+}

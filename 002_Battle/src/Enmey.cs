@@ -1,0 +1,9 @@
+using UnityEngine;
+using Battle;
+
+/// <summary>
+/// Plain RoleBase with no changes.
+/// </summary>
+public class Enmey : RoleBase {
+
+}

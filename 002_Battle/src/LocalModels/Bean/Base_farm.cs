@@ -1,0 +1,17 @@
+using System;
+//-----------------------------------
+//协议号：617
+//-----------------------------------
+namespace LocalModels.Bean
+{
+    /// <summary>
+    /// Farm unlock row with its open level and money string.
+    /// </summary>
+    public class Base_farm
+    {
+        [SimpleSQL.PrimaryKey]
+        public Int32 id{ get; set; } 
+        public Int32 openLv{ get; set; } 
+        public String money{ get; set; } 
+    }
+}
