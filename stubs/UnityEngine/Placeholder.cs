@@ -1,0 +1,2 @@
+// Stand-in for Unity: placeholder so the project builds.
+namespace UnityEngine { }
