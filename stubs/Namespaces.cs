@@ -1,0 +1,24 @@
+// Stand-in for third-party namespaces the game imports without using anything in them. Each holds one internal marker type, since a namespace without types does not reach the referencing assembly.
+namespace Cinemachine { internal static class NamespaceMarker { } }
+namespace CodeStage.AntiCheat { internal static class NamespaceMarker { } }
+namespace CodeStage.AntiCheat.ObscuredTypes { internal static class NamespaceMarker { } }
+namespace com.ootii.Actors { internal static class NamespaceMarker { } }
+namespace com.ootii.Actors.AnimationControllers { internal static class NamespaceMarker { } }
+namespace com.ootii.Cameras { internal static class NamespaceMarker { } }
+namespace com.ootii.Geometry { internal static class NamespaceMarker { } }
+namespace com.ootii.Input { internal static class NamespaceMarker { } }
+namespace Dest.Math { internal static class NamespaceMarker { } }
+namespace fastJSON { internal static class NamespaceMarker { } }
+namespace FluorineFx.Messaging { internal static class NamespaceMarker { } }
+namespace FluorineFx.Messaging.Endpoints { internal static class NamespaceMarker { } }
+namespace FluorineFx.Util { internal static class NamespaceMarker { } }
+namespace NavMeshExtension { internal static class NamespaceMarker { } }
+namespace SimpleJson { internal static class NamespaceMarker { } }
+namespace SimpleJSON { internal static class NamespaceMarker { } }
+namespace Unity.Linq { internal static class NamespaceMarker { } }
+namespace DG.Tweening.Plugins { internal static class NamespaceMarker { } }
+namespace DG.Tweening.Plugins.Core { internal static class NamespaceMarker { } }
+namespace DG.Tweening.Plugins.Core.PathCore { internal static class NamespaceMarker { } }
+namespace CustomLitJson { internal static class NamespaceMarker { } }
+namespace LitJson.Extend { internal static class NamespaceMarker { } }
+namespace ES2Named { internal static class NamespaceMarker { } }

@@ -1,0 +1,86 @@
+// Stands in for what a scene or prefab would hold: before Awake, each null field Unity would serialize gets a blank part.
+#pragma warning disable SYSLIB0050
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	internal static class Blanks
+	{
+		static readonly List<MonoBehaviour> s_Filling = new List<MonoBehaviour>();
+
+		internal static void Fill(MonoBehaviour mb)
+		{
+			Type type = mb.GetType();
+			if (type.Assembly == Engine.s_Stubs || s_Filling.Count > 3) return;
+			s_Filling.Add(mb);
+			try
+			{
+				for (Type t = type; t != null && t.Assembly != Engine.s_Stubs; t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					{
+						if (!Engine.IsSerialized(f) || f.Name.IndexOf('<') >= 0 || f.GetValue(mb) != null) continue;
+						object v = Make(f.FieldType, f.Name, mb.transform, 0);
+						if (v != null) f.SetValue(mb, v);
+					}
+			}
+			finally
+			{
+				s_Filling.Remove(mb);
+			}
+		}
+
+		static object Make(Type ft, string name, Transform parent, int depth)
+		{
+			if (ft == typeof(string)) return "";
+			if (ft.IsArray)
+				return ft.GetArrayRank() == 1 ? Array.CreateInstance(ft.GetElementType(), 0) : null;
+			if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+				return Activator.CreateInstance(ft);
+			if (typeof(Object).IsAssignableFrom(ft))
+				return Part(ft, name, parent);
+			if (depth < 5 && ft.IsClass && !ft.IsAbstract && ft != typeof(string) && ft.IsSerializable
+				&& !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+			{
+				object o = Activator.CreateInstance(ft, true);
+				foreach (FieldInfo f in ft.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					if (!Engine.IsSerialized(f) || f.GetValue(o) != null) continue;
+					if (typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+					object v = Make(f.FieldType, f.Name, parent, depth + 1);
+					if (v != null) f.SetValue(o, v);
+				}
+				return o;
+			}
+			return null;
+		}
+
+		static Object Part(Type ft, string name, Transform parent)
+		{
+			if (ft.IsAbstract) return null;
+			// a part of the type being filled further up refers back to that one
+			for (int i = s_Filling.Count - 2; i >= 0; i--)
+				if (ft.IsInstanceOfType(s_Filling[i])) return s_Filling[i];
+			if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
+			{
+				GameObject go = new GameObject(name, false, true);
+				Engine.Reparent(go.transform, parent);
+				go.transform.m_LocalPosition = Vector3.zero;
+				if (ft == typeof(GameObject)) return go;
+				return go.GetComponent(ft) ?? Engine.AddComponent(go, ft, true);
+			}
+			if (typeof(ScriptableObject).IsAssignableFrom(ft))
+			{
+				ScriptableObject so = ScriptableObject.CreateInstance(ft);
+				so.name = name;
+				return so;
+			}
+			if (ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+			Object o = (Object)Activator.CreateInstance(ft, true);
+			o.name = name;
+			return o;
+		}
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for UnityEngine.EventSystems.UIBehaviour (Unity 5): the base of the UI components.
+namespace UnityEngine.EventSystems
+{
+	public abstract class UIBehaviour : MonoBehaviour
+	{
+		protected virtual void Awake() { }
+		protected virtual void OnEnable() { }
+		protected virtual void Start() { }
+		protected virtual void OnDisable() { }
+		protected virtual void OnDestroy() { }
+
+		public virtual bool IsActive()
+		{
+			return isActiveAndEnabled;
+		}
+
+		public bool IsDestroyed()
+		{
+			return this == null;
+		}
+	}
+}

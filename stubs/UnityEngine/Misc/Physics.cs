@@ -1,0 +1,90 @@
+// Stand-in for UnityEngine 3D physics (Unity 5): Ray, RaycastHit, Collider, Rigidbody, Physics. There is no 3D world: a ray hits nothing.
+namespace UnityEngine
+{
+	public struct Ray
+	{
+		Vector3 m_Origin;
+		Vector3 m_Direction;
+
+		public Ray(Vector3 origin, Vector3 direction)
+		{
+			m_Origin = origin;
+			m_Direction = direction.normalized;
+		}
+
+		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
+		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
+
+		public Vector3 GetPoint(float distance)
+		{
+			return m_Origin + m_Direction * distance;
+		}
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point { get; set; }
+		public Vector3 normal { get; set; }
+		public float distance { get; set; }
+		public Collider collider { get; set; }
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+
+		public Rigidbody attachedRigidbody
+		{
+			get { return GetComponentInParent<Rigidbody>(); }
+		}
+	}
+
+	public sealed class Rigidbody : Component
+	{
+		public Vector3 velocity { get; set; }
+		public Vector3 angularVelocity { get; set; }
+		public float mass { get; set; } = 1f;
+		public bool useGravity { get; set; } = true;
+		public bool isKinematic { get; set; }
+	}
+
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = -5;
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+		{
+			return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			hitInfo = default(RaycastHit);
+			return false;
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
+		{
+			RaycastHit hit;
+			return Raycast(new Ray(origin, direction), out hit, maxDistance, DefaultRaycastLayers);
+		}
+
+		public static RaycastHit[] RaycastAll(Ray ray)
+		{
+			return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers);
+		}
+
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+		{
+			return new RaycastHit[0];
+		}
+	}
+}
