@@ -27,7 +27,7 @@ namespace SimpleSQL
             for (int i = 0; i < cols; i++) {
                 // Column names come from the result set, so aliases in the SQL become the table's
                 // column names.
-                tbl.Columns.Add(new DataColumn(Marshal.PtrToStringUni((IntPtr)SQLite3.ColumnName16(stmt, i))));
+                tbl.Columns.Add(new DataColumn(Marshal.PtrToStringUni((IntPtr)SQLite3.ColumnName16(stmt, i)), typeof(Object)));
             }
 
             while (SQLite3.Step(stmt) == SQLite3.Result.Row) {

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Texture / Texture2D / RenderTexture (Unity 5): sizes and pixels in memory; nothing is drawn.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 
@@ -110,6 +111,159 @@ namespace UnityEngine
 			Chunk(png, "IDAT", z.ToArray());
 			Chunk(png, "IEND", new byte[0]);
 			return png.ToArray();
+		}
+
+		// Baseline JPEG, 4:4:4, with the standard quantization tables scaled by quality and one Huffman
+		// table pair for all three components (every DC code 4 bits, every AC code 8 bits).
+		public byte[] EncodeToJPG()
+		{
+			return EncodeToJPG(75);
+		}
+
+		public byte[] EncodeToJPG(int quality)
+		{
+			int[] lum = { 16, 11, 10, 16, 24, 40, 51, 61, 12, 12, 14, 19, 26, 58, 60, 55, 14, 13, 16, 24, 40, 57, 69, 56, 14, 17, 22, 29, 51, 87, 80, 62,
+				18, 22, 37, 56, 68, 109, 103, 77, 24, 35, 55, 64, 81, 104, 113, 92, 49, 64, 78, 87, 103, 121, 120, 101, 72, 92, 95, 98, 112, 100, 103, 99 };
+			int[] chr = new int[64];
+			for (int i = 0; i < 64; i++)
+				chr[i] = 99;
+			int[] chrTop = { 17, 18, 24, 47, 18, 21, 26, 66, 24, 26, 56, 99, 47, 66, 99, 99 };
+			for (int i = 0; i < 16; i++)
+				chr[(i / 4) * 8 + i % 4] = chrTop[i];
+			quality = Mathf.Clamp(quality, 1, 100);
+			int scale = quality < 50 ? 5000 / quality : 200 - quality * 2;
+			for (int i = 0; i < 64; i++)
+			{
+				lum[i] = Mathf.Clamp((lum[i] * scale + 50) / 100, 1, 255);
+				chr[i] = Mathf.Clamp((chr[i] * scale + 50) / 100, 1, 255);
+			}
+			int[] zigzag = new int[64];
+			for (int i = 0, d = 0; d < 15; d++)
+				for (int k = 0; k <= d; k++)
+				{
+					int r = d % 2 == 0 ? d - k : k, c = d - r;
+					if (r < 8 && c < 8)
+						zigzag[i++] = r * 8 + c;
+				}
+			var acSymbols = new List<int> { 0x00, 0xF0 };
+			for (int run = 0; run < 16; run++)
+				for (int size = 1; size <= 10; size++)
+					acSymbols.Add(run << 4 | size);
+			var acCode = new int[256];
+			for (int i = 0; i < acSymbols.Count; i++)
+				acCode[acSymbols[i]] = i;
+
+			var o = new MemoryStream();
+			o.Write(new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 0, 16, (byte)'J', (byte)'F', (byte)'I', (byte)'F', 0, 1, 1, 0, 0, 1, 0, 1, 0, 0 }, 0, 20);
+			o.Write(new byte[] { 0xFF, 0xDB, 0, 132 }, 0, 4);
+			o.WriteByte(0);
+			for (int i = 0; i < 64; i++)
+				o.WriteByte((byte)lum[zigzag[i]]);
+			o.WriteByte(1);
+			for (int i = 0; i < 64; i++)
+				o.WriteByte((byte)chr[zigzag[i]]);
+			o.Write(new byte[] { 0xFF, 0xC0, 0, 17, 8, (byte)(m_Height >> 8), (byte)m_Height, (byte)(m_Width >> 8), (byte)m_Width, 3, 1, 0x11, 0, 2, 0x11, 1, 3, 0x11, 1 }, 0, 19);
+			int dhtLength = 2 + (1 + 16 + 12) + (1 + 16 + acSymbols.Count);
+			o.Write(new byte[] { 0xFF, 0xC4, (byte)(dhtLength >> 8), (byte)dhtLength, 0x00 }, 0, 5);
+			for (int i = 0; i < 16; i++)
+				o.WriteByte((byte)(i == 3 ? 12 : 0));
+			for (int i = 0; i < 12; i++)
+				o.WriteByte((byte)i);
+			o.WriteByte(0x10);
+			for (int i = 0; i < 16; i++)
+				o.WriteByte((byte)(i == 7 ? acSymbols.Count : 0));
+			foreach (int sym in acSymbols)
+				o.WriteByte((byte)sym);
+			o.Write(new byte[] { 0xFF, 0xDA, 0, 12, 3, 1, 0x00, 2, 0x00, 3, 0x00, 0, 63, 0 }, 0, 14);
+
+			int bitBuffer = 0, bitCount = 0;
+			Action<int, int> put = (value, bits) =>
+			{
+				for (int b = bits - 1; b >= 0; b--)
+				{
+					bitBuffer = bitBuffer << 1 | ((value >> b) & 1);
+					if (++bitCount == 8)
+					{
+						o.WriteByte((byte)bitBuffer);
+						if (bitBuffer == 0xFF)
+							o.WriteByte(0);
+						bitBuffer = 0;
+						bitCount = 0;
+					}
+				}
+			};
+			Func<int, int> category = v =>
+			{
+				int a = Math.Abs(v), n = 0;
+				while (a > 0) { n++; a >>= 1; }
+				return n;
+			};
+			var block = new float[3][];
+			for (int k = 0; k < 3; k++)
+				block[k] = new float[64];
+			int[] prevDC = new int[3];
+			var coef = new float[64];
+			for (int by = 0; by < m_Height; by += 8)
+				for (int bx = 0; bx < m_Width; bx += 8)
+				{
+					for (int y = 0; y < 8; y++)
+						for (int x = 0; x < 8; x++)
+						{
+							// JPEG rows run top down; the texture's rows bottom up.
+							Color c = GetPixel(bx + x, m_Height - 1 - (by + y));
+							float r = ToByte(c.r), g = ToByte(c.g), b = ToByte(c.b);
+							block[0][y * 8 + x] = 0.299f * r + 0.587f * g + 0.114f * b - 128f;
+							block[1][y * 8 + x] = -0.168736f * r - 0.331264f * g + 0.5f * b;
+							block[2][y * 8 + x] = 0.5f * r - 0.418688f * g - 0.081312f * b;
+						}
+					for (int k = 0; k < 3; k++)
+					{
+						int[] q = k == 0 ? lum : chr;
+						for (int v = 0; v < 8; v++)
+							for (int u = 0; u < 8; u++)
+							{
+								double sum = 0;
+								for (int y = 0; y < 8; y++)
+									for (int x = 0; x < 8; x++)
+										sum += block[k][y * 8 + x] * Math.Cos((2 * x + 1) * u * Math.PI / 16) * Math.Cos((2 * y + 1) * v * Math.PI / 16);
+								double cu = u == 0 ? 1 / Math.Sqrt(2) : 1, cv = v == 0 ? 1 / Math.Sqrt(2) : 1;
+								coef[v * 8 + u] = (float)(0.25 * cu * cv * sum);
+							}
+						int dc = (int)Math.Round(coef[0] / q[0]);
+						int diff = dc - prevDC[k];
+						prevDC[k] = dc;
+						int size = category(diff);
+						put(size, 4);
+						if (size > 0)
+							put(diff < 0 ? diff + (1 << size) - 1 : diff, size);
+						int zeros = 0;
+						for (int i = 1; i < 64; i++)
+						{
+							int a = (int)Math.Round(coef[zigzag[i]] / q[zigzag[i]]);
+							if (a == 0)
+							{
+								zeros++;
+								continue;
+							}
+							while (zeros > 15)
+							{
+								put(acCode[0xF0], 8);
+								zeros -= 16;
+							}
+							size = Math.Min(category(a), 10);
+							put(acCode[zeros << 4 | size], 8);
+							put(a < 0 ? a + (1 << size) - 1 : a, size);
+							zeros = 0;
+						}
+						if (zeros > 0)
+							put(acCode[0x00], 8);
+					}
+				}
+			if (bitCount > 0)
+				put((1 << (8 - bitCount)) - 1, 8 - bitCount);
+			o.WriteByte(0xFF);
+			o.WriteByte(0xD9);
+			return o.ToArray();
 		}
 
 		static byte ToByte(float v)
