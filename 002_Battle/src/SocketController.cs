@@ -1,0 +1,292 @@
+using System;
+using System.Collections.Generic;
+using LitJson;
+using OldAPI;
+using Server;
+using Server.API;
+using Server.Net;
+using Server.Tools;
+using UnityEngine;
+
+/// <summary>
+/// The game's door to the world and game servers. api sends a command and delivers its reply on the
+/// main loop: first to the data hook (updateData unless before set another), which puts each data key
+/// of the reply into its DataPort store, then to the caller's callback. While isUpdateBlock is set the
+/// hook keeps the replies and applies them once the block is lifted.
+/// </summary>
+public class SocketController : MonoBehaviour
+{
+    /// <summary>
+    /// Command names.
+    /// </summary>
+    public class API
+    {
+        public const string Skill_UnlockRoleSkill = "Skill.UnlockRoleSkill";
+        public const string Skill_UpdateSkillLv = "Skill.UpdateSkillLv";
+        public const string Skill_ChangeSkill = "Skill.ChangeSkill";
+        public const string Skill_BuyNum = "Skill.BuyNum";
+    }
+
+    /// <summary>
+    /// Milliseconds a request waits for its reply before local_timeout.
+    /// </summary>
+    public const long TIMEOUT = 15000;
+
+    private static SocketController instance;
+
+    private MsgTimer timer;
+    private Func<JsonData, bool> hook;
+    private bool _isUpdateBlock;
+    private List<JsonData> blocked = new List<JsonData>();
+    private static bool isLoadTip;
+
+    public static SocketController getInstance()
+    {
+        if (instance == null)
+        {
+            GameObject go = new GameObject("SocketController");
+            DontDestroyOnLoad(go);
+            instance = go.AddComponent<SocketController>();
+        }
+        return instance;
+    }
+
+    void Awake()
+    {
+        instance = this;
+        timer = new MsgTimer(TIMEOUT);
+        hook = updateData;
+        SocketServer.Init();
+        NetDispatcher.EvSendBegin += TimerUtil.APICallTimeBegin;
+    }
+
+    void OnDestroy()
+    {
+        NetDispatcher.EvSendBegin -= TimerUtil.APICallTimeBegin;
+        if (instance == this)
+            instance = null;
+    }
+
+    void Update()
+    {
+        SocketServer.Update();
+        timer.DoUpdate();
+    }
+
+    /// <summary>
+    /// While true, reply data is kept instead of going into DataPort; setting it false applies what was kept.
+    /// </summary>
+    public bool isUpdateBlock
+    {
+        get { return _isUpdateBlock; }
+        set
+        {
+            _isUpdateBlock = value;
+            if (!value)
+            {
+                JsonData[] list = blocked.ToArray();
+                blocked.Clear();
+                for (int i = 0; i < list.Length; i++)
+                {
+                    hook(list[i]);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Sets the hook every reply passes before its callback, and lifts the block.
+    /// </summary>
+    public void before(Func<JsonData, bool> hook)
+    {
+        this.hook = hook;
+        isUpdateBlock = false;
+    }
+
+    /// <summary>
+    /// Puts each data key of a reply into its DataPort store; keeps the reply while isUpdateBlock.
+    /// </summary>
+    public bool updateData(JsonData content)
+    {
+        if (content == null || !content.IsObject)
+            return false;
+        if (_isUpdateBlock)
+        {
+            blocked.Add(content);
+            return true;
+        }
+        foreach (string key in new List<string>(content.Keys))
+        {
+            Action<JsonData> load;
+            if (loaders.TryGetValue(key, out load) && content[key] != null)
+            {
+                load(content[key]);
+            }
+        }
+        return true;
+    }
+
+    private static Dictionary<string, Action<JsonData>> loaders = new Dictionary<string, Action<JsonData>>
+    {
+        { "servertime", j => SetServerTime(int.Parse(j.ToString())) },
+        { "dayZero", j => Singleton.Instance.dayZero = int.Parse(j.ToString()) },
+        { "openServerTime", j => DataPort.openServerTime = int.Parse(j.ToString()) },
+        { "init", j => DataPort.BaseInit = new Base_init(j) },
+        { "base_version", j => DataPort.version.Load(j) },
+        { "base_openbtn", j => DataPort.OpenBtn.Load(j) },
+        { "user", j => DataPort.user.Load(j) },
+        { "user_pet", j => DataPort.pet.Load(j) },
+        { "user_equip", j => DataPort.equip.Load(j) },
+        { "user_item", j => DataPort.item.Load(j) },
+        { "user_dress", j => DataPort.dress.Load(j) },
+        { "user_ride", j => DataPort.ride.Load(j) },
+        { "user_copy", j => DataPort.copy.Load(j) },
+        { "user_copyActivity", j => DataPort.copyAct.Load(j) },
+        { "user_copyActivityDig", j => DataPort.copyDig.Load(j) },
+        { "user_copyActivity_tower", j => DataPort.tower.Load(j) },
+        { "user_tower", j => DataPort.tower.LoadTower(j) },
+        { "user_mission", j => DataPort.mission.Load(j) },
+        { "user_mission_daily", j => DataPort.missionDaily.Load(j) },
+        { "user_mission_box", j => DataPort.missionDaily.LoadBox(j) },
+        { "user_sign", j => DataPort.sign.Load(j) },
+        { "user_ads", j => DataPort.ads.Load(j) },
+        { "user_gift", j => DataPort.gift.Load(j) },
+        { "user_vip", j => DataPort.vip.Load(j) },
+        { "user_gold_pointing", j => DataPort.goldPointting.Load(j) },
+        { "user_raids", j => DataPort.raids.Load(j) },
+        { "user_farm", j => DataPort.farm.Load(j) },
+        { "user_star_box", j => DataPort.starBox.Load(j) },
+        { "user_maid", j => DataPort.maid.Load(j) },
+        { "user_ladder", j => DataPort.ladder.Load(j) },
+        { "user_artifact", j => DataPort.artifact.Load(j) },
+        { "user_gem", j => DataPort.gem.Load(j) },
+        { "user_fetters", j => DataPort.fetter.Load(j) },
+        { "user_newRank", j => DataPort.newRank.Load(j) },
+        { "user_gameGuess", j => DataPort.guessGame.Load(j) },
+        { "user_puzzle", j => DataPort.puzzle.Load(j) },
+        { "user_guild", j => DataPort.guild.LoadUserGuild(j) },
+        { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
+    };
+
+    private static void SetServerTime(int time)
+    {
+        Singleton.Instance.curServerTime = time;
+        TimerGlobal.SEVER_TIME = time;
+        TimerUtil.serverTime = (long)time * 1000;
+    }
+
+    private void OnReply(JsonData content, Action<JsonData> cb, bool timed)
+    {
+        if (timed)
+            timer.End();
+        TimerUtil.APICallTimeEnd(content);
+        hook(content);
+        if (cb != null)
+            cb(content);
+    }
+
+    /// <summary>
+    /// Sends cmd with args; cb gets the reply. showGlobalAni: show the loading indicator and time the
+    /// request out (local_timeout) if no reply comes.
+    /// </summary>
+    public static void api(string cmd, JsonData args, Action<JsonData> cb = null, bool showGlobalAni = false)
+    {
+        Call(cmd, args, cb, showGlobalAni, false);
+    }
+
+    /// <summary>
+    /// As api, sent through ServerAPI.Call2 (walk messages).
+    /// </summary>
+    public static void api2(string cmd, JsonData args, Action<JsonData> cb, bool showGlobalAni)
+    {
+        Call(cmd, args, cb, showGlobalAni, true);
+    }
+
+    private static void Call(string cmd, JsonData args, Action<JsonData> cb, bool showGlobalAni, bool second)
+    {
+        SocketController soct = getInstance();
+        if (args == null)
+            args = new JsonData();
+        if (!args.IsObject)
+            args.SetJsonType(JsonType.Object);
+
+        string sig = MainDispatcher.dynamicSig.GetSig().ToString();
+        args["sig"] = sig;
+        SetSession(args, "openid", UserVO.openid);
+        SetSession(args, "sessionkey", UserVO.sessionkey);
+        SetSession(args, "dsessionkey", UserVO.dsessionkey);
+        SetSession(args, "zoneid", UserVO.zoneid);
+        SetSession(args, "channelid", UserVO.channelid);
+
+        MainDispatcher.callbacks.Del(sig);
+        MainDispatcher.callbacks.Set(sig, (content) => soct.OnReply(content, cb, showGlobalAni));
+        if (showGlobalAni)
+            soct.timer.Begin();
+
+        if (second)
+            ServerAPI.Call2(NetChannels.link, cmd, args);
+        else
+            ServerAPI.Call(NetChannels.link, cmd, args);
+    }
+
+    private static void SetSession(JsonData args, string key, string value)
+    {
+        if (!args.Keys.Contains(key))
+            args[key] = value;
+    }
+
+    public static void connectWorld(Action<JsonData> onConnect)
+    {
+        getInstance();
+        SocketServer.AddHandle(PreDefineSig.SIG_CONNECT, onConnect);
+        SocketServer.Connect(GameVO.WorldIP, GameVO.WorldPort);
+    }
+
+    public static void connectGame(Action<JsonData> onConnect)
+    {
+        getInstance();
+        SocketServer.AddHandle(PreDefineSig.SIG_CONNECT, onConnect);
+        SocketServer.Connect(GameVO.IP, GameVO.Port);
+    }
+
+    /// <summary>
+    /// Makes sure the link goes to ip:port, connecting to it if not.
+    /// </summary>
+    public static void ensureHost(string ip, int port)
+    {
+        getInstance();
+        SocketServer.EnsureHost(ip, port);
+    }
+
+    public static void RemoveHandle(string sig, Action<JsonData> handle)
+    {
+        SocketServer.RemoveHandle(sig, handle);
+    }
+
+    public static void showLoading()
+    {
+        LoaderUI.Instance.SetLoaderUIShowHide(true);
+    }
+
+    public static void hideLoading()
+    {
+        LoaderUI.Instance.SetLoaderUIShowHide(false);
+    }
+
+    /// <summary>
+    /// Sets the in-game handlers of the link's events: a lost link reconnects, a timeout drops the
+    /// loading indicator.
+    /// </summary>
+    public static void initLoadTip()
+    {
+        if (isLoadTip)
+            return;
+        isLoadTip = true;
+        SocketServer.AddHandle(PreDefineSig.SIG_DISCONNECT, (j) =>
+        {
+            if (Singleton.Instance != null)
+                Singleton.Instance.delayConnect();
+        });
+        SocketServer.AddHandle(PreDefineSig.SIG_TIMEOUT, (j) => MsgTimer.clear());
+    }
+}

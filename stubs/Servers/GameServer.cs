@@ -1,0 +1,240 @@
+// Stand-in for the game's world and zone server: answers each command with the reply stored for it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using LitJson;
+using Server.Tools;
+
+namespace Servers
+{
+    /// <summary>
+    /// TCP on 127.0.0.1, in the wire format of the game's network layer (Server.Protocal.MsgCoder):
+    /// frames of a 4-byte big-endian length and a message object; command 8 carries the API call
+    /// (name = command, content = JSON shortened by CodeMapper, with "sig"); the reply goes back as
+    /// command 8 with name = sig. Replies come from one JSON file: command name -> reply object.
+    /// "World.servers" gets one zone on this server; a command with nothing stored gets {}.
+    /// </summary>
+    public class GameServer : IDisposable
+    {
+        private const int CMD_API = 8;
+        private const byte TYPE_INT = 0x04;
+        private const byte TYPE_STRING = 0x06;
+        private const byte TYPE_BYTEARRAY = 0x0C;
+
+        private readonly JsonData replies;
+        private TcpListener listener;
+        private Thread acceptThread;
+        private volatile bool running;
+
+        public int Port { get; private set; }
+
+        /// <summary>Commands received, in order (for the start's log and for tests).</summary>
+        public readonly List<string> Received = new List<string>();
+
+        public static string DefaultDataFile
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "gameserver.json"); }
+        }
+
+        public GameServer(string dataFile, int port)
+        {
+            replies = JsonMapper.ToObject(File.ReadAllText(dataFile));
+            Port = port;
+        }
+
+        public void Start()
+        {
+            listener = new TcpListener(IPAddress.Loopback, Port);
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            running = true;
+            acceptThread = new Thread(Accept) { IsBackground = true, Name = "GameServer" };
+            acceptThread.Start();
+        }
+
+        public void Dispose()
+        {
+            running = false;
+            if (listener != null)
+                listener.Stop();
+        }
+
+        private void Accept()
+        {
+            while (running)
+            {
+                TcpClient client;
+                try
+                {
+                    client = listener.AcceptTcpClient();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                Thread t = new Thread(() => Serve(client)) { IsBackground = true, Name = "GameServer client" };
+                t.Start();
+            }
+        }
+
+        private void Serve(TcpClient client)
+        {
+            using (client)
+            {
+                NetworkStream stream = client.GetStream();
+                try
+                {
+                    while (running)
+                    {
+                        byte[] body = ReadFrame(stream);
+                        Dictionary<string, object> msg = Decode(body);
+                        if (!(msg.ContainsKey("0") && (int)msg["0"] == CMD_API))
+                            continue;
+                        BinaryReader inner = new BinaryReader(new MemoryStream((byte[])msg["1"]));
+                        string name = ReadUTF(inner);
+                        int length = ReadInt(inner);
+                        string content = CodeMapper.MacthStringMap(Encoding.UTF8.GetString(inner.ReadBytes(length)));
+                        JsonData args = JsonMapper.ToObject(content);
+                        lock (Received)
+                            Received.Add(name);
+                        if (!args.IsObject || !args.Keys.Contains("sig"))
+                            continue;
+                        string reply = Answer(name).ToJson();
+                        WriteFrame(stream, Encode(args["sig"].ToString(), reply));
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
+
+        private JsonData Answer(string name)
+        {
+            JsonData reply;
+            if (replies.Keys.Contains(name))
+                reply = JsonMapper.ToObject(replies[name].ToJson());
+            else
+            {
+                reply = new JsonData();
+                reply.SetJsonType(JsonType.Object);
+            }
+            if (name == "World.servers" && reply.Keys.Contains("servers"))
+            {
+                JsonData servers = reply["servers"];
+                for (int i = 0; i < servers.Count; i++)
+                {
+                    servers[i]["ip"] = "127.0.0.1";
+                    servers[i]["port"] = Port.ToString();
+                }
+            }
+            return reply;
+        }
+
+        private static byte[] Encode(string name, string content)
+        {
+            MemoryStream inner = new MemoryStream();
+            WriteUTF(inner, name);
+            byte[] text = Encoding.UTF8.GetBytes(CodeMapper.EnMacthStringMap(content));
+            WriteInt(inner, text.Length);
+            inner.Write(text, 0, text.Length);
+            byte[] innerBytes = inner.ToArray();
+
+            MemoryStream outer = new MemoryStream();
+            outer.WriteByte(2);
+            WriteUTF(outer, "0");
+            outer.WriteByte(TYPE_INT);
+            WriteInt(outer, CMD_API);
+            WriteUTF(outer, "1");
+            outer.WriteByte(TYPE_BYTEARRAY);
+            WriteInt(outer, innerBytes.Length);
+            outer.Write(innerBytes, 0, innerBytes.Length);
+            return outer.ToArray();
+        }
+
+        private static Dictionary<string, object> Decode(byte[] body)
+        {
+            BinaryReader r = new BinaryReader(new MemoryStream(body));
+            Dictionary<string, object> msg = new Dictionary<string, object>();
+            int count = r.ReadByte();
+            for (int i = 0; i < count; i++)
+            {
+                string key = ReadUTF(r);
+                byte type = r.ReadByte();
+                if (type == TYPE_INT)
+                    msg[key] = ReadInt(r);
+                else if (type == TYPE_BYTEARRAY)
+                    msg[key] = r.ReadBytes(ReadInt(r));
+                else if (type == TYPE_STRING)
+                    msg[key] = Encoding.UTF8.GetString(r.ReadBytes(ReadInt(r)));
+                else
+                    throw new FormatException("unknown member type " + type);
+            }
+            return msg;
+        }
+
+        private static byte[] ReadFrame(NetworkStream stream)
+        {
+            byte[] head = ReadFully(stream, 4);
+            int length = (head[0] << 24) | (head[1] << 16) | (head[2] << 8) | head[3];
+            return ReadFully(stream, length);
+        }
+
+        private static void WriteFrame(NetworkStream stream, byte[] body)
+        {
+            MemoryStream frame = new MemoryStream();
+            WriteInt(frame, body.Length);
+            frame.Write(body, 0, body.Length);
+            byte[] bytes = frame.ToArray();
+            stream.Write(bytes, 0, bytes.Length);
+        }
+
+        private static byte[] ReadFully(NetworkStream stream, int length)
+        {
+            byte[] buffer = new byte[length];
+            int read = 0;
+            while (read < length)
+            {
+                int n = stream.Read(buffer, read, length - read);
+                if (n <= 0)
+                    throw new EndOfStreamException();
+                read += n;
+            }
+            return buffer;
+        }
+
+        private static int ReadInt(BinaryReader r)
+        {
+            byte[] b = r.ReadBytes(4);
+            if (b.Length < 4)
+                throw new EndOfStreamException();
+            return (b[0] << 24) | (b[1] << 16) | (b[2] << 8) | b[3];
+        }
+
+        private static string ReadUTF(BinaryReader r)
+        {
+            int length = (r.ReadByte() << 8) | r.ReadByte();
+            return Encoding.UTF8.GetString(r.ReadBytes(length));
+        }
+
+        private static void WriteInt(Stream s, int value)
+        {
+            s.WriteByte((byte)(value >> 24));
+            s.WriteByte((byte)(value >> 16));
+            s.WriteByte((byte)(value >> 8));
+            s.WriteByte((byte)value);
+        }
+
+        private static void WriteUTF(Stream s, string value)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(value);
+            s.WriteByte((byte)(bytes.Length >> 8));
+            s.WriteByte((byte)bytes.Length);
+            s.Write(bytes, 0, bytes.Length);
+        }
+    }
+}
