@@ -287,6 +287,10 @@ public class SocketController : MonoBehaviour
             if (Singleton.Instance != null)
                 Singleton.Instance.delayConnect();
         });
-        SocketServer.AddHandle(PreDefineSig.SIG_TIMEOUT, (j) => MsgTimer.clear());
+        SocketServer.AddHandle(PreDefineSig.SIG_TIMEOUT, (j) =>
+        {
+            MsgTimer.clear();
+            hideLoading();
+        });
     }
 }
