@@ -1,0 +1,7 @@
+/// <summary>
+/// AI 状态
+/// </summary>
+public enum AIState
+{
+    Wudi,
+}

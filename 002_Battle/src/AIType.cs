@@ -1,0 +1,7 @@
+/// <summary>
+/// AI 类型
+/// </summary>
+public enum AIType
+{
+    None,
+}

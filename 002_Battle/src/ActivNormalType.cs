@@ -1,0 +1,10 @@
+/// <summary>
+/// 普通活动
+/// </summary>
+public enum ActivNormalType
+{
+    Thief,
+    Magic,
+    Kill,
+    Pig,
+}

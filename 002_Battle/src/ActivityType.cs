@@ -1,0 +1,11 @@
+/// <summary>
+/// 活动
+/// </summary>
+public enum ActivityType
+{
+    SignDays,
+    SignWeek,
+    MoneyBasin,
+    Bank,
+    Recharge,
+}

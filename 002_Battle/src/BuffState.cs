@@ -1,0 +1,8 @@
+/// <summary>
+/// Buff 状态
+/// </summary>
+public enum BuffState
+{
+    None,
+    Called,
+}

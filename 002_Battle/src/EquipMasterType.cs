@@ -1,0 +1,7 @@
+/// <summary>
+/// 装备大师
+/// </summary>
+public enum EquipMasterType
+{
+    refine,
+}

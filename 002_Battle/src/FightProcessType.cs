@@ -1,0 +1,7 @@
+/// <summary>
+/// 战斗进程
+/// </summary>
+public enum FightProcessType
+{
+    Result,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// 战斗属性类型
+/// </summary>
+public enum FightPropetyType
+{
+    Common,
+    Ladder,
+    BossGuild,
+    Others,
+}

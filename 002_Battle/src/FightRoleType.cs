@@ -1,0 +1,8 @@
+/// <summary>
+/// 战斗对象类型
+/// </summary>
+public enum FightRoleType
+{
+    Role,
+    Trap,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 锻造打开的页
+/// </summary>
+public enum ForgeOpen
+{
+    HERO,
+    DECOMPOSE,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// 公会玩法
+/// </summary>
+public enum GuildPlayType
+{
+    Guess,
+    Boss,
+    Worship,
+    Fight,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 队长
+/// </summary>
+public enum LeadType
+{
+    None,
+    Team,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 幸运游戏记录
+/// </summary>
+public enum LuckGameLogType
+{
+    MY,
+    ALL,
+}

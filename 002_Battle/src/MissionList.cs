@@ -1,0 +1,10 @@
+/// <summary>
+/// 任务列表
+/// </summary>
+public static class MissionList
+{
+    public enum pagingType
+    {
+        Mission,
+    }
+}

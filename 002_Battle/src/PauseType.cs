@@ -1,0 +1,8 @@
+/// <summary>
+/// 暂停原因
+/// </summary>
+public enum PauseType
+{
+    Handle,
+    BossAppear,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 阵营
+/// </summary>
+public enum PlayerSide
+{
+    Friend,
+    Enemy,
+}

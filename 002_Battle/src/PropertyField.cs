@@ -1,0 +1,23 @@
+/// <summary>
+/// 属性字段
+/// </summary>
+public enum PropertyField
+{
+    Hp,
+    Attack,
+    PDef,
+    MDef,
+    CritRate,
+    HitRate,
+    MissRate,
+    Physical,
+    HitRecover,
+    CritDamageRate,
+    CritReductionRate,
+    AdditionalDamage,
+    DamageReduction,
+    HpAdvanceRate,
+    AttackAdvanceRate,
+    PDefAdvanceRate,
+    MDefAdvanceRate,
+}

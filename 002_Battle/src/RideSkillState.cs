@@ -1,0 +1,8 @@
+/// <summary>
+/// 坐骑技能
+/// </summary>
+public enum RideSkillState
+{
+    None,
+    Once,
+}

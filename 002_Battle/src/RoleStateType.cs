@@ -1,0 +1,7 @@
+/// <summary>
+/// 角色可做的事
+/// </summary>
+public enum RoleStateType
+{
+    Control,
+}

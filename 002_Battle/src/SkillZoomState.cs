@@ -1,0 +1,9 @@
+/// <summary>
+/// 技能镜头
+/// </summary>
+public enum SkillZoomState
+{
+    StartZoom,
+    StartHold,
+    EndHold,
+}

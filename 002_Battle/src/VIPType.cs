@@ -1,0 +1,8 @@
+/// <summary>
+/// VIP 页
+/// </summary>
+public enum VIPType
+{
+    OrdinaryVip,
+    DailyVip,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 波次提示
+/// </summary>
+public enum WaveTipType
+{
+    Next,
+    Warning,
+    Sneak,
+}
