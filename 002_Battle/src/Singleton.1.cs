@@ -1,0 +1,10 @@
+/// <summary>
+/// Singleton&lt;T&gt;.Instance is the one Singleton, whatever T names.
+/// </summary>
+public static class Singleton<T>
+{
+    public static Singleton Instance
+    {
+        get { return Singleton.Instance; }
+    }
+}
