@@ -14,8 +14,6 @@ using com.calralor.artemis;
 using FluorineFx;
 
 using DarkTonic.MasterAudio;
-using VelvaRaSDK.Util;
-using VelvaRaSDK;
 using Common;
 
 public class ChooseRoleController : UIViewController, IBeginDragHandler, IDragHandler, IEndDragHandler

@@ -1,4 +1,3 @@
-using DataPort;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Net;
 using System.Collections.Generic;
-using Language;
 using UnityEngine.UI;
 using Module.Log;
 using LitJson;

@@ -3,7 +3,6 @@ using Effect;
 using UnityEngine;
 using Battle.SMBehaviour.Common;
 using System.Collections.Generic;
-using SoundManager;
 using DG.Tweening;
 using System;
 using Battle.Buff;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Battle;
 using Battle.Buff;
 using SkillDataD;
-using FightUI;
 using Battle.SMBehaviour.Common;
 using LayerM;
 using Battle.BonusPoints;

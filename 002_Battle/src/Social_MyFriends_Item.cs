@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using SocialBLL;
 
 /// <summary>
 /// Friend row that swipes left to reveal actions while passing drag events on to the owning table
