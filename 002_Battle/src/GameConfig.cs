@@ -34,10 +34,10 @@ public static class GameConfig
     public static float[] EQUIP_REFINE_EXP_TOTAL = new float[] { 0.25f, 0.5f, 0.75f, 1f };
     public static float[] EQUIP_REFINE_EXP_SPAN = new float[] { 0.25f, 0.25f, 0.25f, 0.25f };
 
-    // Hero stone compose: by target quality, the stones asked (0: not composed into) and the coin cost.
-    public static int FORGE_COMPOSE_QUALITY_NUM = 6;
-    public static int[] FORGE_COMPOSE_QUALITY_MAT_NUM = new int[] { 0, 4, 4, 4, 4, 4 };
-    public static int[] FORGE_COMPOSE_COIN_COST = new int[] { 0, 1000, 5000, 20000, 50000, 100000 };
+    // Hero stone compose: by target quality (1 white .. 6 red), the stones asked (0: not composed into) and the coin cost.
+    public static int FORGE_COMPOSE_QUALITY_NUM = 7;
+    public static int[] FORGE_COMPOSE_QUALITY_MAT_NUM = new int[] { 0, 0, 4, 4, 4, 4, 4 };
+    public static int[] FORGE_COMPOSE_COIN_COST = new int[] { 0, 0, 1000, 5000, 20000, 50000, 100000 };
 
     // Rage the main role gains: [2] for a kill by its ultimate (Aoyi), [3] for another kill, [4] each RageTime tick.
     public static int[] RageArray = new int[] { 0, 0, 20, 10, 1 };
