@@ -1,7 +1,8 @@
 /// <summary>
-/// 可强化物类型
+/// 可强化物类型: the part an item strengthens (compared with EquipStrengthenPartType)
 /// </summary>
-public enum EquipStrengthenableType
+public static class EquipStrengthenableType
 {
-    COMMON,
+    // any part
+    public const int COMMON = 0;
 }
