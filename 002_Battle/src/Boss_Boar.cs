@@ -4,6 +4,7 @@ using Battle;
 using Effect;
 using Battle.Timeline;
 using Battle.Commom;
+using Enum = Battle.Enum;
 
 public class Boss_Boar : RoleBase
 {
