@@ -1,28 +1,36 @@
 using UnityEngine;
 
-/// <summary>
-/// 界面音效和背景音乐
-/// </summary>
-public class SoundManager : BaseISingleton<SoundManager>
+namespace Common
 {
-    private AudioSource effectSource;
-    private AudioSource musicSource;
-
-    public void PlayKeySound2D(AudioClip clip)
-    {
-        if (clip == null) return;
-        if (effectSource == null) effectSource = gameObject.AddComponent<AudioSource>();
-        effectSource.PlayOneShot(clip);
-    }
-
     /// <summary>
-    /// Plays clip as the looping music of the named playlist controller, in place of the last.
+    /// 界面音效和背景音乐
     /// </summary>
-    public void StartPlaylist(string playlistController, AudioClip clip)
+    public class SoundManager : BaseISingleton<SoundManager>
     {
-        if (musicSource == null) musicSource = gameObject.AddComponent<AudioSource>();
-        musicSource.clip = clip;
-        musicSource.loop = true;
-        if (clip != null) musicSource.Play();
+        private AudioSource effectSource;
+        private AudioSource musicSource;
+
+        public static SoundManager instance
+        {
+            get { return I; }
+        }
+
+        public void PlayKeySound2D(AudioClip clip)
+        {
+            if (clip == null) return;
+            if (effectSource == null) effectSource = gameObject.AddComponent<AudioSource>();
+            effectSource.PlayOneShot(clip);
+        }
+
+        /// <summary>
+        /// Plays clip as the looping music of the named playlist controller, in place of the last.
+        /// </summary>
+        public void StartPlaylist(string playlistController, AudioClip clip)
+        {
+            if (musicSource == null) musicSource = gameObject.AddComponent<AudioSource>();
+            musicSource.clip = clip;
+            musicSource.loop = true;
+            if (clip != null) musicSource.Play();
+        }
     }
 }
