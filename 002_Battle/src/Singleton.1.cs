@@ -3,8 +3,8 @@
 /// </summary>
 public static class Singleton<T>
 {
-    public static Singleton Instance
+    public static global::Singleton Instance
     {
-        get { return Singleton.Instance; }
+        get { return global::Singleton.Instance; }
     }
 }
