@@ -19,7 +19,8 @@ namespace Common
         {
             if (clip == null) return;
             if (effectSource == null) effectSource = gameObject.AddComponent<AudioSource>();
-            effectSource.PlayOneShot(clip);
+            effectSource.clip = clip;
+            effectSource.Play();
         }
 
         /// <summary>
