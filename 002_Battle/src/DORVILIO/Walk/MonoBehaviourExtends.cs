@@ -22,5 +22,23 @@ namespace Game.Utils.Extends
                 yield return null;
             }
         }
+
+        /// <summary>
+        /// Calls action after a wait of minTime to maxTime seconds (random each time), again and
+        /// again until it returns true.
+        /// </summary>
+        public static Coroutine Loop(this MonoBehaviour mono, float minTime, float maxTime, Func<bool> action)
+        {
+            return mono.StartCoroutine(LoopRandom(minTime, maxTime, action));
+        }
+
+        private static IEnumerator LoopRandom(float minTime, float maxTime, Func<bool> action)
+        {
+            while (true)
+            {
+                yield return new WaitForSeconds(UnityEngine.Random.Range(minTime, maxTime));
+                if (action()) yield break;
+            }
+        }
     }
 }
