@@ -49,6 +49,7 @@ public static class GameConfig
 
     public static void SetFrame()
     {
-        Application.targetFrameRate = Func.screenQuality == 0 ? 30 : (Func.screenQuality == 1 ? 45 : 60);
+        int quality = PlayerPrefs.GetInt("ScreenQuality", 0);
+        Application.targetFrameRate = quality == 1 ? 45 : (quality == 2 ? 60 : 30);
     }
 }
