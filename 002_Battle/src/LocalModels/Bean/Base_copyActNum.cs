@@ -2,7 +2,6 @@ using System;
 //-----------------------------------
 //协议号：100
 //-----------------------------------
-namespace LocalModels.Bean{
     /// <summary>
     /// Row of the daily action-count table; the TYPE_ constants below are the known kinds of action
     /// this row can describe.
@@ -19,4 +18,3 @@ namespace LocalModels.Bean{
 		public const int TYPE_GOBLIN=3;//哥布林
 		public const int TYPE_BOAR=4;//野猪护林员
     }
-}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 //-----------------------------------
 //协议号：102
 //-----------------------------------
-namespace LocalModels.Bean{
     /// <summary>
     /// Stage row. listStarMission and fData are built on first read and cached, so later edits to
     /// starMission or fightID are not reflected.
@@ -68,4 +67,3 @@ namespace LocalModels.Bean{
             }
         }
     }
-}

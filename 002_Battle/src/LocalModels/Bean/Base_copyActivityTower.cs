@@ -2,7 +2,6 @@ using System;
 //-----------------------------------
 //协议号：603
 //-----------------------------------
-namespace LocalModels.Bean{
     /// <summary>
     /// Tower floor row; part and layer both carry the same description, so the code alone does not
     /// show how they differ.
@@ -59,4 +58,3 @@ namespace LocalModels.Bean{
         /// <summary>战斗地图</summary>
  		public string scene{ get; set; }
     }
-}

@@ -2,7 +2,6 @@ using System;
 //-----------------------------------
 //协议号：103
 //-----------------------------------
-namespace LocalModels.Bean{
     /// <summary>
     /// Dig-mode stage row with two battle layouts: fData for the normal fight and fBossData for the
     /// boss fight.
@@ -57,4 +56,3 @@ namespace LocalModels.Bean{
             }
         }
     }
-}

@@ -2,7 +2,6 @@ using System;
 //-----------------------------------
 //协议号：608
 //-----------------------------------
-namespace LocalModels.Bean{
     /// <summary>
     /// Star-mission text row; info is a format string whose {0}, {1} placeholders are filled by
     /// GetInfo.
@@ -54,4 +53,3 @@ namespace LocalModels.Bean{
             return _content;
         }
     }
-}

@@ -2,7 +2,6 @@ using System;
 //-----------------------------------
 //协议号：611
 //-----------------------------------
-namespace LocalModels.Bean{
     /// <summary>
     /// Row mapping a type and count to a cost and a gain.
     /// </summary>
@@ -14,4 +13,3 @@ namespace LocalModels.Bean{
  		public Int32 cost{ get; set; } 
  		public Int32 get{ get; set; } 
     }
-}

@@ -3,7 +3,6 @@ using LitJson;
 //-----------------------------------
 //协议号：104
 //-----------------------------------
-namespace LocalModels.Bean{
     /// <summary>
     /// Outfit piece row; PropertyData parses the property JSON on demand.
     /// </summary>
@@ -85,4 +84,3 @@ namespace LocalModels.Bean{
     }
 
 
-}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 //-----------------------------------
 //协议号：667
 //-----------------------------------
-namespace LocalModels.Bean{
     /// <summary>
     /// Outfit series row; Dresses lists every Base_dress whose suitId equals this id.
     /// </summary>
@@ -38,4 +37,3 @@ namespace LocalModels.Bean{
         }
     }
     
-}

@@ -2,7 +2,6 @@ using System;
 //-----------------------------------
 //协议号：105
 //-----------------------------------
-namespace LocalModels.Bean{
     /// <summary>
     /// Buff row with its cost.
     /// </summary>
@@ -11,4 +10,3 @@ namespace LocalModels.Bean{
  		public String buff{ get; set; } 
  		public Int32 cost{ get; set; } 
     }
-}

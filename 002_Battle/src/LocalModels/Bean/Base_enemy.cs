@@ -3,7 +3,6 @@ using System.Collections.Generic;
 //-----------------------------------
 //协议号：108
 //-----------------------------------
-namespace LocalModels.Bean{
     /// <summary>
     /// Enemy row with base stats and per-level growth rates; the skill lists are resolved lazily
     /// from ids.
@@ -86,4 +85,3 @@ namespace LocalModels.Bean{
             }
         }
     }
-}

@@ -2,7 +2,6 @@ using System;
 //-----------------------------------
 //协议号：117
 //-----------------------------------
-namespace LocalModels.Bean{
     /// <summary>
     /// Feature entry row describing when an entrance appears and opens, and its guide settings.
     /// </summary>
@@ -37,4 +36,3 @@ namespace LocalModels.Bean{
         /// </summary>
         public Boolean is_activity_sum { get; set; }
     }
-}

@@ -2,7 +2,6 @@ using System;
 //-----------------------------------
 //协议号：109
 //-----------------------------------
-namespace LocalModels.Bean{
     [Serializable]
     public class Base_equip:styleCell{
         public static int TYPE_SHIELD=1;
@@ -27,4 +26,3 @@ namespace LocalModels.Bean{
 		/// <summary>此进度和此进度的经验值、升经验的经验物品</summary>
 		public int exp { get; set; }
     }
-}

@@ -3,8 +3,6 @@ using LitJson;
 //-----------------------------------
 //协议号：646
 //-----------------------------------
-namespace LocalModels.Bean
-{
     /// <summary>
     /// Upgrade material row: experience granted and gold spent at each level. It has no primary key
     /// attribute.
@@ -26,4 +24,3 @@ namespace LocalModels.Bean
         /// </summary>
         public Int32 gold { get; set; }
     }
-}

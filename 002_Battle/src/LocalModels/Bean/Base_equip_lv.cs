@@ -3,8 +3,6 @@ using LitJson;
 //-----------------------------------
 //协议号：645
 //-----------------------------------
-namespace LocalModels.Bean
-{
     /// <summary>
     /// Upgrade settings for each quality: costs, stat coefficient, chance of dropping a level, and
     /// the level cap.
@@ -49,4 +47,3 @@ namespace LocalModels.Bean
         /// </summary>
         public Int32 slot { get; set; }
     }
-}

@@ -3,8 +3,6 @@ using LitJson;
 //-----------------------------------
 //协议号：647
 //-----------------------------------
-namespace LocalModels.Bean
-{
     /// <summary>
     /// Mastery row; propertyData parses property once and then keeps the result.
     /// </summary>
@@ -42,4 +40,3 @@ namespace LocalModels.Bean
 
 
     }
-}

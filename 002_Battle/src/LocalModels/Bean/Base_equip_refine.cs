@@ -2,8 +2,6 @@ using System;
 //-----------------------------------
 //协议号：127
 //-----------------------------------
-namespace LocalModels.Bean
-{
     /// <summary>
     /// Refinement row per quality and rank; coe is stored as text.
     /// </summary>
@@ -21,4 +19,3 @@ namespace LocalModels.Bean
 
         public Int32 coin{ get; set; }//消耗
     }
-}

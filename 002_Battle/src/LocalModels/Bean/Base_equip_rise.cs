@@ -2,8 +2,6 @@ using System;
 //-----------------------------------
 //协议号：110
 //-----------------------------------
-namespace LocalModels.Bean
-{
     /// <summary>
     /// Upgrade result per level; name is stored as an integer even though it describes a new name.
     /// </summary>
@@ -49,4 +47,3 @@ namespace LocalModels.Bean
         /// </summary>
         public Int32 gold { get; set; }
     }
-}

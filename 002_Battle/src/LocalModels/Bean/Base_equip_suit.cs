@@ -1,7 +1,6 @@
 //-----------------------------------
 //协议号：538
 //-----------------------------------
-namespace LocalModels.Bean{
    /// <summary>
    /// Gear set row: eids lists the member items, property holds the set bonus, and needMoney is a
    /// long.
@@ -18,4 +17,3 @@ namespace LocalModels.Bean{
 		public int isShowSpar{get;set;}//装备之灵显示
 
     }
-}

@@ -2,7 +2,6 @@ using System;
 //-----------------------------------
 //协议号：303
 //-----------------------------------
-namespace LocalModels.Bean{
     /// <summary>
     /// Level table row with experience thresholds and the penalties applied on death.
     /// </summary>
@@ -19,4 +18,3 @@ namespace LocalModels.Bean{
 		public Int32 addAction{get;set;}//增加的行动力    
 		public string reviveOp{get;set;}//复活所需钻石    
 	}
-}

@@ -1,6 +1,4 @@
 using System;
-namespace LocalModels.Bean
-{
 	/// <summary>
 	/// Explanation text for each zone and background id; this table has no primary key attribute.
 	/// </summary>
@@ -12,4 +10,3 @@ namespace LocalModels.Bean
 		public String name { get; set; } //名字（）
 		public String content { get; set; } //说明内容
 	}
-}

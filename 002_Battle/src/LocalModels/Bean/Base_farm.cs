@@ -2,8 +2,6 @@ using System;
 //-----------------------------------
 //协议号：617
 //-----------------------------------
-namespace LocalModels.Bean
-{
     /// <summary>
     /// Farm unlock row with its open level and money string.
     /// </summary>
@@ -14,4 +12,3 @@ namespace LocalModels.Bean
         public Int32 openLv{ get; set; } 
         public String money{ get; set; } 
     }
-}

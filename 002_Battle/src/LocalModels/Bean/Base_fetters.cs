@@ -1,6 +1,4 @@
 using System;
-namespace LocalModels.Bean
-{
     /// <summary>
     /// Bond row; the values are stored as unparsed strings.
     /// </summary>
@@ -13,4 +11,3 @@ namespace LocalModels.Bean
         public String lvup{ get; set; } //强化
         public String hero{ get; set; } //英雄
     }
-}

@@ -1,6 +1,4 @@
 using System;
-namespace LocalModels.Bean
-{
     /// <summary>
     /// Bond restraint row; type2 is the race.
     /// </summary>
@@ -14,4 +12,3 @@ namespace LocalModels.Bean
         public String pid{ get; set; } //羁绊id
         public String info{ get; set; } //简介
     }
-}

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 //-----------------------------------
 //协议号：112
 //-----------------------------------
-namespace LocalModels.Bean
-{
     /// <summary>
     /// Battle layout row; data holds JSON, parsed once by jData.
     /// </summary>
@@ -37,4 +35,3 @@ namespace LocalModels.Bean
     }
 
 
-}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
-namespace LocalModels.Bean{
     /// <summary>
     /// Container for one or more battles, with each one's parsed FightData and raw JSON kept at the
     /// same index.
@@ -364,4 +363,3 @@ namespace LocalModels.Bean{
             return new ChangePro {interval = interval, atkR = atkR};
         }
     }
-}
