@@ -1,0 +1,15 @@
+using System;
+
+[Serializable]
+public class Base_vip_power
+{
+	public Base_vip_power()
+	{}
+	
+	[SimpleSQL.PrimaryKey]
+	public int id{get;set;}
+	public int lv{get;set;}
+	public string info{get;set;}
+	public string award{get;set;}
+	public string award2{get;set;}
+}
