@@ -1,0 +1,26 @@
+CREATE TABLE base_copy (
+  "id" INTEGER PRIMARY KEY,
+  "name" TEXT,
+  "chapterName" TEXT,
+  "conditionInfo" TEXT,
+  "type" INTEGER,
+  "part" INTEGER,
+  "pass" INTEGER,
+  "nextPass" INTEGER,
+  "isBoss" INTEGER,
+  "cityID" INTEGER,
+  "openLv" INTEGER,
+  "fightAdvice" INTEGER,
+  "fightID" INTEGER,
+  "starMission" TEXT,
+  "needAction" INTEGER,
+  "expTeam" REAL,
+  "expHero" REAL,
+  "gold" REAL,
+  "num" INTEGER,
+  "awardShow" TEXT,
+  "scene" TEXT,
+  "info" TEXT
+);
+INSERT INTO base_copy ("id", "name", "chapterName", "conditionInfo", "type", "part", "pass", "nextPass", "isBoss", "cityID", "openLv", "fightAdvice", "fightID", "starMission", "needAction", "expTeam", "expHero", "gold", "num", "awardShow", "scene", "info") VALUES (1011, 'Forest edge', 'Chapter 1', '', 1, 1, 1, 1012, 0, 1, 1, 100, 1011, '1,2,3', 6, 10, 10, 100, 10, 'i_1:100', 'fight_1', '');
+INSERT INTO base_copy ("id", "name", "chapterName", "conditionInfo", "type", "part", "pass", "nextPass", "isBoss", "cityID", "openLv", "fightAdvice", "fightID", "starMission", "needAction", "expTeam", "expHero", "gold", "num", "awardShow", "scene", "info") VALUES (1012, 'Forest path', 'Chapter 1', '', 1, 1, 2, 0, 1, 1, 1, 200, 1012, '1,2,3', 6, 12, 12, 120, 10, 'i_1:120', 'fight_1', '');

@@ -1,0 +1,18 @@
+CREATE TABLE base_item (
+  "id" INTEGER PRIMARY KEY,
+  "career" INTEGER,
+  "name" TEXT,
+  "type" INTEGER,
+  "quality" INTEGER,
+  "property" TEXT,
+  "maxInBag" INTEGER,
+  "info" TEXT,
+  "source" TEXT,
+  "urlPic" TEXT,
+  "reviveCost" REAL
+);
+INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (1, 0, 'Gold', 1, 2, '', 999, 'Gold', '', 'item_1', 0);
+INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (2, 0, 'Spar', 1, 2, '', 999, 'Spar', '', 'item_2', 0);
+INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (2001, 0, 'Exp bottle', 5, 2, '{"pexp":100}', 999, 'Exp bottle', '', 'item_2001', 0);
+INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (2101, 0, 'Refine dust', 6, 2, '', 999, 'Refine dust', '', 'item_2101', 0);
+INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (2201, 0, 'Lucky paper', 7, 2, '', 999, 'Lucky paper', '', 'item_2201', 0);

@@ -1,0 +1,24 @@
+CREATE TABLE base_openfunc (
+  "id" INTEGER PRIMARY KEY,
+  "typeID" INTEGER,
+  "name" TEXT,
+  "name2" TEXT,
+  "openType" INTEGER,
+  "mid" INTEGER,
+  "lv" INTEGER,
+  "vipLv" INTEGER,
+  "tip" INTEGER,
+  "tipNext" INTEGER,
+  "weakTip" INTEGER,
+  "beforState" INTEGER,
+  "enterType" INTEGER,
+  "tipico" INTEGER,
+  "lockico" INTEGER,
+  "tweenTo" TEXT,
+  "viewName" TEXT,
+  "ico" TEXT,
+  "info" TEXT
+);
+INSERT INTO base_openfunc ("id", "typeID", "name", "name2", "openType", "mid", "lv", "vipLv", "tip", "tipNext", "weakTip", "beforState", "enterType", "tipico", "lockico", "tweenTo", "viewName", "ico", "info") VALUES (1, 1, 'Hero', '', 1, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0, '', 'Hero', 'hero', '');
+INSERT INTO base_openfunc ("id", "typeID", "name", "name2", "openType", "mid", "lv", "vipLv", "tip", "tipNext", "weakTip", "beforState", "enterType", "tipico", "lockico", "tweenTo", "viewName", "ico", "info") VALUES (2, 2, 'Copy', '', 1, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0, '', 'Copy', 'copy', '');
+INSERT INTO base_openfunc ("id", "typeID", "name", "name2", "openType", "mid", "lv", "vipLv", "tip", "tipNext", "weakTip", "beforState", "enterType", "tipico", "lockico", "tweenTo", "viewName", "ico", "info") VALUES (3, 3, 'Bag', '', 1, 0, 5, 0, 0, 0, 0, 0, 0, 0, 0, '', 'Bag', 'bag', '');
