@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the data stores that DataPort holds.
+/// </summary>
+public interface IPort
+{
+}
