@@ -17,7 +17,7 @@ public class Port_RedMessage
 	/// </summary>
 	private Dictionary<RedType, bool> redStatus = new Dictionary<RedType, bool>();
 
-	private Dictionary<string, System.Func<bool>> rules = new Dictionary<string, Func<bool>>();
+	private Dictionary<string, System.Func<bool>> rules = new Dictionary<string, System.Func<bool>>();
 	private Dictionary<string, bool> states = new Dictionary<string, bool>();
 	private Dictionary<string, Action<bool, int>> listeners = new Dictionary<string, Action<bool, int>>();
 
