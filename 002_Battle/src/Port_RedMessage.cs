@@ -55,6 +55,10 @@ public class Port_RedMessage
 		rules["role/upgradeSkill"] = () => DataPort.pet.GetUserPetsInPosition().Exists(p => CheckHeroSkillRedMessage(p));
 		rules["role/equip/stone"] = () => DataPort.pet.GetUserPetsInPosition().Exists(p => CheckForHeroGemRedMessage(p));
 		rules["card/time"] = () => DataPort.box.userBoxData != null && DataPort.box.userBoxData.oneET <= 0;
+		rules["mission"] = () => DataPort.mission.isHaveNew();
+		rules["mission/today"] = () => DataPort.missionDaily.isHaveNew();
+		rules["artifact/active"] = () => DataPort.artifact.IsCheckArtifactActivity();
+		rules["artifact/upgrade"] = () => DataPort.artifact.IsArtifactDiskRed();
 	}
 
 	/// <summary>
