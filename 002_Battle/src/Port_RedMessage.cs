@@ -52,8 +52,6 @@ public class Port_RedMessage
 		};
 		rules["role/property/title"] = () => HasUnreadTitle("role/property/title");
 		rules["menu/title/flower"] = () => HasUnreadTitle("menu/title/flower");
-		rules["role/upgradeSkill"] = () => DataPort.pet.GetUserPetsInPosition().Exists(p => CheckHeroSkillRedMessage(p));
-		rules["role/equip/stone"] = () => DataPort.pet.GetUserPetsInPosition().Exists(p => CheckForHeroGemRedMessage(p));
 		rules["card/time"] = () => DataPort.box.userBoxData != null && DataPort.box.userBoxData.oneET <= 0;
 		rules["mission"] = () => DataPort.mission.isHaveNew();
 		rules["mission/today"] = () => DataPort.missionDaily.isHaveNew();
