@@ -671,7 +671,7 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
     }
   }
 
-  public virtual void DeathAction(bool playAnim)
+  public virtual void DeathAction(bool playAnim = true)
   {
     IsInDie = true;
     if (playAnim)

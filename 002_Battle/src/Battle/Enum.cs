@@ -13,6 +13,8 @@ namespace Battle
         Left = 0,
         Right,
         BgThing,
+        LEFT = Left,
+        RIGHT = Right,
     }
 }
 namespace Battle.Enum
@@ -27,7 +29,10 @@ namespace Battle.Enum
     public enum GameObjectBasedUpon
     {
         Owner,
-        Target
+        Target,
+        Root,
+        Role,
+        Self,
     }
 
     /// <summary>
@@ -39,6 +44,7 @@ namespace Battle.Enum
         Medium,
         Heavy,
         Crumple,
+        Light = Weak,
     }
 
     /// <summary>
@@ -56,6 +62,9 @@ namespace Battle.Enum
         Top,
         Center,
         Bottom,
+        Chest,
+        Black,
+        Hanging,
     }
 
     public enum CameraTargetType
@@ -106,6 +115,7 @@ namespace Battle.Enum
         RandomLockTarget = 128,//随机锁定目标
         LeastHp = 256,//血最少的
         LockMian = 512,//锁定的鏡頭角色，暂时用于一招秒
+        SelfTeam = 1024,
     }
 
     /// <summary>

@@ -98,7 +98,7 @@ namespace Battle
         /// Does nothing when no freeze is active. The passed animator is restored as well, unless
         /// it is ownerAnimator itself.
         /// </summary>
-        public void ResetFixedMirror( Animator animator )
+        public void ResetFixedMirror( Animator animator = null )
         {
             if( isFixedMirror )
             {

@@ -360,7 +360,7 @@ namespace Battle {
                 AppearVo avo = new AppearVo();
                 avo.isFirst = false;
                 avo.isCall = true;
-                obj.transform.localPosition = AppearManager.AppearPos(v, avo);
+                obj.transform.localPosition = AppearManager.AppearPos(v, avo, i);
                 RoleThing thing = obj.GetComponent<RoleThing>();
                 thing.InitData(v);
 
