@@ -1,3 +1,4 @@
+using Effect;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,3 +1,4 @@
+using Effect;
 using UnityEngine;
 using System.Collections.Generic;
 using System;

@@ -1,3 +1,4 @@
+using Effect;
 namespace Battle.Effect
 {
     using UnityEngine;

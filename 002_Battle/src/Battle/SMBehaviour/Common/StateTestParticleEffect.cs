@@ -1,3 +1,4 @@
+using Effect;
 namespace Battle.SMBehaviour.Common {
     using Battle;
     using Battle.Enum;
