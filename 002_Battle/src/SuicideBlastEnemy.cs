@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using com.ootii.Cameras;
 using com.ootii.Input;
 using com.ootii.Physics;
+using Battle;
 using Battle.Enum;
 using Effect;
 using System.Collections;
