@@ -68,7 +68,7 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
   public CameraManager cameraManager;
   public FightEntrance fight;
   protected AIManager aiManager;
-  public FindAtkArm findAtkArm;
+  public FindAtkArm findAtkArm { get; set; }
   public LeadManager leader;
   public BloodTrack bloodTrack;
   public BuffUIController buffUIController;
@@ -143,7 +143,7 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
   public string ToAtkName = string.Empty;
   public bool isShowState;
   public bool canInitPos = true;
-  public float timeStart;
+  public float timeStart { get; set; }
   public float dtime = 3f;
 
   public SkillData curAtk;
