@@ -1,0 +1,12 @@
+using System;
+
+namespace Battle
+{
+    /// <summary>
+    /// 可格挡的范围
+    /// </summary>
+    [Serializable]
+    public class BlockArea
+    {
+    }
+}
