@@ -468,6 +468,18 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
   }
   #endregion
 
+  /// <summary>
+  /// 召唤物出生后落在地面、限制在场景边界内
+  /// </summary>
+  public void initCallPos()
+  {
+    Vector3 pos = m_transform.position;
+    m_transform.position = new Vector3(pos.x, AppearManager.POS_Y, pos.z);
+    if (cameraManager != null)
+      cameraManager.SetPosLimitInBorder(m_transform);
+    xLast = m_transform.position.x;
+  }
+
   #region 粒子
   protected void ParticleLocalScale(bool isLeft)
   {
