@@ -1,5 +1,4 @@
 using UnityEngine;
-using LovePackage5.Scripts.Controller;
 /// <summary>
 /// Both Unity callbacks are empty, so this component adds no behaviour.
 /// </summary>

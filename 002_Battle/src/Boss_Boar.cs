@@ -2,7 +2,6 @@ using UnityEngine;
 using BaseClass;
 using Battle;
 using Effect;
-using Battle.Timeline;
 using Battle.Commom;
 using Enum = Battle.Enum;
 

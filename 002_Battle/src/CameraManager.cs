@@ -5,9 +5,7 @@ using System;
 using DG.Tweening;
 using UniRx;
 using LitJson;
-using Stable;
 using Battle;
-using Behavior;
 
 public class CameraManager : BaseISingleton<CameraManager> {
 	// 横向参考点

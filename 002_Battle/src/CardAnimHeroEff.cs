@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Common;
 using DarkTonic.MasterAudio;
-using LORVAREN.Brilliant.Common;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine.UI;
-using NativeLib;
 
 /// <summary>
 /// Top-up screen: lists currency packs in a recycled table, shows extreme and month card slots, and

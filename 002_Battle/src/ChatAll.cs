@@ -2,7 +2,6 @@ using UnityEngine;
 using LitJson;
 using UnityEngine.UI;
 using System;
-using Data;
 
 /// <summary>
 /// 聊天总控

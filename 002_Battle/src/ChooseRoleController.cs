@@ -10,7 +10,6 @@ using UnityEngine.EventSystems;
 
 using LitJson;
 using com.pelsalio.starutil;
-using com.calralor.artemis;
 using FluorineFx;
 
 using DarkTonic.MasterAudio;

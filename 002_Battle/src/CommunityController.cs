@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
-using LovePackage5.Scripts.Controller;
 using DG.Tweening;
 
 public class AdvantureController : MonoBehaviour

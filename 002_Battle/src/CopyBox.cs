@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ExtensionMethods;
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;

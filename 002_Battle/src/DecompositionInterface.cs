@@ -1,4 +1,3 @@
-using library;
 using System.Collections;
 using System;
 using LitJson;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Collections;
-using Company.ClientData;
 using Common;
 
 public class EquipUpgradeRefineController : UIViewController<User_equip>

@@ -2,10 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using DG.Tweening;
 using LitJson;
-using MuLib;
-using MuGame;
 using System;
-using 声梦_CSharp_Lib;
 using UnityEngine.UI;
 
 public class Exchange : MonoBehaviour

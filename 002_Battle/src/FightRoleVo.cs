@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using com.game.module.core;
-using com.game.data;
 
 [Serializable]
 public class FightRoleVo

@@ -1,4 +1,3 @@
-using LocalModels.Bean;
 
 /// <summary>
 /// 多场连战：记总场数；一场结束等玩家走到右边再进下一场

@@ -1,11 +1,9 @@
-using AppDto;
 using Battle;
 using Common;
 using DarkTonic.MasterAudio;
 using DG.Tweening;
 using SimpleSQL;
 using System;
-using Town;
 using UnityEngine;
 using UnityEngine.UI;
 

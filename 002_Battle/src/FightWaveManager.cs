@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Battle;
-using LocalModels.Bean;
 using UnityEngine;
 
 /// <summary>

@@ -8,9 +8,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using BestHTTP;
 using LitJson;
-using LANRATIX;
-using UI_gem;
-using UI_normal;
 /// <summary>
 /// 锻造-主界面(作用于初始化锻造功能页跳转到【合成、分解】子界面)
 /// </summary>

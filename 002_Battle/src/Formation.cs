@@ -1,11 +1,8 @@
 using UnityEngine;
-using Net;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Module.Log;
 using LitJson;
 using System;
-using Protocol;
 using DarkTonic.MasterAudio;
 
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using library;
 
 /// <summary>
 /// Furnace root. It switches between the combine and breakdown panels, and a static flag blocks

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Battle;
-using LocalModels.Bean;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

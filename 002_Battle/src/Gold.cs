@@ -5,7 +5,6 @@ using LitJson;
 using UnityEngine.UI;
 using DG.Tweening;
 using DarkTonic.MasterAudio;
-using EventLib;
 
 public class GoldPointingController : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using NavMeshExtension;
 using System;
-using SJDUI;
 using LitJson;
 using DORVILIO.Walk;
 /// <summary>

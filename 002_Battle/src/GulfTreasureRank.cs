@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using System;
-using SJDUI;
 using LitJson;
 using UnityEngine;
 

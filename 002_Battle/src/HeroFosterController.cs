@@ -5,9 +5,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 
-using DORVILIO.Bag;
 using LitJson;
-using Sound;
 
 /// <summary>
 /// Shows the hero's current growth stage beside the next one and promotes it through the server

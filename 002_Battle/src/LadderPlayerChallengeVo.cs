@@ -4,7 +4,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
-using DataVo;
 /// <summary>
 /// One opponent; SetData only overwrites fields whose keys are present.
 /// </summary>

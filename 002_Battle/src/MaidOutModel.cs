@@ -1,5 +1,4 @@
 using UnityEngine;
-using ObjectExt;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Maid;

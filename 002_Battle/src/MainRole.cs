@@ -1,17 +1,9 @@
 using UnityEngine;
-using com.game;
-using com.game.vo;
 using FluorineFx;
 using FluorineFx.AMF3;
-using com.u3d.bases.consts;
 using ChangePlay;
-using com.game.module.core;
-using com.game.module.consts;
 using Effect;
-using com.game.sound;
 using Battle;
-using com.game.module.HurtSystem;
-using com.game.data;
 using DarkTonic.MasterAudio;
 using UniRx;
 

@@ -1,5 +1,4 @@
 using System.Collections;
-using library;
 using System.Collections.Generic;
 using System;
 using UnityEngine;

@@ -1,9 +1,6 @@
-using EG;
-using EG.DataHandler.DB;
 using LitJson;
 using System;
 using System.Collections.Generic;
-using UIExtensions;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 
 using Random = UnityEngine.Random;
-using KnightData;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using FluorineFx;
 using LitJson;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using FluorineFx;
 using LitJson;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 

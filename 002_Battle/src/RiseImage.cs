@@ -1,4 +1,3 @@
-using RO;
 using UnityEngine;
 using UnityEngine.UI;
 

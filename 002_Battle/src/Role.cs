@@ -1,7 +1,6 @@
 using System;
 using Battle;
 using UnityEngine;
-using Data;
 using DG.Tweening;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;

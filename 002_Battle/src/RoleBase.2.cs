@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Battle;
 using Battle.Buff;
 using Battle.Enum;
-using Cache;
 using DG.Tweening;
 using Effect;
 using Spine;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using System;
 using Battle.Buff;
-using BytesSerializer;
 using Battle.Enum;
 using Space = Battle.Enum.Space;
 

@@ -10,12 +10,10 @@ using UnityEngine.Events;
 using Util;
 using Battle;
 using Battle.Enum;
-using Battle.Motion.Feature;
 using com.ootii.Geometry;
 using Battle.SMBehaviour;
 using Battle.SMBehaviour.Common;
 using ChangePlay;
-using Battle.Utility;
 using SimpleSQL;
 using FluorineFx;
 

@@ -2,10 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using Battle;
 using Battle.Buff;
-using SkillDataD;
 using Battle.SMBehaviour.Common;
 using LayerM;
-using Battle.BonusPoints;
 
 
 public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole,IUIRole

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Stable;
 using Battle;
 
 // 每个场景的背景脚本

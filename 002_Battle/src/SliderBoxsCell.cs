@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using RO;
 
 /// <summary>
 /// One chest on the progress bar. If the goal is reached and status is 0, the chest is claimable

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using RO;
 
 /// <summary>
 /// One persistent player for music and effects. The object needs at least two AudioSources: index 0

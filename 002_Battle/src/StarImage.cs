@@ -1,5 +1,4 @@
 using UnityEngine;
-using RO;
 using UnityEngine.UI;
 
 /// <summary>

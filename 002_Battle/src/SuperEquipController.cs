@@ -5,7 +5,6 @@ using System;
 using LitJson;
 using UnityEngine.UI;
 using DarkTonic.MasterAudio;
-using TalraVik;
 
 /// <summary>
 /// Main artifact screen: a four-slot rotating selector plus tabs 1 to 4 for properties, activation,

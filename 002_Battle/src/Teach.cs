@@ -5,7 +5,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System;
 
-using SdkManage;
 /// <summary>
 /// Full-screen overlay that runs the current list of tutorial steps. It blocks raycasts everywhere
 /// except inside the indicator rect, so only the highlighted control can be touched. Only one

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using SdkManage;
 
 /// <summary>
 /// Maps the saved teachID to step data and holds the shared step lists. The tutorial counts as

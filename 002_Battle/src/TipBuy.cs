@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using GameLogic;
 using Unity.Linq;
 using UnityEngine.UI;
 using LitJson;

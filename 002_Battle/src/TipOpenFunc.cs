@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;using System.Collections.Generic;
 using Common;
-using Kopio.JsonContracts;
-using ExcelOp;
 
 public class TipOpenFunc : UIViewController<object>
 {

@@ -1,4 +1,3 @@
-using UIExtensions;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
-using DataTable;
 using System;
-using Framework;
 
 public class TipSuperEquip : MonoBehaviour
 {

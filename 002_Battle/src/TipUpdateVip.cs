@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Game.Event;
-using Game.UI.UICommon;
-using Game.Extends;
 
 public class TipUpdateVip : MonoBehaviour {
 

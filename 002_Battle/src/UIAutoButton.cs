@@ -1,4 +1,3 @@
-using AppDto;
 using Battle;
 using DG.Tweening;
 using System.Collections;

@@ -1,8 +1,5 @@
-using AppDto;
 using Battle;
-using Town;
 using UnityEngine;
-using GameDto;
 
 public class UIRideButton : UISkillButton
 {

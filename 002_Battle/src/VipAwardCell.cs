@@ -1,8 +1,5 @@
-using Game.UI.UICommon;
 using UnityEngine;
 using UnityEngine.UI;
-using Game.Event;
-using Game.Items;
 
 public class VipAwardCell : MonoBehaviour {
 	

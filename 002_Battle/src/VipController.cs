@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Game.Event;
 using DG.Tweening;
 using LitJson;
 

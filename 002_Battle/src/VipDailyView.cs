@@ -1,7 +1,5 @@
 using UnityEngine;
 using LitJson;
-using Game.Event;
-using Game.UI.UICommon;
 
 public class VipDailyView : MonoBehaviour {
     [SerializeField]

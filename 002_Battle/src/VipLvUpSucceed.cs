@@ -1,8 +1,5 @@
 using UnityEngine;
-using Game.Event;
-using Game.UI.UICommon;
 using UnityEngine.UI;
-using Game.Extends;
 
 public class VipLvUpSucceed : UIViewController<Base_vip> {
 

@@ -1,11 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Game.Roles;
-using Game.Items;
-using Game.Event;
 using LitJson;
-using Game.Extends;
 
 public class VipView : DataListController<CommonCellData> {
     [SerializeField]

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using BaseClass;
-using ConfigXml;
 using Battle.Buff;
 using Battle.Enum;
 using Battle.Effect;

@@ -1,4 +1,3 @@
-using FL.Gameplay.Module;
 
 namespace GetWayTo
 {

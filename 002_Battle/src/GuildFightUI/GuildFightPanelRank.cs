@@ -1,6 +1,5 @@
 namespace GuildFightUI
 {
-	using Telvarel;
 	using System;
 	using System.Collections.Generic;
     using LitJson;

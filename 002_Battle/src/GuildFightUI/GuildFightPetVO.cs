@@ -1,6 +1,5 @@
 namespace GuildFightUI
 {
-	using Telvarel;
 	using System.Collections;
 	using System.Collections.Generic;
 	using System.Linq;

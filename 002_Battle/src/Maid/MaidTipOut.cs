@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
-using FlyBirdWithIcon;
 using DG.Tweening.Core;
 using ES2Named;
 namespace Maid

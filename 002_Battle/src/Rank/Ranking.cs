@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using Galvavik.PoolManage;
 
 namespace Rank{
 	public class Ranking : DataListController<RankingVo>{

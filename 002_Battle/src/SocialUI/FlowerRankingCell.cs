@@ -1,8 +1,6 @@
 using SocialUI;
 using UnityEngine;
 using UnityEngine.UI;
-using EasyEffectTool;
-using EasyEffectTool.UIEffect;
 
 namespace SocialUI
 {

@@ -1,7 +1,6 @@
 using SocialUI;
 using UnityEngine;
 using UnityEngine.UI;
-using EasyEffectTool;
 
 namespace SocialUI
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using SdkManage;
 //教学步骤
 namespace TeachStep
 {

@@ -1,4 +1,3 @@
-using Battle.Handel;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

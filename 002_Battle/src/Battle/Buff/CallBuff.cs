@@ -1,4 +1,3 @@
-using Battle.Handel;
 using Effect;
 using System.Collections.Generic;
 using UnityEngine;

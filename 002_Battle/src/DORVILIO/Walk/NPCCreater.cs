@@ -1,10 +1,6 @@
 using DG.Tweening;
-using Game.Event;
 using Game.Utils.Extends;
-using DORVILIO.Walk.Map;
 using DORVILIO.Walk.Net;
-using DORVILIO.Walk.Test;
-using DORVILIO.Walk.UI;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

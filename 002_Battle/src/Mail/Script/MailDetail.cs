@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using LitJson;
 using System;
 using System.Collections.Generic;
-using Function.Helpers;
-using LoaderHelper;
 using UnityEngine.EventSystems;
 
 namespace Mail.Script

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Function.Helpers;
 using UnityEngine.EventSystems;
 using LitJson;
 using System;

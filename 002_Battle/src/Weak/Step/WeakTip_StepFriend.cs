@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Bag;
-using Pet;
-using Boss;
 namespace Weak.Step
 {
 	/// <summary>

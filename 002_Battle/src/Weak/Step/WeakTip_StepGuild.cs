@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using GetWayTo;
 using MonsterCard;
-using Pet;
 namespace Weak.Step
 {
 	/// <summary>

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
-using Mission;
-using Bag;
-using Common.callback;
 
 namespace Weak.Step
 {
