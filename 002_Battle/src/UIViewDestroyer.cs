@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Destroys its view once the view has hidden. UICache removes it from views it keeps.
+/// </summary>
+public class UIViewDestroyer : MonoBehaviour
+{
+    UIView view;
+
+    void Awake()
+    {
+        view = GetComponent<UIView>();
+        if (view != null)
+        {
+            view.stateTransform[(int)ViewState.Hide].callAfterEnterState.AddListener(OnHidden);
+        }
+    }
+
+    void OnHidden()
+    {
+        Destroy(gameObject);
+    }
+
+    void OnDestroy()
+    {
+        if (view != null)
+        {
+            view.stateTransform[(int)ViewState.Hide].callAfterEnterState.RemoveListener(OnHidden);
+        }
+    }
+}
