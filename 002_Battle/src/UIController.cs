@@ -10,11 +10,11 @@ public struct UISceneLoadConfig
     public bool bundle;
     public float progress;
 
-    public UISceneLoadConfig(string scene, bool bundle, float progress)
+    public UISceneLoadConfig(string scene, bool bundle = true, float textFadeOutDuration = 40f)
     {
         this.scene = scene;
         this.bundle = bundle;
-        this.progress = progress;
+        this.progress = textFadeOutDuration;
     }
 }
 
