@@ -1,0 +1,8 @@
+/// <summary>
+/// The layer a view is shown on.
+/// </summary>
+public enum ViewPriority
+{
+    Mid,
+    Up
+}
