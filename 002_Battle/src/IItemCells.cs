@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the components that show an item cell.
+/// </summary>
+public interface IItemCells
+{
+}
