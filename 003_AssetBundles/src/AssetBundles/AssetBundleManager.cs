@@ -190,7 +190,7 @@ namespace AssetBundles
 			}
 			else
 			{
-				download = WWW.LoadFromCacheOrDownload(url, m_AssetBundleManifest.GetAssetBundleHash(assetBundleName), 0);
+				download = WWW.LoadFromCacheOrDownload(url, m_AssetBundleManifest.GetAssetBundleHash(assetBundleName));
 			}
 			m_DownloadingWWWs.Add(assetBundleName, download);
 			m_InProgressOperations.Add(new AssetBundleDownloadFromWebOperation(assetBundleName, download));
