@@ -1,8 +1,0 @@
-/// <summary>
-/// The kind of a view: a screen, or a dialog over one.
-/// </summary>
-public enum ViewType
-{
-    Normal,
-    Dialog
-}
