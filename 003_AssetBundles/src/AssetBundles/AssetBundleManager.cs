@@ -62,9 +62,12 @@ namespace AssetBundles
 			BaseDownloadingURL = absolutePath;
 		}
 
+		/// <summary>
+		/// The URL of the bundles packaged with the player: the StreamingAssets folder beside it.
+		/// </summary>
 		public static string GetStreamingAssetsPath()
 		{
-			return Application.streamingAssetsPath;
+			return new Uri(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets")).AbsoluteUri;
 		}
 
 		/// <summary>
@@ -99,10 +102,6 @@ namespace AssetBundles
 		/// </summary>
 		public static AssetBundleLoadManifestOperation Initialize(string manifestAssetBundleName)
 		{
-			if (!IsValid())
-			{
-				CreateInstance(true);
-			}
 			LoadAssetBundle(manifestAssetBundleName, true);
 			AssetBundleLoadManifestOperation operation = new AssetBundleLoadManifestOperation(manifestAssetBundleName, "AssetBundleManifest", typeof(AssetBundleManifest));
 			m_InProgressOperations.Add(operation);

@@ -1,26 +1,19 @@
-using UnityEngine;
-
 namespace AssetBundles
 {
 	public class Utility
 	{
 		/// <summary>
-		/// The folder of the running platform's bundles, which is also the name of its manifest
-		/// bundle.
+		/// The name of the running platform's manifest bundle.
 		/// </summary>
 		public static string GetPlatformName()
 		{
-			switch (Application.platform)
-			{
-				case RuntimePlatform.Android:
-					return "Android";
-				case RuntimePlatform.IPhonePlayer:
-					return "iOS";
-				case RuntimePlatform.OSXPlayer:
-					return "OSX";
-				default:
-					return "Windows";
-			}
+#if UNITY_ANDROID
+			return "Android";
+#elif UNITY_IOS
+			return "iOS";
+#else
+			return "Windows";
+#endif
 		}
 	}
 }
