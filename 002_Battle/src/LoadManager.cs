@@ -29,7 +29,7 @@ public class LoadManager : MonoBehaviour
     /// <summary>
     /// The loading screen of scene changes.
     /// </summary>
-    public UISceneLoader LoadSceneUI;
+    public LoadingProgressUI LoadSceneUI;
 
     // Cache key -> the bundles held under it.
     static Dictionary<string, List<string>> bundleGroups = new Dictionary<string, List<string>>();
@@ -51,7 +51,7 @@ public class LoadManager : MonoBehaviour
     {
         if (LoadSceneUI == null)
         {
-            LoadSceneUI = new GameObject("LoadSceneUI", typeof(RectTransform)).AddComponent<UISceneLoader>();
+            LoadSceneUI = new GameObject("LoadSceneUI", typeof(RectTransform)).AddComponent<LoadingProgressUI>();
         }
         LoadSceneUI.transform.SetParent(transform, false);
         LoadSceneUI.gameObject.SetActive(false);

@@ -1,100 +1,20 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using AssetBundles;
 
 /// <summary>
-/// The loading screen: a bar made of parts (AddHandle), each adding its points, shown from Begin
-/// until the bar is full or the load ends. Create loads one scene, or a scene with a second one
-/// added to it, behind this screen.
+/// Loads one scene, or a scene with a second one added to it, behind the loading screen of
+/// LoadManager, then opens a view when one is named. Each scene fills its progress share of the
+/// bar; scenes from bundles come from the town/scene bundle.
 /// </summary>
-public class UISceneLoader : MonoBehaviour
+public static class UISceneLoader
 {
-    public UISliderController progressBar;
-    public Text txtProgress;
-
-    private List<LoadingProgressInfo> handles = new List<LoadingProgressInfo>();
-    private bool isProgress = false;
-
-    public float Progress
-    {
-        get
-        {
-            float progress = 0f;
-            for (int i = 0; i < handles.Count; i++)
-            {
-                progress += handles[i].Progress;
-            }
-            return Mathf.Clamp(progress, 0f, 100f);
-        }
-    }
-
-    public void Begin()
-    {
-        handles.Clear();
-        isProgress = false;
-        gameObject.SetActive(true);
-        ShowProgress(0f);
-    }
-
-    public bool StartProgress()
-    {
-        isProgress = true;
-        return gameObject.activeSelf;
-    }
-
-    public LoadingProgressInfo AddHandle(LoadingProgressInfo.ProgressType type)
-    {
-        LoadingProgressInfo info = new LoadingProgressInfo(type);
-        handles.Add(info);
-        return info;
-    }
-
-    /// <summary>
-    /// Ends the loading screen at once, as on logging out.
-    /// </summary>
-    public void LoaderEndLoginOut()
-    {
-        End();
-    }
-
-    void End()
-    {
-        isProgress = false;
-        handles.Clear();
-        gameObject.SetActive(false);
-    }
-
-    void Update()
-    {
-        if (!isProgress)
-        {
-            return;
-        }
-        float progress = Progress;
-        ShowProgress(progress);
-        if (progress >= 100f)
-        {
-            End();
-        }
-    }
-
-    void ShowProgress(float progress)
-    {
-        progressBar.fillAmount = progress / 100f;
-        txtProgress.text = Mathf.FloorToInt(progress) + "%";
-    }
-
     public static void Create(UISceneLoadConfig config, bool showLoader, bool clearUICache)
     {
         Load(new UISceneLoadConfig[] { config }, showLoader, string.Empty, clearUICache);
     }
 
-    /// <summary>
-    /// Loads first, adds second to it, then opens viewName when given.
-    /// </summary>
     public static void Create(UISceneLoadConfig first, UISceneLoadConfig second, bool showLoader, string viewName, bool clearUICache = true)
     {
         Load(new UISceneLoadConfig[] { first, second }, showLoader, viewName, clearUICache);
@@ -107,10 +27,10 @@ public class UISceneLoader : MonoBehaviour
         {
             manager.Init();
         }
-        manager.StartCoroutine(manager.LoadSceneUI.IELoad(configs, showLoader, viewName, clearUICache));
+        manager.StartCoroutine(IELoad(manager.LoadSceneUI, configs, showLoader, viewName, clearUICache));
     }
 
-    IEnumerator IELoad(UISceneLoadConfig[] configs, bool showLoader, string viewName, bool clearUICache)
+    static IEnumerator IELoad(LoadingProgressUI ui, UISceneLoadConfig[] configs, bool showLoader, string viewName, bool clearUICache)
     {
         if (clearUICache)
         {
@@ -118,12 +38,12 @@ public class UISceneLoader : MonoBehaviour
         }
         if (showLoader)
         {
-            Begin();
-            StartProgress();
+            ui.Begin();
+            ui.StartProgress();
         }
         for (int i = 0; i < configs.Length; i++)
         {
-            LoadingProgressInfo info = AddHandle(LoadingProgressInfo.ProgressType.Scene);
+            LoadingProgressInfo info = showLoader ? ui.AddHandle(LoadingProgressInfo.ProgressType.Scene) : new LoadingProgressInfo(LoadingProgressInfo.ProgressType.Scene);
             info.maxProgress = configs[i].progress;
             string error;
             if (configs[i].bundle && AssetBundleManager.GetLoadedAssetBundle(UIViewName.BUNDLE_SCENE_DIR, out error) == null)
@@ -143,14 +63,10 @@ public class UISceneLoader : MonoBehaviour
         {
             MainController.OpenUI(viewName);
         }
-        if (!showLoader)
-        {
-            handles.Clear();
-        }
-        else
+        if (showLoader)
         {
             // The rest of the bar fills once the scenes are in.
-            AddHandle(LoadingProgressInfo.ProgressType.Customized).customProgress = 100f;
+            ui.AddHandle(LoadingProgressInfo.ProgressType.Customized).customProgress = 100f;
         }
     }
 }
