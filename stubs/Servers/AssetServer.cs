@@ -13,7 +13,7 @@ namespace Servers
     /// Layout (root = the folder given):
     ///   requestdownload        text: the bundle base URL, file://root/bundles/ (what requestDownloadURL answers; meta SJSH_GGURL)
     ///   bundles/version.txt    ["version", hash of assetbundleinfo, hash of newversionlist]
-    ///   bundles/&lt;platform&gt;     manifest bundle: TextAsset AssetBundleManifest = {bundle: [dependencies]}
+    ///   bundles/&lt;platform&gt;     manifest bundle: AssetBundleManifest = lines "bundle&lt;TAB&gt;hash128&lt;TAB&gt;dep1,dep2"
     ///   bundles/assetbundleinfo     TextAsset assetbundleinfo = {bundle: size}, every size above 0
     ///   bundles/newversionlist      TextAsset newversionlist = {"newVersionList":[]}
     ///   bundles/bundlerequestlist   "0", "1", "2", "FightAsset": BundleRequestListScriptableObject as JsonUtility JSON (.asset entries)
@@ -62,19 +62,14 @@ namespace Servers
             contents["bundlerequestlist"] = lists;
 
             var sizes = new Dictionary<string, long>();
+            var manifest = new StringBuilder();
             foreach (var bundle in contents)
-                sizes[bundle.Key] = WriteBundle(bundles, bundle.Key, bundle.Value);
-
-            JsonData manifest = new JsonData();
-            manifest.SetJsonType(JsonType.Object);
-            foreach (string name in sizes.Keys)
             {
-                JsonData deps = new JsonData();
-                deps.SetJsonType(JsonType.Array);
-                manifest[name] = deps;
+                sizes[bundle.Key] = WriteBundle(bundles, bundle.Key, bundle.Value);
+                manifest.Append(bundle.Key).Append('\t').Append(Hash(File.ReadAllBytes(BundlePath(bundles, bundle.Key)))).Append('\t').Append('\n');
             }
             WriteBundle(bundles, platformName, new Dictionary<string, byte[]> {
-                { "AssetBundleManifest.txt", Encoding.UTF8.GetBytes(manifest.ToJson()) } });
+                { "AssetBundleManifest.txt", Encoding.UTF8.GetBytes(manifest.ToString()) } });
 
             JsonData info = new JsonData();
             info.SetJsonType(JsonType.Object);
@@ -109,9 +104,14 @@ namespace Servers
                 return BitConverter.ToString(md5.ComputeHash(bytes)).Replace("-", string.Empty).ToLowerInvariant();
         }
 
+        private static string BundlePath(string dir, string name)
+        {
+            return Path.Combine(dir, name.Replace('/', Path.DirectorySeparatorChar));
+        }
+
         private static long WriteBundle(string dir, string name, Dictionary<string, byte[]> entries)
         {
-            string path = Path.Combine(dir, name.Replace('/', Path.DirectorySeparatorChar));
+            string path = BundlePath(dir, name);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             if (File.Exists(path))
                 File.Delete(path);

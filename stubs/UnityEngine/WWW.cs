@@ -27,9 +27,10 @@ namespace UnityEngine
 		{
 			if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 			{
-				string path = Uri.UnescapeDataString(url.Substring(7));
+				string path = url.Substring(7);
 				int q = path.IndexOf('?');
 				if (q >= 0) path = path.Substring(0, q);
+				path = Uri.UnescapeDataString(path);
 				return await Task.Run(() => File.ReadAllBytes(path));
 			}
 			HttpResponseMessage r = postData == null ? await s_Http.GetAsync(url) : await s_Http.PostAsync(url, new ByteArrayContent(postData));
