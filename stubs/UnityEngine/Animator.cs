@@ -284,8 +284,18 @@ namespace UnityEngine
 		public bool playAutomatically { get; set; } = true;
 		float m_End = -1f;
 		public bool isPlaying { get { return m_End >= 0f && Time.time < m_End; } }
-		public bool Play() { if (clip == null) return false; m_End = Time.time + clip.length; return true; }
+		readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
+		public AnimationState this[string name]
+		{
+			get { AnimationState s; if (!m_States.TryGetValue(name, out s)) m_States[name] = s = new AnimationState(); return s; }
+		}
+		public bool Play() { if (clip == null) return false; m_End = Time.time + clip.length / Mathf.Max(this[clip.name].speed, 0.0001f); return true; }
 		public bool Play(string animation) { return Play(); }
 		public void Stop() { m_End = -1f; }
+	}
+
+	public class AnimationState
+	{
+		public float speed { get; set; } = 1f;
 	}
 }
