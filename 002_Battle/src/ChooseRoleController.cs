@@ -332,7 +332,7 @@ public class ChooseRoleController : UIViewController, IBeginDragHandler, IDragHa
 		SocketController.api("Main.test", param, (JsonData j) =>
 		{
 			//统计.创建角色
-			VelvaRaSDK.VelvaRaSDK.Instance.submitLogin(StarExtendDataInfo.Type_CreateRole, string.Empty);
+			VelvaRaSDK.Instance.submitLogin(StarExtendDataInfo.Type_CreateRole, string.Empty);
 
 			Base_pet _base = lsBasePet[position];
 			StopAllRoleSounds();

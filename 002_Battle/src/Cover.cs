@@ -15,7 +15,7 @@ using System.IO;
 /// <summary>
 /// 游戏的启动场景，实现大厅
 /// </summary>
-public class Cover : MonoBehaviour
+public partial class Cover : MonoBehaviour
 {
     [SerializeField]
     private Dropdown dropDownAccount;
