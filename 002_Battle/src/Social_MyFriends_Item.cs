@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using static SocialBLL;
 
 /// <summary>
 /// Friend row that swipes left to reveal actions while passing drag events on to the owning table

@@ -25,7 +25,7 @@ public static class StringExtensions
         return list.ToArray();
     }
 
-    public static string ToString<T>(IEnumerable<T> list, string separator)
+    public static string ToString<T>(this IEnumerable<T> list, string separator)
     {
         StringBuilder sb = new StringBuilder();
         if (list == null) return string.Empty;

@@ -42,6 +42,16 @@ namespace TowerUI
             }
         }
 
+        public List<TowerPetVO> GetListPet()
+        {
+            return listPet;
+        }
+
+        public List<TowerRideVO> GetListRide()
+        {
+            return listRide;
+        }
+
         /// <summary>
         /// The pets on the team, by stand.
         /// </summary>

@@ -1,0 +1,4 @@
+public class RankListAwardInfoAwardCellVo
+{
+    public Base_newrank_award baseData;
+}

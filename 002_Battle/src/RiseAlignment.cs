@@ -1,0 +1,5 @@
+public enum RiseAlignment
+{
+    HORIZONTAL,
+    VERTICAL
+}

@@ -1,0 +1,5 @@
+public enum RiseAlignmentStar
+{
+    HORIZONTAL,
+    VERTICAL
+}

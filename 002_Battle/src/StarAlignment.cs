@@ -1,0 +1,5 @@
+public enum StarAlignment
+{
+    HORIZONTAL,
+    VERTICAL
+}
