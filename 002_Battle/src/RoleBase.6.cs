@@ -784,7 +784,7 @@ public partial class RoleBase
             shaderSpriteRender.color = color;
         }
 
-        if (BaseISingleton<LayerManager>.valid)
+        if (LayerManager.valid)
         {
             if (selectApertureTr != null)
             {
