@@ -151,7 +151,7 @@ public class FarmBtnController : MonoBehaviour
 
             // The speed-up cost is the minutes left, rounded up, times speedup. For example, 90 s
             // left with speedup 1.5 gives 2 * 1.5 = 3.
-            this.wishFinishTxt.text = ((int)(System.Math.Ceiling(this.progressTime / 60f) * float.Parse(this.baseWish.speedup))).ToString();
+            this.wishFinishTxt.text = ((int)(System.Math.Ceiling(this.progressTime / 60f) * float.Parse(this.baseWish.speedup.ToString()))).ToString();
 
             // The status is refreshed only on the tick where the server time equals wishET
             // exactly.
