@@ -176,7 +176,7 @@ public class FarmWish : DataListController<object>
 			progressImg.fillAmount = 1 - float.Parse(progressTime.ToString()) / float.Parse(baseWish.time.ToString());
 			// Cost is whole minutes left, rounded up, times speedup, e.g. 61 s left at speedup 2
 			// costs 4.
-			wishFinishTxt.text = ((int)(Math.Ceiling (progressTime / float.Parse ("60")) * float.Parse (baseWish.speedup))).ToString ();
+			wishFinishTxt.text = ((int)(Math.Ceiling (progressTime / float.Parse ("60")) * float.Parse (baseWish.speedup.ToString()))).ToString ();
 
 			// Refreshes the panel only at the exact second the wish ends; this check needs
 			// curServerTime to land on wishET.

@@ -1,4 +1,5 @@
 using Common;
+using AssetBundles;
 using UnityEngine;
 using UnityEngine.UI;
 
