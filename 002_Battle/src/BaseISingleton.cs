@@ -42,6 +42,19 @@ public abstract class BaseISingleton<T> : MonoBehaviour where T : BaseISingleton
         return instance;
     }
 
+    /// <summary>
+    /// As CreateInstance(), and keeps the object across scene loads when dontDestroyOnLoad is set.
+    /// </summary>
+    public static T CreateInstance(bool dontDestroyOnLoad)
+    {
+        T t = CreateInstance();
+        if (dontDestroyOnLoad)
+        {
+            DontDestroyOnLoad(t.gameObject);
+        }
+        return t;
+    }
+
     protected virtual void Awake()
     {
         instance = this as T;

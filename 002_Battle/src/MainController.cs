@@ -734,7 +734,7 @@ public class MainController : MonoBehaviour
 	/// Does nothing when the panel is not currently found, so closing a panel that is already gone
 	/// is harmless.
 	/// </summary>
-	public static void CloseUIToView(string viewName, bool isAdd, bool queued = true, bool instant = false)
+	public static void CloseUIToView(string viewName, bool isAdd = true, bool queued = true, bool instant = false)
 	{
 		UIView panel = UIViewManager.FindPanel(viewName);
 		if (panel)

@@ -326,7 +326,7 @@ public class OpenFunc : MonoBehaviour, IPointerDownHandler
         return true;
     }
 
-    public static bool IsOpen(string _viewName, object vData)
+    public static bool IsOpen(string _viewName, object vData = null)
     {
         int tid = -1;
         Base_openFunc data = null;

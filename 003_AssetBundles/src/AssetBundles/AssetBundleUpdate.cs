@@ -72,6 +72,8 @@ namespace AssetBundles
 		protected bool isInResetInit = false;
 
 		public static NewVersionInofList versionInfoList = null;
+		/// <summary>Start of a server reply that announces a new version ("H*" then the address to open).</summary>
+		public const string optionCodeNewVersion = "H*";
 
 		protected AssetBundleUpdateState m_State;
 		protected bool isInDownloadUpdate;

@@ -172,7 +172,7 @@ public class WeakTip : MonoBehaviour
     /// Returns true only when a received, unstarted mission maps to an open-func row with a hint
     /// and that row yields step data. It also stores that row's typeID into weakID.
     /// </summary>
-    public static bool hasVOToMissionStep(User_mission mis, bool isClick = false)
+    public static bool hasVOToMissionStep(User_mission mis = null, bool isClick = false)
     {
         if (MainController.instance == null) {
             return false;
