@@ -148,9 +148,14 @@ public static class Func
         return NumAddUint((double)num, comm);
     }
 
-    public static string NumAddUintComm(this int num)
+    public static string NumAddUintComm(this int num, bool comm = true)
     {
-        return NumAddUint((double)num, true);
+        return NumAddUint((double)num, comm);
+    }
+
+    public static string NumAddUintComm(this long num, bool comm = true)
+    {
+        return NumAddUint((double)num, comm);
     }
 
     /// <summary>

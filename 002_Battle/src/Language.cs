@@ -27,6 +27,21 @@ public static class Language
     }
 
     /// <summary>
+    /// The text of a string key: the key read as a label (LanguageKit), with replace put in at
+    /// the first '#'.
+    /// </summary>
+    public static string Get(string key, string replace = null)
+    {
+        string text = LanguageKit.GetLabel(key);
+        int at = text == null || replace == null ? -1 : text.IndexOf('#');
+        if (at == -1)
+        {
+            return text;
+        }
+        return text.Substring(0, at) + replace + text.Substring(at + 1);
+    }
+
+    /// <summary>
     /// The text of id; each split char in it takes the next of replace, and where replace has
     /// none left, a line break. An id not in the table gives the id.
     /// </summary>

@@ -107,7 +107,7 @@ public class Teach : Graphic, IPointerUpHandler, IPointerDownHandler, ICanvasRay
     /// Called by game screens as the player acts. nextType is the action code; passing _currentStep
     /// jumps to that index and clears a pending end.
     /// </summary>
-    public static void StepNext(int nextType,int _currentStep = -1)
+    public static void StepNext(int nextType = -1,int _currentStep = -1)
     {
         if (instances)
         {
