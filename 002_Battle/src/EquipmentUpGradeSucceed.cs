@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
+using LitJson;
 
 /// <summary>
 /// One-key upgrade result popup. The master panel is shown only when the payload has "master_type".

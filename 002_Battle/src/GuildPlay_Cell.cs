@@ -71,7 +71,7 @@ public class GuildPlay_Cell : MonoBehaviour, IGuildPlay_Cell
 						}
 						else if (baseOpenFunc.beforState == 2)
 						{
-							Func.SetGrey(gameObject);
+							Func.SetGrey(gameObject, true);
 						}
 					}
 				}
