@@ -110,7 +110,7 @@ public class CardAnimManager : MonoBehaviour
         }
     }
 
-    public void playSound(string _name, bool isbgn)
+    public void playSound(string _name, bool isbgn = false)
     {
         AudioClip _clip = null;
         switch (_name)

@@ -389,7 +389,7 @@ public class Copy : UIViewController<object>
 		MainController.OpenUI("SelectMap", null, null, false, false);
 	}
 
-	public void setShowActiv(bool isShow)
+	public void setShowActiv(bool isShow = true)
 	{
 		if (this.map3D)
 		{

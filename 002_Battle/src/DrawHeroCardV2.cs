@@ -5,6 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using static DataPort;
 
 public class DrawHeroCardV2 : MonoBehaviour
 {

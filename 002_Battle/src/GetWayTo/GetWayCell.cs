@@ -280,7 +280,7 @@ namespace GetWayTo
         /// The first call only sets the size, and Start does the first reload. Later calls reload
         /// at once.
         /// </summary>
-        public void setData(List<GetWayToVo> _voList, bool _isActiv)
+        public void setData(List<GetWayToVo> _voList, bool _isActiv = false)
         {
             dataList = _voList;
             isActiv = _isActiv;
