@@ -104,7 +104,7 @@ public static class FightResult
                 ReFightCopy(true);
                 break;
             case ResultBtnState.ToCopy:
-                ToTown(ViewName.CopySelect);
+                ToTown(UIViewName.SELECTCOPY);
                 break;
             case ResultBtnState.ActiveCopy:
                 ToTown(UIViewName.COPYACTIV);
@@ -146,7 +146,7 @@ public static class FightResult
                 ToTown(UIViewName.COPYACTIV_DIG);
                 break;
             case ResultBtnState.Bay:
-                ToTown(ViewName.GulfTreasure);
+                ToTown(GetWayTo.ViewName.GulfTreasure);
                 break;
             case ResultBtnState.Monster:
                 ToTown(UIViewName.MONSTER_CARD);
