@@ -25,6 +25,20 @@ public static class StringExtensions
         return list.ToArray();
     }
 
+    /// <summary>
+    /// Splits on separator and converts each part to T.
+    /// </summary>
+    public static T[] ToArray<T>(this string str, char separator)
+    {
+        string[] parts = str.ToArray(separator);
+        T[] result = new T[parts.Length];
+        for (int i = 0; i < parts.Length; i++)
+        {
+            result[i] = (T)System.Convert.ChangeType(parts[i], typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+        }
+        return result;
+    }
+
     public static string ToString<T>(this IEnumerable<T> list, string separator)
     {
         StringBuilder sb = new StringBuilder();

@@ -77,4 +77,15 @@ public static class TransformExtensions
         }
         return name;
     }
+
+    /// <summary>
+    /// Destroys every child of the transform.
+    /// </summary>
+    public static void Clear(this Transform t)
+    {
+        for (int i = t.childCount - 1; i >= 0; i--)
+        {
+            Object.Destroy(t.GetChild(i).gameObject);
+        }
+    }
 }
