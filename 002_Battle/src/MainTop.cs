@@ -56,7 +56,7 @@ public class MainTop : MonoBehaviour
     /// slot.
     /// </summary>
     private static Dictionary<int, int> _MoneyTypeDic = new Dictionary<int, int>();
-    public void upDataUI(User user)
+    public void upDataUI(User user = null)
     {
         int lv = DataPort.user.data.lv;
 
@@ -300,7 +300,7 @@ public class MainTop : MonoBehaviour
     /// The first call for a key stores 1 on add but 0 on remove; later calls add or subtract one
     /// with a floor of zero, and the bar is refreshed.
     /// </summary>
-    public static void SetMoneyTypeDic(int key, bool isAdd)
+    public static void SetMoneyTypeDic(int key, bool isAdd = true)
     {
         if (!_MoneyTypeDic.ContainsKey(key))
         {
