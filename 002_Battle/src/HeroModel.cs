@@ -284,7 +284,7 @@ public class HeroModel : UIDataController<User_pet>
         // Clicks are dropped while no handler is set or while the loading screen is up.
         if (onClickModel != null) {
 			//如果加载界面还开着，不进行点击操作
-			if(Loader.instance!=null && Loader.instance.gameObject.activeInHierarchy && Loader.instance.gameObject.activeSelf)
+			if(LoaderController.instance!=null && LoaderController.instance.gameObject.activeInHierarchy && LoaderController.instance.gameObject.activeSelf)
 			{
 				return;
 

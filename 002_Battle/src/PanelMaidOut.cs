@@ -6,6 +6,7 @@ using LitJson;
 using SimpleSQL;
 using UnityEngine;
 using UnityEngine.UI;
+using Maid;
 
 /// <summary>
 /// Panel for trips. It shows the running trip and its countdown, the rival characters to refresh,
@@ -461,7 +462,7 @@ public class PanelMaidOut : MonoBehaviour
         // larger allowance is offered. If none exists, a plain message is shown.
         if (_vip.buyHeadOff == DataPort.user.data.buyHeadoff)
         {
-            List<Base_vip> vips = DataPort.vip.ListBase.FindAll(p => (p.lv > DataPort.user.data.vip));
+            List<Base_vip> vips = DataPort.vip.ListBase.FindAll(v => (v.lv > DataPort.user.data.vip));
             if (vips != null && vips.Count > 0)
             {
                 for (int i = 0; i < vips.Count; i++)

@@ -61,7 +61,7 @@ public class Panel_Menu : MonoBehaviour
 		}
 		// Views above Menu are closed before the chosen view opens with its data.
 		MainController.CloseUIToView("Menu");
-		MainController.OpenUI(viewname, data: data);
+		MainController.OpenUI(viewname, obj: data);
 	}
 
 	public void OnClickClose()

@@ -24,6 +24,14 @@ namespace Common
         }
 
         /// <summary>
+        /// Plays clip as a one-shot effect; the bus name is the group the caller files it under.
+        /// </summary>
+        public void PlayKeySound2D(AudioClip clip, string busName)
+        {
+            PlayKeySound2D(clip);
+        }
+
+        /// <summary>
         /// Plays clip as the looping music of the named playlist controller, in place of the last.
         /// </summary>
         public void StartPlaylist(string playlistController, AudioClip clip)

@@ -140,7 +140,7 @@ public class UpDatePower : MonoBehaviour
             // The tip is not shown while an NPC dialogue or feature-open tip is up.
             if (NpcTalkV2.isOpenIng || TipOpenFunc.instance != null)
                 return;
-            DataPort.tip.ViewPowerUp();
+            DataPort.tip.ViewPowerUp(null);
         }
     }
 
