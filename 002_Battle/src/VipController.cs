@@ -29,7 +29,7 @@ public class VipController : MonoBehaviour {
 	/// Loads the "VIP" view under par only if it is not already a child; otherwise just changes its
 	/// state. The last argument names the tab asset to show.
 	/// </summary>
-	public static void Open(Transform par, VIPType viptype, ViewState state = ViewState.Show, bool additional = false, bool queued = false) {
+	public static void Open(Transform par, VIPType viptype = VIPType.OrdinaryVip, ViewState state = ViewState.Show, bool additional = false, bool queued = false) {
         currentType = viptype;
         switch (currentType)
         {
