@@ -265,7 +265,7 @@ public class FightSoundManager : BaseISingleton<FightSoundManager>
     /// </summary>
     public static void PlayBgm(bool first = false)
     {
-        if (bgms == null || bgms.Count == 0) return;
+        if (FightSoundManager.bgms == null || FightSoundManager.bgms.Count == 0) return;
         string bgm = string.Empty;
         string[] bgms = GameInfo.fightSType.fightStartType.defalutBgm.ToArray(',',true,true);
 
