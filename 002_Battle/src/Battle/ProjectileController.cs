@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using com.ootii.Physics;
 using Battle.Enum;
 using UnityEngine;
+using Space = Battle.Enum.Space;
 
 namespace Battle
 {
@@ -138,8 +139,10 @@ namespace Battle
             {
                 Vector3 dir = next - pos;
                 float angle = Mathf.Atan2(dir.y, Mathf.Abs(dir.x)) * Mathf.Rad2Deg;
-                m_Transform.rotation = Quaternion.RotateTowards(m_Transform.rotation,
-                    Quaternion.Euler(0, 0, dir.x < 0 ? -angle : angle), pData.angleSpeed * dt);
+                float cur = m_Transform.eulerAngles.z;
+                float delta = Mathf.Repeat((dir.x < 0 ? -angle : angle) - cur + 180f, 360f) - 180f;
+                float z = cur + Mathf.Clamp(delta, -pData.angleSpeed * dt, pData.angleSpeed * dt);
+                m_Transform.rotation = Quaternion.Euler(0, 0, z);
             }
             moveDistance += Vector3.Distance(pos, next);
             if (!pData.overgoGround && next.y < AppearManager.POS_Y)
