@@ -86,7 +86,7 @@ public class PersonModel : MonoBehaviour
             pm.bodyUrl = url;
             pm.userPet = data;
             if (isWalk)
-                pm.InitWalk();
+                pm.InitWalk(isUI);
             pm.SetTopProShowHide(!isUI);
             if (data != null && data.IsRole())
                 pm.SetBodyDress(data.UserDresses);
@@ -98,7 +98,10 @@ public class PersonModel : MonoBehaviour
             complete(pm);
     }
 
-    void InitWalk()
+    /// <summary>
+    /// A walk model shown in a panel keeps its steering switched off.
+    /// </summary>
+    void InitWalk(bool isUI)
     {
         walkModels.Add(this);
         NavMeshAgent agent = gameObject.GetComponent<NavMeshAgent>();
@@ -109,6 +112,7 @@ public class PersonModel : MonoBehaviour
             navMove = gameObject.AddComponent<NavMove>();
         navMove.agent = agent;
         navMove.personModel = this;
+        navMove.enabled = !isUI;
     }
 
     static string PetUrl(User_pet data)
