@@ -12,6 +12,10 @@ public class GridDataListController<T> : UIViewController
     public RectTransform prefabCell;
 
     public float cellHeight = 100f;
+    /// <summary>
+    /// Width of one grid column; 0 keeps the prefab's width.
+    /// </summary>
+    public float columnWdith = 0f;
 
     protected override void Awake()
     {
@@ -26,6 +30,10 @@ public class GridDataListController<T> : UIViewController
                 cell = Instantiate(prefabCell);
                 cell.gameObject.SetActive(true);
                 OnNewCell(cell, i);
+            }
+            if (columnWdith > 0)
+            {
+                cell.sizeDelta = new Vector2(columnWdith, cell.sizeDelta.y);
             }
             OnUpdateCell(cell, i);
             return cell;
