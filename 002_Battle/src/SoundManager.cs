@@ -32,6 +32,19 @@ namespace Common
         }
 
         /// <summary>
+        /// Plays clip as a one-shot effect at volumePercentage and pitch, as MasterAudio's bus play
+        /// takes them; the follow transform, variation, delay and scheduling are not used here.
+        /// </summary>
+        public void PlayKeySound2D(AudioClip clip, string busName, Transform followTransform, string variationName, float volumePercentage, float? pitch, float delaySoundTime, double? timeToSchedulePlay, bool isChaining)
+        {
+            if (clip == null) return;
+            if (effectSource == null) effectSource = gameObject.AddComponent<AudioSource>();
+            effectSource.volume = volumePercentage;
+            effectSource.pitch = pitch ?? 1f;
+            PlayKeySound2D(clip);
+        }
+
+        /// <summary>
         /// Plays clip as the looping music of the named playlist controller, in place of the last.
         /// </summary>
         public void StartPlaylist(string playlistController, AudioClip clip)
@@ -40,6 +53,18 @@ namespace Common
             musicSource.clip = clip;
             musicSource.loop = true;
             if (clip != null) musicSource.Play();
+        }
+
+        /// <summary>
+        /// Plays clip as the music of the playlist controller: looping when loop, started now when
+        /// playNow.
+        /// </summary>
+        public void StartPlaylist(string playlistController, AudioClip clip, string playlistName, System.Action onPlaylistEnd, bool loop, bool playNow)
+        {
+            if (musicSource == null) musicSource = gameObject.AddComponent<AudioSource>();
+            musicSource.clip = clip;
+            musicSource.loop = loop;
+            if (clip != null && playNow) musicSource.Play();
         }
     }
 }
