@@ -1,7 +1,7 @@
 /// <summary>
-/// 任务类型
+/// 任务类型: the values of Base_mission.isMain (0 daily, 1 main).
 /// </summary>
-public enum MissionType
+public static class MissionType
 {
-    MT_DAILY,
+    public const int MT_DAILY = 0;
 }
