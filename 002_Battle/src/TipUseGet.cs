@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections;
+using LitJson;
 
 public class TipUseGet : MonoBehaviour
 {
@@ -141,7 +142,7 @@ public class TipUseGet : MonoBehaviour
 			return;
 		}
 		User_item user_item = objData as User_item;
-		Hashtable table = user_item.BaseItem.propertyData;
+		Hashtable table = new Hashtable(user_item.BaseItem.propertyData);
 		if (table.Contains("open"))
 		{
 			DataPort.item.UseItemOneKey (user_item.id,delegate() {
@@ -167,7 +168,7 @@ public class TipUseGet : MonoBehaviour
 			return;
 		}
 		User_item user_item = objData as User_item;
-		Hashtable table = user_item.BaseItem.propertyData;
+		Hashtable table = new Hashtable(user_item.BaseItem.propertyData);
 		if (table.Contains("open"))
 		{
 			DataPort.item.UseItemOneBox (user_item.id, delegate() {
