@@ -1,7 +1,7 @@
 /// <summary>
-/// 被动技能类型
+/// 被动技能类型: values of a passive skill's "pskillType" property.
 /// </summary>
-public enum PassiveSkillType
+public static class PassiveSkillType
 {
-    PROPERTY_UP_ADD = 1,
+    public const int PROPERTY_UP_ADD = 1;
 }
