@@ -135,7 +135,7 @@ public class EquipPort
         return list;
     }
 
-    public User_equip GetMostPowerfulEquip(int career, int type, bool includeEquiped)
+    public User_equip GetMostPowerfulEquip(int career, int type, bool includeEquiped = true)
     {
         List<User_equip> list = GetUserEqlipListOrderByFightPower(career, type, includeEquiped);
         if (list.Count > 0)

@@ -1,17 +1,17 @@
 namespace TowerUI
 {
     /// <summary>
-    /// A mount in the tower team picker: positionTower is 1 while it goes with the team, else 0.
+    /// A mount in the tower team picker: positionTower is true while it goes with the team.
     /// </summary>
     public class TowerRideVO
     {
         public User_ride pvo;
-        public int positionTower;
+        public bool positionTower;
 
         public TowerRideVO(User_ride _pvo)
         {
             pvo = _pvo;
-            positionTower = _pvo.equipTower ? 1 : 0;
+            positionTower = _pvo.equipTower;
         }
     }
 }
