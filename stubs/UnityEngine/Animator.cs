@@ -26,6 +26,9 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 		public AnimatorUpdateMode updateMode { get; set; }
 		public bool applyRootMotion { get; set; }
+		// There are no clips, so root motion moves nothing.
+		public Vector3 deltaPosition { get { return Vector3.zero; } }
+		public Quaternion deltaRotation { get { return Quaternion.identity; } }
 
 		public RuntimeAnimatorController runtimeAnimatorController
 		{

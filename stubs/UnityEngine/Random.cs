@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public static class Random
+	public sealed class Random
 	{
 		static System.Random rng = new System.Random();
 
