@@ -509,7 +509,7 @@ public class Port_monsterCard
     /// Returns [role bonus, card bonus]. The player result is cached in selfPro until LoadUserCopy
     /// clears it, and later calls with IsPlayer ignore _listCopy.
     /// </summary>
-    public Property[] PropertyMonster(List<User_monster_copy> _listCopy, bool IsPlayer)
+    public Property[] PropertyMonster(List<User_monster_copy> _listCopy, bool IsPlayer = false)
     {
         if (selfPro != null && IsPlayer)
         {

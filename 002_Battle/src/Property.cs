@@ -53,7 +53,7 @@ public class Property  {
 	/// zero. The flag is not stored in _isUpRate here, so operator * treats this instance as a
 	/// plain factor.
 	/// </summary>
-	public Property(Base_pet bPet,bool isUpRate)
+	public Property(Base_pet bPet,bool isUpRate = false)
 	{
 		if(isUpRate)
 		{
@@ -865,7 +865,7 @@ public class Property  {
 	/// <summary>
 	/// Output order follows the dictionary's enumeration, not a defined stat order.
 	/// </summary>
-	public string Print(bool print)
+	public string Print(bool print = false)
 	{
 		Dictionary<PropertyField,string>  pMap= ToFieldDictionary();
 		string info = string.Empty;
