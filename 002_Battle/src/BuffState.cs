@@ -1,8 +1,8 @@
 /// <summary>
-/// Buff 状态
+/// Buff 状态（Base_skill_buff.state 的取值；-1 为无）
 /// </summary>
-public enum BuffState
+public static class BuffState
 {
-    None,
-    Called,
+    public const int None = -1;
+    public const int Called = 1;
 }

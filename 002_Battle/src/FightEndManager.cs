@@ -453,7 +453,7 @@ public class FightEndManager : BaseISingleton<FightEndManager>
                     break;
                 case FightResultWinType.BossWorldHelp:
                     FightEndBossWorldHelpVo bossWorldHelpVo = new FightEndBossWorldHelpVo();
-                    bossWorldHelpVo.curPoint = FightTypeBoss.I.point;
+                    bossWorldHelpVo.curPoint = FightTypeBoss.I.point.ToString();
                     if (((IDictionary)data).Contains("addWards"))
                     {
                         bossWorldHelpVo.awards = data["addWards"].ToString();

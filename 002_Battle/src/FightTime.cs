@@ -52,7 +52,7 @@ public class FightTime : MonoBehaviour
             //时间
             if (FightTeachManager.isTeach)
             {
-                txtTime.text = Func.dateFormat("xx:xx", FightPause.runTime, false, false);
+                txtTime.text = Func.dateFormat("xx:xx", (int)FightPause.runTime, false, false);
             }
             else
             {
@@ -60,7 +60,7 @@ public class FightTime : MonoBehaviour
                 // showing a negative remaining time.
                 if (FightPause.runTime <= gameTime)
                 {
-                    txtTime.text = Func.dateFormat("xx:xx", gameTime - FightPause.runTime, false, false);
+                    txtTime.text = Func.dateFormat("xx:xx", (int)(gameTime - FightPause.runTime), false, false);
                 }
 
                 // Starts the countdown animation, frozen since Init set its speed to 0, once 30

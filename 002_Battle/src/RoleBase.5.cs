@@ -39,7 +39,7 @@ public partial class RoleBase : Battle.BattleStageObject, Battle.IOnTriggerTest,
             if (stateTest.CurrentData[i].doShake)
             {
                 ShakeEvent(stateTest.CurrentData[i].shakeType,
-                           stateTest.CurrentData[i].shakeDensity);
+                           stateTest.CurrentData[i].shakeDensity, stateTest.CurrentData[i].shakeTime);
             }
         }
 

@@ -264,7 +264,22 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
   public bool hasAppear;
   public bool afterAppearBefore;
   public bool isZoomBoss;
+  public bool IsShake;
+  protected bool _isParted;
   #endregion
+
+  /// <summary>
+  /// 刚体重力：基础重力 * 技能重力系数 * 被吸附时的重力系数
+  /// </summary>
+  protected float gravityScale
+  {
+    get { return m_rig_gravityScale * skillGravityScale * pullInGravityScale; }
+  }
+
+  /// <summary>
+  /// 进入下一波前是否必须被击杀
+  /// </summary>
+  public virtual bool needKillForNextWave { get { return true; } }
 
   #region real
   public virtual bool realInvincible

@@ -310,7 +310,7 @@ namespace Battle.Buff
             }
 
             // A real steel body refuses every buff that is not flagged isSteel.
-            if (roleBase.realSteelBody && !data.BaseSkillBuff.isSteel)
+            if (roleBase.realSteelBody && data.BaseSkillBuff.isSteel == 0)
             {
                 return null;
             }
