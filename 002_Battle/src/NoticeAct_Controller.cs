@@ -152,7 +152,7 @@ public class NoticeAct_Controller : MonoBehaviour {
         if (isFirst == 1)
         {
             isFirst = 0;
-            if (DataPort.sign.HasSignBuyServerOrDay())
+            if (DataPort.sign.HasSignBuyServerOrDay(0))
             {
                 MainController.OpenUI("Activity", null,3);
             }
@@ -199,7 +199,7 @@ public class NoticeAct_Controller : MonoBehaviour {
         if (isFirst == 1)
         {
             isFirst = 0;
-            if (DataPort.sign.HasSignBuyServerOrDay())
+            if (DataPort.sign.HasSignBuyServerOrDay(0))
             {
                 MainController.OpenUI("Activity", null, 3);
             }
