@@ -21,7 +21,7 @@ public static class Func
     /// Greys (or ungreys) the Images of obj, and of its children when isChildren; isButton also
     /// turns its Buttons off while grey.
     /// </summary>
-    public static void SetGrey(GameObject obj, bool isGrey, bool isChildren = true, bool isButton = false)
+    public static void SetGrey(GameObject obj, bool isGrey = true, bool isChildren = true, bool isButton = false)
     {
         if (obj == null) return;
         Image[] images = isChildren ? obj.GetComponentsInChildren<Image>(true) : obj.GetComponents<Image>();
