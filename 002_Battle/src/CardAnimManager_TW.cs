@@ -192,7 +192,7 @@ public class CardAnimManager_TW : MonoBehaviour
 				WeakTip.onClickBtnNext(null, "ChouCardScene" + list2[list2.Count - 1]);
 			}
 		}
-		AppLoad.LoadAsset(list.ToArray(), cacheKey, delegate
+		AppLoad.LoadAsset(list.ToArray(), cacheKey, delegate()
 		{
 			closeSceneBG();
 			// An existing instance may reuse its effect through chouAgain; only when that returns
@@ -214,7 +214,7 @@ public class CardAnimManager_TW : MonoBehaviour
 		AppLoad.LoadAsset(new List<string>
 		{
 			"town/ui"
-		}.ToArray(), cacheKey, delegate
+		}.ToArray(), cacheKey, delegate()
 		{
 			closeSceneBG();
 			if ((bool)instance && instance.cardAnimEquip.chouAgain(_list, _againFunc))

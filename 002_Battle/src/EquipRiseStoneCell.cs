@@ -51,7 +51,7 @@ public class EquipRiseStoneCell : UIViewController<EquipRiseStoneCellVo>
 		if (head == "i")
 		{
 			int id = Convert.ToInt32(id2);
-			var ui = DataPort.item.GetAllUserByType(5).Find((User_item d) =>
+			var ui = DataPort.item.GetAllUserByType(new[] { 5 }).Find((User_item d) =>
 			{
 				return d.iid == id;
 			});

@@ -77,7 +77,7 @@ public class EquipsSelectController : GridDataListController<EquipMaterialCellVo
 		this.curEquipType = curEquipType;
 		/// 更新排序(先全部排序)
 		DataList.Clear();
-		List<User_equip> ues = DataPort.equip.GetUserEquipList();
+		List<User_equip> ues = DataPort.equip.GetUserEquipList(0);
 		List<User_item> uis = DataPort.item.GetAllEquipBalls(); // 装备碎片
 		List<int>       eTyps = new List<int>(GameConfig.SORT_EQUIPS);
 

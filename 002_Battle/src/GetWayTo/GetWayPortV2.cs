@@ -1,3 +1,4 @@
+using LitJson;
 using System;
 using System.Collections.Generic;
 
