@@ -4,5 +4,6 @@
 public enum FightRoleType
 {
     Role,
+    enemy,
     Trap,
 }

@@ -277,6 +277,19 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
   }
 
   /// <summary>
+  /// 未给出的轴不清零
+  /// </summary>
+  public void AddForce(Force force, bool resetPreviousX)
+  {
+    AddForce(force, resetPreviousX, false, false);
+  }
+
+  public void ApplyForce(Force force, bool resetPreviousX, bool resetPreviousY)
+  {
+    ApplyForce(force, resetPreviousX, resetPreviousY, false);
+  }
+
+  /// <summary>
   /// 进入下一波前是否必须被击杀
   /// </summary>
   public virtual bool needKillForNextWave { get { return true; } }
