@@ -290,6 +290,14 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
   }
 
   /// <summary>
+  /// 技能状态名
+  /// </summary>
+  protected static class skillType
+  {
+    public const string Skill1 = "Skill1";
+  }
+
+  /// <summary>
   /// 进入下一波前是否必须被击杀
   /// </summary>
   public virtual bool needKillForNextWave { get { return true; } }
@@ -592,6 +600,29 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
     BaseISingleton<InGameSoundManager>.I.PlaySound3DAtVector3(hitEffect.hitSoundKey, m_transform.position);
   }
 
+  /// <summary>
+  /// 受击后添加的buff：hit.buffId 是攻击技能 UserSkillBuffs 的下标；isCertain 时不按几率判定
+  /// </summary>
+  protected void BuffHandle(Hit hit, BattleStageObject from, bool isCertain)
+  {
+    if (!string.IsNullOrEmpty(hit.buffId))
+    {
+      string[] values = hit.buffId.ToArray(',');
+      for (int i = 0, max = values.Length; i < max; i++)
+      {
+        SkillData somesSkill = from.Data.GetSkill(int.Parse(hit.id));
+        if (somesSkill != null && int.Parse(values[i]) <= somesSkill.us.UserSkillBuffs.Count - 1)
+        {
+          User_skill_buff somesAdditionalBuff = somesSkill.us.UserSkillBuffs[int.Parse(values[i])];
+          if (isCertain || UnityEngine.Random.value < somesAdditionalBuff.BaseSkillBuff.ratio)
+          {
+            m_buffController.AddBuff(Data.eid, from, somesAdditionalBuff, null, null);
+          }
+        }
+      }
+    }
+  }
+
   public override GetHitResult GetHit(UnityEngine.Object fromAttack, object data, Vector3 position, Quaternion rotation)
   {
     GetHitResult getHitResult = new GetHitResult();
@@ -611,23 +642,7 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
     }
     BattleStageObject from = (BattleStageObject)fromAttack;
 
-    //受击后添加的buff
-    if (!string.IsNullOrEmpty(hit.buffId))
-    {
-      string[] values = hit.buffId.ToArray(',');
-      for (int i = 0, max = values.Length; i < max; i++)
-      {
-        SkillData somesSkill = from.Data.GetSkill(int.Parse(hit.id));
-        if (somesSkill != null && int.Parse(values[i]) <= somesSkill.us.UserSkillBuffs.Count - 1)
-        {
-          User_skill_buff somesAdditionalBuff = somesSkill.us.UserSkillBuffs[int.Parse(values[i])];
-          if (UnityEngine.Random.value < somesAdditionalBuff.BaseSkillBuff.ratio)
-          {
-            m_buffController.AddBuff(Data.eid, from, somesAdditionalBuff, null, null);
-          }
-        }
-      }
-    }
+    BuffHandle(hit, from, false);
 
     HurtVo hurtVo = GetHurt(from.Data, from.m_buffController, hit);
     if (hurtVo == null || hurtVo.miss)
