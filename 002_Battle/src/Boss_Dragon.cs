@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Battle;
 using UnityEngine;
 
-public class Boss_Dragon : Enmey
+public partial class Boss_Dragon : Enmey
 {
     /// <summary>
     /// Chance, from 0 to 1, that a hit during a matching skill state queues the Defy reaction.
