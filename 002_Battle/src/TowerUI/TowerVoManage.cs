@@ -108,7 +108,7 @@ namespace TowerUI
 
         public TowerRideVO GetRideFormat()
         {
-            return listRide.Find(r => r.positionTower > 0);
+            return listRide.Find(r => r.positionTower);
         }
 
         public TowerRideVO GetRideBaseID(int baseId)
@@ -125,17 +125,17 @@ namespace TowerUI
             {
                 return;
             }
-            if (vo.positionTower > 0)
+            if (vo.positionTower)
             {
-                vo.positionTower = 0;
+                vo.positionTower = false;
             }
             else
             {
                 for (int i = 0; i < listRide.Count; i++)
                 {
-                    listRide[i].positionTower = 0;
+                    listRide[i].positionTower = false;
                 }
-                vo.positionTower = 1;
+                vo.positionTower = true;
             }
             if (onRideValueChanged != null) onRideValueChanged(vo);
         }
