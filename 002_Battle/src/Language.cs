@@ -26,6 +26,11 @@ public static class Language
         return Get(id, new string[] { replace });
     }
 
+    public static string Get(int id, string replace, string replace2)
+    {
+        return Get(id, new string[] { replace, replace2 });
+    }
+
     /// <summary>
     /// The text of a string key: the key read as a label (LanguageKit), with replace put in at
     /// the first '#'.

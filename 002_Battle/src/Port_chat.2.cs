@@ -125,13 +125,13 @@ public class Port_chat : IPort
         switch (chatJumpType)
         {
             case SocialFlowerJumpType.SOCIALNOTICE:
-                MainController.OpenUI("Social", arg: SocialJumpType.NOTICE);
+                MainController.OpenUI("Social", obj: SocialJumpType.NOTICE);
                 break;
             case SocialFlowerJumpType.SOCIALFLOWERONE:
-                MainController.OpenUI("Social", arg: SocialJumpType.FLOWERRECOEDONE);
+                MainController.OpenUI("Social", obj: SocialJumpType.FLOWERRECOEDONE);
                 break;
             case SocialFlowerJumpType.SOCIALFLOWERTWO:
-                MainController.OpenUI("Social", arg: SocialJumpType.FLOWERRECOEDTWO);
+                MainController.OpenUI("Social", obj: SocialJumpType.FLOWERRECOEDTWO);
                 break;
             default:
                 break;
@@ -449,7 +449,7 @@ public class Port_chat : IPort
             {
                 // When the panel is not open yet, the close hook can be attached only after it has
                 // loaded, in the cb callback.
-                MainController.OpenUI("Chat", null, arg: ChatJumpType.PRIVATE, open_refresh : false, set_zero : false, cb : (GameObject o) =>
+                MainController.OpenUI("Chat", null, obj: ChatJumpType.PRIVATE, callBack : (GameObject o) =>
                 {
                     UIView _viewa = o.GetComponent<UIView>();
                     _viewa.stateTransform[1].callAfterEnterState.AddListener(() =>
