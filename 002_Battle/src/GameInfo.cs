@@ -34,6 +34,14 @@ public static class GameInfo
     {
         public RoleBase role;
         public FightRoleVo data;
+
+        /// <summary>
+        /// 援助角色所在位置
+        /// </summary>
+        public Vector3 pos
+        {
+            get { return role != null ? role.transform.position : Vector3.zero; }
+        }
     }
 
     #region 战斗类型
