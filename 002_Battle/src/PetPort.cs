@@ -424,6 +424,18 @@ public class PetPort
         return GetMainRoleByList(GetAllUserPet());
     }
 
+    /// <summary>The user's pet of that pet id (the main role's, by User.role_tid).</summary>
+    public User_pet GetUserPetNoContainTid(int pid)
+    {
+        return GetUserPetPID(pid);
+    }
+
+    /// <summary>Whether the pet still shows a title: the player wears a special title.</summary>
+    public bool IsPetHaveTitle(User_pet up)
+    {
+        return up == null || DataPort.title.isEquipUserSpecialEquipTitle();
+    }
+
 
     public User_pet GetMainRoleByList(List<User_pet> listpet)
     {

@@ -171,6 +171,13 @@ public class User {
             _tid = value;
         }
     }
+    /// <summary>The pet id of the player's main role.</summary>
+    public int role_tid {
+        get {
+            User_pet main = DataPort.pet.GetRoleMain();
+            return main == null ? 0 : main.pid;
+        }
+    }
     bool _getFirst;
     public bool getFirst {
         get {

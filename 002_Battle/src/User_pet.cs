@@ -531,6 +531,13 @@ public class User_pet
         }
         set { titleProperty = value; }
     }
+
+    /// <summary>The title shown on this pet: the cached title property, rebuilt when cleared.</summary>
+    public Property userTitle
+    {
+        get { return TitleProperty; }
+        set { TitleProperty = value; }
+    }
 	
     private Property godProperty;
     public Property GodProperty{
