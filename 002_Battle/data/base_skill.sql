@@ -17,6 +17,8 @@ CREATE TABLE base_skill (
   "anger" INTEGER,
   "hitRecover" REAL,
   "distanceAtk" REAL,
+  "distance" REAL DEFAULT 0,
+  "toDistance" INTEGER DEFAULT 0,
   "buffIds" TEXT
 );
 INSERT INTO base_skill ("id", "name", "info", "urlPic", "type", "sort", "state", "roleType", "priority", "property", "property2", "atk", "atkUp", "atk2", "cd", "anger", "hitRecover", "distanceAtk", "buffIds") VALUES (100, 'Attack', 'Attack', 'skill_100', 1, 0, 'attack1', 0, 0, '', '', 1.0, 0.1, 0, 0, 10, 20, 1.5, '');

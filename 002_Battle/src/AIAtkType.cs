@@ -21,4 +21,5 @@ public enum AIAtkType
     BoarForward,
     AtkBuilding,
     ATTACK,
+    Wudi,
 }

@@ -1,7 +1,7 @@
 /// <summary>
-/// AI 类型
+/// AI 类型: older name for the AI attack types (RoleBase.AI is an AIAtkType)
 /// </summary>
-public enum AIType
+public static class AIType
 {
-    None,
+    public const AIAtkType None = AIAtkType.None;
 }

@@ -25,5 +25,7 @@ public class Base_skill : styleCell
 	public int anger{get;set;}
 	public float hitRecover{get;set;}
 	public float distanceAtk{get;set;}
+	public float distance{get;set;}
+	public int toDistance{get;set;}
 	public string buffIds{get;set;}
 }

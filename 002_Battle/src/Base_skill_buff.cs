@@ -12,6 +12,7 @@ public class Base_skill_buff
 	public int state{get;set;}
 	public int roleType{get;set;}
 	public string data{get;set;}
+	public string param{get;set;}
 	public float ratio{get;set;}
 	public float time{get;set;}
 	public int isSteel{get;set;}

@@ -9,10 +9,14 @@ public class CustomSMB : StateMachineBehaviour
     public string stateName;
     /// <summary>技能 id，未填时按 stateName 从拥有者数据取</summary>
     public string id;
+    public string Id { get { return id; } }
 
     protected GameObject owner;
     protected bool doUpdate;
     protected bool isInitData;
+    /// <summary>最近一次进入/更新时的状态信息与动画机</summary>
+    protected AnimatorStateInfo stateInfo;
+    protected Animator animator;
     private int loop;
 
     public void Init(GameObject go)
@@ -35,6 +39,8 @@ public class CustomSMB : StateMachineBehaviour
 
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        this.animator = animator;
+        this.stateInfo = stateInfo;
         if (owner == null)
             owner = animator.gameObject;
         loop = 0;
@@ -45,6 +51,8 @@ public class CustomSMB : StateMachineBehaviour
 
     public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        this.animator = animator;
+        this.stateInfo = stateInfo;
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)

@@ -12,4 +12,8 @@ public class FightEndBossGuildVo : FightEndCommonVo {
     /// 当前排名
     /// </summary>
     public int curRank = -1;
+    /// <summary>
+    /// 是否被踢出公会
+    /// </summary>
+    public bool kickout;
 }

@@ -495,6 +495,26 @@ public static class GameInfo
     }
 
     /// <summary>
+    /// 阵容排序：近战职业（career 1）站前，远程在后；同职业保持原有顺序
+    /// </summary>
+    public static void SortRoleFormation(List<FormationOBJ> list)
+    {
+        SortRoleFormation(list, o => o.userPet);
+    }
+
+    public static void SortRoleFormation(List<TowerUI.TowerPetVO> list)
+    {
+        SortRoleFormation(list, o => o.pvo);
+    }
+
+    static void SortRoleFormation<T>(List<T> list, Func<T, User_pet> pet)
+    {
+        List<T> sorted = System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(list, o => pet(o).BasePet.career));
+        list.Clear();
+        list.AddRange(sorted);
+    }
+
+    /// <summary>
     /// 召唤类技能：召唤物的资源跟着开战一起加载
     /// </summary>
     public static void CheckCallBuff(User_skill skill)

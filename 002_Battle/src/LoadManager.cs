@@ -153,6 +153,14 @@ public class LoadManager : MonoBehaviour
     }
 
     /// <summary>
+    /// The asset from a loaded bundle as a plain Object (a prefab comes as its GameObject).
+    /// </summary>
+    public static UnityEngine.Object GetBundleAsset(string assetBundleName, string assetName)
+    {
+        return GetBundleAsset<UnityEngine.Object>(assetBundleName, assetName);
+    }
+
+    /// <summary>
     /// The asset from a loaded bundle, or null when the bundle is not loaded or lacks it.
     /// </summary>
     public static T GetBundleAsset<T>(string assetBundleName, string assetName) where T : UnityEngine.Object
