@@ -24,6 +24,35 @@ namespace UniRx
 
 	public static class ObservableExtensions
 	{
+		/// <summary>Emits the selected value at the first frame and then each frame it has changed.</summary>
+		public static IObservable<TProperty> ObserveEveryValueChanged<TSource, TProperty>(this TSource source, Func<TSource, TProperty> selector)
+		{
+			return new ValueChangedObservable<TSource, TProperty>(source, selector);
+		}
+
+		class ValueChangedObservable<TSource, TProperty> : IObservable<TProperty>
+		{
+			readonly TSource source;
+			readonly Func<TSource, TProperty> selector;
+			public ValueChangedObservable(TSource source, Func<TSource, TProperty> selector) { this.source = source; this.selector = selector; }
+
+			public IDisposable Subscribe(IObserver<TProperty> observer)
+			{
+				bool first = true;
+				TProperty last = default(TProperty);
+				return Observable.EveryUpdate().Subscribe(frame =>
+				{
+					TProperty value = selector(source);
+					if (first || !EqualityComparer<TProperty>.Default.Equals(value, last))
+					{
+						first = false;
+						last = value;
+						observer.OnNext(value);
+					}
+				});
+			}
+		}
+
 		public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext)
 		{
 			return source.Subscribe(new ActionObserver<T>(onNext));

@@ -67,6 +67,8 @@ namespace UnityEngine
 			return 1f;
 		}
 
+		/// <summary>There are no clips: every named state exists.</summary>
+		public bool HasState(int layerIndex, int stateID) { return true; }
 		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
 		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
 		public void Play(string stateName, int layer, float normalizedTime)

@@ -73,6 +73,11 @@ namespace UnityEngine
 			return m_Properties.TryGetValue(propertyName, out v) && v is Color ? (Color)v : Color.white;
 		}
 
+		public void SetFloat(string propertyName, float value)
+		{
+			m_Properties[propertyName] = value;
+		}
+
 		public void SetColor(string propertyName, Color color)
 		{
 			m_Properties[propertyName] = color;

@@ -4,6 +4,7 @@ namespace UnityEngine
 	public sealed class ParticleSystem : Component
 	{
 		public float duration { get; set; } = 5f;
+		public float playbackSpeed { get; set; } = 1f;
 		public bool loop { get; set; } = true;
 		public bool playOnAwake { get; set; } = true;
 		public float startDelay { get; set; }
