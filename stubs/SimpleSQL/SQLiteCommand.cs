@@ -117,7 +117,8 @@ namespace SimpleSQL
 		static Action<object, IntPtr, int> Setter(Type type, string column)
 		{
 			const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase;
-			var prop = type.GetProperty(column, flags);
+			// the column's own spelling first: a row class may also carry a property differing only in case
+			var prop = type.GetProperty(column, BindingFlags.Public | BindingFlags.Instance) ?? type.GetProperty(column, flags);
 			if (prop != null && prop.CanWrite)
 			{
 				var t = prop.PropertyType;

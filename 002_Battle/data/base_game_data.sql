@@ -1,0 +1,25 @@
+CREATE TABLE base_game_data (
+  "id" INTEGER PRIMARY KEY,
+  "name" TEXT,
+  "keyValue" TEXT,
+  "data" TEXT,
+  "dataFormat" TEXT,
+  "info" TEXT
+);
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (1, 'skillLvData', '', '1,1', 'int,int', 'skill level of enemies (roleType 0) and of others');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (2, 'ratioSkillBuffDuration', '', '1,0', 'float,float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (3, 'skillBuffAtLeastTime', '', '1', 'float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (4, 'ratioSkillCD', '', '0.02,0.5', 'float,float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (5, 'ratioSkillFightPower', '', '1', 'float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (6, 'ratioSkillFightPowerHero', '', '1', 'float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (7, 'ratioFightPowerSkill', '', '1,1', 'float,float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (8, 'ratioFightPowerProperty', '', '0.1,1,0.5,0.5', 'float,float,float,float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (9, 'ratioAtkFight', '', '1', 'float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (10, 'ratio2AtkFight', '', '1', 'float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (11, 'ratioPetBaseProperty', '', '0.1', 'float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (12, 'ratioSkillLvProperty', '', '0.1,0.1', 'float,float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (13, 'ratioAtk2', '', '0.1,0.1', 'float,float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (14, 'ratioUserSkillBuffStart', '', '0.3,0.1', 'float,float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (15, 'ratioEquip', '', '0.1', 'float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (16, 'ratioHPPer', '', '1', 'float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (17, 'ratioRideProperty', '', '1', 'float', '');
