@@ -261,6 +261,13 @@ public static class GameInfo
         }
         listESafety = new List<FightRoleVo>(_totWaveEmeny);
 
+        // 加载界面：战斗场景的初始化按它的进度走
+        LoadManager.SetLoadUISetActive(true);
+        InGameManager.loadProgressUI = LoadManager.Instance.LoadSceneUI;
+        InGameManager.loadProgressUI.Begin();
+        InGameManager.loadProgressUI.StartProgress();
+        InGameManager.loadProgressInfo = InGameManager.loadProgressUI.AddHandle(LoadingProgressInfo.ProgressType.Customized);
+
         SceneManager.LoadScene(BATTLE_SCENE);
     }
 

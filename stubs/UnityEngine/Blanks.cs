@@ -22,6 +22,8 @@ namespace UnityEngine
 					foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 					{
 						if (!Engine.IsSerialized(f) || f.Name.IndexOf('<') >= 0 || f.GetValue(mb) != null) continue;
+						// a field hidden from the Inspector was never set in a scene or prefab: it stays null
+						if (f.IsDefined(typeof(HideInInspector), false) && typeof(Component).IsAssignableFrom(f.FieldType)) continue;
 						object v = Make(f.FieldType, f.Name, mb.transform, 0);
 						if (v != null) f.SetValue(mb, v);
 					}

@@ -1,0 +1,12 @@
+CREATE TABLE base_grow (
+  "id" INTEGER PRIMARY KEY,
+  "grow" INTEGER,
+  "star" INTEGER,
+  "phase" INTEGER,
+  "lvLimit" INTEGER,
+  "material" TEXT,
+  "growUp" REAL,
+  "phaseUp" REAL
+);
+INSERT INTO base_grow ("id", "grow", "star", "phase", "lvLimit", "material", "growUp", "phaseUp") VALUES (1, 1, 1, 1, 20, '', 1, 1);
+INSERT INTO base_grow ("id", "grow", "star", "phase", "lvLimit", "material", "growUp", "phaseUp") VALUES (2, 2, 1, 1, 30, '', 1.1, 1);

@@ -1,0 +1,4 @@
+CREATE TABLE base_ride_group (
+  "id" INTEGER PRIMARY KEY,
+  "sort" INTEGER
+);
