@@ -186,6 +186,7 @@ public static class GameInfo
     public static void LoadBattleScene(FightStartTypeVo vo)
     {
         Clean();
+        FightChangeManage.Init();
         fightSType = new FightStartType();
         fightSType.Init(vo);
         isLoadFight = true;
@@ -295,6 +296,7 @@ public static class GameInfo
             FightTypeBoss.I.Destroy();
         fightSType.fightStartType.Destroy();
         FightPause.Clean();
+        FightChangeManage.Destroy();
         Time.timeScale = 1;
         Clean();
         isLoadFight = false;

@@ -65,16 +65,22 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
   public RoleAnimatorContrl animatorController;
   public DefaultHitParticle defaultHitParticle;
   public Collider2D _collider;
+  [HideInInspector]
   public CameraManager cameraManager;
+  [HideInInspector]
   public FightEntrance fight;
   protected AIManager aiManager;
   public FindAtkArm findAtkArm { get; set; }
+  [HideInInspector]
   public LeadManager leader;
+  [HideInInspector]
   public BloodTrack bloodTrack;
+  [HideInInspector]
   public BuffUIController buffUIController;
   public Spine.Unity.SkeletonAnimator _skeletonAn;
   public BodyPart body;
   public LayerItem layerItem;
+  [HideInInspector]
   public RoleBaseOnAnimatorMove roleBaseOnAnimatorMove;
   public CheckRoleAnimation checkRoleAnimation;
   public OriginalInfo originalInfo;

@@ -26,6 +26,8 @@ namespace Servers
         public static readonly string[] List0 = { "loadmanager/resources", "db", "shadervariant", "language" };
         public static readonly string[] List1 = { "town/ui", "town/scene", "town/sceneref" };
         public static readonly string[] List2 = { "fight/ui", "fight/eff", "fight/role" };
+        // bundles of scenes: loading one of their scenes makes the objects the start's scene table names
+        public static readonly string[] SceneBundles = { "fight/scene" };
 
         public static string DefaultPrefabTable
         {
@@ -43,7 +45,7 @@ namespace Servers
 
             JsonData table = JsonMapper.ToObject(File.ReadAllText(prefabTable));
             var contents = new SortedDictionary<string, Dictionary<string, byte[]>>(StringComparer.Ordinal);
-            foreach (string name in List0.Concat(List1).Concat(List2))
+            foreach (string name in List0.Concat(List1).Concat(List2).Concat(SceneBundles))
                 contents[name] = new Dictionary<string, byte[]>();
             foreach (string bundle in table.Keys)
             {

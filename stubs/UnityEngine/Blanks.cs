@@ -10,6 +10,7 @@ namespace UnityEngine
 	internal static class Blanks
 	{
 		static readonly List<MonoBehaviour> s_Filling = new List<MonoBehaviour>();
+		const int SpriteCount = 8;
 
 		internal static void Fill(MonoBehaviour mb)
 		{
@@ -37,6 +38,13 @@ namespace UnityEngine
 		static object Make(Type ft, string name, Transform parent, int depth)
 		{
 			if (ft == typeof(string)) return "";
+			// a list of sprites (by state, quality, ...) gets a few blank ones, which code picks by index
+			if (ft == typeof(Sprite[]))
+			{
+				Sprite[] sprites = new Sprite[SpriteCount];
+				for (int i = 0; i < sprites.Length; i++) sprites[i] = (Sprite)Part(typeof(Sprite), name + i, parent);
+				return sprites;
+			}
 			if (ft.IsArray)
 				return ft.GetArrayRank() == 1 ? Array.CreateInstance(ft.GetElementType(), 0) : null;
 			if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))

@@ -27,15 +27,17 @@ namespace UnityEngine.SceneManagement
 		static readonly List<KeyValuePair<string, AsyncOperation>> s_Pending = new List<KeyValuePair<string, AsyncOperation>>();
 
 		public static Scene GetActiveScene() { return new Scene(s_Active); }
+		static readonly HashSet<AsyncOperation> s_Additive = new HashSet<AsyncOperation>();
 		public static int sceneCount { get { return 1; } }
 
 		public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
-		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName); }
+		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName, mode); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
 		{
 			AsyncOperation op = new AsyncOperation();
 			s_Pending.Add(new KeyValuePair<string, AsyncOperation>(sceneName, op));
+			if (mode == LoadSceneMode.Additive) s_Additive.Add(op);
 			return op;
 		}
 
@@ -43,6 +45,7 @@ namespace UnityEngine.SceneManagement
 		{
 			s_Active = "";
 			s_Pending.Clear();
+			s_Additive.Clear();
 		}
 
 		// called at the start of a frame: loads waiting scenes in order
@@ -57,7 +60,9 @@ namespace UnityEngine.SceneManagement
 					return;
 				}
 				s_Pending.RemoveAt(0);
-				Load(kv.Key);
+				// an additive load adds the scene's objects to those there
+				if (s_Additive.Remove(kv.Value)) Create(kv.Key);
+				else Load(kv.Key);
 				kv.Value.Complete();
 			}
 		}
@@ -68,6 +73,11 @@ namespace UnityEngine.SceneManagement
 				if (!t.gameObject.m_DontDestroy) Engine.DestroyNow(t.gameObject);
 			s_Active = name;
 			Time.s_LevelLoad = Time.s_Time;
+			Create(name);
+		}
+
+		static void Create(string name)
+		{
 			System.Action create;
 			if (Player.Scenes.TryGetValue(name, out create)) create();
 			else Debug.LogWarning("Scene '" + name + "' has no entry in Player.Scenes: loaded empty");
