@@ -87,7 +87,17 @@ public static class GameInfo
     #region 状态
     public static bool isStartFight;
     public static bool isFightEnd;
-    public static bool isWin;
+    private static bool _isWin;
+    /// <summary>胜负在战斗结束时定下：一经赋值，战斗即结束</summary>
+    public static bool isWin
+    {
+        get { return _isWin; }
+        set
+        {
+            _isWin = value;
+            isFightEnd = true;
+        }
+    }
     public static bool isLoadFight;
     public static bool isHaveNextFight;
     public static bool isReadyToCloseFight;
@@ -327,7 +337,7 @@ public static class GameInfo
         mainRole = null;
         mainRoleData = null;
         rideUIId = 0;
-        isStartFight = isFightEnd = isWin = false;
+        isStartFight = isFightEnd = _isWin = false;
         isUseLastData = false;
         isReadyToCloseFight = false;
         IsBoarEnd = false;

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.AssetBundle over the zip contract: each entry is an asset named by its entry name
-// without extension; a .prefab entry's text names the component class of the prefab's root (empty: none);
+// without extension; a .prefab entry's text names the component class of the prefab's root (empty: none; its other
+// parts: Resources.Prefabs under that class name);
 // any other entry is a TextAsset (its bytes). A ScriptableObject asked for is filled from the entry's JSON;
 // an AssetBundleManifest from lines "bundle<TAB>hash128<TAB>dep1,dep2".
 using System;
@@ -67,7 +68,10 @@ namespace UnityEngine
 				string cls = TextAsset.Decode(data).Trim();
 				Type comp = cls.Length > 0 ? JsonUtility.FindType(cls) : null;
 				if (cls.Length > 0 && comp == null) Debug.LogWarning("Prefab " + name + ": no class " + cls);
-				GameObject go = Resources.Template(name, comp != null ? (Action<GameObject>)(g => Engine.AddComponent(g, comp, false)) : null,
+				// the rest of a prefab whose root carries that class: Resources.Prefabs under the class's name
+				Action<GameObject> parts;
+				if (comp == null || !Resources.Prefabs.TryGetValue(cls, out parts)) parts = null;
+				GameObject go = Resources.Template(name, comp != null ? (Action<GameObject>)(g => { Engine.AddComponent(g, comp, false); if (parts != null) parts(g); }) : null,
 					typeof(Component).IsAssignableFrom(type) ? type : null);
 				if (cls.Length == 0 || comp != null) go.m_Blank = comp == null;
 				return typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : go;
