@@ -42,6 +42,7 @@ static class TestDb
 				entry.Write(db, 0, db.Length);
 			}
 			bytes = zip.ToArray();
+			Directory.Delete(dir, true);
 		}
 		Singleton god = Singleton.isValue ? Singleton.Instance : new GameObject("God").AddComponent<Singleton>();
 		god.sqlManager.overwriteIfExists = true;
