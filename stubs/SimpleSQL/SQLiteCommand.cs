@@ -116,7 +116,9 @@ namespace SimpleSQL
 
 		static Action<object, IntPtr, int> Setter(Type type, string column)
 		{
-			const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase;
+			// the member of exactly that name first (a row may hold both "ai" and "AI"), else any case
+			const BindingFlags exact = BindingFlags.Public | BindingFlags.Instance;
+			BindingFlags flags = type.GetProperty(column, exact) != null || type.GetField(column, exact) != null ? exact : exact | BindingFlags.IgnoreCase;
 			var prop = type.GetProperty(column, flags);
 			if (prop != null && prop.CanWrite)
 			{
