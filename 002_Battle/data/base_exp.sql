@@ -20,3 +20,8 @@ INSERT INTO base_exp ("id", "lv", "exp", "exp2", "pexp", "pexp2", "fexp", "fexp2
 INSERT INTO base_exp ("id", "lv", "exp", "exp2", "pexp", "pexp2", "fexp", "fexp2", "addAction", "reviveOp") VALUES (8, 8, 800, 640, 80, 64, 0, 0, 5, '10');
 INSERT INTO base_exp ("id", "lv", "exp", "exp2", "pexp", "pexp2", "fexp", "fexp2", "addAction", "reviveOp") VALUES (9, 9, 900, 720, 90, 72, 0, 0, 5, '10');
 INSERT INTO base_exp ("id", "lv", "exp", "exp2", "pexp", "pexp2", "fexp", "fexp2", "addAction", "reviveOp") VALUES (10, 10, 1000, 800, 100, 80, 0, 0, 5, '10');
+INSERT INTO base_exp ("id", "lv", "exp", "exp2", "pexp", "pexp2", "fexp", "fexp2", "addAction", "reviveOp") VALUES (11, 11, 1100, 880, 110, 88, 0, 0, 5, '10');
+INSERT INTO base_exp ("id", "lv", "exp", "exp2", "pexp", "pexp2", "fexp", "fexp2", "addAction", "reviveOp") VALUES (12, 12, 1200, 960, 120, 96, 0, 0, 5, '10');
+INSERT INTO base_exp ("id", "lv", "exp", "exp2", "pexp", "pexp2", "fexp", "fexp2", "addAction", "reviveOp") VALUES (13, 13, 1300, 1040, 130, 104, 0, 0, 5, '10');
+INSERT INTO base_exp ("id", "lv", "exp", "exp2", "pexp", "pexp2", "fexp", "fexp2", "addAction", "reviveOp") VALUES (14, 14, 1400, 1120, 140, 112, 0, 0, 5, '10');
+INSERT INTO base_exp ("id", "lv", "exp", "exp2", "pexp", "pexp2", "fexp", "fexp2", "addAction", "reviveOp") VALUES (15, 15, 1500, 1200, 150, 120, 0, 0, 5, '10');

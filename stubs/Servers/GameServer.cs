@@ -34,6 +34,7 @@ namespace Servers
 
         /// <summary>Commands received, in order (for the start's log and for tests).</summary>
         public readonly List<string> Received = new List<string>();
+        private readonly Dictionary<string, JsonData> lastArgs = new Dictionary<string, JsonData>();
 
         public static string DefaultDataFile
         {
@@ -100,7 +101,10 @@ namespace Servers
                         string content = CodeMapper.MacthStringMap(Encoding.UTF8.GetString(inner.ReadBytes(length)));
                         JsonData args = JsonMapper.ToObject(content);
                         lock (Received)
+                        {
                             Received.Add(name);
+                            lastArgs[name] = args;
+                        }
                         if (!args.IsObject || !args.Keys.Contains("sig"))
                             continue;
                         string reply = Answer(name).ToJson();
@@ -111,6 +115,14 @@ namespace Servers
                 {
                 }
             }
+        }
+
+        /// <summary>The arguments of the last command of that name received, or null.</summary>
+        public JsonData Last(string name)
+        {
+            JsonData args;
+            lock (Received)
+                return lastArgs.TryGetValue(name, out args) ? args : null;
         }
 
         private JsonData Answer(string name)

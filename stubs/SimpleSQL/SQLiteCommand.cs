@@ -117,7 +117,8 @@ namespace SimpleSQL
 		static Action<object, IntPtr, int> Setter(Type type, string column)
 		{
 			const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase;
-			var prop = type.GetProperty(column, flags);
+			// the exact name first: a row class may hold both "ai" and "AI"
+			var prop = type.GetProperty(column, flags & ~BindingFlags.IgnoreCase) ?? type.GetProperty(column, flags);
 			if (prop != null && prop.CanWrite)
 			{
 				var t = prop.PropertyType;
@@ -127,7 +128,7 @@ namespace SimpleSQL
 						prop.SetValue(obj, v, null);
 				};
 			}
-			var field = type.GetField(column, flags);
+			var field = type.GetField(column, flags & ~BindingFlags.IgnoreCase) ?? type.GetField(column, flags);
 			if (field != null && !field.IsInitOnly)
 			{
 				var t = field.FieldType;

@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using LitJson;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// The program in its main city, joined as the start joins it: the start's Host (servers, settings,
+/// temp folders) and scene table, the cover scene with its clip events, then the game server's
+/// Main.test through the game's own SocketController and Cover, whose LogoScript loads the bundles
+/// and the database and goes on to the town and Main scenes. Engine tests: [Collection("engine")].
+/// </summary>
+public sealed class MainCity : IDisposable
+{
+	readonly Host host;
+
+	public MainCity()
+	{
+		Player.Reset();
+		host = new Host();
+		host.Start();
+		SceneManager.LoadScene(SceneTable.Register());
+		Until(() => Cover.instance != null, "the cover scene");
+
+		GameVO.IP = "127.0.0.1";
+		GameVO.Port = host.game.Port;
+		MethodInfo onConnect = typeof(Cover).GetMethod("OnConnectGameServer", BindingFlags.Instance | BindingFlags.NonPublic);
+		SocketController.connectGame(j => onConnect.Invoke(Cover.instance, new object[] { j }));
+		// the player accepts the download prompt LogoScript shows before the first bundles
+		Until(() => UnityEngine.Object.FindObjectOfType<TipDialog>() != null || MainController.instance != null, "the download prompt");
+		TipDialog prompt = UnityEngine.Object.FindObjectOfType<TipDialog>();
+		if (prompt != null)
+			prompt.OnClickEnter();
+		Until(() => MainController.instance != null && DataPort.user.data != null, "the main city");
+		Frames(10);
+	}
+
+	/// <summary>Opens a panel as the game does; the result is what the panel's Awake/Start show after a few frames.</summary>
+	public void OpenUI(string viewName, object data = null)
+	{
+		MainController.OpenUI(viewName, null, data);
+		Frames(10);
+	}
+
+	public void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			Player.Frame();
+			Clips.Step();
+		}
+	}
+
+	/// <summary>Frames until the condition holds (replies come over the socket), at most ten seconds of real time.</summary>
+	public void Until(Func<bool> done, string what)
+	{
+		DateTime end = DateTime.UtcNow.AddSeconds(10);
+		while (!done())
+		{
+			Assert.True(DateTime.UtcNow < end, "never reached " + what + "\n" + Screen() + string.Join("\n", Player.Errors));
+			Frames(1);
+			System.Threading.Thread.Sleep(1);
+		}
+	}
+
+	public string Screen()
+	{
+		return Player.Dump();
+	}
+
+	/// <summary>The arguments of the last command of that name the game server received, or null.</summary>
+	public JsonData LastCommand(string name)
+	{
+		return host.game.Last(name);
+	}
+
+	public void Dispose()
+	{
+		host.Dispose();
+	}
+}
