@@ -14,11 +14,15 @@ using Xunit;
 /// </summary>
 public sealed class MainCity : IDisposable
 {
+	static readonly string[] variables = { "GAME_SETTINGS", "UNITY_PERSISTENT_DATA_PATH" };
+	readonly string[] saved = new string[variables.Length];
 	readonly Host host;
 
 	public MainCity()
 	{
 		Player.Reset();
+		for (int i = 0; i < variables.Length; i++)
+			saved[i] = Environment.GetEnvironmentVariable(variables[i]);
 		host = new Host();
 		host.Start();
 		SceneManager.LoadScene(SceneTable.Register());
@@ -78,6 +82,9 @@ public sealed class MainCity : IDisposable
 
 	public void Dispose()
 	{
+		Player.Reset();
 		host.Dispose();
+		for (int i = 0; i < variables.Length; i++)
+			Environment.SetEnvironmentVariable(variables[i], saved[i]);
 	}
 }
