@@ -5,3 +5,7 @@ CREATE TABLE base_language (
 );
 INSERT INTO base_language ("id", "ch", "language") VALUES (1, '确定', 'OK');
 INSERT INTO base_language ("id", "ch", "language") VALUES (2, '取消', 'Cancel');
+INSERT INTO base_language ("id", "ch", "language") VALUES (40008, 'US$#', 'US$#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (40009, '#钻石' || char(10) || '赠送#钻石', '# spar' || char(10) || 'bonus # spar');
+INSERT INTO base_language ("id", "ch", "language") VALUES (40010, '倍', 'x');
+INSERT INTO base_language ("id", "ch", "language") VALUES (41005, '再充值#钻石升级', '# spar more to the next level');

@@ -166,6 +166,8 @@ public class SocketController : MonoBehaviour
         { "user_puzzle", j => DataPort.puzzle.Load(j) },
         { "user_guild", j => DataPort.guild.LoadUserGuild(j) },
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
+        { "base_charge", j => DataPort.charge.Load(j) },
+        { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
     };
 
     private static void SetServerTime(int time)

@@ -35,6 +35,14 @@ namespace UnityEngine
 		static object Make(Type ft, string name, Transform parent, int depth)
 		{
 			if (ft == typeof(string)) return "";
+			if (ft.IsArray && ft.GetArrayRank() == 1 && IsAsset(ft.GetElementType()))
+			{
+				// a prefab's list of assets (sprites by quality, clips, materials): blank ones enough for any index the code picks
+				Array assets = Array.CreateInstance(ft.GetElementType(), AssetCount);
+				for (int i = 0; i < AssetCount; i++)
+					assets.SetValue(Part(ft.GetElementType(), name + i, parent), i);
+				return assets;
+			}
 			if (ft.IsArray)
 				return ft.GetArrayRank() == 1 ? Array.CreateInstance(ft.GetElementType(), 0) : null;
 			if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
@@ -55,6 +63,13 @@ namespace UnityEngine
 				return o;
 			}
 			return null;
+		}
+
+		const int AssetCount = 32;
+
+		static bool IsAsset(Type t)
+		{
+			return typeof(Object).IsAssignableFrom(t) && t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t) && !typeof(ScriptableObject).IsAssignableFrom(t) && !t.IsAbstract;
 		}
 
 		static Object Part(Type ft, string name, Transform parent)

@@ -1,0 +1,34 @@
+CREATE TABLE base_vip (
+  "id" INTEGER PRIMARY KEY,
+  "lv" INTEGER,
+  "raidsMaxNum" INTEGER,
+  "headoff" INTEGER,
+  "soulMax" INTEGER,
+  "soulSP" INTEGER,
+  "buyHeadOff" INTEGER,
+  "resetEliteT" INTEGER,
+  "shopTimes" INTEGER,
+  "conNum" INTEGER,
+  "highLv" INTEGER,
+  "buyPhyT" INTEGER,
+  "thumbs" INTEGER,
+  "raidsMonster" TEXT,
+  "touch" INTEGER,
+  "needspar" INTEGER,
+  "openlimit" INTEGER,
+  "guildTimes" INTEGER,
+  "crapsNum" INTEGER,
+  "manitoNum" INTEGER,
+  "signNum" INTEGER,
+  "pigClean" INTEGER,
+  "goldenTotal" INTEGER,
+  "goldBoxOpen" INTEGER,
+  "chestTime" REAL,
+  "skillMaxTime" INTEGER,
+  "friendLimit" INTEGER,
+  "skillTimes" INTEGER
+);
+INSERT INTO base_vip ("id", "lv", "raidsMaxNum", "headoff", "soulMax", "soulSP", "buyHeadOff", "resetEliteT", "shopTimes", "conNum", "highLv", "buyPhyT", "thumbs", "raidsMonster", "touch", "needspar", "openlimit", "guildTimes", "crapsNum", "manitoNum", "signNum", "pigClean", "goldenTotal", "goldBoxOpen", "chestTime", "skillMaxTime", "friendLimit", "skillTimes") VALUES (1, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 1, 0, '', 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1.0, 10, 20, 1);
+INSERT INTO base_vip ("id", "lv", "raidsMaxNum", "headoff", "soulMax", "soulSP", "buyHeadOff", "resetEliteT", "shopTimes", "conNum", "highLv", "buyPhyT", "thumbs", "raidsMonster", "touch", "needspar", "openlimit", "guildTimes", "crapsNum", "manitoNum", "signNum", "pigClean", "goldenTotal", "goldBoxOpen", "chestTime", "skillMaxTime", "friendLimit", "skillTimes") VALUES (2, 1, 1, 0, 0, 0, 0, 0, 2, 0, 0, 2, 0, '', 0, 100, 0, 0, 0, 0, 1, 0, 0, 0, 1.0, 10, 20, 2);
+INSERT INTO base_vip ("id", "lv", "raidsMaxNum", "headoff", "soulMax", "soulSP", "buyHeadOff", "resetEliteT", "shopTimes", "conNum", "highLv", "buyPhyT", "thumbs", "raidsMonster", "touch", "needspar", "openlimit", "guildTimes", "crapsNum", "manitoNum", "signNum", "pigClean", "goldenTotal", "goldBoxOpen", "chestTime", "skillMaxTime", "friendLimit", "skillTimes") VALUES (3, 2, 2, 0, 0, 0, 0, 0, 3, 0, 0, 3, 0, '', 0, 500, 0, 0, 0, 0, 2, 0, 0, 0, 1.0, 10, 20, 3);
+INSERT INTO base_vip ("id", "lv", "raidsMaxNum", "headoff", "soulMax", "soulSP", "buyHeadOff", "resetEliteT", "shopTimes", "conNum", "highLv", "buyPhyT", "thumbs", "raidsMonster", "touch", "needspar", "openlimit", "guildTimes", "crapsNum", "manitoNum", "signNum", "pigClean", "goldenTotal", "goldBoxOpen", "chestTime", "skillMaxTime", "friendLimit", "skillTimes") VALUES (4, 3, 3, 0, 0, 0, 0, 0, 4, 0, 0, 4, 0, '', 0, 1000, 0, 0, 0, 0, 3, 0, 0, 0, 1.0, 10, 20, 4);

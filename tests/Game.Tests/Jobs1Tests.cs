@@ -1,0 +1,25 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class Jobs1Tests
+{
+	[Fact]
+	public void Recharge_APackIsAskedOfTheServer_UnpaidItGrantsNoSpar()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Charge");
+			Assert.Contains("title \"US$4.99\"", city.Screen());
+			Assert.Contains("info \"300 spar\\nbonus 30 spar\"", city.Screen());
+
+			UnityEngine.Object.FindObjectsOfType<ChargeCell>().First(c => c.BaseCharge != null && c.BaseCharge.id == 2).getSpar();
+			city.Until(() => city.LastCommand("Recharge.RechargeRMB") != null, "Recharge.RechargeRMB");
+			city.Frames(10);
+			Assert.Equal("2", city.LastCommand("Recharge.RechargeRMB")["id"].ToString());
+			Assert.Equal(200, DataPort.user.data.spar);
+		}
+	}
+}
