@@ -16,3 +16,4 @@ INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "m
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (2001, 0, 'Exp bottle', 5, 2, '{"pexp":100}', 999, 'Exp bottle', '', 'item_2001', 0);
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (2101, 0, 'Refine dust', 6, 2, '', 999, 'Refine dust', '', 'item_2101', 0);
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (2201, 0, 'Lucky paper', 7, 2, '', 999, 'Lucky paper', '', 'item_2201', 0);
+INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (1101, 0, 'Gold box', 1, 2, '{"open":"gold:100"}', 999, 'Opens into 100 gold', '', 'item_1101', 0);

@@ -165,6 +165,10 @@ public class SocketController : MonoBehaviour
         { "user_gameGuess", j => DataPort.guessGame.Load(j) },
         { "user_puzzle", j => DataPort.puzzle.Load(j) },
         { "user_guild", j => DataPort.guild.LoadUserGuild(j) },
+        { "guildlist", j => DataPort.guild.LoadGuildList(j) },
+        { "user_guild_apply", j => DataPort.guild.LoadUserApply(j) },
+        { "user_guild_member", j => DataPort.guild.LoadUserMember(j) },
+        { "user_guild_log", j => DataPort.guild.LoadUserGuildLog(j) },
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
     };
 

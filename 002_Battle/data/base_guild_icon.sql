@@ -1,0 +1,11 @@
+CREATE TABLE base_guild_icon (
+  "id" INTEGER PRIMARY KEY,
+  "quality" INTEGER,
+  "type" INTEGER,
+  "lv" INTEGER,
+  "info" TEXT,
+  "urlPic" TEXT
+);
+INSERT INTO base_guild_icon ("id", "quality", "type", "lv", "info", "urlPic") VALUES (1, 1, 1, 1, 'Shield', 'guild_1');
+INSERT INTO base_guild_icon ("id", "quality", "type", "lv", "info", "urlPic") VALUES (2, 1, 1, 1, 'Sword', 'guild_2');
+INSERT INTO base_guild_icon ("id", "quality", "type", "lv", "info", "urlPic") VALUES (3, 2, 1, 2, 'Crown', 'guild_3');
