@@ -63,11 +63,18 @@ namespace UnityEngine
 			// a part of the type being filled further up refers back to that one
 			for (int i = s_Filling.Count - 2; i >= 0; i--)
 				if (ft.IsInstanceOfType(s_Filling[i])) return s_Filling[i];
+			// as does a part of a game class that the object's parents carry (a panel's cell to its panel)
+			if (typeof(MonoBehaviour).IsAssignableFrom(ft))
+				for (Transform p = parent; p != null; p = p.m_Parent)
+					foreach (Component c in p.gameObject.m_Components)
+						if (!c.m_Destroyed && ft.IsInstanceOfType(c)) return c;
 			if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
 			{
 				GameObject go = new GameObject(name, false, true);
 				Engine.Reparent(go.transform, parent);
 				go.transform.m_LocalPosition = Vector3.zero;
+				// the part's object has the components its users ask for, as the scene's would
+				go.m_Blank = true;
 				if (ft == typeof(GameObject)) return go;
 				return go.GetComponent(ft) ?? Engine.AddComponent(go, ft, true);
 			}
