@@ -170,6 +170,8 @@ public class SocketController : MonoBehaviour
         { "user_guild_member", j => DataPort.guild.LoadUserMember(j) },
         { "user_guild_log", j => DataPort.guild.LoadUserGuildLog(j) },
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
+        { "base_charge", j => DataPort.charge.Load(j) },
+        { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
     };
 
     private static void SetServerTime(int time)
