@@ -1,0 +1,12 @@
+CREATE TABLE base_cost_get (
+  "id" INTEGER PRIMARY KEY,
+  "type" INTEGER,
+  "num" INTEGER,
+  "cost" INTEGER,
+  "get" INTEGER
+);
+INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (1, 1, 1, 50, 120);
+INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (2, 1, 2, 500, 120);
+INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (3, 1, 3, 1000, 120);
+INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (4, 4, 1, 20, 0);
+INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (5, 4, 2, 40, 0);
