@@ -28,6 +28,7 @@ public class AssetBundleUpdateTests
 		public static void EndInit()
 		{
 			IsInInitialize = false;
+			IsInitialize = false;
 		}
 	}
 
