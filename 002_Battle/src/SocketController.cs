@@ -165,7 +165,13 @@ public class SocketController : MonoBehaviour
         { "user_gameGuess", j => DataPort.guessGame.Load(j) },
         { "user_puzzle", j => DataPort.puzzle.Load(j) },
         { "user_guild", j => DataPort.guild.LoadUserGuild(j) },
+        { "guildlist", j => DataPort.guild.LoadGuildList(j) },
+        { "user_guild_apply", j => DataPort.guild.LoadUserApply(j) },
+        { "user_guild_member", j => DataPort.guild.LoadUserMember(j) },
+        { "user_guild_log", j => DataPort.guild.LoadUserGuildLog(j) },
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
+        { "base_charge", j => DataPort.charge.Load(j) },
+        { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
     };
 
     private static void SetServerTime(int time)

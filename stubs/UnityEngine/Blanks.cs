@@ -10,7 +10,6 @@ namespace UnityEngine
 	internal static class Blanks
 	{
 		static readonly List<MonoBehaviour> s_Filling = new List<MonoBehaviour>();
-		const int SpriteCount = 8;
 
 		internal static void Fill(MonoBehaviour mb)
 		{
@@ -38,12 +37,13 @@ namespace UnityEngine
 		static object Make(Type ft, string name, Transform parent, int depth)
 		{
 			if (ft == typeof(string)) return "";
-			// a list of sprites (by state, quality, ...) gets a few blank ones, which code picks by index
-			if (ft == typeof(Sprite[]))
+			if (ft.IsArray && ft.GetArrayRank() == 1 && IsAsset(ft.GetElementType()))
 			{
-				Sprite[] sprites = new Sprite[SpriteCount];
-				for (int i = 0; i < sprites.Length; i++) sprites[i] = (Sprite)Part(typeof(Sprite), name + i, parent);
-				return sprites;
+				// a prefab's list of assets (sprites by quality, clips, materials): blank ones enough for any index the code picks
+				Array assets = Array.CreateInstance(ft.GetElementType(), AssetCount);
+				for (int i = 0; i < AssetCount; i++)
+					assets.SetValue(Part(ft.GetElementType(), name + i, parent), i);
+				return assets;
 			}
 			if (ft.IsArray)
 				return ft.GetArrayRank() == 1 ? Array.CreateInstance(ft.GetElementType(), 0) : null;
@@ -67,17 +67,31 @@ namespace UnityEngine
 			return null;
 		}
 
+		const int AssetCount = 32;
+
+		static bool IsAsset(Type t)
+		{
+			return typeof(Object).IsAssignableFrom(t) && t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t) && !typeof(ScriptableObject).IsAssignableFrom(t) && !t.IsAbstract;
+		}
+
 		static Object Part(Type ft, string name, Transform parent)
 		{
 			if (ft.IsAbstract) return null;
 			// a part of the type being filled further up refers back to that one
 			for (int i = s_Filling.Count - 2; i >= 0; i--)
 				if (ft.IsInstanceOfType(s_Filling[i])) return s_Filling[i];
+			// as does a part of a game class that the object's parents carry (a panel's cell to its panel)
+			if (typeof(MonoBehaviour).IsAssignableFrom(ft))
+				for (Transform p = parent; p != null; p = p.m_Parent)
+					foreach (Component c in p.gameObject.m_Components)
+						if (!c.m_Destroyed && ft.IsInstanceOfType(c)) return c;
 			if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
 			{
 				GameObject go = new GameObject(name, false, true);
 				Engine.Reparent(go.transform, parent);
 				go.transform.m_LocalPosition = Vector3.zero;
+				// the part's object has the components its users ask for, as the scene's would
+				go.m_Blank = true;
 				if (ft == typeof(GameObject)) return go;
 				return go.GetComponent(ft) ?? Engine.AddComponent(go, ft, true);
 			}
