@@ -31,11 +31,9 @@ public class Jobs2Tests
 			Assert.Contains("txt_name \"Gold box\"", city.Screen());
 
 			Panel<TipUseGet>().ClickUse();
-			city.Until(() => Panel<TipManage>() != null, "the awards popup");
-			city.Frames(5);
+			city.Until(() => city.Screen().Contains("txtName \"Gold x100\""), "the awards popup");
 
 			Assert.Equal(2, (int)city.LastCommand("Item.UseOne")["id"]);
-			Assert.Contains("txtName \"Gold x100\"", city.Screen());
 			Assert.Equal(2, box.num);
 		}
 	}
@@ -53,11 +51,9 @@ public class Jobs2Tests
 			city.Frames(2);
 			Assert.Contains("txt_Content \"Welcome, take this gold.\"", city.Screen());
 			Press(Panel<Mail.Script.MailDetail>(), "Btn_GetMail");
-			city.Until(() => Panel<TipManage>() != null, "the awards popup");
-			city.Frames(5);
+			city.Until(() => city.Screen().Contains("txtName \"Gold x500\""), "the awards popup");
 
 			Assert.Equal(1, (int)city.LastCommand("Mail.getPrize")["id"]);
-			Assert.Contains("txtName \"Gold x500\"", city.Screen());
 			Assert.Equal(2, DataPort.mail.user_mail[0].status);
 		}
 	}
