@@ -116,9 +116,10 @@ namespace SimpleSQL
 
 		static Action<object, IntPtr, int> Setter(Type type, string column)
 		{
-			const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase;
-			// the exact name first: a row class may hold both "ai" and "AI"
-			var prop = type.GetProperty(column, flags & ~BindingFlags.IgnoreCase) ?? type.GetProperty(column, flags);
+			// the member of exactly that name first (a row may hold both "ai" and "AI"), else any case
+			const BindingFlags exact = BindingFlags.Public | BindingFlags.Instance;
+			BindingFlags flags = type.GetProperty(column, exact) != null || type.GetField(column, exact) != null ? exact : exact | BindingFlags.IgnoreCase;
+			var prop = type.GetProperty(column, flags);
 			if (prop != null && prop.CanWrite)
 			{
 				var t = prop.PropertyType;
@@ -128,7 +129,7 @@ namespace SimpleSQL
 						prop.SetValue(obj, v, null);
 				};
 			}
-			var field = type.GetField(column, flags & ~BindingFlags.IgnoreCase) ?? type.GetField(column, flags);
+			var field = type.GetField(column, flags);
 			if (field != null && !field.IsInitOnly)
 			{
 				var t = field.FieldType;
