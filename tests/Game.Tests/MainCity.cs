@@ -21,6 +21,8 @@ public sealed class MainCity : IDisposable
 	public MainCity()
 	{
 		Player.Reset();
+		// a fresh process: the cover has not started (its Start stops before clearing this when the account fails to load)
+		Cover.isStart = false;
 		for (int i = 0; i < variables.Length; i++)
 			saved[i] = Environment.GetEnvironmentVariable(variables[i]);
 		host = new Host();
