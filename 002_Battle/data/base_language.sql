@@ -9,3 +9,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (40008, 'US$#', 'US$#'
 INSERT INTO base_language ("id", "ch", "language") VALUES (40009, '#钻石' || char(10) || '赠送#钻石', '# spar' || char(10) || 'bonus # spar');
 INSERT INTO base_language ("id", "ch", "language") VALUES (40010, '倍', 'x');
 INSERT INTO base_language ("id", "ch", "language") VALUES (41005, '再充值#钻石升级', '# spar more to the next level');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23102, '公会名称长度为3-20个字符', 'A guild name takes 3 to 20 characters');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23104, '公会创建成功', 'Guild created');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23107, '成员', 'Members');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23098, '申请', 'Apply');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23108, '等级要求:', 'Level from ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23109, '战力要求:', 'Power from ');

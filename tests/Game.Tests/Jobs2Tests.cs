@@ -57,4 +57,45 @@ public class Jobs2Tests
 			Assert.Equal(2, DataPort.mail.user_mail[0].status);
 		}
 	}
+
+	[Fact]
+	public void EnterGuildsWithoutOneListsTheGuilds()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("GuildMain");
+			city.Until(() => Panel<Guild_List>() != null, "the guild list");
+			city.Frames(2);
+
+			Assert.Equal("", (string)city.LastCommand("Guild.open")["idstr"]);
+			string screen = city.Screen();
+			Assert.Contains("txt_name \"Dawn\"", screen);
+			Assert.Contains("txt_num \"Members(12/25)\"", screen);
+			Assert.Contains("txt_info \"Level from 30\\nPower from 5000\"", screen);
+		}
+	}
+
+	[Fact]
+	public void CreateAGuild_AnEmptyNameIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("GuildMain");
+			city.Until(() => Panel<Guild_List>() != null, "the guild list");
+			Panel<Guild_List>().OnClickCreate();
+			city.Frames(2);
+			Guild_Create form = Panel<Guild_Create>();
+			form.OnClickCreate();
+			city.Frames(2);
+			Assert.Contains("txtContent \"A guild name takes 3 to 20 characters\"", city.Screen());
+			Assert.Null(city.LastCommand("Guild.createGuild"));
+
+			form.transform.Find("txtName").GetComponent<InputField>().text = "Knights";
+			form.OnClickCreate();
+			city.Until(() => city.Screen().Contains("txt_name \"Player Guild\""), "the guild's main panel");
+
+			Assert.Equal("Knights", (string)city.LastCommand("Guild.createGuild")["name"]);
+			city.Until(() => city.Screen().Contains("txtContent \"Guild created\""), "the tip");
+		}
+	}
 }
