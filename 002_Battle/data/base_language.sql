@@ -15,3 +15,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23107, '成员', 'Mem
 INSERT INTO base_language ("id", "ch", "language") VALUES (23098, '申请', 'Apply');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23108, '等级要求:', 'Level from ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23109, '战力要求:', 'Power from ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25003, '刷新太频繁，请稍后再试', 'Refreshing too often, try again shortly');

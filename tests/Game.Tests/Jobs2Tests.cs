@@ -98,4 +98,35 @@ public class Jobs2Tests
 			city.Until(() => city.Screen().Contains("txtContent \"Guild created\""), "the tip");
 		}
 	}
+
+	[Fact]
+	public void Ladder_ShowsTheRankAndRefreshesOpponents_ATooQuickRefreshIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Ladder");
+			city.Until(() => city.Screen().Contains("myRanking \"120\""), "the ladder's rank");
+			Assert.Contains("myLastChallengeTimes \"5/10\"", city.Screen());
+
+			Panel<LadderController>().OnClickChangeChallenge();
+			city.Until(() => city.Screen().Contains("playerName \"Duelist\""), "the new opponents");
+			string sent = city.LastCommand("Ladder.RefreshPlayer")["sig"].ToString();
+			Panel<LadderController>().OnClickChangeChallenge();
+			city.Frames(2);
+
+			Assert.Contains("txtContent \"Refreshing too often, try again shortly\"", city.Screen());
+			Assert.Equal(sent, city.LastCommand("Ladder.RefreshPlayer")["sig"].ToString());
+		}
+	}
+
+	static string Part(string screen, string name)
+	{
+		string[] lines = screen.Split('\n');
+		int i = System.Array.FindIndex(lines, l => l.Trim() == name);
+		if (i < 0) return "(no " + name + ")";
+		int indent = lines[i].Length - lines[i].TrimStart().Length;
+		int j = i + 1;
+		while (j < lines.Length && lines[j].Length - lines[j].TrimStart().Length > indent) j++;
+		return string.Join("\n", lines.Skip(i).Take(j - i));
+	}
 }
