@@ -118,15 +118,4 @@ public class Jobs2Tests
 			Assert.Equal(sent, city.LastCommand("Ladder.RefreshPlayer")["sig"].ToString());
 		}
 	}
-
-	static string Part(string screen, string name)
-	{
-		string[] lines = screen.Split('\n');
-		int i = System.Array.FindIndex(lines, l => l.Trim() == name);
-		if (i < 0) return "(no " + name + ")";
-		int indent = lines[i].Length - lines[i].TrimStart().Length;
-		int j = i + 1;
-		while (j < lines.Length && lines[j].Length - lines[j].TrimStart().Length > indent) j++;
-		return string.Join("\n", lines.Skip(i).Take(j - i));
-	}
 }
