@@ -118,4 +118,26 @@ public class Jobs2Tests
 			Assert.Equal(sent, city.LastCommand("Ladder.RefreshPlayer")["sig"].ToString());
 		}
 	}
+
+	[Fact]
+	public void StartAStageFight_AStageWithoutAttemptsLeftIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("ReadyFight", new Vo_CellCopy(DataPort.copy.GetCopyBuyID(1012)));
+			Panel<Panel_ReadyFight>().ClickGoFight();
+			city.Frames(2);
+			Assert.Contains("txtContent \"No attempts left on this stage today\"", city.Screen());
+			Assert.Null(city.LastCommand("Copy.goFight"));
+
+			MainController.CloseUI("ReadyFight");
+			city.Frames(10);
+			city.OpenUI("ReadyFight", new Vo_CellCopy(DataPort.copy.GetCopyBuyID(1011)));
+			city.Until(() => city.Screen().Contains("txt_title \"Forest edge\""), "stage 1011's panel");
+			Panel<Panel_ReadyFight>().ClickGoFight();
+			city.Until(() => Player.Find("FightUI") != null, "the fight scene");
+
+			Assert.Equal(1011, (int)city.LastCommand("Copy.goFight")["cid"]);
+		}
+	}
 }
