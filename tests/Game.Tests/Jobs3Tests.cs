@@ -1,0 +1,126 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The jobs of jobs-3.md in one main city: each panel opens through MainController.OpenUI, and its
+/// handler (what its button's Inspector listener calls) sends its command to the game server.
+/// Where the code reads a part the panel's prefab would hold (a row template's component, an array
+/// of cells), the test puts a blank one there before the panel needs it.
+/// </summary>
+[Collection("engine")]
+public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
+{
+	public sealed class City : IDisposable
+	{
+		public readonly MainCity city = new MainCity();
+
+		public void Dispose()
+		{
+			city.Dispose();
+		}
+	}
+
+	readonly MainCity city;
+
+	public Jobs3Tests(City shared)
+	{
+		city = shared.city;
+	}
+
+	[Fact]
+	public void Stamina_BuysAtTheListedPrice_ThenOffersVipWhenTheDaysBuysAreUsed()
+	{
+		city.OpenUI("TipBuyAction");
+		TipBuyActionController panel = UnityEngine.Object.FindObjectOfType<TipBuyActionController>();
+		Assert.Equal("50", Text(panel, "txt_cost"));
+
+		panel.OnClickBuyAction();
+		city.Until(() => DataPort.user.data.numAddAction == 1, "the stamina purchase");
+		city.Frames(5);
+		Assert.NotNull(city.LastCommand("Main.addAction"));
+		Assert.Equal(200, DataPort.user.data.action);
+		Assert.NotNull(TipManage.Instance);
+
+		panel.OnClickBuyAction();
+		city.Frames(5);
+		Assert.Equal("42004", Player.Find("UIViewManager/TipDialog/txtContent").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void Tower_ShowsTheRankAndSweeps_SweepOpensTheBoxes_ThenTheNoSweepsLeftTip()
+	{
+		MainController.OpenUI("TowerPanel");
+		TowerPanel panel = UnityEngine.Object.FindObjectOfType<TowerPanel>();
+		Parts(panel.GetComponentInChildren<TowerLayerView>(), "layerCells", 5);
+		city.Until(() => city.LastCommand("Tower.Open") != null && Text(panel, "txt_rank") != "", "the tower");
+		Assert.Equal("45 3", Text(panel, "txt_rank"));
+		Assert.EndsWith(" 1/1", Text(panel, "txt_raidNum"));
+
+		panel.OnClickSaoDang();
+		city.Until(() => UIViewManager.FindPanel("TipTowerOpenBox") != null, "the sweep's boxes");
+		Assert.Equal(0, DataPort.tower.GetMainTower().num);
+		Assert.EndsWith(" 0/1", Text(panel, "txt_raidNum"));
+
+		panel.OnClickSaoDang();
+		city.Frames(5);
+		Assert.Contains("txtContent \"27024\"", city.Screen());
+	}
+
+	[Fact]
+	public void Ranking_ListsThePlayersByPower_AndShowsTheOwnRank()
+	{
+		city.OpenUI("Ranking", Rank.RankType.Fight);
+		Rank.Ranking panel = UnityEngine.Object.FindObjectOfType<Rank.Ranking>();
+		panel.transform.Find("prefabCell").gameObject.AddComponent<Rank.RankingCell>();
+
+		panel.beforeEnter();
+		city.Until(() => Text(panel, "txtRank") != "", "the ranking");
+		Assert.Equal("Fight", (string)city.LastCommand("Ranking.getRanking")["type"]);
+		Assert.Equal("2", Text(panel, "txtRank"));
+		Assert.Equal("Player", Text(panel, "txtName"));
+		Assert.Contains("txtName \"Rival\"", city.Screen());
+	}
+
+	[Fact]
+	public void Vip_ShowsTheOwnLevelAndTheNextLevelsGift_WhoseClaimIsGreyedBelowThatLevel()
+	{
+		MainController.OpenUI("VIP");
+		VipView view = UnityEngine.Object.FindObjectOfType<VipView>();
+		view.transform.Find("prefabCell").gameObject.AddComponent<VipAwardCell>();
+		Button receive = view.transform.Find("m_ReceiveButton").gameObject.AddComponent<Button>();
+		city.Frames(10);
+		Assert.Contains("_vipLvText \"0\"", city.Screen());
+		Assert.Contains("_vipProgressText \"0/100\"", city.Screen());
+		Assert.Contains("txtNum \"1,000\"", city.Screen());
+		Assert.False(receive.interactable);
+	}
+
+	[Fact]
+	public void Heartbeat_IsSentWhenTheServerTimeReachesAHundred()
+	{
+		city.Until(() => city.LastCommand("Main.socket_hold_link") != null, "the heartbeat");
+	}
+
+	static string Text(Component panel, string child)
+	{
+		return panel.transform.Find(child).GetComponent<Text>().text;
+	}
+
+	/// <summary>What the prefab holds in an array field of parts: n blank ones.</summary>
+	static void Parts(Component owner, string field, int n)
+	{
+		FieldInfo f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+		Type e = f.FieldType.GetElementType();
+		Array parts = Array.CreateInstance(e, n);
+		for (int i = 0; i < n; i++)
+		{
+			GameObject go = new GameObject(field + i);
+			go.transform.SetParent(owner.transform, false);
+			parts.SetValue(go.AddComponent(e), i);
+		}
+		f.SetValue(owner, parts);
+	}
+}
