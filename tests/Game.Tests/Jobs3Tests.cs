@@ -50,6 +50,38 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	}
 
 	[Fact]
+	public void StageSweep_FiveRunsListTheirRewards_AnotherSweepWhileTheyShowIsRefused()
+	{
+		GameObject prefab = LoadManager.GetBundleAsset<GameObject>(UIViewName.BUNDLE_DIR, "Raids");
+		Parts(prefab.GetComponent<Raids>(), "m_ButtonList", 4);
+		MainController.OpenUI("Raids", null, DataPort.copy.GetSection(1011));
+		city.Frames(5);
+		Raids panel = UnityEngine.Object.FindObjectOfType<Raids>();
+		RaidsInfoCell row = panel.transform.Find("m_RaidsInfoPrefab").gameObject.AddComponent<RaidsInfoCell>();
+		Transform money = row.transform.Find("goldExpPrefab");
+		money.gameObject.AddComponent<Text>();
+		new GameObject("Image").AddComponent<Image>().transform.SetParent(money, false);
+		Assert.Equal("Forest edge", Text(panel, "m_CopyTitleText"));
+		Assert.Equal("5", Text(panel, "m_ChallengeNumText"));
+		Assert.Equal("x30", Text(panel, "m_NeedActionText5"));
+
+		panel.SendMessage("ClickButtons", "BtnRaids5");
+		city.Until(() => panel.transform.Find("m_RaidsInfoParent").childCount > 0, "the sweep's first run");
+		Assert.Equal(5, (int)city.LastCommand("Raids.StartRaids")["modifiedNum"]);
+		Assert.Equal(1011, (int)city.LastCommand("Raids.StartRaids")["cid"]);
+		Assert.Equal(5, DataPort.raids.userRaids.raidsNum);
+
+		Player.Run(1.2f);
+		panel.SendMessage("ClickButtons", "BtnRaids1");
+		city.Frames(2);
+		Assert.Contains("txtContent \"43049\"", city.Screen());
+
+		Player.Run(1.5f);
+		Assert.Equal(5, panel.transform.Find("m_RaidsInfoParent").childCount);
+		Assert.Contains("\"x140\"", city.Screen());
+	}
+
+	[Fact]
 	public void Tower_ShowsTheRankAndSweeps_SweepOpensTheBoxes_ThenTheNoSweepsLeftTip()
 	{
 		MainController.OpenUI("TowerPanel");
