@@ -50,6 +50,30 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	}
 
 	[Fact]
+	public void Rename_ATooShortNameIsRefused_AValidOneIsSentAndTheDialogCloses()
+	{
+		city.OpenUI("ResetName");
+		ResetName dialog = UnityEngine.Object.FindObjectOfType<ResetName>();
+		Assert.Equal("X0", Text(dialog, "txtNum"));
+		InputField name = dialog.transform.Find("resetName").GetComponent<InputField>();
+
+		name.text = "ab";
+		dialog.onClickSure();
+		city.Frames(2);
+		Assert.Contains("txtContent \"38091\"", city.Screen());
+		Assert.Null(city.LastCommand("Main.ResetName"));
+
+		dialog.onClickRank();
+		Assert.NotEqual("ab", name.text);
+		name.text = "Stonewind";
+		dialog.onClickSure();
+		city.Until(() => UIViewManager.FindPanel("ResetName") == null || !UIViewManager.FindPanel("ResetName").gameObject.activeSelf, "the dialog to close");
+		Assert.Equal("Stonewind", (string)city.LastCommand("Main.ResetName")["rename"]);
+		Assert.Equal(0, (int)city.LastCommand("Main.ResetName")["isInit"]);
+		Assert.Contains("txtContent \"38099\"", city.Screen());
+	}
+
+	[Fact]
 	public void StageSweep_FiveRunsListTheirRewards_AnotherSweepWhileTheyShowIsRefused()
 	{
 		GameObject prefab = LoadManager.GetBundleAsset<GameObject>(UIViewName.BUNDLE_DIR, "Raids");
