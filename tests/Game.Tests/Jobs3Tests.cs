@@ -50,6 +50,31 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	}
 
 	[Fact]
+	public void Buy_ThreeOfAnItemForGold_ThenOneTooDearForTheGoldIsRefused()
+	{
+		Base_item bottle = DataPort.item.ListBaseItem.Find(i => i.id == 2001);
+		DataPort.tip.ViewBuy(new TipBuyVo { name = bottle.name, content = bottle.info, currency = Currency.Gold, price = 100, originData = bottle, baseId = bottle.id });
+		city.Frames(5);
+		TipBuy dialog = UnityEngine.Object.FindObjectOfType<TipBuy>();
+		Assert.Equal("Exp bottle", Text(dialog, "txtName"));
+		dialog.OnUpdataNum(true);
+		dialog.OnUpdataNum(true);
+		Assert.Equal("300", Text(dialog, "txtPrice"));
+
+		dialog.OnEnter();
+		city.Until(() => dialog == null, "the purchase");
+		Assert.Equal(3, (int)city.LastCommand("Item.BuyItem")["num"]);
+		Assert.Equal(2001, (int)city.LastCommand("Item.BuyItem")["iid"]);
+		Assert.NotNull(TipManage.Instance);
+
+		DataPort.tip.ViewBuy(new TipBuyVo { name = bottle.name, currency = Currency.Gold, price = 100000, originData = bottle, baseId = bottle.id });
+		city.Frames(5);
+		UnityEngine.Object.FindObjectOfType<TipBuy>().OnEnter();
+		city.Frames(2);
+		Assert.Contains("txtContent \"65\"", city.Screen());
+	}
+
+	[Fact]
 	public void Rename_ATooShortNameIsRefused_AValidOneIsSentAndTheDialogCloses()
 	{
 		city.OpenUI("ResetName");
