@@ -23,6 +23,9 @@ namespace UnityEngine
 			}
 		}
 
+		// forget the folder read from the environment: for Player.Reset
+		internal static void Reset() { s_Persistent = null; }
+
 		public static string version
 		{
 			get { return Environment.GetEnvironmentVariable("UNITY_APP_VERSION") ?? "1.0"; }

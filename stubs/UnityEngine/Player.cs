@@ -62,12 +62,15 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (Transform t in Engine.Roots()) Engine.DestroyNow(t.gameObject);
+			// objects that OnDestroy handlers create while the rest goes are destroyed too
+			for (int round = 0; round < 10 && Engine.Roots().Count > 0; round++)
+				foreach (Transform t in Engine.Roots()) Engine.DestroyNow(t.gameObject);
 			Engine.Reset();
 			Scheduler.Reset();
 			SceneManagement.SceneManager.Reset();
 			Resources.Reset();
 			PlayerPrefs.Reset();
+			Application.Reset();
 			Physics2D.Reset();
 			Time.Reset();
 			Application.s_Quit = false;
