@@ -18,6 +18,8 @@ sealed class Host : IDisposable
 	public string assets;
 	public string settings;
 	string persistent;
+	// the variables as they were before Start set them
+	string savedPersistent, savedSettings;
 
 	public static string RepoRoot()
 	{
@@ -31,6 +33,8 @@ sealed class Host : IDisposable
 	public void Start()
 	{
 		string root = RepoRoot();
+		savedPersistent = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+		savedSettings = Environment.GetEnvironmentVariable("GAME_SETTINGS");
 		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH")))
 		{
 			persistent = Directory.CreateTempSubdirectory("player-").FullName;
@@ -76,6 +80,7 @@ sealed class Host : IDisposable
 		settings = Path.Combine(assets, "settings.json");
 		File.WriteAllText(settings, json.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
 		Environment.SetEnvironmentVariable("GAME_SETTINGS", settings);
+		com.pelsalio.starutil.StarUtil.Reload();
 	}
 
 	static int Port(string text)
@@ -114,6 +119,12 @@ sealed class Host : IDisposable
 			catch (IOException)
 			{
 			}
+		}
+		if (settings != null)
+		{
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", savedPersistent);
+			Environment.SetEnvironmentVariable("GAME_SETTINGS", savedSettings);
+			com.pelsalio.starutil.StarUtil.Reload();
 		}
 	}
 }

@@ -24,7 +24,7 @@ public class FightTests
 	[Fact]
 	public void Stage1011_RunsOnItsOwnToItsEnd_WCLThenCopyEndFightReachTheServer()
 	{
-		Player.Reset();
+		Fresh.Start();
 		using (Host host = new Host())
 		{
 			host.Start();

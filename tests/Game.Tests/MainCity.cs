@@ -20,9 +20,7 @@ public sealed class MainCity : IDisposable
 
 	public MainCity()
 	{
-		Player.Reset();
-		// a fresh process: the cover has not started (its Start stops before clearing this when the account fails to load)
-		Cover.isStart = false;
+		Fresh.Start();
 		for (int i = 0; i < variables.Length; i++)
 			saved[i] = Environment.GetEnvironmentVariable(variables[i]);
 		host = new Host();
@@ -33,7 +31,8 @@ public sealed class MainCity : IDisposable
 		GameVO.IP = "127.0.0.1";
 		GameVO.Port = host.game.Port;
 		MethodInfo onConnect = typeof(Cover).GetMethod("OnConnectGameServer", BindingFlags.Instance | BindingFlags.NonPublic);
-		SocketController.connectGame(j => onConnect.Invoke(Cover.instance, new object[] { j }));
+		// the cover's own handler, which it removes again once connected
+		SocketController.connectGame((Action<JsonData>)Delegate.CreateDelegate(typeof(Action<JsonData>), Cover.instance, onConnect));
 		// the player accepts the download prompt LogoScript shows before the first bundles
 		Until(() => UnityEngine.Object.FindObjectOfType<TipDialog>() != null || MainController.instance != null, "the download prompt");
 		TipDialog prompt = UnityEngine.Object.FindObjectOfType<TipDialog>();
@@ -43,11 +42,14 @@ public sealed class MainCity : IDisposable
 		Frames(10);
 	}
 
-	/// <summary>Opens a panel as the game does; the result is what the panel's Awake/Start show after a few frames.</summary>
+	/// <summary>Opens a panel as the game does; the result is what the panel's Awake/Start show after a few frames,
+	/// once the server has answered what they asked.</summary>
 	public void OpenUI(string viewName, object data = null)
 	{
 		MainController.OpenUI(viewName, null, data);
 		Frames(10);
+		Until(() => OldAPI.MainDispatcher.callbacks.Count() == 0, "the replies to what " + viewName + " asked");
+		Frames(2);
 	}
 
 	public void Frames(int n)
