@@ -120,6 +120,7 @@ public static class GameInfo
     public static FightStartCommon Copy2FightStart(User_copy copy, int ft)
     {
         FightStartCommon vo = new FightStartCommon();
+        vo.data = copy;
         vo.ft = ft;
         vo.id = copy.baseData.id;
         vo.name = copy.baseData.name;
@@ -137,6 +138,7 @@ public static class GameInfo
     {
         FightStartCommon vo = new FightStartCommon();
         vo.isAct = true;
+        vo.data = copy;
         vo.ft = ft;
         vo.id = copy.baseData.id;
         vo.name = copy.baseData.name;
