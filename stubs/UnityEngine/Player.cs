@@ -67,6 +67,7 @@ namespace UnityEngine
 			Scheduler.Reset();
 			SceneManagement.SceneManager.Reset();
 			Resources.Reset();
+			Application.s_Persistent = null;
 			PlayerPrefs.Reset();
 			Physics2D.Reset();
 			Time.Reset();
