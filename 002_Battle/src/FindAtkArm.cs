@@ -11,7 +11,11 @@ public class FindAtkArm : MonoBehaviour
     public IAIRole curArm { get; private set; }
     /// <summary>null 为普通选敌</summary>
     public FindAtkArmType? curFindType { get; private set; }
-    public SideStageObject listEnemySide { get; private set; }
+    /// <summary>对方阵营：敌人找己方，其余找敌方（按当前数据，角色出池后数据才定）</summary>
+    public SideStageObject listEnemySide
+    {
+        get { return role != null && role.Data != null && role.Data.type == "enemy" ? GameInfo.SelfSideStageObjects : GameInfo.OpponentStageObjects; }
+    }
 
     private RoleBase role;
     private RoleBase ridiculeRole;
@@ -19,8 +23,6 @@ public class FindAtkArm : MonoBehaviour
     public void Init()
     {
         role = GetComponent<RoleBase>();
-        bool isEnemy = role.Data != null && role.Data.type == "enemy";
-        listEnemySide = isEnemy ? GameInfo.SelfSideStageObjects : GameInfo.OpponentStageObjects;
         curFindType = null;
         ridiculeRole = null;
         SetArm(null);
@@ -28,7 +30,7 @@ public class FindAtkArm : MonoBehaviour
 
     public void FindSelectForAtkValid()
     {
-        if (listEnemySide == null)
+        if (role == null)
             Init();
         if (ridiculeRole != null && ridiculeRole.canSelected && role.m_buffController.isRidicule)
         {
@@ -40,6 +42,17 @@ public class FindAtkArm : MonoBehaviour
         SetArm(Nearest(role.m_transform.position.x, float.PositiveInfinity));
     }
 
+    /// <summary>
+    /// 开战后没有目标、或目标已不能选中时，找最近的对方
+    /// </summary>
+    void Update()
+    {
+        if (role == null || role.Data == null || !GameInfo.isStartFight || GameInfo.isFightEnd || curFindType == FindAtkArmType.Follow)
+            return;
+        if (curArm == null || !curArm.canSelected)
+            FindSelectForAtkValid();
+    }
+
     public void FindSelectForFollow()
     {
         curFindType = FindAtkArmType.Follow;
@@ -48,7 +61,7 @@ public class FindAtkArm : MonoBehaviour
 
     public void FindSelectForFollowAtk(RoleBase leaderRole)
     {
-        if (listEnemySide == null)
+        if (role == null)
             Init();
         float x = leaderRole != null ? leaderRole.m_transform.position.x : role.m_transform.position.x;
         IAIRole arm = Nearest(x, FOLLOW_DIS);
@@ -92,5 +105,8 @@ public class FindAtkArm : MonoBehaviour
         AIManager ai = role != null ? role.aiM : null;
         if (ai != null && ai.onChangeArm != null)
             ai.onChangeArm(arm);
+        // 有了新目标，AI 重新挑动作（AIManager.OnChangeArm）
+        if (arm != null)
+            SendMessage("OnChangeArm", SendMessageOptions.DontRequireReceiver);
     }
 }
