@@ -93,7 +93,16 @@ namespace UnityEngine
 				// the part's object has the components its users ask for, as the scene's would
 				go.m_Blank = true;
 				if (ft == typeof(GameObject)) return go;
-				return go.GetComponent(ft) ?? Engine.AddComponent(go, ft, true);
+				Component c = go.GetComponent(ft) ?? Engine.AddComponent(go, ft, true);
+				UI.InputField input = c as UI.InputField;
+				if (input != null && input.placeholder == null)
+				{
+					// as Unity's own input field is made: a "Placeholder" text beside the label
+					GameObject placeholder = new GameObject("Placeholder", false, true);
+					Engine.Reparent(placeholder.transform, go.transform);
+					input.placeholder = placeholder.AddComponent<UI.Text>();
+				}
+				return c;
 			}
 			if (typeof(ScriptableObject).IsAssignableFrom(ft))
 			{

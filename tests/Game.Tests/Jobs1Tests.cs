@@ -22,4 +22,25 @@ public class Jobs1Tests
 			Assert.Equal(200, DataPort.user.data.spar);
 		}
 	}
+
+	[Fact]
+	public void WorldChat_AnEmptyLineIsRefused_AMessageGoesToTheServerAndItsBubbleIntoTheWorldChannel()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Chat");
+			ChatAll chat = UnityEngine.Object.FindObjectOfType<ChatAll>();
+			city.Until(() => chat.CurChannel == "world", "the world channel");
+			chat.OnClickSendWorld();
+			city.Frames(5);
+			Assert.Contains("Please enter a message", city.Screen());
+
+			chat.input.text = "hello all";
+			chat.OnClickSendWorld();
+			city.Until(() => city.LastCommand("Chat.worldChat") != null, "Chat.worldChat");
+			city.Until(() => city.Screen().Contains("chatBubble(Clone)"), "the message's bubble");
+			Assert.Contains("txtName \"<color=#da813a>Player</color>", city.Screen());
+			Assert.Equal("hello all", city.LastCommand("Chat.worldChat")["msg"].ToString());
+		}
+	}
 }

@@ -14,17 +14,17 @@ using Xunit;
 /// </summary>
 public sealed class MainCity : IDisposable
 {
-	static readonly string[] variables = { "GAME_SETTINGS", "UNITY_PERSISTENT_DATA_PATH" };
-	readonly string[] saved = new string[variables.Length];
+	readonly string savedSettings;
 	readonly Host host;
 
 	public MainCity()
 	{
 		Player.Reset();
-		for (int i = 0; i < variables.Length; i++)
-			saved[i] = Environment.GetEnvironmentVariable(variables[i]);
+		savedSettings = Environment.GetEnvironmentVariable("GAME_SETTINGS");
+		Fresh();
 		host = new Host();
 		host.Start();
+		com.pelsalio.starutil.StarUtil.Reload();
 		SceneManager.LoadScene(SceneTable.Register());
 		Until(() => Cover.instance != null, "the cover scene");
 
@@ -46,6 +46,16 @@ public sealed class MainCity : IDisposable
 	{
 		MainController.OpenUI(viewName, null, data);
 		Frames(10);
+	}
+
+	/// <summary>
+	/// What a join leaves in this process and a fresh one has not: the game's statics as they were,
+	/// the bundle system's loaded bundles.
+	/// </summary>
+	static void Fresh()
+	{
+		GameStatics.Restore();
+		AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
 	}
 
 	public void Frames(int n)
@@ -83,8 +93,9 @@ public sealed class MainCity : IDisposable
 	public void Dispose()
 	{
 		Player.Reset();
+		Fresh();
 		host.Dispose();
-		for (int i = 0; i < variables.Length; i++)
-			Environment.SetEnvironmentVariable(variables[i], saved[i]);
+		Environment.SetEnvironmentVariable("GAME_SETTINGS", savedSettings);
+		com.pelsalio.starutil.StarUtil.Reload();
 	}
 }
