@@ -1,0 +1,207 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The jobs of jobs-3.md in one main city: each panel opens through MainController.OpenUI, and its
+/// handler (what its button's Inspector listener calls) sends its command to the game server.
+/// Where the code reads a part the panel's prefab would hold (a row template's component, an array
+/// of cells), the test puts a blank one there before the panel needs it.
+/// </summary>
+[Collection("engine")]
+public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
+{
+	public sealed class City : IDisposable
+	{
+		public readonly MainCity city = new MainCity();
+
+		public void Dispose()
+		{
+			city.Dispose();
+		}
+	}
+
+	readonly MainCity city;
+
+	public Jobs3Tests(City shared)
+	{
+		city = shared.city;
+	}
+
+	[Fact]
+	public void Stamina_BuysAtTheListedPrice_ThenOffersVipWhenTheDaysBuysAreUsed()
+	{
+		city.OpenUI("TipBuyAction");
+		TipBuyActionController panel = UnityEngine.Object.FindObjectOfType<TipBuyActionController>();
+		Assert.Equal("50", Text(panel, "txt_cost"));
+
+		panel.OnClickBuyAction();
+		city.Until(() => DataPort.user.data.numAddAction == 1, "the stamina purchase");
+		city.Frames(5);
+		Assert.NotNull(city.LastCommand("Main.addAction"));
+		Assert.Equal(200, DataPort.user.data.action);
+		Assert.NotNull(TipManage.Instance);
+
+		panel.OnClickBuyAction();
+		city.Frames(5);
+		Assert.Equal("42004", Player.Find("UIViewManager/TipDialog/txtContent").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void Buy_ThreeOfAnItemForGold_ThenOneTooDearForTheGoldIsRefused()
+	{
+		Base_item bottle = DataPort.item.ListBaseItem.Find(i => i.id == 2001);
+		DataPort.tip.ViewBuy(new TipBuyVo { name = bottle.name, content = bottle.info, currency = Currency.Gold, price = 100, originData = bottle, baseId = bottle.id });
+		city.Frames(5);
+		TipBuy dialog = UnityEngine.Object.FindObjectOfType<TipBuy>();
+		Assert.Equal("Exp bottle", Text(dialog, "txtName"));
+		dialog.OnUpdataNum(true);
+		dialog.OnUpdataNum(true);
+		Assert.Equal("300", Text(dialog, "txtPrice"));
+
+		dialog.OnEnter();
+		city.Until(() => dialog == null, "the purchase");
+		Assert.Equal(3, (int)city.LastCommand("Item.BuyItem")["num"]);
+		Assert.Equal(2001, (int)city.LastCommand("Item.BuyItem")["iid"]);
+		Assert.NotNull(TipManage.Instance);
+
+		DataPort.tip.ViewBuy(new TipBuyVo { name = bottle.name, currency = Currency.Gold, price = 100000, originData = bottle, baseId = bottle.id });
+		city.Frames(5);
+		UnityEngine.Object.FindObjectOfType<TipBuy>().OnEnter();
+		city.Frames(2);
+		Assert.Contains("txtContent \"65\"", city.Screen());
+	}
+
+	[Fact]
+	public void Rename_ATooShortNameIsRefused_AValidOneIsSentAndTheDialogCloses()
+	{
+		city.OpenUI("ResetName");
+		ResetName dialog = UnityEngine.Object.FindObjectOfType<ResetName>();
+		Assert.Equal("X0", Text(dialog, "txtNum"));
+		InputField name = dialog.transform.Find("resetName").GetComponent<InputField>();
+
+		name.text = "ab";
+		dialog.onClickSure();
+		city.Frames(2);
+		Assert.Contains("txtContent \"38091\"", city.Screen());
+		Assert.Null(city.LastCommand("Main.ResetName"));
+
+		dialog.onClickRank();
+		Assert.NotEqual("ab", name.text);
+		name.text = "Stonewind";
+		dialog.onClickSure();
+		city.Until(() => UIViewManager.FindPanel("ResetName") == null || !UIViewManager.FindPanel("ResetName").gameObject.activeSelf, "the dialog to close");
+		Assert.Equal("Stonewind", (string)city.LastCommand("Main.ResetName")["rename"]);
+		Assert.Equal(0, (int)city.LastCommand("Main.ResetName")["isInit"]);
+		Assert.Contains("txtContent \"38099\"", city.Screen());
+	}
+
+	[Fact]
+	public void StageSweep_FiveRunsListTheirRewards_AnotherSweepWhileTheyShowIsRefused()
+	{
+		GameObject prefab = LoadManager.GetBundleAsset<GameObject>(UIViewName.BUNDLE_DIR, "Raids");
+		Parts(prefab.GetComponent<Raids>(), "m_ButtonList", 4);
+		MainController.OpenUI("Raids", null, DataPort.copy.GetSection(1011));
+		city.Frames(5);
+		Raids panel = UnityEngine.Object.FindObjectOfType<Raids>();
+		RaidsInfoCell row = panel.transform.Find("m_RaidsInfoPrefab").gameObject.AddComponent<RaidsInfoCell>();
+		Transform money = row.transform.Find("goldExpPrefab");
+		money.gameObject.AddComponent<Text>();
+		new GameObject("Image").AddComponent<Image>().transform.SetParent(money, false);
+		Assert.Equal("Forest edge", Text(panel, "m_CopyTitleText"));
+		Assert.Equal("5", Text(panel, "m_ChallengeNumText"));
+		Assert.Equal("x30", Text(panel, "m_NeedActionText5"));
+
+		panel.SendMessage("ClickButtons", "BtnRaids5");
+		city.Until(() => panel.transform.Find("m_RaidsInfoParent").childCount > 0, "the sweep's first run");
+		Assert.Equal(5, (int)city.LastCommand("Raids.StartRaids")["modifiedNum"]);
+		Assert.Equal(1011, (int)city.LastCommand("Raids.StartRaids")["cid"]);
+		Assert.Equal(5, DataPort.raids.userRaids.raidsNum);
+
+		Player.Run(1.2f);
+		panel.SendMessage("ClickButtons", "BtnRaids1");
+		city.Frames(2);
+		Assert.Contains("txtContent \"43049\"", city.Screen());
+
+		Player.Run(1.5f);
+		Assert.Equal(5, panel.transform.Find("m_RaidsInfoParent").childCount);
+		Assert.Contains("\"x140\"", city.Screen());
+	}
+
+	[Fact]
+	public void Tower_ShowsTheRankAndSweeps_SweepOpensTheBoxes_ThenTheNoSweepsLeftTip()
+	{
+		MainController.OpenUI("TowerPanel");
+		TowerPanel panel = UnityEngine.Object.FindObjectOfType<TowerPanel>();
+		Parts(panel.GetComponentInChildren<TowerLayerView>(), "layerCells", 5);
+		city.Until(() => city.LastCommand("Tower.Open") != null && Text(panel, "txt_rank") != "", "the tower");
+		Assert.Equal("45 3", Text(panel, "txt_rank"));
+		Assert.EndsWith(" 1/1", Text(panel, "txt_raidNum"));
+
+		panel.OnClickSaoDang();
+		city.Until(() => UIViewManager.FindPanel("TipTowerOpenBox") != null, "the sweep's boxes");
+		Assert.Equal(0, DataPort.tower.GetMainTower().num);
+		Assert.EndsWith(" 0/1", Text(panel, "txt_raidNum"));
+
+		panel.OnClickSaoDang();
+		city.Frames(5);
+		Assert.Contains("txtContent \"27024\"", city.Screen());
+	}
+
+	[Fact]
+	public void Ranking_ListsThePlayersByPower_AndShowsTheOwnRank()
+	{
+		city.OpenUI("Ranking", Rank.RankType.Fight);
+		Rank.Ranking panel = UnityEngine.Object.FindObjectOfType<Rank.Ranking>();
+		panel.transform.Find("prefabCell").gameObject.AddComponent<Rank.RankingCell>();
+
+		panel.beforeEnter();
+		city.Until(() => Text(panel, "txtRank") != "", "the ranking");
+		Assert.Equal("Fight", (string)city.LastCommand("Ranking.getRanking")["type"]);
+		Assert.Equal("2", Text(panel, "txtRank"));
+		Assert.Equal("Player", Text(panel, "txtName"));
+		Assert.Contains("txtName \"Rival\"", city.Screen());
+	}
+
+	[Fact]
+	public void Vip_ShowsTheOwnLevelAndTheNextLevelsGift_WhoseClaimIsGreyedBelowThatLevel()
+	{
+		MainController.OpenUI("VIP");
+		VipView view = UnityEngine.Object.FindObjectOfType<VipView>();
+		view.transform.Find("prefabCell").gameObject.AddComponent<VipAwardCell>();
+		Button receive = view.transform.Find("m_ReceiveButton").gameObject.AddComponent<Button>();
+		city.Frames(10);
+		Assert.Contains("_vipLvText \"0\"", city.Screen());
+		Assert.Contains("_vipProgressText \"0/100\"", city.Screen());
+		Assert.Contains("txtNum \"1,000\"", city.Screen());
+		Assert.False(receive.interactable);
+	}
+
+	[Fact]
+	public void Heartbeat_IsSentWhenTheServerTimeReachesAHundred()
+	{
+		city.Until(() => city.LastCommand("Main.socket_hold_link") != null, "the heartbeat");
+	}
+
+	static string Text(Component panel, string child)
+	{
+		return panel.transform.Find(child).GetComponent<Text>().text;
+	}
+
+	/// <summary>What the prefab holds in an array field of parts: n blank ones.</summary>
+	static void Parts(Component owner, string field, int n)
+	{
+		FieldInfo f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+		Type e = f.FieldType.GetElementType();
+		Array parts = Array.CreateInstance(e, n);
+		for (int i = 0; i < n; i++)
+		{
+			GameObject go = new GameObject(field + i);
+			go.transform.SetParent(owner.transform, false);
+			parts.SetValue(go.AddComponent(e), i);
+		}
+		f.SetValue(owner, parts);
+	}
+}
