@@ -45,6 +45,14 @@ namespace UnityEngine
 					assets.SetValue(Part(ft.GetElementType(), name + i, parent), i);
 				return assets;
 			}
+			if (ft.IsArray && ft.GetArrayRank() == 1 && IsPart(ft.GetElementType()))
+			{
+				// a prefab's row of parts (fields, slots, tabs): a few blank ones, for the fixed indexes the code reads
+				Array parts = Array.CreateInstance(ft.GetElementType(), PartCount);
+				for (int i = 0; i < PartCount; i++)
+					parts.SetValue(Part(ft.GetElementType(), name + i, parent), i);
+				return parts;
+			}
 			if (ft.IsArray)
 				return ft.GetArrayRank() == 1 ? Array.CreateInstance(ft.GetElementType(), 0) : null;
 			if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
@@ -68,6 +76,12 @@ namespace UnityEngine
 		}
 
 		const int AssetCount = 32;
+		const int PartCount = 4;
+
+		static bool IsPart(Type t)
+		{
+			return t == typeof(GameObject) || t == typeof(Transform) || t == typeof(RectTransform) || (t.Namespace == "UnityEngine.UI" && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
+		}
 
 		static bool IsAsset(Type t)
 		{

@@ -6,6 +6,11 @@ using Xunit;
 [Collection("engine")]
 public class Jobs1Tests
 {
+	static string Price(EItemCell cell)
+	{
+		return cell.transform.Find("price").GetComponent<UnityEngine.UI.Text>().text;
+	}
+
 	[Fact]
 	public void Recharge_APackIsAskedOfTheServer_UnpaidItGrantsNoSpar()
 	{
@@ -41,6 +46,31 @@ public class Jobs1Tests
 			city.Until(() => city.Screen().Contains("chatBubble(Clone)"), "the message's bubble");
 			Assert.Contains("txtName \"<color=#da813a>Player</color>", city.Screen());
 			Assert.Equal("hello all", city.LastCommand("Chat.worldChat")["msg"].ToString());
+		}
+	}
+
+	[Fact]
+	public void Shop_ShortOfSparItOffersTheStore_ABuyGoesToTheServerAndIsConfirmed()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Exchange");
+			Assert.Contains("price \"500\"", city.Screen());
+			EItemCell[] cells = UnityEngine.Object.FindObjectsOfType<EItemCell>();
+			cells.First(c => Price(c) == "500").OnClick();
+			EBuyCell buy = UnityEngine.Object.FindObjectOfType<EBuyCell>();
+			buy.OnBuy();
+			city.Frames(5);
+			Assert.Null(city.LastCommand("Exchange.Buy"));
+			Assert.Contains("txtContent \"Not enough diamonds\"", city.Screen());
+			Assert.Contains("txtEnter \"Top up\"", city.Screen());
+
+			cells.First(c => Price(c) == "20").OnClick();
+			buy.OnBuy();
+			city.Until(() => city.LastCommand("Exchange.Buy") != null, "Exchange.Buy");
+			city.Until(() => city.Screen().Contains("txtContent \"Bought\""), "the bought tip");
+			Assert.Equal(1, (int)city.LastCommand("Exchange.Buy")["id"]);
+			Assert.Equal(1, (int)city.LastCommand("Exchange.Buy")["num"]);
 		}
 	}
 }

@@ -50,12 +50,15 @@ public sealed class MainCity : IDisposable
 
 	/// <summary>
 	/// What a join leaves in this process and a fresh one has not: the game's statics as they were,
-	/// the bundle system's loaded bundles.
+	/// the bundle system's loaded bundles, the working copy of the database.
 	/// </summary>
 	static void Fresh()
 	{
 		GameStatics.Restore();
 		AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
+		// the database's working copy another test left in this process's folder: the join copies the db bundle's afresh
+		foreach (string db in System.IO.Directory.GetFiles(Application.persistentDataPath, "_db*"))
+			System.IO.File.Delete(db);
 	}
 
 	public void Frames(int n)

@@ -1,0 +1,11 @@
+CREATE TABLE base_shop (
+  "id" INTEGER PRIMARY KEY,
+  "type" INTEGER,
+  "price" INTEGER,
+  "payType" TEXT,
+  "award" TEXT,
+  "hot" INTEGER,
+  "isShow" INTEGER
+);
+INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow") VALUES (1, 1, 20, 'spar', 'i_1101_0:1', 1, 1);
+INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow") VALUES (2, 1, 500, 'spar', 'i_1101_0:10', 1, 1);
