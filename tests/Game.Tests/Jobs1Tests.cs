@@ -73,4 +73,19 @@ public class Jobs1Tests
 			Assert.Equal(1, (int)city.LastCommand("Exchange.Buy")["num"]);
 		}
 	}
+
+	[Fact]
+	public void ItemInfo_TappingAnItemsIconShowsItsTip()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Charge");
+			ChargeCell cell = UnityEngine.Object.FindObjectsOfType<ChargeCell>().First(c => c.BaseCharge != null);
+			cell.GetComponentInChildren<CommonCell>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			city.Until(() => UnityEngine.Object.FindObjectOfType<TipItem>() != null, "the item tip");
+			city.Frames(5);
+			Assert.Contains("TipItem\n    cellCont", city.Screen());
+			Assert.Contains("txtName \"Spar\"", city.Screen());
+		}
+	}
 }
