@@ -172,6 +172,7 @@ public class SocketController : MonoBehaviour
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
         { "base_charge", j => DataPort.charge.Load(j) },
         { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
+        { "user_box", j => DataPort.box.Load(j) },
     };
 
     private static void SetServerTime(int time)

@@ -88,4 +88,23 @@ public class Jobs1Tests
 			Assert.Contains("txtName \"Spar\"", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void Draw_TenWithoutTheSparOffersTheStore_TheFreeOneDrawsAHero()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("ChouCardV2");
+			DrawHeroCardV2 draw = UnityEngine.Object.FindObjectOfType<DrawHeroCardV2>();
+			draw.ClickTenHeroButton();
+			city.Frames(5);
+			Assert.Null(city.LastCommand("Box.getTenCards"));
+			Assert.Contains("txtContent \"Not enough diamonds\"", city.Screen());
+
+			draw.ClickOneHeroButton();
+			city.Until(() => city.LastCommand("Box.getOneCard") != null, "Box.getOneCard");
+			city.Until(() => city.Screen().Contains("ChouCardAnimEff(Clone)"), "the hero's reveal");
+			Assert.NotNull(DataPort.pet.GetUserPetPID(1002));
+		}
+	}
 }

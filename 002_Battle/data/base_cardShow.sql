@@ -1,0 +1,5 @@
+CREATE TABLE base_cardShow (
+  "id" INTEGER PRIMARY KEY,
+  "pid" INTEGER
+);
+INSERT INTO base_cardShow ("id", "pid") VALUES (1, 1001);
