@@ -140,4 +140,22 @@ public class Jobs2Tests
 			Assert.Equal(1011, (int)city.LastCommand("Copy.goFight")["cid"]);
 		}
 	}
+
+	[Fact]
+	public void RecruitAHeroFromItsShards()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("HeroPet");
+			Panel<HeroPetController>().OnBeforeShowN();
+			city.Frames(2);
+			Assert.Contains("nameTxt \"Fox\"", city.Screen());
+			Assert.Contains("progressTxt \"25/20\"", city.Screen());
+
+			Panel<HeroPetCard>().OnClickCard();
+			city.Until(() => DataPort.pet.GetUserPetPID(2001).lv == 1, "the recruited hero");
+
+			Assert.Equal(2001, (int)city.LastCommand("Composite.SynthesisPet")["pid"]);
+		}
+	}
 }
