@@ -87,7 +87,17 @@ public static class GameInfo
     #region 状态
     public static bool isStartFight;
     public static bool isFightEnd;
-    public static bool isWin;
+    private static bool _isWin;
+    /// <summary>胜负在战斗结束时定下：一经赋值，战斗即结束</summary>
+    public static bool isWin
+    {
+        get { return _isWin; }
+        set
+        {
+            _isWin = value;
+            isFightEnd = true;
+        }
+    }
     public static bool isLoadFight;
     public static bool isHaveNextFight;
     public static bool isReadyToCloseFight;
@@ -186,6 +196,7 @@ public static class GameInfo
     public static void LoadBattleScene(FightStartTypeVo vo)
     {
         Clean();
+        FightChangeManage.Init();
         fightSType = new FightStartType();
         fightSType.Init(vo);
         isLoadFight = true;
@@ -295,6 +306,7 @@ public static class GameInfo
             FightTypeBoss.I.Destroy();
         fightSType.fightStartType.Destroy();
         FightPause.Clean();
+        FightChangeManage.Destroy();
         Time.timeScale = 1;
         Clean();
         isLoadFight = false;
@@ -325,7 +337,7 @@ public static class GameInfo
         mainRole = null;
         mainRoleData = null;
         rideUIId = 0;
-        isStartFight = isFightEnd = isWin = false;
+        isStartFight = isFightEnd = _isWin = false;
         isUseLastData = false;
         isReadyToCloseFight = false;
         IsBoarEnd = false;
