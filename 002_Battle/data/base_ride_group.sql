@@ -2,3 +2,4 @@ CREATE TABLE base_ride_group (
   "id" INTEGER PRIMARY KEY,
   "sort" INTEGER
 );
+INSERT INTO base_ride_group ("id", "sort") VALUES (1, 1);

@@ -75,6 +75,42 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	}
 
 	[Fact]
+	public void Mount_DetailOfTheOwnedMount_LevelsItUp_ThenTheNextLevelCostsMoreGoldThanThePlayerHas()
+	{
+		MainController.OpenUI("RideDressUp");
+		RideUpController screen = UnityEngine.Object.FindObjectOfType<RideUpController>();
+		Transform list = screen.transform.Find("rideController");
+		list.name = "RideController";
+		RideGroupListCell row = list.Find("prefabCell").gameObject.AddComponent<RideGroupListCell>();
+		Parts(row, "rideComCells", 1);
+		Parts(row, "fontStyle", 2);
+		row.transform.Find("btnUpgrade").gameObject.AddComponent<Image>();
+		TipProperty totals = screen.GetComponentInChildren<TipProperty>(true);
+		Parts(totals, "txtProperty", 6);
+		Parts(totals, "txtPropertyName", 6);
+		city.Frames(20);
+		RideGroupListCell cell = list.Find("tbView").GetComponentInChildren<RideGroupListCell>();
+		Assert.Equal("Grey wolf", Text(cell, "txtName"));
+
+		RideDetailController detail = list.GetComponentInChildren<RideDetailController>(true);
+		Parts(detail, "slidProperty", 8);
+		Parts(detail, "txtProperty", 8);
+		Parts(detail, "preEffRide", 1);
+		cell.GetComponent<Button>().onClick.Invoke();
+		Assert.Equal("L3/10", Text(detail, "txtLv"));
+		Assert.Equal("4,153", Text(detail, "txtCoin"));
+
+		detail.OnClickBtnUpgrade();
+		city.Until(() => Text(detail, "txtLv") == "L4/10", "the level-up");
+		Assert.Equal(101, (int)city.LastCommand("Ride.LvUp")["rid"]);
+		Assert.Equal("5,350", Text(detail, "txtCoin"));
+
+		detail.OnClickBtnUpgrade();
+		city.Frames(2);
+		Assert.Contains("txtContent \"12013\"", city.Screen());
+	}
+
+	[Fact]
 	public void Rename_ATooShortNameIsRefused_AValidOneIsSentAndTheDialogCloses()
 	{
 		city.OpenUI("ResetName");
@@ -198,9 +234,14 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		Array parts = Array.CreateInstance(e, n);
 		for (int i = 0; i < n; i++)
 		{
+			if (e == typeof(string))
+			{
+				parts.SetValue(field + i, i);
+				continue;
+			}
 			GameObject go = new GameObject(field + i);
 			go.transform.SetParent(owner.transform, false);
-			parts.SetValue(go.AddComponent(e), i);
+			parts.SetValue(e == typeof(GameObject) ? (object)go : go.AddComponent(e), i);
 		}
 		f.SetValue(owner, parts);
 	}

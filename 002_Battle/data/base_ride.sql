@@ -1,0 +1,32 @@
+CREATE TABLE base_ride (
+  "id" INTEGER PRIMARY KEY,
+  "name" TEXT,
+  "groupId" INTEGER,
+  "quality" INTEGER,
+  "lvMax" INTEGER,
+  "exId" INTEGER,
+  "nextId" INTEGER,
+  "skillId" INTEGER,
+  "property" TEXT,
+  "propertyUp" TEXT,
+  "shopId" INTEGER,
+  "achvId" INTEGER,
+  "activityId" INTEGER,
+  "info" TEXT,
+  "urlPic" TEXT,
+  "urlSwf" TEXT,
+  "coin" REAL,
+  "stone" INTEGER,
+  "showMan" INTEGER,
+  "sound" TEXT,
+  "vip" INTEGER,
+  "signId" INTEGER,
+  "firstRecharge" INTEGER,
+  "tower" INTEGER,
+  "food" REAL,
+  "isPokedex" INTEGER,
+  "price" TEXT,
+  "isHatch" INTEGER
+);
+INSERT INTO base_ride ("id", "name", "groupId", "quality", "lvMax", "exId", "nextId", "skillId", "property", "propertyUp", "shopId", "achvId", "activityId", "info", "urlPic", "urlSwf", "coin", "stone", "showMan", "sound", "vip", "signId", "firstRecharge", "tower", "food", "isPokedex", "price", "isHatch") VALUES (101, 'Grey wolf', 1, 1, 10, 0, 102, 0, '{"hp":100}', '{"hp":10}', 0, 0, 0, 'A wolf', 'ride_101', 'ride_101', 1.0, 1, 0, '', 0, 0, 0, 0, 0, 0, 'spar:100', 0);
+INSERT INTO base_ride ("id", "name", "groupId", "quality", "lvMax", "exId", "nextId", "skillId", "property", "propertyUp", "shopId", "achvId", "activityId", "info", "urlPic", "urlSwf", "coin", "stone", "showMan", "sound", "vip", "signId", "firstRecharge", "tower", "food", "isPokedex", "price", "isHatch") VALUES (102, 'Storm wolf', 1, 2, 20, 101, 0, 0, '{"hp":300}', '{"hp":20}', 0, 0, 0, 'A storm wolf', 'ride_102', 'ride_102', 2, 2, 0, '', 0, 0, 0, 0, 0, 0, 'spar:300', 0);
