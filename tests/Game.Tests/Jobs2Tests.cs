@@ -31,11 +31,9 @@ public class Jobs2Tests
 			Assert.Contains("txt_name \"Gold box\"", city.Screen());
 
 			Panel<TipUseGet>().ClickUse();
-			city.Until(() => Panel<TipManage>() != null, "the awards popup");
-			city.Frames(5);
+			city.Until(() => city.Screen().Contains("txtName \"Gold x100\""), "the awards popup");
 
 			Assert.Equal(2, (int)city.LastCommand("Item.UseOne")["id"]);
-			Assert.Contains("txtName \"Gold x100\"", city.Screen());
 			Assert.Equal(2, box.num);
 		}
 	}
@@ -53,12 +51,93 @@ public class Jobs2Tests
 			city.Frames(2);
 			Assert.Contains("txt_Content \"Welcome, take this gold.\"", city.Screen());
 			Press(Panel<Mail.Script.MailDetail>(), "Btn_GetMail");
-			city.Until(() => Panel<TipManage>() != null, "the awards popup");
-			city.Frames(5);
+			city.Until(() => city.Screen().Contains("txtName \"Gold x500\""), "the awards popup");
 
 			Assert.Equal(1, (int)city.LastCommand("Mail.getPrize")["id"]);
-			Assert.Contains("txtName \"Gold x500\"", city.Screen());
 			Assert.Equal(2, DataPort.mail.user_mail[0].status);
+		}
+	}
+
+	[Fact]
+	public void EnterGuildsWithoutOneListsTheGuilds()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("GuildMain");
+			city.Until(() => Panel<Guild_List>() != null, "the guild list");
+			city.Frames(2);
+
+			Assert.Equal("", (string)city.LastCommand("Guild.open")["idstr"]);
+			string screen = city.Screen();
+			Assert.Contains("txt_name \"Dawn\"", screen);
+			Assert.Contains("txt_num \"Members(12/25)\"", screen);
+			Assert.Contains("txt_info \"Level from 30\\nPower from 5000\"", screen);
+		}
+	}
+
+	[Fact]
+	public void CreateAGuild_AnEmptyNameIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("GuildMain");
+			city.Until(() => Panel<Guild_List>() != null, "the guild list");
+			Panel<Guild_List>().OnClickCreate();
+			city.Frames(2);
+			Guild_Create form = Panel<Guild_Create>();
+			form.OnClickCreate();
+			city.Frames(2);
+			Assert.Contains("txtContent \"A guild name takes 3 to 20 characters\"", city.Screen());
+			Assert.Null(city.LastCommand("Guild.createGuild"));
+
+			form.transform.Find("txtName").GetComponent<InputField>().text = "Knights";
+			form.OnClickCreate();
+			city.Until(() => city.Screen().Contains("txt_name \"Player Guild\""), "the guild's main panel");
+
+			Assert.Equal("Knights", (string)city.LastCommand("Guild.createGuild")["name"]);
+			city.Until(() => city.Screen().Contains("txtContent \"Guild created\""), "the tip");
+		}
+	}
+
+	[Fact]
+	public void Ladder_ShowsTheRankAndRefreshesOpponents_ATooQuickRefreshIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Ladder");
+			city.Until(() => city.Screen().Contains("myRanking \"120\""), "the ladder's rank");
+			Assert.Contains("myLastChallengeTimes \"5/10\"", city.Screen());
+
+			Panel<LadderController>().OnClickChangeChallenge();
+			city.Until(() => city.Screen().Contains("playerName \"Duelist\""), "the new opponents");
+			string sent = city.LastCommand("Ladder.RefreshPlayer")["sig"].ToString();
+			Panel<LadderController>().OnClickChangeChallenge();
+			city.Frames(2);
+
+			Assert.Contains("txtContent \"Refreshing too often, try again shortly\"", city.Screen());
+			Assert.Equal(sent, city.LastCommand("Ladder.RefreshPlayer")["sig"].ToString());
+		}
+	}
+
+	[Fact]
+	public void StartAStageFight_AStageWithoutAttemptsLeftIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("ReadyFight", new Vo_CellCopy(DataPort.copy.GetCopyBuyID(1012)));
+			Panel<Panel_ReadyFight>().ClickGoFight();
+			city.Frames(2);
+			Assert.Contains("txtContent \"No attempts left on this stage today\"", city.Screen());
+			Assert.Null(city.LastCommand("Copy.goFight"));
+
+			MainController.CloseUI("ReadyFight");
+			city.Frames(10);
+			city.OpenUI("ReadyFight", new Vo_CellCopy(DataPort.copy.GetCopyBuyID(1011)));
+			city.Until(() => city.Screen().Contains("txt_title \"Forest edge\""), "stage 1011's panel");
+			Panel<Panel_ReadyFight>().ClickGoFight();
+			city.Until(() => Player.Find("FightUI") != null, "the fight scene");
+
+			Assert.Equal(1011, (int)city.LastCommand("Copy.goFight")["cid"]);
 		}
 	}
 }
