@@ -216,6 +216,13 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	}
 
 	[Fact]
+	public void PowerSync_SendsThePowerTheTeamHasWhenItDiffersFromTheSavedOne()
+	{
+		city.Until(() => city.LastCommand("Fight.UpdateFight") != null, "the power sync");
+		Assert.Equal(User_pet.UserFightPower, (int)city.LastCommand("Fight.UpdateFight")["fight"]);
+	}
+
+	[Fact]
 	public void Heartbeat_IsSentWhenTheServerTimeReachesAHundred()
 	{
 		city.Until(() => city.LastCommand("Main.socket_hold_link") != null, "the heartbeat");
