@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		static string s_Persistent;
+		internal static string s_Persistent;
 
 		public static string persistentDataPath
 		{
@@ -22,9 +22,6 @@ namespace UnityEngine
 				return s_Persistent;
 			}
 		}
-
-		// forget the folder read from the environment: for Player.Reset
-		internal static void Reset() { s_Persistent = null; }
 
 		public static string version
 		{

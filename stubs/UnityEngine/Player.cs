@@ -69,8 +69,8 @@ namespace UnityEngine
 			Scheduler.Reset();
 			SceneManagement.SceneManager.Reset();
 			Resources.Reset();
+			Application.s_Persistent = null;
 			PlayerPrefs.Reset();
-			Application.Reset();
 			Physics2D.Reset();
 			Time.Reset();
 			Application.s_Quit = false;

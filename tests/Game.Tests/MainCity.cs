@@ -14,17 +14,17 @@ using Xunit;
 /// </summary>
 public sealed class MainCity : IDisposable
 {
-	static readonly string[] variables = { "GAME_SETTINGS", "UNITY_PERSISTENT_DATA_PATH" };
-	readonly string[] saved = new string[variables.Length];
+	readonly string savedSettings;
 	readonly Host host;
 
 	public MainCity()
 	{
-		Fresh.Start();
-		for (int i = 0; i < variables.Length; i++)
-			saved[i] = Environment.GetEnvironmentVariable(variables[i]);
+		Player.Reset();
+		savedSettings = Environment.GetEnvironmentVariable("GAME_SETTINGS");
+		Fresh();
 		host = new Host();
 		host.Start();
+		com.pelsalio.starutil.StarUtil.Reload();
 		SceneManager.LoadScene(SceneTable.Register());
 		Until(() => Cover.instance != null, "the cover scene");
 
@@ -50,6 +50,21 @@ public sealed class MainCity : IDisposable
 		Frames(10);
 		Until(() => OldAPI.MainDispatcher.callbacks.Count() == 0, "the replies to what " + viewName + " asked");
 		Frames(2);
+	}
+
+	/// <summary>
+	/// What a join leaves in this process and a fresh one has not: the game's statics as they were,
+	/// the bundle system's loaded bundles, the working copy of the database.
+	/// </summary>
+	static void Fresh()
+	{
+		// the link to the last join's server goes with its statics
+		Server.SocketServer.Close();
+		GameStatics.Restore();
+		AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
+		// the database's working copy another test left in this process's folder: the join copies the db bundle's afresh
+		foreach (string db in System.IO.Directory.GetFiles(Application.persistentDataPath, "_db*"))
+			System.IO.File.Delete(db);
 	}
 
 	public void Frames(int n)
@@ -87,8 +102,9 @@ public sealed class MainCity : IDisposable
 	public void Dispose()
 	{
 		Player.Reset();
+		Fresh();
 		host.Dispose();
-		for (int i = 0; i < variables.Length; i++)
-			Environment.SetEnvironmentVariable(variables[i], saved[i]);
+		Environment.SetEnvironmentVariable("GAME_SETTINGS", savedSettings);
+		com.pelsalio.starutil.StarUtil.Reload();
 	}
 }
