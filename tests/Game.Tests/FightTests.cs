@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -21,7 +22,11 @@ public class FightTests
 				city.Frames(1);
 			Assert.True(GameInfo.isFightEnd);
 			Assert.NotNull(city.LastCommand("W.CL"));
-			Assert.Equal("1011", city.LastCommand("Copy.endFight")["cid"].ToString());
+			// the clock ran out with the enemies standing: a loss, no star
+			JsonData payload = city.LastCommand("Copy.endFight");
+			Assert.Equal("1011", payload["cid"].ToString());
+			Assert.Equal("0", payload["win"].ToString());
+			Assert.Equal("[0,0,0]", payload["star"].ToJson());
 			city.Frames(10);
 			Assert.Contains("FightResult", city.Screen());
 
@@ -30,5 +35,32 @@ public class FightTests
 			city.Until(() => MainController.instance != null && !GameInfo.isLoadFight, "the main city");
 			Console.WriteLine(city.Screen());
 		}
+	}
+
+	[Fact]
+	public void SkillCooldown_StartsFull_AddCdAddsAShareAndASpan_PauseFreezesIt_UseRestartsIt()
+	{
+		Player.Reset();
+		DataPort.Reset();
+		TestDb.Open();
+		// skill 101: cd 5 s at level 1
+		SkillData skill = new SkillData(new User_skill(1, 0, 101, 0), 1f);
+		Assert.Equal(5f, skill.cdMax);
+		Assert.Equal(5f, skill.cd, 0.05f);
+
+		Player.Run(2);
+		Assert.Equal(3f, skill.cd, 0.05f);
+		skill.AddCd(0.2f, 1f);
+		Assert.Equal(5f, skill.cd, 0.05f);
+
+		skill.Pause();
+		Player.Run(1);
+		Assert.Equal(5f, skill.cd, 0.05f);
+		skill.Resume();
+		Player.Run(1);
+		Assert.Equal(4f, skill.cd, 0.05f);
+
+		skill.UseSkill();
+		Assert.Equal(5f, skill.cd, 0.05f);
 	}
 }
