@@ -64,6 +64,13 @@ sealed class Host : IDisposable
 			account.Start();
 		}
 
+		JsonArray existing = json["accounts"] as JsonArray;
+		if (existing != null)
+			foreach (JsonNode a in existing)
+				account.Add((string)a["username"], (string)a["password"]);
+		// an account made through the register form has no role on the game server yet
+		account.Registered += game.NewAccount;
+
 		assets = Directory.CreateTempSubdirectory("assets-").FullName;
 		string requestUrl = AssetServer.Layout(assets, Path.Combine(root, "002_Battle", "data"), PlatformName(), AssetServer.DefaultPrefabTable);
 

@@ -275,10 +275,13 @@ public class PersonModel : MonoBehaviour
     }
 
     /// <summary>
-    /// The outfit a display model of the player's role wears.
+    /// The outfit a display model of the player's role wears; none before the account has a role
+    /// (the role choice of a new account).
     /// </summary>
     public void SetBodyDressUI()
     {
+        if (DataPort.user.data == null || DataPort.user.Role == null)
+            return;
         SetBodyDress(DataPort.user.Role.UserDresses);
     }
 

@@ -56,10 +56,10 @@ public class SceneOpenController : MonoBehaviour
 
     private void CheckSliderActive()
     {
-        bool active1 = (assetBundleUpdate.State != AssetBundles.AssetBundleUpdateState.Completed);
+        bool active1 = (assetBundleUpdate.State != AssetBundles.AssetBundleUpdateState.Finsh);
         uiSliderControllerObj.SetActive(active1);
         // isDownEnd guards against running completion twice when the event has already fired.
-        if(assetBundleUpdate.State == AssetBundles.AssetBundleUpdateState.Completed && !isDownEnd)
+        if(assetBundleUpdate.State == AssetBundles.AssetBundleUpdateState.Finsh && !isDownEnd)
         {
             OnDownloadCompleted();
         }

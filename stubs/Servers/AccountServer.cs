@@ -34,6 +34,9 @@ namespace Servers
 
         public int Port { get; private set; }
 
+        /// <summary>Raised with the uid of each account made through the register form (ENUser.register).</summary>
+        public event Action<string> Registered;
+
         /// <summary>The address the game reads as SJSH_authURL.</summary>
         public string Url { get { return "http://127.0.0.1:" + Port + "/"; } }
 
@@ -114,6 +117,13 @@ namespace Servers
             return j;
         }
 
+        /// <summary>Makes an account that is there from the start (the settings file's accounts).</summary>
+        public void Add(string username, string password)
+        {
+            lock (accounts)
+                Create(username, password);
+        }
+
         private Account Create(string username, string password)
         {
             Account a = new Account { uid = nextUid++, username = username, password = password };
@@ -141,6 +151,8 @@ namespace Servers
                     if (accounts.ContainsKey(username)) return Error(1009, "username taken");
                     a = Create(username, password);
                     a.email = string.IsNullOrEmpty(q["email"]) ? null : q["email"];
+                    if (Registered != null)
+                        Registered(a.uid.ToString());
                     return Session(a);
                 case "ENUser.register1":
                     do

@@ -26,6 +26,10 @@ namespace Servers
         public static readonly string[] List0 = { "loadmanager/resources", "db", "shadervariant", "language" };
         public static readonly string[] List1 = { "town/ui", "town/scene", "town/sceneref" };
         public static readonly string[] List2 = { "fight/ui", "fight/eff", "fight/role" };
+        /// <summary>The bundles the game loads at login besides the lists (LogoScript.initAsset).</summary>
+        public static readonly string[] Login = { "font", "icon/equip", "icon/head", "icon/hero", "icon/item", "icon/money", "icon/title", "icon/rune", "icon/gem",
+            "icon/skill", "icon/dress", "icon/ride", "icon/maid", "town/notice", "icon/science", "icon/artifact", "icon/egg", "common/eff", "common/ui",
+            "common/roleref", "fight/roleref", "fight/enemyref", "fight/data" };
 
         public static string DefaultPrefabTable
         {
@@ -43,7 +47,7 @@ namespace Servers
 
             JsonData table = JsonMapper.ToObject(File.ReadAllText(prefabTable));
             var contents = new SortedDictionary<string, Dictionary<string, byte[]>>(StringComparer.Ordinal);
-            foreach (string name in List0.Concat(List1).Concat(List2))
+            foreach (string name in List0.Concat(List1).Concat(List2).Concat(Login))
                 contents[name] = new Dictionary<string, byte[]>();
             foreach (string bundle in table.Keys)
             {

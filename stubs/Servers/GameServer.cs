@@ -107,7 +107,7 @@ namespace Servers
                         }
                         if (!args.IsObject || !args.Keys.Contains("sig"))
                             continue;
-                        string reply = Answer(name).ToJson();
+                        string reply = (name == "Main.test" && HasNoRole(args) ? NewUser() : Answer(name)).ToJson();
                         WriteFrame(stream, Encode(args["sig"].ToString(), reply));
                     }
                 }
@@ -115,6 +115,47 @@ namespace Servers
                 {
                 }
             }
+        }
+
+        private readonly HashSet<string> newAccounts = new HashSet<string>();
+
+        /// <summary>
+        /// An account just made through the account server's register form: it has no role here, so
+        /// its Main.test answers {"newuser":1} until a Main.test names the role it takes (roleId).
+        /// </summary>
+        public void NewAccount(string openid)
+        {
+            lock (newAccounts)
+                newAccounts.Add(openid);
+        }
+
+        private bool HasNoRole(JsonData args)
+        {
+            if (!args.IsObject || !args.Keys.Contains("openid") || args["openid"] == null)
+                return false;
+            string openid = args["openid"].ToString();
+            lock (newAccounts)
+            {
+                if (!newAccounts.Contains(openid))
+                    return false;
+                if (args.Keys.Contains("roleId"))
+                {
+                    newAccounts.Remove(openid);
+                    return false;
+                }
+                return true;
+            }
+        }
+
+        /// <summary>Main.test for an account with no role: newuser, and the server's clock as every Main.test gives it.</summary>
+        private JsonData NewUser()
+        {
+            JsonData reply = JsonMapper.ToObject("{\"newuser\":1}");
+            JsonData stored = Answer("Main.test");
+            foreach (string key in new[] { "servertime", "dayZero", "openServerTime" })
+                if (stored.Keys.Contains(key))
+                    reply[key] = stored[key];
+            return reply;
         }
 
         /// <summary>The arguments of the last command of that name received, or null.</summary>

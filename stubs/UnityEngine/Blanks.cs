@@ -74,6 +74,13 @@ namespace UnityEngine
 			return typeof(Object).IsAssignableFrom(t) && t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t) && !typeof(ScriptableObject).IsAssignableFrom(t) && !t.IsAbstract;
 		}
 
+		static bool IsSingleton(Type t)
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (f.FieldType == t) return true;
+			return false;
+		}
+
 		static Object Part(Type ft, string name, Transform parent)
 		{
 			if (ft.IsAbstract) return null;
@@ -85,6 +92,12 @@ namespace UnityEngine
 				for (Transform p = parent; p != null; p = p.m_Parent)
 					foreach (Component c in p.gameObject.m_Components)
 						if (!c.m_Destroyed && ft.IsInstanceOfType(c)) return c;
+			// a singleton the scene already holds (a static field of its own type) is that one, not a second
+			if (typeof(MonoBehaviour).IsAssignableFrom(ft) && ft.Assembly != Engine.s_Stubs && IsSingleton(ft))
+			{
+				Object live = Object.FindObjectOfType(ft);
+				if (live != null) return live;
+			}
 			if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
 			{
 				GameObject go = new GameObject(name, false, true);

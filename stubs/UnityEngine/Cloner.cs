@@ -30,6 +30,8 @@ namespace UnityEngine
 			dst.name = src.name + "(Clone)";
 			dst.m_Blank = src.m_Blank;
 			foreach (var p in pairs) CopyFields(p.Key, p.Value, map);
+			// a prefab's parts are there whether or not the clone wakes (it may go under an inactive parent)
+			foreach (var p in pairs) if (p.Value is MonoBehaviour) Blanks.Fill((MonoBehaviour)p.Value);
 			Transform st = src.transform, dt = dst.transform;
 			if (parent != null && !parent.m_Destroyed)
 			{

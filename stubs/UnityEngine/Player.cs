@@ -71,6 +71,7 @@ namespace UnityEngine
 			Physics2D.Reset();
 			Time.Reset();
 			Application.s_Quit = false;
+			Application.s_Persistent = null;
 			lock (Errors) Errors.Clear();
 		}
 
