@@ -30,6 +30,8 @@ namespace Servers
         public static readonly string[] Login = { "font", "icon/equip", "icon/head", "icon/hero", "icon/item", "icon/money", "icon/title", "icon/rune", "icon/gem",
             "icon/skill", "icon/dress", "icon/ride", "icon/maid", "town/notice", "icon/science", "icon/artifact", "icon/egg", "common/eff", "common/ui",
             "common/roleref", "fight/roleref", "fight/enemyref", "fight/data" };
+        // bundles of scenes: loading one of their scenes makes the objects the start's scene table names
+        public static readonly string[] SceneBundles = { "fight/scene" };
 
         public static string DefaultPrefabTable
         {
@@ -47,7 +49,7 @@ namespace Servers
 
             JsonData table = JsonMapper.ToObject(File.ReadAllText(prefabTable));
             var contents = new SortedDictionary<string, Dictionary<string, byte[]>>(StringComparer.Ordinal);
-            foreach (string name in List0.Concat(List1).Concat(List2).Concat(Login))
+            foreach (string name in List0.Concat(List1).Concat(List2).Concat(Login).Concat(SceneBundles))
                 contents[name] = new Dictionary<string, byte[]>();
             foreach (string bundle in table.Keys)
             {
