@@ -152,6 +152,7 @@ public class SocketController : MonoBehaviour
         { "user_ads", j => DataPort.ads.Load(j) },
         { "user_gift", j => DataPort.gift.Load(j) },
         { "user_vip", j => DataPort.vip.Load(j) },
+        { "user_title", j => DataPort.title.Load(j) },
         { "user_gold_pointing", j => DataPort.goldPointting.Load(j) },
         { "user_raids", j => DataPort.raids.Load(j) },
         { "user_farm", j => DataPort.farm.Load(j) },

@@ -167,6 +167,28 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	}
 
 	[Fact]
+	public void Title_ListsTheOwnedTitle_WearingItIsSentAndItShowsAsWorn()
+	{
+		city.OpenUI("title", TitleConst.PAGE_SPECIAL);
+		TitleController screen = UnityEngine.Object.FindObjectOfType<TitleController>();
+		TipProperty totals = screen.GetComponentInChildren<TipProperty>(true);
+		Parts(totals, "txtProperty", 6);
+		Parts(totals, "txtPropertyName", 6);
+		screen.UIAfterEnterState();
+		city.Frames(5);
+		TitleMessageCell brave = System.Array.Find(screen.GetComponentsInChildren<TitleMessageCell>(), c => Text(c, "titleName").StartsWith("Brave"));
+		Assert.True(brave.transform.Find("dressUp").gameObject.activeSelf);
+
+		brave.OnClickDressUp();
+		city.Until(() => DataPort.user.data.tid == 1, "the title worn");
+		Assert.Equal(1, (int)city.LastCommand("Title.EquipTitle")["tid"]);
+		Assert.Equal(1, (int)city.LastCommand("Title.EquipTitle")["equip"]);
+		city.Frames(5);
+		brave = System.Array.Find(screen.GetComponentsInChildren<TitleMessageCell>(), c => Text(c, "titleName").StartsWith("Brave"));
+		Assert.True(brave.transform.Find("dressDown").gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void Tower_ShowsTheRankAndSweeps_SweepOpensTheBoxes_ThenTheNoSweepsLeftTip()
 	{
 		MainController.OpenUI("TowerPanel");
