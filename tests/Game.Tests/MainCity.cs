@@ -14,19 +14,17 @@ using Xunit;
 /// </summary>
 public sealed class MainCity : IDisposable
 {
-	static readonly string[] variables = { "GAME_SETTINGS", "UNITY_PERSISTENT_DATA_PATH" };
-	readonly string[] saved = new string[variables.Length];
+	readonly string savedSettings;
 	readonly Host host;
 
 	public MainCity()
 	{
 		Player.Reset();
-		// a fresh process: the cover has not started (its Start stops before clearing this when the account fails to load)
-		Cover.isStart = false;
-		for (int i = 0; i < variables.Length; i++)
-			saved[i] = Environment.GetEnvironmentVariable(variables[i]);
+		savedSettings = Environment.GetEnvironmentVariable("GAME_SETTINGS");
+		Fresh();
 		host = new Host();
 		host.Start();
+		com.pelsalio.starutil.StarUtil.Reload();
 		SceneManager.LoadScene(SceneTable.Register());
 		Until(() => Cover.instance != null, "the cover scene");
 
@@ -48,6 +46,19 @@ public sealed class MainCity : IDisposable
 	{
 		MainController.OpenUI(viewName, null, data);
 		Frames(10);
+	}
+
+	/// <summary>
+	/// What a join leaves in this process and a fresh one has not: the game's statics as they were,
+	/// the bundle system's loaded bundles, the working copy of the database.
+	/// </summary>
+	static void Fresh()
+	{
+		GameStatics.Restore();
+		AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
+		// the database's working copy another test left in this process's folder: the join copies the db bundle's afresh
+		foreach (string db in System.IO.Directory.GetFiles(Application.persistentDataPath, "_db*"))
+			System.IO.File.Delete(db);
 	}
 
 	public void Frames(int n)
@@ -85,8 +96,9 @@ public sealed class MainCity : IDisposable
 	public void Dispose()
 	{
 		Player.Reset();
+		Fresh();
 		host.Dispose();
-		for (int i = 0; i < variables.Length; i++)
-			Environment.SetEnvironmentVariable(variables[i], saved[i]);
+		Environment.SetEnvironmentVariable("GAME_SETTINGS", savedSettings);
+		com.pelsalio.starutil.StarUtil.Reload();
 	}
 }
