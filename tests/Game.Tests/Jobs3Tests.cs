@@ -189,6 +189,24 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	}
 
 	[Fact]
+	public void TowerRanking_ListsTheClimbersWithTheirLayersAndBoxes()
+	{
+		MainController.OpenUI("TowerPanel");
+		TowerPanel panel = UnityEngine.Object.FindObjectOfType<TowerPanel>();
+		Parts(panel.GetComponentInChildren<TowerLayerView>(), "layerCells", 5);
+		city.Until(() => Text(panel, "txt_rank") != "", "the tower");
+
+		panel.OnClickRanking();
+		city.Until(() => TipTowerRanking.instance != null, "the tower ranking");
+		Assert.NotNull(city.LastCommand("Tower.RefreshRank"));
+		TowerUI.TowerRankingCell[] rows = TipTowerRanking.instance.transform.Find("container").GetComponentsInChildren<TowerUI.TowerRankingCell>();
+		Assert.Equal(3, rows.Length);
+		Assert.Equal("Rival", Text(rows[0], "txtName"));
+		Assert.Equal("5", Text(rows[0], "txtBoxNum"));
+		Assert.Equal("7" + "27036", Text(rows[2], "txtLayer"));
+	}
+
+	[Fact]
 	public void Tower_ShowsTheRankAndSweeps_SweepOpensTheBoxes_ThenTheNoSweepsLeftTip()
 	{
 		MainController.OpenUI("TowerPanel");
