@@ -26,10 +26,6 @@ static class GameStatics
 	[ModuleInitializer]
 	internal static void Take()
 	{
-		// the engine reads the persistent data folder once a process: this process's own, for
-		// every join (the Host makes none while one is set)
-		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH")))
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Directory.CreateTempSubdirectory("player-").FullName);
 		saved = new List<Saved>();
 		Assembly game = typeof(Cover).Assembly;
 		foreach (Type t in SceneTable.GameTypes())

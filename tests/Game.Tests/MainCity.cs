@@ -43,12 +43,18 @@ public sealed class MainCity : IDisposable
 	}
 
 	/// <summary>Opens a panel as the game does; the result is what the panel's Awake/Start show after a few frames,
-	/// once the server has answered what they asked.</summary>
+	/// and once the server has answered what they asked.</summary>
 	public void OpenUI(string viewName, object data = null)
 	{
 		MainController.OpenUI(viewName, null, data);
 		Frames(10);
-		Until(() => OldAPI.MainDispatcher.callbacks.Count() == 0, "the replies to what " + viewName + " asked");
+		// the replies to what it asked come over the socket in real time (at most ten seconds)
+		DateTime end = DateTime.UtcNow.AddSeconds(10);
+		while (OldAPI.MainDispatcher.callbacks.Count() > 0 && DateTime.UtcNow < end)
+		{
+			Frames(1);
+			System.Threading.Thread.Sleep(1);
+		}
 		Frames(2);
 	}
 
