@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -25,6 +24,8 @@ public class StartTests
 			Fresh();
 			for (int i = 0; i < variables.Length; i++)
 				saved[i] = Environment.GetEnvironmentVariable(variables[i]);
+			// a new user's machine: the Host makes a fresh persistent data folder (no saved login)
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
 			host.Start();
 			com.pelsalio.starutil.StarUtil.Reload();
 			Singleton.CreatBg();
@@ -32,44 +33,11 @@ public class StartTests
 			Until(() => Player.Dump().Contains("Account.Init"), "the login screen");
 		}
 
-		/// <summary>
-		/// The game's static state as a new process has it: each run is a new start of the program.
-		/// Each static field goes back to the value it had when the tests began (Initial); a
-		/// list or dictionary is made anew with what it held then, another object made anew.
-		/// </summary>
+		/// <summary>The program started anew: the game's statics as a fresh process has them, no bundles loaded.</summary>
 		static void Fresh()
 		{
-			foreach (KeyValuePair<FieldInfo, object> start in Initial.values)
-			{
-				object value = start.Value;
-				System.Type t = value == null ? null : value.GetType();
-				if (t != null && !t.IsValueType && t != typeof(string) && !(value is Delegate) && !(value is Array)
-					&& t.GetConstructor(System.Type.EmptyTypes) != null && !typeof(UnityEngine.Object).IsAssignableFrom(t))
-				{
-					try
-					{
-						object made = Activator.CreateInstance(t);
-						if (made is System.Collections.IDictionary)
-							foreach (System.Collections.DictionaryEntry e in (System.Collections.IDictionary)value)
-								((System.Collections.IDictionary)made)[e.Key] = e.Value;
-						else if (made is System.Collections.IList)
-							foreach (object e in (System.Collections.IList)value)
-								((System.Collections.IList)made).Add(e);
-						value = made;
-					}
-					catch (Exception)
-					{
-						continue;
-					}
-				}
-				try
-				{
-					start.Key.SetValue(null, value is Delegate ? null : value);
-				}
-				catch (Exception)
-				{
-				}
-			}
+			GameStatics.Restore();
+			AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
 		}
 
 		/// <summary>Typed commands, one a line, as the start takes them.</summary>
@@ -114,9 +82,11 @@ public class StartTests
 		public void Dispose()
 		{
 			Player.Reset();
+			Fresh();
 			host.Dispose();
 			for (int i = 0; i < variables.Length; i++)
 				Environment.SetEnvironmentVariable(variables[i], saved[i]);
+			com.pelsalio.starutil.StarUtil.Reload();
 		}
 	}
 
@@ -190,34 +160,6 @@ public class StartTests
 
 			Assert.Equal(BaseIDSet.MAIN_ROLE[0], (int)run.host.game.Last("Main.test")["roleId"]);
 			Assert.Equal(2, run.Received().Count(c => c == "Main.test"));
-		}
-	}
-}
-
-/// <summary>The game's static fields as they were when the test assembly loaded, for StartTests' new starts.</summary>
-static class Initial
-{
-	public static readonly List<KeyValuePair<FieldInfo, object>> values = new List<KeyValuePair<FieldInfo, object>>();
-
-	[System.Runtime.CompilerServices.ModuleInitializer]
-	internal static void Take()
-	{
-		foreach (Type t in SceneTable.GameTypes())
-		{
-			if (t.ContainsGenericParameters)
-				continue;
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-			{
-				if (f.IsLiteral || f.IsInitOnly)
-					continue;
-				try
-				{
-					values.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
-				}
-				catch (Exception)
-				{
-				}
-			}
 		}
 	}
 }
