@@ -25,6 +25,8 @@ public class StartTests
 			Fresh();
 			for (int i = 0; i < variables.Length; i++)
 				saved[i] = Environment.GetEnvironmentVariable(variables[i]);
+			// a new user's machine: the Host makes a fresh persistent data folder (no saved login)
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
 			host.Start();
 			com.pelsalio.starutil.StarUtil.Reload();
 			Singleton.CreatBg();
