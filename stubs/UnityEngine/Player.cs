@@ -67,10 +67,12 @@ namespace UnityEngine
 			Scheduler.Reset();
 			SceneManagement.SceneManager.Reset();
 			Resources.Reset();
+			Application.s_Persistent = null;
 			PlayerPrefs.Reset();
 			Physics2D.Reset();
 			Time.Reset();
 			Application.s_Quit = false;
+			Application.s_Persistent = null;
 			lock (Errors) Errors.Clear();
 		}
 

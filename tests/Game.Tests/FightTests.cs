@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using AssetBundles;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -9,47 +7,60 @@ using Xunit;
 [Collection("engine")]
 public class FightTests
 {
-	static void RunUntil(Func<bool> done, float seconds)
+	[Fact]
+	public void StageScreen_GoFight_TheFightRunsOnItsOwnToItsEnd_WCLThenCopyEndFight()
 	{
-		// gives up once both the game's clock and the wall clock have run that long (files and sockets take real time)
-		float end = Time.unscaledTime + seconds;
-		var real = System.Diagnostics.Stopwatch.StartNew();
-		while (!done() && (Time.unscaledTime < end || real.Elapsed.TotalSeconds < seconds))
+		using (MainCity city = new MainCity())
 		{
-			Player.Frame();
-			FightClips.Step();
+			Panel_ReadyFight.showPanel(1011, MainController.ContainerNormal);
+			city.Frames(10);
+			UnityEngine.Object.FindObjectOfType<Panel_ReadyFight>().ClickGoFight();
+			city.Until(() => GameInfo.isLoadFight, "the fight");
+
+			float end = Time.time + 200;
+			while (city.LastCommand("Copy.endFight") == null && Time.time < end)
+				city.Frames(1);
+			Assert.True(GameInfo.isFightEnd);
+			Assert.NotNull(city.LastCommand("W.CL"));
+			// the clock ran out with the enemies standing: a loss, no star
+			JsonData payload = city.LastCommand("Copy.endFight");
+			Assert.Equal("1011", payload["cid"].ToString());
+			Assert.Equal("0", payload["win"].ToString());
+			Assert.Equal("[0,0,0]", payload["star"].ToJson());
+			city.Frames(10);
+			Assert.Contains("FightResult", city.Screen());
+
+			// the result panel's "to town" button
+			UnityEngine.Object.FindObjectOfType<FRBtnCommon>().OnClick(ResultBtnState.ToTown);
+			city.Until(() => MainController.instance != null && !GameInfo.isLoadFight, "the main city");
+			Console.WriteLine(city.Screen());
 		}
 	}
 
 	[Fact]
-	public void Stage1011_RunsOnItsOwnToItsEnd_WCLThenCopyEndFightReachTheServer()
+	public void SkillCooldown_StartsFull_AddCdAddsAShareAndASpan_PauseFreezesIt_UseRestartsIt()
 	{
 		Player.Reset();
-		using (Host host = new Host())
-		{
-			host.Start();
-			SceneTable.Register();
+		DataPort.Reset();
+		TestDb.Open();
+		// skill 101: cd 5 s at level 1
+		SkillData skill = new SkillData(new User_skill(1, 0, 101, 0), 1f);
+		Assert.Equal(5f, skill.cdMax);
+		Assert.Equal(5f, skill.cd, 0.05f);
 
-			BaseISingleton<AssetBundleManager>.CreateInstance(true);
-			AssetBundleManager.SetSourceAssetBundleURL(File.ReadAllText(Path.Combine(host.assets, "requestdownload")).Trim());
-			AssetBundleLoadManifestOperation manifest = AssetBundleManager.Initialize(Utility.GetPlatformName());
-			RunUntil(() => AssetBundleManager.AssetBundleManifestObject != null, 5);
-			string[] bundles = { "db", "fight/role", "fight/ui", "fight/eff" };
-			foreach (string bundle in bundles)
-				AssetBundleManager.LoadAssetBundle(bundle);
-			string error;
-			RunUntil(() => bundles.All(b => AssetBundleManager.GetLoadedAssetBundle(b, out error) != null), 5);
-			Singleton.Instance.InitDB();
+		Player.Run(2);
+		Assert.Equal(3f, skill.cd, 0.05f);
+		skill.AddCd(0.2f, 1f);
+		Assert.Equal(5f, skill.cd, 0.05f);
 
-			bool answered = false;
-			SocketController.ensureHost("127.0.0.1", host.game.Port);
-			SocketController.api("Main.test", new JsonData(), j => answered = true);
-			RunUntil(() => answered, 5);
+		skill.Pause();
+		Player.Run(1);
+		Assert.Equal(5f, skill.cd, 0.05f);
+		skill.Resume();
+		Player.Run(1);
+		Assert.Equal(4f, skill.cd, 0.05f);
 
-			GameInfo.LoadBattleScene(DataPort.copy.GetSection(1011), 0);
-			RunUntil(() => host.game.Received.Contains("Copy.endFight"), 200);
-			Assert.True(GameInfo.isFightEnd);
-			Assert.Equal(new[] { "W.CL", "Copy.endFight" }, host.game.Received.Where(n => n == "W.CL" || n == "Copy.endFight"));
-		}
+		skill.UseSkill();
+		Assert.Equal(5f, skill.cd, 0.05f);
 	}
 }
