@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		static string s_Persistent;
+		internal static string s_Persistent;
 
 		public static string persistentDataPath
 		{

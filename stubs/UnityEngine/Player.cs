@@ -62,7 +62,9 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (Transform t in Engine.Roots()) Engine.DestroyNow(t.gameObject);
+			// what an OnDestroy makes on the way (a singleton asked for again) goes too
+			for (int pass = 0; pass < 10 && Engine.Roots().Count > 0; pass++)
+				foreach (Transform t in Engine.Roots()) Engine.DestroyNow(t.gameObject);
 			Engine.Reset();
 			Scheduler.Reset();
 			SceneManagement.SceneManager.Reset();
@@ -71,6 +73,7 @@ namespace UnityEngine
 			Physics2D.Reset();
 			Time.Reset();
 			Application.s_Quit = false;
+			Application.s_Persistent = null;
 			lock (Errors) Errors.Clear();
 		}
 

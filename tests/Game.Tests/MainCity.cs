@@ -17,6 +17,7 @@ public sealed class MainCity : IDisposable
 	static readonly string[] variables = { "GAME_SETTINGS", "UNITY_PERSISTENT_DATA_PATH" };
 	readonly string[] saved = new string[variables.Length];
 	readonly Host host;
+	readonly Action<JsonData> onConnectGame;
 
 	public MainCity()
 	{
@@ -33,7 +34,8 @@ public sealed class MainCity : IDisposable
 		GameVO.IP = "127.0.0.1";
 		GameVO.Port = host.game.Port;
 		MethodInfo onConnect = typeof(Cover).GetMethod("OnConnectGameServer", BindingFlags.Instance | BindingFlags.NonPublic);
-		SocketController.connectGame(j => onConnect.Invoke(Cover.instance, new object[] { j }));
+		onConnectGame = j => onConnect.Invoke(Cover.instance, new object[] { j });
+		SocketController.connectGame(onConnectGame);
 		// the player accepts the download prompt LogoScript shows before the first bundles
 		Until(() => UnityEngine.Object.FindObjectOfType<TipDialog>() != null || MainController.instance != null, "the download prompt");
 		TipDialog prompt = UnityEngine.Object.FindObjectOfType<TipDialog>();
@@ -84,6 +86,8 @@ public sealed class MainCity : IDisposable
 
 	public void Dispose()
 	{
+		// as Cover takes its own handler off once connected
+		SocketController.RemoveHandle("local_connect", onConnectGame);
 		Player.Reset();
 		host.Dispose();
 		for (int i = 0; i < variables.Length; i++)
