@@ -158,4 +158,24 @@ public class Jobs2Tests
 			Assert.Equal(2001, (int)city.LastCommand("Composite.SynthesisPet")["pid"]);
 		}
 	}
+
+	[Fact]
+	public void BuyGoldWithSpar_UsesBeyondTheSparHeldAreRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("GoldPointing");
+			city.Until(() => city.Screen().Contains("txtCount \"5/5\""), "today's gold pointing");
+			Assert.Contains("txtGold \"20000\"", city.Screen());
+
+			Panel<GoldPointingView>().OnClickUse();
+			city.Until(() => city.Screen().Contains("txtCount \"4/5\""), "one use gone");
+			Assert.Equal(1, (int)city.LastCommand("GoldPointing.GoldPointing")["num"]);
+			string sent = city.LastCommand("GoldPointing.GoldPointing")["sig"].ToString();
+
+			Panel<GoldPointingView>().OnClickUseMore();
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough spar. Go and recharge?\""), "the recharge question");
+			Assert.Equal(sent, city.LastCommand("GoldPointing.GoldPointing")["sig"].ToString());
+		}
+	}
 }
