@@ -152,6 +152,7 @@ public class SocketController : MonoBehaviour
         { "user_ads", j => DataPort.ads.Load(j) },
         { "user_gift", j => DataPort.gift.Load(j) },
         { "user_vip", j => DataPort.vip.Load(j) },
+        { "user_title", j => DataPort.title.Load(j) },
         { "user_gold_pointing", j => DataPort.goldPointting.Load(j) },
         { "user_raids", j => DataPort.raids.Load(j) },
         { "user_farm", j => DataPort.farm.Load(j) },
@@ -172,6 +173,7 @@ public class SocketController : MonoBehaviour
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
         { "base_charge", j => DataPort.charge.Load(j) },
         { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
+        { "user_box", j => DataPort.box.Load(j) },
     };
 
     private static void SetServerTime(int time)
