@@ -244,15 +244,49 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	[Fact]
 	public void Vip_ShowsTheOwnLevelAndTheNextLevelsGift_WhoseClaimIsGreyedBelowThatLevel()
 	{
-		MainController.OpenUI("VIP");
-		VipView view = UnityEngine.Object.FindObjectOfType<VipView>();
-		view.transform.Find("prefabCell").gameObject.AddComponent<VipAwardCell>();
-		Button receive = view.transform.Find("m_ReceiveButton").gameObject.AddComponent<Button>();
-		city.Frames(10);
+		VipController vip = OpenVip();
+		vip.SelectPanel(0);
+		city.Frames(2);
 		Assert.Contains("_vipLvText \"0\"", city.Screen());
 		Assert.Contains("_vipProgressText \"0/100\"", city.Screen());
 		Assert.Contains("txtNum \"1,000\"", city.Screen());
-		Assert.False(receive.interactable);
+		Assert.False(vip.transform.Find("_vipView/m_ReceiveButton").GetComponent<Button>().interactable);
+	}
+
+	[Fact]
+	public void VipDaily_TheOwnLevelsGiftIsClaimed_ThenItsButtonShowsClaimed()
+	{
+		VipController vip = OpenVip();
+		vip.SelectPanel(1);
+		city.Frames(2);
+		VipDailyCellView own = System.Array.Find(vip.GetComponentsInChildren<VipDailyCellView>(), c => Text(c, "vipLvText") == "0" && c.transform.parent.name == "cellParent");
+		Assert.True(own.transform.Find("receiveBtn/Image0").gameObject.activeSelf);
+
+		own.ClickReceiveButton();
+		city.Until(() => DataPort.vip.userVipPower.dailyGet, "the daily gift");
+		city.Frames(2);
+		Assert.NotNull(city.LastCommand("Vip.GetTodayPrizse"));
+		Assert.True(own.transform.Find("receiveBtn/Image1").gameObject.activeSelf);
+		Assert.False(own.transform.Find("receiveBtn/Image0").gameObject.activeSelf);
+	}
+
+	/// <summary>The VIP panel, its prefab's row templates given the parts their code reads.</summary>
+	VipController OpenVip()
+	{
+		VipController vip = UnityEngine.Object.FindObjectOfType<VipController>();
+		if (vip != null)
+			return vip;
+		MainController.OpenUI("VIP");
+		vip = UnityEngine.Object.FindObjectOfType<VipController>();
+		vip.transform.Find("_vipView/prefabCell").gameObject.AddComponent<VipAwardCell>();
+		vip.transform.Find("_vipView/m_ReceiveButton").gameObject.AddComponent<Button>();
+		VipDailyCellView daily = vip.transform.Find("_vipDailyView/cell").gameObject.AddComponent<VipDailyCellView>();
+		Transform receive = daily.transform.Find("receiveBtn");
+		receive.gameObject.AddComponent<Image>();
+		new GameObject("Image0").transform.SetParent(receive, false);
+		new GameObject("Image1").transform.SetParent(receive, false);
+		city.Frames(10);
+		return vip;
 	}
 
 	[Fact]
