@@ -167,6 +167,25 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	}
 
 	[Fact]
+	public void TimedStamina_TheFirstWindowsFreeStaminaIsClaimed_ThenItShowsClaimed()
+	{
+		MainController.OpenUI("TipBuyAction");
+		TipBuyActionController panel = UnityEngine.Object.FindObjectOfType<TipBuyActionController>();
+		Parts(panel, "cells", 2);
+		city.Until(() => city.LastCommand("ActionGet.getActionData") != null && Text(panel, "cells0/txt_act") != "", "the free stamina windows");
+		UserBuyActionCell first = panel.transform.Find("cells0").GetComponent<UserBuyActionCell>();
+		Assert.Equal("50", Text(first, "txt_act"));
+		Assert.True(first.transform.Find("GetAct").gameObject.activeSelf);
+
+		first.OnClickGetAction();
+		city.Until(() => DataPort.actionGet.userActivityAction.status[0] == "2", "the claim");
+		city.Frames(2);
+		Assert.True(first.transform.Find("Getted").gameObject.activeSelf);
+		Assert.Equal(0, (int)city.LastCommand("ActionGet.getActionAwards")["id"]);
+		Assert.NotNull(TipManage.Instance);
+	}
+
+	[Fact]
 	public void Title_ListsTheOwnedTitle_WearingItIsSentAndItShowsAsWorn()
 	{
 		city.OpenUI("title", TitleConst.PAGE_SPECIAL);
