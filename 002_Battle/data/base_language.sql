@@ -6,7 +6,6 @@ CREATE TABLE base_language (
 INSERT INTO base_language ("id", "ch", "language") VALUES (1, '确定', 'OK');
 INSERT INTO base_language ("id", "ch", "language") VALUES (2, '取消', 'Cancel');
 INSERT INTO base_language ("id", "ch", "language") VALUES (4, '前往充值', 'Top up');
-INSERT INTO base_language ("id", "ch", "language") VALUES (8, '钻石不足', 'Not enough diamonds');
 INSERT INTO base_language ("id", "ch", "language") VALUES (17, '购买成功', 'Bought');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15013, '#级开放聊天', 'Chat opens at level #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15014, '请输入聊天内容', 'Please enter a message');
