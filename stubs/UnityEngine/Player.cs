@@ -62,8 +62,8 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			// objects that OnDestroy handlers create while the rest goes are destroyed too
-			for (int round = 0; round < 10 && Engine.Roots().Count > 0; round++)
+			// what an OnDestroy makes on the way (a singleton asked for again) goes too
+			for (int pass = 0; pass < 10 && Engine.Roots().Count > 0; pass++)
 				foreach (Transform t in Engine.Roots()) Engine.DestroyNow(t.gameObject);
 			Engine.Reset();
 			Scheduler.Reset();

@@ -16,6 +16,7 @@ public sealed class MainCity : IDisposable
 {
 	readonly string savedSettings;
 	readonly Host host;
+	readonly Action<JsonData> onConnectGame;
 
 	public MainCity()
 	{
@@ -31,8 +32,8 @@ public sealed class MainCity : IDisposable
 		GameVO.IP = "127.0.0.1";
 		GameVO.Port = host.game.Port;
 		MethodInfo onConnect = typeof(Cover).GetMethod("OnConnectGameServer", BindingFlags.Instance | BindingFlags.NonPublic);
-		// the cover's own handler, which it removes again once connected
-		SocketController.connectGame((Action<JsonData>)Delegate.CreateDelegate(typeof(Action<JsonData>), Cover.instance, onConnect));
+		onConnectGame = j => onConnect.Invoke(Cover.instance, new object[] { j });
+		SocketController.connectGame(onConnectGame);
 		// the player accepts the download prompt LogoScript shows before the first bundles
 		Until(() => UnityEngine.Object.FindObjectOfType<TipDialog>() != null || MainController.instance != null, "the download prompt");
 		TipDialog prompt = UnityEngine.Object.FindObjectOfType<TipDialog>();
@@ -107,6 +108,8 @@ public sealed class MainCity : IDisposable
 
 	public void Dispose()
 	{
+		// as Cover takes its own handler off once connected
+		SocketController.RemoveHandle("local_connect", onConnectGame);
 		Player.Reset();
 		Fresh();
 		host.Dispose();
