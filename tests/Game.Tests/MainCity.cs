@@ -32,7 +32,8 @@ public sealed class MainCity : IDisposable
 		GameVO.IP = "127.0.0.1";
 		GameVO.Port = host.game.Port;
 		MethodInfo onConnect = typeof(Cover).GetMethod("OnConnectGameServer", BindingFlags.Instance | BindingFlags.NonPublic);
-		onConnectGame = j => onConnect.Invoke(Cover.instance, new object[] { j });
+		// the cover's own handler, which it removes once connected, as when the cover connects
+		onConnectGame = (Action<JsonData>)Delegate.CreateDelegate(typeof(Action<JsonData>), Cover.instance, onConnect);
 		SocketController.connectGame(onConnectGame);
 		// the player accepts the download prompt LogoScript shows before the first bundles
 		Until(() => UnityEngine.Object.FindObjectOfType<TipDialog>() != null || MainController.instance != null, "the download prompt");
