@@ -31,7 +31,13 @@ public sealed class MainCity : IDisposable
 		GameVO.IP = "127.0.0.1";
 		GameVO.Port = host.game.Port;
 		MethodInfo onConnect = typeof(Cover).GetMethod("OnConnectGameServer", BindingFlags.Instance | BindingFlags.NonPublic);
-		SocketController.connectGame(j => onConnect.Invoke(Cover.instance, new object[] { j }));
+		Action<JsonData> connected = null;
+		connected = j =>
+		{
+			SocketController.RemoveHandle(Server.PreDefineSig.SIG_CONNECT, connected);
+			onConnect.Invoke(Cover.instance, new object[] { j });
+		};
+		SocketController.connectGame(connected);
 		// the player accepts the download prompt LogoScript shows before the first bundles
 		Until(() => UnityEngine.Object.FindObjectOfType<TipDialog>() != null || MainController.instance != null, "the download prompt");
 		TipDialog prompt = UnityEngine.Object.FindObjectOfType<TipDialog>();
