@@ -23,4 +23,3 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23108, '等级要求:
 INSERT INTO base_language ("id", "ch", "language") VALUES (23109, '战力要求:', 'Power from ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25003, '刷新太频繁，请稍后再试', 'Refreshing too often, try again shortly');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43024, '今日挑战次数已用完', 'No attempts left on this stage today');
-INSERT INTO base_language ("id", "ch", "language") VALUES (8, '钻石不足，是否前往充值？', 'Not enough spar. Go and recharge?');

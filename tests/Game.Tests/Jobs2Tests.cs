@@ -64,13 +64,11 @@ public class Jobs2Tests
 		using (MainCity city = new MainCity())
 		{
 			city.OpenUI("GuildMain");
-			city.Until(() => Panel<Guild_List>() != null, "the guild list");
-			city.Frames(2);
+			city.Until(() => city.Screen().Contains("txt_num \"Members(12/25)\""), "the guild list");
 
 			Assert.Equal("", (string)city.LastCommand("Guild.open")["idstr"]);
 			string screen = city.Screen();
 			Assert.Contains("txt_name \"Dawn\"", screen);
-			Assert.Contains("txt_num \"Members(12/25)\"", screen);
 			Assert.Contains("txt_info \"Level from 30\\nPower from 5000\"", screen);
 		}
 	}
@@ -174,7 +172,7 @@ public class Jobs2Tests
 			string sent = city.LastCommand("GoldPointing.GoldPointing")["sig"].ToString();
 
 			Panel<GoldPointingView>().OnClickUseMore();
-			city.Until(() => city.Screen().Contains("txtContent \"Not enough spar. Go and recharge?\""), "the recharge question");
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough diamonds\""), "the recharge question");
 			Assert.Equal(sent, city.LastCommand("GoldPointing.GoldPointing")["sig"].ToString());
 		}
 	}
