@@ -4,6 +4,7 @@ CREATE TABLE base_language (
   "language" TEXT
 );
 INSERT INTO base_language ("id", "ch", "language") VALUES (1, '确定', 'OK');
+INSERT INTO base_language ("id", "ch", "language") VALUES (8, '钻石不足', 'Not enough diamonds');
 INSERT INTO base_language ("id", "ch", "language") VALUES (2, '取消', 'Cancel');
 INSERT INTO base_language ("id", "ch", "language") VALUES (4, '前往充值', 'Top up');
 INSERT INTO base_language ("id", "ch", "language") VALUES (17, '购买成功', 'Bought');

@@ -62,7 +62,7 @@ public class Jobs1Tests
 			buy.OnBuy();
 			city.Frames(5);
 			Assert.Null(city.LastCommand("Exchange.Buy"));
-			Assert.Contains("txtContent \"Not enough spar. Go and recharge?\"", city.Screen());
+			Assert.Contains("txtContent \"Not enough diamonds\"", city.Screen());
 			Assert.Contains("txtEnter \"Top up\"", city.Screen());
 
 			cells.First(c => Price(c) == "20").OnClick();
@@ -99,7 +99,7 @@ public class Jobs1Tests
 			draw.ClickTenHeroButton();
 			city.Frames(5);
 			Assert.Null(city.LastCommand("Box.getTenCards"));
-			Assert.Contains("txtContent \"Not enough spar. Go and recharge?\"", city.Screen());
+			Assert.Contains("txtContent \"Not enough diamonds\"", city.Screen());
 
 			draw.ClickOneHeroButton();
 			city.Until(() => city.LastCommand("Box.getOneCard") != null, "Box.getOneCard");
