@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Animator: there are no clips, so a state is a name whose normalizedTime advances
 // with time over the state's length (its clip's length when the controller names one, else 1 s);
-// StateMachineBehaviours attached to the controller get OnStateEnter/Update/Exit.
+// the StateMachineBehaviours attached to a state get OnStateEnter/Update/Exit while that state plays.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +15,7 @@ namespace UnityEngine
 		static readonly Dictionary<int, string> s_Names = new Dictionary<int, string>();
 
 		RuntimeAnimatorController m_Controller;
-		StateMachineBehaviour[] m_Behaviours = new StateMachineBehaviour[0];
+		Built m_Built;
 		string m_State;
 		float m_Time;
 		bool m_Entered;
@@ -37,9 +37,32 @@ namespace UnityEngine
 			{
 				if (ReferenceEquals(m_Controller, value)) return;
 				m_Controller = value;
-				m_Behaviours = value == null ? new StateMachineBehaviour[0]
-					: value.behaviours.Select(b => (StateMachineBehaviour)b.CloneShallow()).ToArray();
 			}
+		}
+
+		// this animator's own copies of its controller's behaviours, by state (not serialized: a clone makes its own)
+		sealed class Built
+		{
+			internal RuntimeAnimatorController controller;
+			internal readonly Dictionary<string, StateMachineBehaviour[]> states = new Dictionary<string, StateMachineBehaviour[]>();
+		}
+
+		Built Behaviours()
+		{
+			if (m_Built == null || !ReferenceEquals(m_Built.controller, m_Controller))
+			{
+				m_Built = new Built { controller = m_Controller };
+				if (m_Controller != null)
+					foreach (var p in m_Controller.states)
+						m_Built.states[p.Key] = p.Value.Select(b => (StateMachineBehaviour)b.CloneShallow()).ToArray();
+			}
+			return m_Built;
+		}
+
+		StateMachineBehaviour[] StateBehaviours(string state)
+		{
+			StateMachineBehaviour[] b;
+			return state != null && Behaviours().states.TryGetValue(state, out b) ? b : new StateMachineBehaviour[0];
 		}
 
 		public static int StringToHash(string name)
@@ -112,7 +135,7 @@ namespace UnityEngine
 			if (m_State != null && m_Entered)
 			{
 				AnimatorStateInfo old = GetCurrentAnimatorStateInfo(0);
-				foreach (StateMachineBehaviour b in m_Behaviours) Call(() => b.OnStateExit(this, old, 0));
+				foreach (StateMachineBehaviour b in StateBehaviours(m_State)) Call(() => b.OnStateExit(this, old, 0));
 			}
 			m_State = state;
 			m_Time = normalizedTime;
@@ -136,12 +159,12 @@ namespace UnityEngine
 			{
 				m_Entered = true;
 				AnimatorStateInfo info = GetCurrentAnimatorStateInfo(0);
-				foreach (StateMachineBehaviour b in m_Behaviours) Call(() => b.OnStateEnter(this, info, 0));
-				if (m_Destroyed) return;
+				foreach (StateMachineBehaviour b in StateBehaviours(m_State)) Call(() => b.OnStateEnter(this, info, 0));
+				if (m_Destroyed || !m_Entered) return;
 			}
 			else m_Time += deltaTime * speed / StateLength(m_State);
 			AnimatorStateInfo now = GetCurrentAnimatorStateInfo(0);
-			foreach (StateMachineBehaviour b in m_Behaviours) Call(() => b.OnStateUpdate(this, now, 0));
+			foreach (StateMachineBehaviour b in StateBehaviours(m_State)) Call(() => b.OnStateUpdate(this, now, 0));
 		}
 
 		internal static void StepAll(bool fixedStep)
@@ -174,7 +197,7 @@ namespace UnityEngine
 			return new[] { new AnimatorClipInfo(clip, 1f) };
 		}
 
-		public T[] GetBehaviours<T>() where T : StateMachineBehaviour { return m_Behaviours.OfType<T>().ToArray(); }
+		public T[] GetBehaviours<T>() where T : StateMachineBehaviour { return Behaviours().states.Values.SelectMany(b => b).OfType<T>().ToArray(); }
 
 		public void SetTrigger(string name) { m_Params[name] = true; }
 		public void ResetTrigger(string name) { m_Params.Remove(name); }
@@ -217,11 +240,18 @@ namespace UnityEngine
 		public float weight { get { return m_Weight; } }
 	}
 
-	// the controller asset: its clips, and the StateMachineBehaviours its states carry
+	// the controller asset: its clips, and the StateMachineBehaviours its states carry (by state name)
 	public class RuntimeAnimatorController : Object
 	{
 		readonly List<AnimationClip> m_Clips = new List<AnimationClip>();
-		public readonly List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
+		internal readonly Dictionary<string, List<StateMachineBehaviour>> states = new Dictionary<string, List<StateMachineBehaviour>>();
+
+		public void AddBehaviour(string state, StateMachineBehaviour behaviour)
+		{
+			List<StateMachineBehaviour> l;
+			if (!states.TryGetValue(state, out l)) states[state] = l = new List<StateMachineBehaviour>();
+			l.Add(behaviour);
+		}
 
 		public AnimationClip[] animationClips { get { return m_Clips.ToArray(); } }
 

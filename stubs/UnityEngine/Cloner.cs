@@ -19,7 +19,9 @@ namespace UnityEngine
 			GameObject src = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
 			if (src == null)
 			{
-				Object copy = original.CloneShallow();
+				// an asset's serialized fields are copied deep, the rest start fresh (as a new instance)
+				Object copy = original is ScriptableObject ? ScriptableObject.CreateInstance(original.GetType()) : original.CloneShallow();
+				if (original is ScriptableObject) CopyFields(original, copy, new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance));
 				copy.m_Destroyed = false;
 				copy.name = original.name + "(Clone)";
 				return copy;

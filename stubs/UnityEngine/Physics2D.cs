@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics as far as the fight needs it: bodies integrate velocity and gravity each
 // fixed step (no collision response); box colliders at their transforms' positions report
-// OnTriggerEnter2D/Stay2D/Exit2D and OnCollisionEnter2D/Stay2D/Exit2D by overlap; rays and box casts against the boxes.
+// OnTriggerEnter2D/Stay2D/Exit2D and OnCollisionEnter2D/Stay2D/Exit2D by overlap; rays and box casts against the boxes;
+// a body in a static collider is pushed out of it, up or down.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -156,13 +157,27 @@ namespace UnityEngine
 					if (ra == null && rb == null) continue;
 					if (ra != null && ra == rb) continue;
 					if (GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
-					if (Overlap(a.bounds, b.bounds)) now.Add(Tuple.Create(a, b));
+					if (Overlap(a.bounds, b.bounds))
+					{
+						now.Add(Tuple.Create(a, b));
+						if (!a.isTrigger && !b.isTrigger && (ra == null) != (rb == null)) Rest(ra ?? rb, ra != null ? a : b, ra != null ? b : a);
+					}
 				}
 			foreach (var p in now)
 				Report(p, s_Touching.Contains(p) ? "Stay2D" : "Enter2D");
 			foreach (var p in s_Touching)
 				if (!now.Contains(p)) Report(p, "Exit2D");
 			s_Touching = now;
+		}
+
+		// a body in a static collider (one without a body) is pushed out the shorter way up or down and stops there
+		static void Rest(Rigidbody2D body, Collider2D moving, Collider2D still)
+		{
+			if (body.isKinematic) return;
+			Bounds m = moving.bounds, s = still.bounds;
+			float up = s.max.y - m.min.y, down = m.max.y - s.min.y;
+			body.position += new Vector2(0f, up <= down ? up : -down);
+			if (up <= down ? body.velocity.y < 0f : body.velocity.y > 0f) body.velocity = new Vector2(body.velocity.x, 0f);
 		}
 
 		static void Report(Tuple<Collider2D, Collider2D> p, string what)

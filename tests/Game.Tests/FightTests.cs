@@ -17,12 +17,20 @@ public class FightTests
 			UnityEngine.Object.FindObjectOfType<Panel_ReadyFight>().ClickGoFight();
 			city.Until(() => GameInfo.isLoadFight, "the fight");
 
+			RoleBase hero = null;
+			float hpStart = 0;
 			float end = Time.time + 200;
 			while (city.LastCommand("Copy.endFight") == null && Time.time < end)
+			{
 				city.Frames(1);
+				if (hero == null && (hero = UnityEngine.Object.FindObjectsOfType<RoleBase>().FirstOrDefault(r => r.IsMainRole)) != null)
+					hpStart = hero.Data.hp;
+			}
 			Assert.True(GameInfo.isFightEnd);
+			// the enemies' Attack1 hits (the state's StateTestHit) took hp off the hero through GetHit
+			Assert.True(hero.Data.hp < hpStart);
 			Assert.NotNull(city.LastCommand("W.CL"));
-			// the clock ran out with the enemies standing: a loss, no star
+			// the clock ran out with the enemies standing (the hero, left to the player, never struck): a loss, no star
 			JsonData payload = city.LastCommand("Copy.endFight");
 			Assert.Equal("1011", payload["cid"].ToString());
 			Assert.Equal("0", payload["win"].ToString());
