@@ -64,13 +64,11 @@ public class Jobs2Tests
 		using (MainCity city = new MainCity())
 		{
 			city.OpenUI("GuildMain");
-			city.Until(() => Panel<Guild_List>() != null, "the guild list");
-			city.Frames(2);
+			city.Until(() => city.Screen().Contains("txt_num \"Members(12/25)\""), "the guild list");
 
 			Assert.Equal("", (string)city.LastCommand("Guild.open")["idstr"]);
 			string screen = city.Screen();
 			Assert.Contains("txt_name \"Dawn\"", screen);
-			Assert.Contains("txt_num \"Members(12/25)\"", screen);
 			Assert.Contains("txt_info \"Level from 30\\nPower from 5000\"", screen);
 		}
 	}
@@ -156,6 +154,26 @@ public class Jobs2Tests
 			city.Until(() => DataPort.pet.GetUserPetPID(2001).lv == 1, "the recruited hero");
 
 			Assert.Equal(2001, (int)city.LastCommand("Composite.SynthesisPet")["pid"]);
+		}
+	}
+
+	[Fact]
+	public void BuyGoldWithSpar_UsesBeyondTheSparHeldAreRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("GoldPointing");
+			city.Until(() => city.Screen().Contains("txtCount \"5/5\""), "today's gold pointing");
+			Assert.Contains("txtGold \"20000\"", city.Screen());
+
+			Panel<GoldPointingView>().OnClickUse();
+			city.Until(() => city.Screen().Contains("txtCount \"4/5\""), "one use gone");
+			Assert.Equal(1, (int)city.LastCommand("GoldPointing.GoldPointing")["num"]);
+			string sent = city.LastCommand("GoldPointing.GoldPointing")["sig"].ToString();
+
+			Panel<GoldPointingView>().OnClickUseMore();
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough diamonds\""), "the recharge question");
+			Assert.Equal(sent, city.LastCommand("GoldPointing.GoldPointing")["sig"].ToString());
 		}
 	}
 }
