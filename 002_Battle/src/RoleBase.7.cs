@@ -217,12 +217,12 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
   public float stunTime1;
   public float stunTime2;
   public float allStunTime { get { return stunTime1 + stunTime2; } }
-  public string currentHitAnimation;
+  public string currentHitAnimation = string.Empty;
   public float currentHitAnimationSpeed = 1f;
   public float currentHitStunTime = 1f;
-  public string currentAirAnimation;
+  public string currentAirAnimation = string.Empty;
   public float currentFallAnimationSpeed = 1f;
-  public string standUpAnimation;
+  public string standUpAnimation = string.Empty;
   public float standUpAnimationSpeed = 1f;
   public float standUpTime;
   public bool doHitAnimation;
@@ -381,7 +381,6 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
   protected virtual void ResetInit()
   {
     curretStuts = "Idle";
-    Face = string.Empty;
     IsHurt = IsHurtFly = IsHitBack = IsRepel = false;
     IsAttack = IsAttackAniIng = IsSkill = IsStartAct = IsCut = false;
     IsASetAttack = false;
@@ -390,7 +389,7 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
     NextCurrent = NextName = tbNmae = string.Empty;
     IsStealth = Pause = false;
     stunTime1 = stunTime2 = 0;
-    currentHitAnimation = currentAirAnimation = standUpAnimation = null;
+    currentHitAnimation = currentAirAnimation = standUpAnimation = string.Empty;
     doHitAnimation = checkAirAnimation = false;
     airJuggleHits = 0;
     airJuggleHitTime = -1;

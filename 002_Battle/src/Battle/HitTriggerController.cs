@@ -58,6 +58,12 @@ namespace Battle
 
         void Update()
         {
+            // 所属 Hit 结束（判定窗口已过或动作已退出）后，留在场上的判定框随之销毁
+            if (hit != null && hit.doEnd)
+            {
+                Destroy(gameObject);
+                return;
+            }
             // 持续型判定框按 duration 间隔反复判定
             if (hitTriggerInfo == null || hitTriggerInfo.duration <= 0 || hit == null || hit.disabled)
                 return;
