@@ -3,10 +3,12 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// The typed commands: screen; call &lt;path&gt; &lt;Component.Method&gt; [arg]; type &lt;path&gt; &lt;text&gt;;
-/// wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy.
+/// wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy; a part name[i] is the i-th
+/// (from 0) child of that name. A word in double quotes may hold spaces; a line starting with # is a comment.
 /// </summary>
 static class Commands
 {
@@ -14,7 +16,7 @@ static class Commands
 	public static bool Run(string line, Action frame)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
-		if (words.Length == 0)
+		if (words.Length == 0 || words[0].StartsWith("#"))
 			return true;
 		string rest = words.Length > 1 ? words[1].Trim() : "";
 		switch (words[0])
@@ -50,14 +52,75 @@ static class Commands
 	static GameObject Find(string path)
 	{
 		GameObject go = Player.Find(path);
+		if (go == null && path.IndexOf('[') >= 0)
+			go = FindIndexed(path.Trim('/').Split('/'));
 		if (go == null)
 			Console.WriteLine("? no object " + path);
 		return go;
 	}
 
+	// a path whose parts may be name[i]: the i-th child of that name, in the order screen shows them
+	static GameObject FindIndexed(string[] parts)
+	{
+		Transform[] level = Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).ToArray();
+		Transform found = null;
+		foreach (string part in parts)
+		{
+			string name = part;
+			int index = 0;
+			int open = part.LastIndexOf('[');
+			if (open > 0 && part.EndsWith("]") && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out index))
+				name = part.Substring(0, open);
+			Transform[] named = level.Where(t => t.name == name).ToArray();
+			if (index >= named.Length)
+				return null;
+			found = named[index];
+			level = Enumerable.Range(0, found.childCount).Select(i => found.GetChild(i)).ToArray();
+		}
+		return found == null ? null : found.gameObject;
+	}
+
+	// the words of a command, a "quoted" one may hold spaces; at most count words, the last takes the rest
+	static string[] Words(string rest, int count)
+	{
+		var words = new System.Collections.Generic.List<string>();
+		int i = 0;
+		while (i < rest.Length)
+		{
+			if (rest[i] == ' ')
+			{
+				i++;
+				continue;
+			}
+			if (words.Count == count - 1)
+			{
+				words.Add(rest.Substring(i).Trim().Trim('"'));
+				break;
+			}
+			int end;
+			if (rest[i] == '"')
+			{
+				end = rest.IndexOf('"', i + 1);
+				if (end < 0)
+					end = rest.Length;
+				words.Add(rest.Substring(i + 1, end - i - 1));
+				i = end + 1;
+				continue;
+			}
+			end = rest.IndexOf(' ', i);
+			if (end < 0)
+				end = rest.Length;
+			words.Add(rest.Substring(i, end - i));
+			i = end;
+		}
+		return words.ToArray();
+	}
+
 	static void TypeText(string rest)
 	{
-		string[] words = rest.Split(new[] { ' ' }, 2);
+		string[] words = Words(rest, 2);
+		if (words.Length == 0)
+			return;
 		GameObject go = Find(words[0]);
 		if (go == null)
 			return;
@@ -74,7 +137,7 @@ static class Commands
 	/// <summary>What a button's Inspector listener does: calls that method on that object's component.</summary>
 	static void Call(string rest)
 	{
-		string[] words = rest.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		string[] words = Words(rest, 3);
 		int dot = words.Length > 1 ? words[1].LastIndexOf('.') : -1;
 		if (dot < 0)
 		{
@@ -94,19 +157,26 @@ static class Commands
 			return;
 		}
 		int count = arg == null ? 0 : 1;
-		MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-			.FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == count);
-		if (m == null)
+		// of the methods of that name taking that many arguments, the one the argument converts to (a string last)
+		MethodInfo[] methods = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+			.Where(x => x.Name == methodName && x.GetParameters().Length == count)
+			.OrderBy(x => count == 1 && x.GetParameters()[0].ParameterType == typeof(string) ? 1 : 0).ToArray();
+		if (methods.Length == 0)
 		{
 			Console.WriteLine("? no " + componentName + "." + methodName + " taking " + count + " argument(s)");
 			return;
 		}
+		MethodInfo m = methods[0];
 		object[] args = null;
 		if (arg != null)
 		{
-			object value;
-			if (!Convert(arg, m.GetParameters()[0].ParameterType, out value))
+			object value = null;
+			m = methods.FirstOrDefault(x => Convert(arg, x.GetParameters()[0].ParameterType, out value, methods.Length == 1));
+			if (m == null)
+			{
+				Console.WriteLine("? " + arg + " fits no " + componentName + "." + methodName);
 				return;
+			}
 			args = new[] { value };
 		}
 		try
@@ -120,9 +190,23 @@ static class Commands
 	}
 
 	// an object argument is given by its path, as the Inspector names an object of the scene
-	static bool Convert(string arg, System.Type type, out object value)
+	static bool Convert(string arg, System.Type type, out object value, bool tell = true)
 	{
 		value = null;
+		if (!tell)
+		{
+			// trying one of several methods: say nothing of an argument that is not for this one
+			System.IO.TextWriter output = Console.Out;
+			Console.SetOut(System.IO.TextWriter.Null);
+			try
+			{
+				return Convert(arg, type, out value, true);
+			}
+			finally
+			{
+				Console.SetOut(output);
+			}
+		}
 		if (type == typeof(string))
 			value = arg;
 		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
