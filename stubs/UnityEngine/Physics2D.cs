@@ -1,7 +1,7 @@
 // Stand-in for Unity's 2D physics as far as the fight needs it: bodies integrate velocity and gravity each
 // fixed step (no collision response); box colliders at their transforms' positions report
 // OnTriggerEnter2D/Stay2D/Exit2D and OnCollisionEnter2D/Stay2D/Exit2D by overlap; rays and box casts against the boxes;
-// a body in a static collider is pushed out of it, up or down.
+// a body in a static collider is pushed out of it the shortest way.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -170,12 +170,19 @@ namespace UnityEngine
 			s_Touching = now;
 		}
 
-		// a body in a static collider (one without a body) is pushed out the shorter way up or down and stops there
+		// a body in a static collider (one without a body) is pushed out the shortest way (up, down, left or right) and stops there
 		static void Rest(Rigidbody2D body, Collider2D moving, Collider2D still)
 		{
 			if (body.isKinematic) return;
 			Bounds m = moving.bounds, s = still.bounds;
 			float up = s.max.y - m.min.y, down = m.max.y - s.min.y;
+			float right = s.max.x - m.min.x, left = m.max.x - s.min.x;
+			if (Math.Min(right, left) < Math.Min(up, down))
+			{
+				body.position += new Vector2(right <= left ? right : -left, 0f);
+				if (right <= left ? body.velocity.x < 0f : body.velocity.x > 0f) body.velocity = new Vector2(0f, body.velocity.y);
+				return;
+			}
 			body.position += new Vector2(0f, up <= down ? up : -down);
 			if (up <= down ? body.velocity.y < 0f : body.velocity.y > 0f) body.velocity = new Vector2(body.velocity.x, 0f);
 		}

@@ -2,46 +2,137 @@ using System;
 using System.Linq;
 using LitJson;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [Collection("engine")]
 public class FightTests
 {
 	[Fact]
-	public void StageScreen_GoFight_TheFightRunsOnItsOwnToItsEnd_WCLThenCopyEndFight()
+	public void StageScreen_GoFight_OnAutoTheHeroKillsBothWaves_AWinByDeaths_WCLThenCopyEndFight_ThenTheTown()
 	{
 		using (MainCity city = new MainCity())
 		{
 			Panel_ReadyFight.showPanel(1011, MainController.ContainerNormal);
 			city.Frames(10);
 			UnityEngine.Object.FindObjectOfType<Panel_ReadyFight>().ClickGoFight();
-			city.Until(() => GameInfo.isLoadFight, "the fight");
+			city.Until(() => GameInfo.isStartFight, "the fight");
+			// the fight's auto button
+			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
+			Assert.True(GameInfo.isAuto);
 
+			float start = Time.time;
+			float end = start + 200;
 			RoleBase hero = null;
-			float hpStart = 0;
-			float end = Time.time + 200;
+			var fallen = new System.Collections.Generic.HashSet<RoleBase>();
 			while (city.LastCommand("Copy.endFight") == null && Time.time < end)
 			{
 				city.Frames(1);
-				if (hero == null && (hero = UnityEngine.Object.FindObjectsOfType<RoleBase>().FirstOrDefault(r => r.IsMainRole)) != null)
-					hpStart = hero.Data.hp;
+				if (hero == null)
+					hero = UnityEngine.Object.FindObjectsOfType<RoleBase>().FirstOrDefault(r => r.IsMainRole);
+				fallen.UnionWith(UnityEngine.Object.FindObjectsOfType<RoleBase>().Where(r => r.Data != null && r.Data.type == "enemy" && r.IsDie));
 			}
 			Assert.True(GameInfo.isFightEnd);
-			// the enemies' Attack1 hits (the state's StateTestHit) took hp off the hero through GetHit
-			Assert.True(hero.Data.hp < hpStart);
 			Assert.NotNull(city.LastCommand("W.CL"));
-			// the clock ran out with the enemies standing (the hero, left to the player, never struck): a loss, no star
+			// both waves (two woodcutters, then a soldier) fell to the hero's hits before the 180 s clock ran out
+			Assert.Equal(new[] { "enemy_3001", "enemy_3001", "enemy_3002" }, fallen.Select(r => r.name).OrderBy(n => n));
+			Assert.True(Time.time - start < 180);
+			Assert.False(hero.IsDie);
 			JsonData payload = city.LastCommand("Copy.endFight");
 			Assert.Equal("1011", payload["cid"].ToString());
-			Assert.Equal("0", payload["win"].ToString());
-			Assert.Equal("[0,0,0]", payload["star"].ToJson());
+			Assert.Equal("1", payload["win"].ToString());
 			city.Frames(10);
-			Assert.Contains("FightResult", city.Screen());
+			Assert.Contains("FRTipWin", city.Screen());
 
 			// the result panel's "to town" button
 			UnityEngine.Object.FindObjectOfType<FRBtnCommon>().OnClick(ResultBtnState.ToTown);
 			city.Until(() => MainController.instance != null && !GameInfo.isLoadFight, "the main city");
-			Console.WriteLine(city.Screen());
+			Assert.Contains("txt_name \"Player\"", city.Screen());
+		}
+	}
+
+	[Fact]
+	public void NewAccount_TheRoleChosen_TheFirstFightOnAutoRunsToItsEnd_ThenItsResultAndTheTown()
+	{
+		string saved = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+		Player.Reset();
+		GameStatics.Restore();
+		AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
+		// a new user's machine: no saved login
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+		Host host = new Host();
+		try
+		{
+			host.Start();
+			com.pelsalio.starutil.StarUtil.Reload();
+			Singleton.CreatBg();
+			SceneManager.LoadScene(SceneTable.Register());
+			Until(() => Player.Dump().Contains("Account.Init"), "the login screen");
+			// README's new-account run
+			Type("type UIViewManager/Account.Register/inputsRegister/0 newplayer",
+				"type UIViewManager/Account.Register/inputsRegister/1 secret2",
+				"type UIViewManager/Account.Register/inputsRegister/2 secret2",
+				"type UIViewManager/Account.Register/inputsRegister/3 new@example.com",
+				"call Cover Cover.OnClickAccountRegister UIViewManager/Account.Register/togIsAgree");
+			Until(() => Player.Dump().Contains("Account.Start"), "the server list");
+			Type("call Cover Cover.OnClickEnterCurrentZone");
+			Until(() => UnityEngine.Object.FindObjectOfType<TipDialog>() != null, "the download prompt");
+			Type("call CanvasFront/TipDialog(Clone) TipDialog.OnClickEnter");
+			Until(() => Player.Dump().Contains("btnSkip"), "scene_open with its download done");
+			Type("call SceneOpen SceneOpenController.OnClickSkip");
+			Until(() => UnityEngine.Object.FindObjectOfType<ChooseRoleController>() != null, "Scene_Pick");
+			Type("wait 3", "call ChooseRole ChooseRoleController.OnClickBtnChoose");
+			Until(() => GameInfo.isStartFight, "the first fight");
+			Assert.Equal(1011, GameInfo.fightSType.fightStartCommon.id);
+
+			Type("call \"Main Camera\" FightEntrance.OnClickAuto");
+			float end = Time.time + 200;
+			while (host.game.Last("Copy.endFight") == null && Time.time < end)
+				Frame();
+			Assert.NotNull(host.game.Last("W.CL"));
+			JsonData payload = host.game.Last("Copy.endFight");
+			Assert.Equal("1011", payload["cid"].ToString());
+			Assert.Equal("1", payload["win"].ToString());
+			Type("wait 1");
+			Assert.Contains("FRTipWin", Player.Dump());
+
+			// the result panel's "to town" button, as its Inspector listener calls it
+			Type("call FightUI/FightResult/FRBtnConnent(Clone) FRBtnCommon.OnClick FightUI/FightResult/FRBtnConnent(Clone)/btnR1");
+			Until(() => MainTop.instances != null && !GameInfo.isLoadFight, "the main city");
+			Assert.Contains("MainTop", Player.Dump());
+		}
+		finally
+		{
+			Player.Reset();
+			GameStatics.Restore();
+			AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
+			host.Dispose();
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", saved);
+			com.pelsalio.starutil.StarUtil.Reload();
+		}
+	}
+
+	static void Frame()
+	{
+		Player.Frame();
+		Clips.Step();
+	}
+
+	static void Type(params string[] lines)
+	{
+		foreach (string line in lines)
+			Commands.Run(line, Frame);
+	}
+
+	// replies come over HTTP and the socket in real time: at most twenty seconds
+	static void Until(Func<bool> done, string what)
+	{
+		DateTime end = DateTime.UtcNow.AddSeconds(20);
+		while (!done())
+		{
+			Assert.True(DateTime.UtcNow < end, "never reached " + what + "\n" + Player.Dump() + string.Join("\n", Player.Errors));
+			Frame();
+			System.Threading.Thread.Sleep(1);
 		}
 	}
 
