@@ -566,13 +566,17 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
     {
       vo.name = skill.state;
       if (skill.bs != null)
+      {
         vo.anger = skill.bs.anger;
+        vo.hitRecover = skill.bs.hitRecover;
+      }
     }
     return vo;
   }
 
   /// <summary>
   /// 攻击力 * 技能系数 + 固定值，减去防御；暴击、闪避按双方属性
+  /// 暴击倍数 = 暴击伤害加成(基础 1.5) - 暴击伤害抵抗；破霸体值来自技能 hitRecover
   /// </summary>
   protected HurtVo GetHurtBuff(FightRoleVo from, BuffController fromBuff, float skillHurt, float skillHurt2)
   {
@@ -592,10 +596,9 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
     if (UnityEngine.Random.value < atkPro.critRate)
     {
       vo.crit = true;
-      hurt *= Mathf.Max(1f, 1.5f + atkPro.critDamageRate - defPro.critReductionRate);
+      hurt *= Mathf.Max(1f, atkPro.critDamageRate - defPro.critReductionRate);
     }
     vo.hurt = Mathf.Max(1, (int)hurt);
-    vo.hitRecover = vo.hurt;
     return vo;
   }
 
