@@ -12,7 +12,8 @@ public static class FettersData
 
     /// <summary>
     /// Recomputes each living hero's stats from its after-fight stats plus the counter bonus the
-    /// heroes still alive on both sides give it (self keyed "L", enemy "R").
+    /// heroes still alive on both sides give it (self keyed "L", enemy "R"), and shows the counters
+    /// now in force on the fight's restraint bar.
     /// </summary>
     public static void ChangeData(List<FightRoleVo> self, List<FightRoleVo> enemy)
     {
@@ -21,6 +22,9 @@ public static class FettersData
         Dictionary<string, Property> add = DataPort.pet.GetLadderPosAddProperty(selfPets, enemyPets);
         Apply(self, "L", add);
         Apply(enemy, "R", add);
+        GameInfo.RestranitData = DataPort.pet.GetRestraint(selfPets, enemyPets);
+        if (GameInfo.resraint != null)
+            GameInfo.resraint.SetRestraint();
     }
 
     static List<User_pet> Pets(List<FightRoleVo> vos)
