@@ -731,6 +731,7 @@ namespace Battle.Buff
             DefPercentage = 0;
             ATKSpeedPercentage = 0;
             CritRatePercentage = 0;
+            MissRate = 0;
             ReflexHurtPercentage = 0;
             CDPercentage = 0;
             HPMaxAdd = 0;
