@@ -27,7 +27,7 @@ public class FightRulesTests
 	}
 
 	[Fact]
-	public void Hurt_PoiseFallsByTheHitsShare_ABrokenPoiseTakesHalfAgain_OverkillIsNotCounted_KillRageGoesToTheHero()
+	public void Hurt_PoiseFallsByTheHitsShare_ABrokenPoiseTakesHalfAgainTillItComesBack_OverkillIsNotCounted_KillRageGoesToTheHero()
 	{
 		using (MainCity city = new MainCity())
 		{
@@ -55,7 +55,11 @@ public class FightRulesTests
 			Assert.Equal(-10f, woodcutter.hitRecover);
 			Assert.Equal(150f, hero.Data.atkMax);
 
-			// the killing blow: 150 on 50 left counts 50; hp 0, dead; the kill's rage to the other side's main role
+			// a broken poise comes back whole after its recovery time (0.1 s)
+			city.Frames(Mathf.CeilToInt(0.15f / Time.deltaTime));
+			Assert.Equal(50f, woodcutter.hitRecover);
+
+			// the killing blow: 100 on 50 left counts 50; hp 0, dead; the kill's rage to the other side's main role
 			float rage = hero.rage;
 			woodcutter.Hurt(new HurtVo { hurt = 100 }, hero);
 			Assert.Equal(0f, woodcutter.Data.hp);
