@@ -23,3 +23,12 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23108, '等级要求:
 INSERT INTO base_language ("id", "ch", "language") VALUES (23109, '战力要求:', 'Power from ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25003, '刷新太频繁，请稍后再试', 'Refreshing too often, try again shortly');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43024, '今日挑战次数已用完', 'No attempts left on this stage today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38027, '未绑定', 'Not bound');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38044, '修改成功', 'Successfully changed!');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38061, '请输入手机号码', 'Enter your phone number');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38062, '已绑定', 'Bound');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38063, '账号已绑定', 'This account is bound');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38064, '请输入4位以上账号', 'Choose a username of 4 characters or more');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38065, '邮箱已绑定', 'This e-mail is bound');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38066, '请输入邮箱', 'Enter your e-mail');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38068, '账号长度需4位以上', 'Username must be 4 characters or longer');

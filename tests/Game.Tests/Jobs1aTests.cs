@@ -1,0 +1,50 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// More jobs of jobs-1.md from the main city: each panel opens as its main-city button opens it,
+/// and what its buttons call sends the command and shows the result.
+/// </summary>
+[Collection("engine")]
+public class Jobs1aTests
+{
+	static T Panel<T>() where T : Object
+	{
+		return Object.FindObjectOfType<T>();
+	}
+
+	static void Type(Component panel, string input, string text)
+	{
+		panel.transform.Find(input).GetComponent<InputField>().text = text;
+	}
+
+	[Fact]
+	public void AccountSettings_AShortNameIsRefused_AGuestTakesANameOnTheAccountServer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// the guest the cover's visitor login makes and keeps
+			bool guest = false;
+			SDK.Instance.RegisterVisitor((openid, key, account, pwd) => { SDK.Instance.addHistory(account, pwd); guest = true; }, err => { });
+			city.Until(() => guest, "the guest account");
+			city.OpenUI("Options");
+			Account panel = Panel<Account>();
+			Assert.Contains("Status0 \"Not bound\"", city.Screen());
+
+			Type(panel, "inputsRegister0", "abc");
+			Type(panel, "inputsRegister1", "secret9");
+			Type(panel, "inputsRegister2", "secret9");
+			panel.OnClickAccountRegister(panel.transform.Find("togIsAgree").GetComponent<Toggle>());
+			city.Frames(2);
+			Assert.Contains("txtContent \"Username must be 4 characters or longer\"", city.Screen());
+
+			Type(panel, "inputsRegister0", "hero2026");
+			panel.OnClickAccountRegister(panel.transform.Find("togIsAgree").GetComponent<Toggle>());
+			city.Until(() => city.Screen().Contains("txtContent \"Successfully changed!\""), "the changed tip");
+			Assert.Contains("Status0 \"Bound\"", city.Screen());
+			Assert.Equal("hero2026", PlayerPrefs.GetString(GamePrefs.GameAccount.ToString()));
+		}
+	}
+}
