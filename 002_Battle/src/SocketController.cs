@@ -172,6 +172,7 @@ public class SocketController : MonoBehaviour
         { "user_guild_log", j => DataPort.guild.LoadUserGuildLog(j) },
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
         { "base_charge", j => DataPort.charge.Load(j) },
+        { "firstcharge", j => DataPort.firstCharge = new PortFirstChargeAward(j.ToString()) },
         { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
         { "user_box", j => DataPort.box.Load(j) },
     };
