@@ -21,4 +21,27 @@ public class Jobs1bTests
 			Assert.True(DataPort.user.data.getFirst);
 		}
 	}
+	[Fact]
+	public void GmTools_WithNoCommandChosenSendingIsRefused_AParameterEnteredIsKept()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("GM_Manage");
+			Assert.Contains("txt_content \"Add gold\"", city.Screen());
+			UnityEngine.Object.FindObjectOfType<GM_Manage>().OnClickSend();
+			city.Frames(2);
+			Assert.Contains("txtContent \"选项不能为空\"", city.Screen());
+
+			Cell_GM_Manage gold = UnityEngine.Object.FindObjectsOfType<Cell_GM_Manage>().First(c => c.transform.Find("txt_content").GetComponent<UnityEngine.UI.Text>().text == "Add gold");
+			gold.OnClickOpen();
+			city.Frames(10);
+			Cell_GM_Params param = UnityEngine.Object.FindObjectsOfType<Cell_GM_Params>().First(c => c.transform.Find("txt_name").GetComponent<UnityEngine.UI.Text>().text == "gold：");
+			param.transform.Find("txt_value").GetComponent<UnityEngine.UI.Text>().text = "1000";
+			param.OnChangeValue();
+			UnityEngine.Object.FindObjectOfType<GM_Params>().OnClickEnter();
+			city.Frames(2);
+			Assert.Contains("txtContent \"参数设置成功\"", city.Screen());
+			Assert.Equal("1000", DataPort.GM.getBaseDataFirst(1).value);
+		}
+	}
 }
