@@ -44,4 +44,25 @@ public class Jobs1bTests
 			Assert.Equal("1000", DataPort.GM.getBaseDataFirst(1).value);
 		}
 	}
+	[Fact]
+	public void SevenDay_TheDoneTaskIsClaimedOfTheServer_TheRewardTipShowsItAndTheRowShowsClaimed()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("ActivityCrazy");
+			// what the view's enter event calls in the prefab
+			UnityEngine.Object.FindObjectOfType<ActivityCrazyController>().OnBeforeShowT();
+			city.Until(() => city.Screen().Contains("txtTitle \"Log in once\""), "day 1's tasks");
+			Assert.NotNull(city.LastCommand("SevenAct.open"));
+			Assert.Contains("txtNum \"Progress: 1/1\"", city.Screen());
+
+			ActivityCrazyCell cell = UnityEngine.Object.FindObjectsOfType<ActivityCrazyCell>().First(c => c.transform.Find("btnGet") != null && c.transform.Find("btnGet").gameObject.activeSelf);
+			cell.OnClickBtn(3);
+			city.Until(() => city.LastCommand("SevenAct.getAward") != null, "SevenAct.getAward");
+			city.Until(() => city.Screen().Contains("txtName \"Gold x5000\""), "the reward tip");
+			Assert.Equal(9101, (int)city.LastCommand("SevenAct.getAward")["id"]);
+			Assert.Equal(0, (int)city.LastCommand("SevenAct.getAward")["index"]);
+			Assert.True(cell.transform.Find("completeImg").gameObject.activeSelf);
+		}
+	}
 }
