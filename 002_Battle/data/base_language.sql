@@ -40,3 +40,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23108, '等级要求:
 INSERT INTO base_language ("id", "ch", "language") VALUES (23109, '战力要求:', 'Power from ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25003, '刷新太频繁，请稍后再试', 'Refreshing too often, try again shortly');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43024, '今日挑战次数已用完', 'No attempts left on this stage today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48003, '剩余时间：', 'Time left: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48005, '活动截止：#', 'Ends in #');

@@ -171,6 +171,7 @@ public class SocketController : MonoBehaviour
         { "user_guild_member", j => DataPort.guild.LoadUserMember(j) },
         { "user_guild_log", j => DataPort.guild.LoadUserGuildLog(j) },
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
+        { "user_plan", j => DataPort.activity.LoadUserPlan(j) },
         { "user_seven", j => DataPort.seven.Load(j) },
         { "user_sevenGamesShop", j => DataPort.seven.LoadShop(j) },
         { "base_charge", j => DataPort.charge.Load(j) },

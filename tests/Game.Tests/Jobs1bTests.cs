@@ -65,4 +65,29 @@ public class Jobs1bTests
 			Assert.True(cell.transform.Find("completeImg").gameObject.activeSelf);
 		}
 	}
+	[Fact]
+	public void Operations_ATierNotReachedSendsNothing_TheReachedOnesPrizeIsClaimedOfTheServer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("ActivityYY");
+			// what the view's enter event calls in the prefab
+			UnityEngine.Object.FindObjectOfType<ActivityYYController>().OnBeforeShowT();
+			city.Until(() => city.Screen().Contains("txtTitle \"Top-up rewards\""), "the plan list");
+			UnityEngine.Object.FindObjectOfType<ActivityYYCell>().OnClickPanel();
+			city.Until(() => city.Screen().Contains("txt_title \"Top up 300 spar\""), "the plan's tiers");
+			Assert.Equal(9201, (int)city.LastCommand("Plan.get")["pid"]);
+
+			ActivityYYPanelSumCell[] tiers = UnityEngine.Object.FindObjectsOfType<ActivityYYPanelSumCell>().Where(c => c.name.EndsWith("(Clone)")).ToArray();
+			Func<string, ActivityYYPanelSumCell> tier = title => tiers.First(c => c.transform.Find("txt_title").GetComponent<UnityEngine.UI.Text>().text == title);
+			tier("Top up 300 spar").OnClickGetPrize();
+			city.Frames(5);
+			Assert.Null(city.LastCommand("Plan.getPrize"));
+
+			tier("Top up 60 spar").OnClickGetPrize();
+			city.Until(() => city.Screen().Contains("txtName \"Gold x3000\""), "the reward tip");
+			Assert.Equal(1, (int)city.LastCommand("Plan.getPrize")["lid"]);
+			Assert.True(tier("Top up 60 spar").transform.Find("completeImg").gameObject.activeSelf);
+		}
+	}
 }
