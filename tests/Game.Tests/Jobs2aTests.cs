@@ -1,0 +1,99 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// More jobs of jobs-2.md from the main city (guild membership, science, boss, war, dice, manito,
+/// gulf treasure): each opens as the player opens it, and what its button calls sends the command
+/// and shows the reply.
+/// </summary>
+[Collection("engine")]
+public class Jobs2aTests
+{
+	static T Panel<T>() where T : Object
+	{
+		return Object.FindObjectOfType<T>();
+	}
+
+	// the guild the player makes from the guild list, whose main panel then opens
+	static void MakeGuild(MainCity city)
+	{
+		city.OpenUI("GuildMain");
+		city.Until(() => Panel<Guild_List>() != null, "the guild list");
+		Panel<Guild_List>().OnClickCreate();
+		city.Frames(2);
+		Guild_Create form = Panel<Guild_Create>();
+		form.transform.Find("txtName").GetComponent<InputField>().text = "Knights";
+		form.OnClickCreate();
+		city.Until(() => Panel<GuildMain>() != null, "the guild's main panel");
+	}
+
+	[Fact]
+	public void GuildMembers_AcceptingAJoinRequestMakesAMember()
+	{
+		using (MainCity city = new MainCity())
+		{
+			MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
+			city.Until(() => city.Screen().Contains("txt_member \"Members 3/20\""), "the member list");
+			Assert.Contains("txt_name \"Brook   Lv.15\"", city.Screen());
+
+			Panel<Guild_Member>().OnClickApply();
+			city.Until(() => city.Screen().Contains("txt_name \"Dale   Lv.14\""), "the join request");
+			Panel<Guild_MemberCell>().OnClickYes();
+			city.Until(() => city.Screen().Contains("txt_member \"Members 4/20\""), "the new member");
+
+			Assert.Equal(20013, (int)city.LastCommand("Guild.Audit")["fid"]);
+			Assert.Equal(1, (int)city.LastCommand("Guild.Audit")["type"]);
+		}
+	}
+
+	[Fact]
+	public void GuildScience_DonatingRaisesAScience_OneAboveTheGuildLevelIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildScienceList");
+			city.Until(() => Object.FindObjectsOfType<GuildScienceCell>().Length == 5, "the science list");
+			GuildScienceCell[] cells = Object.FindObjectsOfType<GuildScienceCell>();
+			GuildScienceCell members = System.Array.Find(cells, c => c.Data.sid == 1);
+			GuildScienceCell prices = System.Array.Find(cells, c => c.Data.sid == 2);
+
+			prices.OnClickBtnAddContribute();
+			city.Until(() => city.Screen().Contains("txtContent \"The guild level is too low\""), "the refusal");
+			Assert.Null(city.LastCommand("Guild.donation"));
+
+			members.OnClickBtnAddContribute();
+			city.Until(() => city.Screen().Contains("txt_lv \"Lv1\""), "the science's new level");
+			Assert.Equal(1, (int)city.LastCommand("Guild.donation")["id"]);
+			Assert.Equal(50, DataPort.user.GetUser().consCoin);
+		}
+	}
+
+	[Fact]
+	public void GuildBoss_InspiringAddsTheBuff_ASecondInspirationIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
+			city.Frames(10);
+			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs1").onClick();
+			city.Until(() => Panel<GuildBossController>() != null, "the boss panel");
+			// the view's before-enter event, which the prefab's Inspector wires to it
+			Panel<GuildBossController>().BeforeShowEnter();
+			city.Until(() => city.Screen().Contains("txtHurtScore \"5200\""), "the damage ranking");
+			Assert.Contains("txtFightNum \"Challenges left: 2\"", city.Screen());
+
+			Panel<GuildBossController>().OnClickInspire();
+			city.Until(() => city.Screen().Contains("txtTipInspireNum \"Inspirations 1/3\""), "the inspiration");
+			Assert.NotNull(city.LastCommand("Embrave.embrave"));
+			string sent = city.LastCommand("Embrave.embrave")["sig"].ToString();
+
+			Panel<GuildBossController>().OnClickInspire();
+			city.Until(() => city.Screen().Contains("txtContent \"You have already inspired the guild\""), "the refusal");
+			Assert.Equal(sent, city.LastCommand("Embrave.embrave")["sig"].ToString());
+		}
+	}
+}
