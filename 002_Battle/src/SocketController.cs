@@ -174,6 +174,9 @@ public class SocketController : MonoBehaviour
         { "base_charge", j => DataPort.charge.Load(j) },
         { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
         { "user_box", j => DataPort.box.Load(j) },
+        { "user_noticeAct", j => DataPort.noticeAct.LoadNoticeActUser(j) },
+        { "base_noticeAct", j => DataPort.noticeAct.LoadNoticeActList(j) },
+        { "base_notice", j => DataPort.notice.Load(j) },
     };
 
     private static void SetServerTime(int time)

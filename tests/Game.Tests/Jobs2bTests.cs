@@ -1,5 +1,8 @@
+using System;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -28,6 +31,78 @@ public class Jobs2bTests
 			Cell_BagCount row = Panel<Panel_Bag>().tbView.GetComponentInChildren<Cell_BagCount>();
 			Assert.Equal("3", row.transform.Find("conts0/cont/CommonCell(Clone)/txtNum").GetComponent<Text>().text);
 			Assert.Contains("txtNum \"3\"", city.Screen());
+		}
+	}
+
+	[Fact]
+	public void EventNotice_OpensTheEventItShowsAndStoresTheShowChoice()
+	{
+		using (MainCity city = new MainCity())
+		{
+			MainController.instance.OnClickOpenUI("NoticeAct");
+			city.Frames(10);
+			NoticeAct_Controller notice = Panel<NoticeAct_Controller>();
+			Assert.True(notice.transform.Find("isShow").GetComponent<Toggle>().isOn);
+
+			notice.OnClickRight();
+			notice.transform.Find("isShow").GetComponent<Toggle>().isOn = false;
+			notice.OnClickOpen();
+			city.Until(() => city.Screen().Contains("title \"US$0.99\""), "the recharge panel");
+
+			Assert.Equal(0, (int)city.LastCommand("NoticeAct.updateNoticeAct")["isAuto"]);
+			city.Until(() => !city.Screen().Contains("NoticeAct"), "the notice hidden");
+		}
+	}
+
+	[Fact]
+	public void LoginNotice_ShowsTheNoticeSentWithTheServerList()
+	{
+		Player.Reset();
+		GameStatics.Restore();
+		AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
+		string[] saved = { Environment.GetEnvironmentVariable("GAME_SETTINGS"), Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") };
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+		Host host = new Host();
+		try
+		{
+			host.Start();
+			com.pelsalio.starutil.StarUtil.Reload();
+			Singleton.CreatBg();
+			SceneManager.LoadScene(SceneTable.Register());
+			Frames(() => Player.Dump().Contains("Account.Init"));
+			Cover.instance.OnClickVisitorLogin();
+			Frames(() => Player.Dump().Contains("Account.Start"));
+
+			Cover.instance.OnClickNotice();
+			Frames(() => Object.FindObjectOfType<NoticeCell>() != null);
+
+			string screen = Player.Dump();
+			Assert.Contains("titleText \"Welcome to S1\"", screen);
+			Assert.Contains("m_Text \"Double gold in the copies this week.\"", screen);
+			Assert.NotNull(host.game.Last("World.servers"));
+		}
+		finally
+		{
+			Player.Reset();
+			GameStatics.Restore();
+			AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
+			host.Dispose();
+			Environment.SetEnvironmentVariable("GAME_SETTINGS", saved[0]);
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", saved[1]);
+			com.pelsalio.starutil.StarUtil.Reload();
+		}
+	}
+
+	// frames (with the clip events the start fires) until the condition holds, at most twenty seconds
+	static void Frames(Func<bool> done)
+	{
+		DateTime end = DateTime.UtcNow.AddSeconds(20);
+		while (!done())
+		{
+			Assert.True(DateTime.UtcNow < end, Player.Dump() + string.Join("\n", Player.Errors));
+			Player.Frame();
+			Clips.Step();
+			System.Threading.Thread.Sleep(1);
 		}
 	}
 }
