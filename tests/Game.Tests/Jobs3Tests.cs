@@ -79,23 +79,12 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	{
 		MainController.OpenUI("RideDressUp");
 		RideUpController screen = UnityEngine.Object.FindObjectOfType<RideUpController>();
-		Transform list = screen.transform.Find("rideController");
-		list.name = "RideController";
-		RideGroupListCell row = list.Find("prefabCell").gameObject.AddComponent<RideGroupListCell>();
-		Parts(row, "rideComCells", 1);
-		Parts(row, "fontStyle", 2);
-		row.transform.Find("btnUpgrade").gameObject.AddComponent<Image>();
-		TipProperty totals = screen.GetComponentInChildren<TipProperty>(true);
-		Parts(totals, "txtProperty", 6);
-		Parts(totals, "txtPropertyName", 6);
+		Transform list = screen.transform.Find("RideController");
 		city.Frames(20);
 		RideGroupListCell cell = list.Find("tbView").GetComponentInChildren<RideGroupListCell>();
 		Assert.Equal("Grey wolf", Text(cell, "txtName"));
 
 		RideDetailController detail = list.GetComponentInChildren<RideDetailController>(true);
-		Parts(detail, "slidProperty", 8);
-		Parts(detail, "txtProperty", 8);
-		Parts(detail, "preEffRide", 1);
 		cell.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal("L3/10", Text(detail, "txtLv"));
 		Assert.Equal("4,153", Text(detail, "txtCoin"));
@@ -137,15 +126,9 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	[Fact]
 	public void StageSweep_FiveRunsListTheirRewards_AnotherSweepWhileTheyShowIsRefused()
 	{
-		GameObject prefab = LoadManager.GetBundleAsset<GameObject>(UIViewName.BUNDLE_DIR, "Raids");
-		Parts(prefab.GetComponent<Raids>(), "m_ButtonList", 4);
 		MainController.OpenUI("Raids", null, DataPort.copy.GetSection(1011));
 		city.Frames(5);
 		Raids panel = UnityEngine.Object.FindObjectOfType<Raids>();
-		RaidsInfoCell row = panel.transform.Find("m_RaidsInfoPrefab").gameObject.AddComponent<RaidsInfoCell>();
-		Transform money = row.transform.Find("goldExpPrefab");
-		money.gameObject.AddComponent<Text>();
-		new GameObject("Image").AddComponent<Image>().transform.SetParent(money, false);
 		Assert.Equal("Forest edge", Text(panel, "m_CopyTitleText"));
 		Assert.Equal("5", Text(panel, "m_ChallengeNumText"));
 		Assert.Equal("x30", Text(panel, "m_NeedActionText5"));
@@ -171,7 +154,6 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	{
 		MainController.OpenUI("TipBuyAction");
 		TipBuyActionController panel = UnityEngine.Object.FindObjectOfType<TipBuyActionController>();
-		Parts(panel, "cells", 2);
 		city.Until(() => city.LastCommand("ActionGet.getActionData") != null && Text(panel, "cells0/txt_act") != "", "the free stamina windows");
 		UserBuyActionCell first = panel.transform.Find("cells0").GetComponent<UserBuyActionCell>();
 		Assert.Equal("50", Text(first, "txt_act"));
@@ -190,9 +172,6 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	{
 		city.OpenUI("title", TitleConst.PAGE_SPECIAL);
 		TitleController screen = UnityEngine.Object.FindObjectOfType<TitleController>();
-		TipProperty totals = screen.GetComponentInChildren<TipProperty>(true);
-		Parts(totals, "txtProperty", 6);
-		Parts(totals, "txtPropertyName", 6);
 		screen.UIAfterEnterState();
 		city.Frames(5);
 		TitleMessageCell brave = System.Array.Find(screen.GetComponentsInChildren<TitleMessageCell>(), c => Text(c, "titleName").StartsWith("Brave"));
@@ -212,7 +191,6 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	{
 		MainController.OpenUI("TowerPanel");
 		TowerPanel panel = UnityEngine.Object.FindObjectOfType<TowerPanel>();
-		Parts(panel.GetComponentInChildren<TowerLayerView>(), "layerCells", 5);
 		city.Until(() => Text(panel, "txt_rank") != "", "the tower");
 
 		panel.OnClickRanking();
@@ -230,7 +208,6 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	{
 		MainController.OpenUI("TowerPanel");
 		TowerPanel panel = UnityEngine.Object.FindObjectOfType<TowerPanel>();
-		Parts(panel.GetComponentInChildren<TowerLayerView>(), "layerCells", 5);
 		city.Until(() => city.LastCommand("Tower.Open") != null && Text(panel, "txt_rank") != "", "the tower");
 		Assert.Equal("45 3", Text(panel, "txt_rank"));
 		Assert.EndsWith(" 1/1", Text(panel, "txt_raidNum"));
@@ -250,7 +227,6 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	{
 		city.OpenUI("Ranking", Rank.RankType.Fight);
 		Rank.Ranking panel = UnityEngine.Object.FindObjectOfType<Rank.Ranking>();
-		panel.transform.Find("prefabCell").gameObject.AddComponent<Rank.RankingCell>();
 
 		panel.beforeEnter();
 		city.Until(() => Text(panel, "txtRank") != "", "the ranking");
@@ -289,7 +265,7 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		Assert.False(own.transform.Find("receiveBtn/Image0").gameObject.activeSelf);
 	}
 
-	/// <summary>The VIP panel, its prefab's row templates given the parts their code reads.</summary>
+	/// <summary>The VIP panel, opened once.</summary>
 	VipController OpenVip()
 	{
 		VipController vip = UnityEngine.Object.FindObjectOfType<VipController>();
@@ -297,13 +273,6 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 			return vip;
 		MainController.OpenUI("VIP");
 		vip = UnityEngine.Object.FindObjectOfType<VipController>();
-		vip.transform.Find("_vipView/prefabCell").gameObject.AddComponent<VipAwardCell>();
-		vip.transform.Find("_vipView/m_ReceiveButton").gameObject.AddComponent<Button>();
-		VipDailyCellView daily = vip.transform.Find("_vipDailyView/cell").gameObject.AddComponent<VipDailyCellView>();
-		Transform receive = daily.transform.Find("receiveBtn");
-		receive.gameObject.AddComponent<Image>();
-		new GameObject("Image0").transform.SetParent(receive, false);
-		new GameObject("Image1").transform.SetParent(receive, false);
 		city.Frames(10);
 		return vip;
 	}
