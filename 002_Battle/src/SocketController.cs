@@ -170,10 +170,19 @@ public class SocketController : MonoBehaviour
         { "user_guild_apply", j => DataPort.guild.LoadUserApply(j) },
         { "user_guild_member", j => DataPort.guild.LoadUserMember(j) },
         { "user_guild_log", j => DataPort.guild.LoadUserGuildLog(j) },
+        // the player's own guild-boss record, or (an array) the guild's members' records for the damage ranking
+        { "user_guild_boss", j => { if (j.IsArray) DataPort.guild.LoadUserGuildBossList(j); else DataPort.guild.LoadUserGuildBoss(j); } },
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
+        { "user_plan", j => DataPort.activity.LoadUserPlan(j) },
+        { "user_seven", j => DataPort.seven.Load(j) },
+        { "user_sevenGamesShop", j => DataPort.seven.LoadShop(j) },
         { "base_charge", j => DataPort.charge.Load(j) },
+        { "firstcharge", j => DataPort.firstCharge = new PortFirstChargeAward(j.ToString()) },
         { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
         { "user_box", j => DataPort.box.Load(j) },
+        { "user_noticeAct", j => DataPort.noticeAct.LoadNoticeActUser(j) },
+        { "base_noticeAct", j => DataPort.noticeAct.LoadNoticeActList(j) },
+        { "base_notice", j => DataPort.notice.Load(j) },
     };
 
     private static void SetServerTime(int time)
