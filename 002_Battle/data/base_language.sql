@@ -32,3 +32,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (38064, '请输入4位
 INSERT INTO base_language ("id", "ch", "language") VALUES (38065, '邮箱已绑定', 'This e-mail is bound');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38066, '请输入邮箱', 'Enter your e-mail');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38068, '账号长度需4位以上', 'Username must be 4 characters or longer');
+INSERT INTO base_language ("id", "ch", "language") VALUES (46005, '主角不能下阵', 'Your own role stays in the line-up');

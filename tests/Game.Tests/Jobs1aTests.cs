@@ -47,4 +47,35 @@ public class Jobs1aTests
 			Assert.Equal("hero2026", PlayerPrefs.GetString(GamePrefs.GameAccount.ToString()));
 		}
 	}
+
+	[Fact]
+	public void Formation_TheOwnRoleStaysInTheLine_ARecruitedHeroJoinsItAndTheLineGoesToTheServer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("ReadyFight", new Vo_CellCopy(DataPort.copy.GetCopyBuyID(1012)));
+			Panel<Panel_ReadyFight>().ClickFormat();
+			city.Until(() => city.Screen().Contains("txt_name \"Fox\""), "the formation's hero list");
+			city.Frames(30);
+			Formation formation = Panel<Formation>();
+			formation.transform.Find("heroModelsTW0").GetComponent<HeroModel>().OnPointerClick();
+			city.Frames(2);
+			Assert.Contains("txtContent \"Your own role stays in the line-up\"", city.Screen());
+
+			FormationHeroPetCell fox = Panel<FormationHeroPetCell>();
+			fox.OnClickGetHeroPet();
+			city.Until(() => DataPort.pet.GetUserPetPID(2001).lv == 1, "the recruited hero");
+			fox.OnClickFomation();
+			formation.OnClickSave();
+			city.Until(() => city.LastCommand("Formation.SetFormation") != null, "Formation.SetFormation");
+			Assert.Equal(2001, (int)city.LastCommand("Formation.SetFormation")["2"]["pid"]);
+			Assert.Equal("position", (string)city.LastCommand("Formation.SetFormation")["keystr"]);
+
+			// the stage's preparation shows the line the server keeps
+			city.Until(() => Panel<Formation>() == null, "the formation's close");
+			Assert.DoesNotContain("role_2001_1", city.Screen());
+			city.OpenUI("ReadyFight", new Vo_CellCopy(DataPort.copy.GetCopyBuyID(1012)));
+			city.Until(() => city.Screen().Contains("role_2001_1"), "the hero in the line");
+		}
+	}
 }
