@@ -209,6 +209,14 @@ static class Commands
 		}
 		if (type == typeof(string))
 			value = arg;
+		else if (type == typeof(UnityEngine.EventSystems.PointerEventData))
+		{
+			// a tap: given by the path of the object tapped
+			GameObject go = Find(arg);
+			if (go == null)
+				return false;
+			value = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { pointerPress = go };
+		}
 		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 		{
 			GameObject go = Find(arg);
