@@ -5,6 +5,9 @@ CREATE TABLE base_language (
 );
 INSERT INTO base_language ("id", "ch", "language") VALUES (1, '确定', 'OK');
 INSERT INTO base_language ("id", "ch", "language") VALUES (8, '钻石不足', 'Not enough diamonds');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11005, '每日#点刷新', 'Refreshes daily at #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11023, '宝箱奖励', 'Chest rewards');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11024, '当前活跃度：', 'Activity now: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (2, '取消', 'Cancel');
 INSERT INTO base_language ("id", "ch", "language") VALUES (3, '确认', 'Confirm');
 INSERT INTO base_language ("id", "ch", "language") VALUES (4, '前往充值', 'Top up');

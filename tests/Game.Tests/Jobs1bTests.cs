@@ -12,7 +12,7 @@ public class Jobs1bTests
 		using (MainCity city = new MainCity())
 		{
 			city.OpenUI("FirstRecharge");
-			Assert.Contains("txt_btnName \"Claim\"", city.Screen());
+			city.Until(() => city.Screen().Contains("txt_btnName \"Claim\""), "the first-recharge panel");
 
 			UnityEngine.Object.FindObjectOfType<FirstRecharge>().OnClickRecharge();
 			city.Until(() => city.LastCommand("Recharge.GetFirstChargeAwards") != null, "Recharge.GetFirstChargeAwards");
@@ -27,20 +27,19 @@ public class Jobs1bTests
 		using (MainCity city = new MainCity())
 		{
 			city.OpenUI("GM_Manage");
-			Assert.Contains("txt_content \"Add gold\"", city.Screen());
+			city.Until(() => city.Screen().Contains("txt_content \"Add gold\""), "the GM list");
 			UnityEngine.Object.FindObjectOfType<GM_Manage>().OnClickSend();
 			city.Frames(2);
 			Assert.Contains("txtContent \"选项不能为空\"", city.Screen());
 
 			Cell_GM_Manage gold = UnityEngine.Object.FindObjectsOfType<Cell_GM_Manage>().First(c => c.transform.Find("txt_content").GetComponent<UnityEngine.UI.Text>().text == "Add gold");
 			gold.OnClickOpen();
-			city.Frames(10);
+			city.Until(() => city.Screen().Contains("txt_name \"gold：\""), "the parameter panel");
 			Cell_GM_Params param = UnityEngine.Object.FindObjectsOfType<Cell_GM_Params>().First(c => c.transform.Find("txt_name").GetComponent<UnityEngine.UI.Text>().text == "gold：");
 			param.transform.Find("txt_value").GetComponent<UnityEngine.UI.Text>().text = "1000";
 			param.OnChangeValue();
 			UnityEngine.Object.FindObjectOfType<GM_Params>().OnClickEnter();
-			city.Frames(2);
-			Assert.Contains("txtContent \"参数设置成功\"", city.Screen());
+			city.Until(() => city.Screen().Contains("txtContent \"参数设置成功\""), "the parameters-set tip");
 			Assert.Equal("1000", DataPort.GM.getBaseDataFirst(1).value);
 		}
 	}
@@ -50,6 +49,7 @@ public class Jobs1bTests
 		using (MainCity city = new MainCity())
 		{
 			city.OpenUI("ActivityCrazy");
+			city.Until(() => UnityEngine.Object.FindObjectOfType<ActivityCrazyController>() != null, "the seven-day panel");
 			// what the view's enter event calls in the prefab
 			UnityEngine.Object.FindObjectOfType<ActivityCrazyController>().OnBeforeShowT();
 			city.Until(() => city.Screen().Contains("txtTitle \"Log in once\""), "day 1's tasks");
@@ -71,6 +71,7 @@ public class Jobs1bTests
 		using (MainCity city = new MainCity())
 		{
 			city.OpenUI("ActivityYY");
+			city.Until(() => UnityEngine.Object.FindObjectOfType<ActivityYYController>() != null, "the operations panel");
 			// what the view's enter event calls in the prefab
 			UnityEngine.Object.FindObjectOfType<ActivityYYController>().OnBeforeShowT();
 			city.Until(() => city.Screen().Contains("txtTitle \"Top-up rewards\""), "the plan list");
@@ -88,6 +89,27 @@ public class Jobs1bTests
 			city.Until(() => city.Screen().Contains("txtName \"Gold x3000\""), "the reward tip");
 			Assert.Equal(1, (int)city.LastCommand("Plan.getPrize")["lid"]);
 			Assert.True(tier("Top up 60 spar").transform.Find("completeImg").gameObject.activeSelf);
+		}
+	}
+	[Fact]
+	public void DailyChests_AChestNotReachedOnlyShowsItsRewards_AReachedOneIsOpenedOfTheServer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Mission");
+			city.Until(() => city.Screen().Contains("txtRefreshTime \"Refreshes daily at 5:00\""), "the daily activity bar");
+			DayMissionBox[] boxes = UnityEngine.Object.FindObjectsOfType<DayMissionBox>().OrderBy(b => b.name).ToArray();
+
+			boxes[1].onClickBox(1);
+			city.Until(() => city.Screen().Contains("txtTitle \"Chest rewards\\nActivity now: <color=#ff0000>40</color>/60\""), "the chest's rewards");
+			Assert.Null(city.LastCommand("Mission.GetLivelyAward"));
+
+			boxes[0].onClickBox(0);
+			city.Until(() => city.LastCommand("Mission.GetLivelyAward") != null, "Mission.GetLivelyAward");
+			city.Until(() => city.Screen().Contains("txtName \"Gold x2000\""), "the reward tip");
+			Assert.Equal(1, (int)city.LastCommand("Mission.GetLivelyAward")["sort"]);
+			Assert.NotNull(boxes[0].transform.Find("boxIsGet"));
+			Assert.True(boxes[0].transform.Find("boxIsGet").gameObject.activeSelf);
 		}
 	}
 }

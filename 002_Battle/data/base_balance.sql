@@ -1,0 +1,6 @@
+CREATE TABLE base_balance (
+  "id" INTEGER PRIMARY KEY,
+  "key" TEXT,
+  "T" TEXT
+);
+INSERT INTO base_balance ("id", "key", "T") VALUES (9301, 'DayMission', '5.00');
