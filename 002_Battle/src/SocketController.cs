@@ -172,6 +172,8 @@ public class SocketController : MonoBehaviour
         { "user_guild_log", j => DataPort.guild.LoadUserGuildLog(j) },
         // the player's own guild-boss record, or (an array) the guild's members' records for the damage ranking
         { "user_guild_boss", j => { if (j.IsArray) DataPort.guild.LoadUserGuildBossList(j); else DataPort.guild.LoadUserGuildBoss(j); } },
+        // the player's own worship record, or (an array) the guild's top members to worship
+        { "user_guild_manito", j => { if (j.IsArray) DataPort.manito.LoadManitoList(j); else DataPort.manito.LoadManitoUser(j); } },
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
         { "base_charge", j => DataPort.charge.Load(j) },
         { "user_chargeCard", j => DataPort.chargeCard.Load(j) },

@@ -96,4 +96,52 @@ public class Jobs2aTests
 			Assert.Equal(sent, city.LastCommand("Embrave.embrave")["sig"].ToString());
 		}
 	}
+
+	[Fact]
+	public void GuildDice_ABetRollsAndShowsTheWin_WithNoGuessesLeftItAsksForVip()
+	{
+		using (MainCity city = new MainCity())
+		{
+			MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
+			city.Frames(10);
+			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs0").onClick();
+			city.Until(() => city.Screen().Contains("txt_leastCount \"Guesses left: 1\""), "the dice game");
+
+			Panel<GameGuessController>().OnClickResult(1);
+			city.Until(() => city.Screen().Contains("txt_result \"Total: 14\""), "the win popup");
+			Assert.Equal(1, (int)city.LastCommand("Guild_craps.betCrops")["bet"]);
+			string sent = city.LastCommand("Guild_craps.betCrops")["sig"].ToString();
+
+			city.Frames(60);
+			Panel<GameGuessController>().OnClickResult(1);
+			city.Until(() => city.Screen().Contains("txtContent \"No guesses left today; a higher VIP level gives more\""), "the VIP question");
+			Assert.Equal(sent, city.LastCommand("Guild_craps.betCrops")["sig"].ToString());
+		}
+	}
+
+	[Fact]
+	public void GuildWorship_BlessingWithGoldGivesItsAward_NoWorshipsLeftAfter()
+	{
+		using (MainCity city = new MainCity())
+		{
+			MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
+			city.Frames(10);
+			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs2").onClick();
+			city.Until(() => city.Screen().Contains("txt_times \"Worships left: 1/1\""), "the worship panel");
+			ManitoRole_controller[] roles = Object.FindObjectsOfType<ManitoRole_controller>();
+			System.Array.Find(roles, r => r.name == "role0").OnClickInfo();
+			city.Frames(2);
+
+			Panel<ManitoInfo_controller>().OnClickGold();
+			city.Until(() => city.Screen().Contains("txtName \"Gold x300\""), "the blessing's award");
+			Assert.Equal(20011, (int)city.LastCommand("Guild_manito.manitoGod")["manito"]);
+			Assert.Equal(2, (int)city.LastCommand("Guild_manito.manitoGod")["type"]);
+			Assert.Contains("txt_times \"Worships left: 0/1\"", city.Screen());
+
+			System.Array.Find(roles, r => r.name == "role1").OnClickInfo();
+			city.Until(() => city.Screen().Contains("txtContent \"No worships left today\""), "the refusal");
+		}
+	}
 }

@@ -1,0 +1,7 @@
+CREATE TABLE base_balance (
+  "id" INTEGER PRIMARY KEY,
+  "key" TEXT,
+  "T" TEXT
+);
+INSERT INTO base_balance ("id", "key", "T") VALUES (1, 'GuildBoss', '4.0,30');
+INSERT INTO base_balance ("id", "key", "T") VALUES (2, 'GuildManito', '4.0,30');
