@@ -23,3 +23,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23108, '等级要求:
 INSERT INTO base_language ("id", "ch", "language") VALUES (23109, '战力要求:', 'Power from ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25003, '刷新太频繁，请稍后再试', 'Refreshing too often, try again shortly');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43024, '今日挑战次数已用完', 'No attempts left on this stage today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34031, '今日领取:', 'Collected today: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34032, '没有可领取的体力', 'No stamina to collect');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34034, '赠送体力x', 'Sent you stamina x');

@@ -55,6 +55,31 @@ public class Jobs2bTests
 	}
 
 	[Fact]
+	public void SocialNotices_CollectAllTakesTheStaminaSent_NothingLeftIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Social");
+			city.Until(() => DataPort.social.isInitData, "the friends' data");
+			Panel<SocialFD>().display(3);
+			city.Frames(2);
+			Assert.Contains("txt_name \"Rival\"", city.Screen());
+
+			Social_Notice notices = Panel<Social_Notice>();
+			notices.OnClickAllGet();
+			city.Until(() => city.Screen().Contains("pageFooter \"Collected today: 1/10\""), "the stamina collected");
+			Assert.Equal("1", (string)city.LastCommand("Social.getAction")["ids"]);
+			Assert.DoesNotContain("txt_name \"Rival\"", city.Screen());
+
+			string sent = city.LastCommand("Social.getAction")["sig"].ToString();
+			notices.OnClickAllGet();
+			city.Frames(2);
+			Assert.Contains("txtContent \"No stamina to collect\"", city.Screen());
+			Assert.Equal(sent, city.LastCommand("Social.getAction")["sig"].ToString());
+		}
+	}
+
+	[Fact]
 	public void LoginNotice_ShowsTheNoticeSentWithTheServerList()
 	{
 		Player.Reset();
@@ -83,6 +108,7 @@ public class Jobs2bTests
 		}
 		finally
 		{
+			Server.SocketServer.Close();
 			Player.Reset();
 			GameStatics.Restore();
 			AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
