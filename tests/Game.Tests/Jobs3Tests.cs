@@ -218,8 +218,7 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		Assert.EndsWith(" 0/1", Text(panel, "txt_raidNum"));
 
 		panel.OnClickSaoDang();
-		city.Frames(5);
-		Assert.Contains("txtContent \"27024\"", city.Screen());
+		city.Until(() => city.Screen().Contains("txtContent \"27024\""), "the no-sweeps-left tip");
 	}
 
 	[Fact]

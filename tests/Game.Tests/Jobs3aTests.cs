@@ -1,0 +1,55 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// More jobs of jobs-3.md in one main city: each panel opens through MainController.OpenUI with the
+/// parts its prefab holds (the start's scene table), and its handler (what its button's Inspector
+/// listener calls) sends its command to the game server and shows the result.
+/// </summary>
+[Collection("engine")]
+public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
+{
+	public sealed class City : IDisposable
+	{
+		public readonly MainCity city = new MainCity();
+
+		public void Dispose()
+		{
+			city.Dispose();
+		}
+	}
+
+	readonly MainCity city;
+
+	public Jobs3aTests(City shared)
+	{
+		city = shared.city;
+	}
+
+	[Fact]
+	public void WorldBoss_ShowsTodaysBossAndRanking_TheFightIsRefusedWithTheDaysFightsUsed()
+	{
+		city.OpenUI("WorldBoss");
+		WorldBossController panel = UnityEngine.Object.FindObjectOfType<WorldBossController>();
+		// the Show state's Inspector listener
+		panel.BeforeShowEnter();
+		city.Until(() => Text(panel, "txtBossName") != "", "today's boss");
+		Assert.NotNull(city.LastCommand("WorldBoss.init"));
+		Assert.Equal("Stone giant", Text(panel, "txtBossName"));
+		Assert.EndsWith("0/3", Text(panel, "txtFight"));
+		Assert.Equal("8,000", Text(panel, "worldBossCell/txtHurtAll"));
+		Assert.Contains("txtName0 \"Rival\"", city.Screen());
+
+		panel.OnClickFight();
+		city.Frames(2);
+		Assert.Contains("txtContent \"50025\"", city.Screen());
+		Assert.Null(UIViewManager.FindPanel("WorldBossReadyFight"));
+	}
+
+	static string Text(Component panel, string child)
+	{
+		return panel.transform.Find(child).GetComponent<Text>().text;
+	}
+}
