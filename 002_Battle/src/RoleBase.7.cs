@@ -217,12 +217,12 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
   public float stunTime1;
   public float stunTime2;
   public float allStunTime { get { return stunTime1 + stunTime2; } }
-  public string currentHitAnimation;
+  public string currentHitAnimation = string.Empty;
   public float currentHitAnimationSpeed = 1f;
   public float currentHitStunTime = 1f;
-  public string currentAirAnimation;
+  public string currentAirAnimation = string.Empty;
   public float currentFallAnimationSpeed = 1f;
-  public string standUpAnimation;
+  public string standUpAnimation = string.Empty;
   public float standUpAnimationSpeed = 1f;
   public float standUpTime;
   public bool doHitAnimation;
@@ -381,7 +381,6 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
   protected virtual void ResetInit()
   {
     curretStuts = "Idle";
-    Face = string.Empty;
     IsHurt = IsHurtFly = IsHitBack = IsRepel = false;
     IsAttack = IsAttackAniIng = IsSkill = IsStartAct = IsCut = false;
     IsASetAttack = false;
@@ -390,7 +389,7 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
     NextCurrent = NextName = tbNmae = string.Empty;
     IsStealth = Pause = false;
     stunTime1 = stunTime2 = 0;
-    currentHitAnimation = currentAirAnimation = standUpAnimation = null;
+    currentHitAnimation = currentAirAnimation = standUpAnimation = string.Empty;
     doHitAnimation = checkAirAnimation = false;
     airJuggleHits = 0;
     airJuggleHitTime = -1;
@@ -566,13 +565,17 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
     {
       vo.name = skill.state;
       if (skill.bs != null)
+      {
         vo.anger = skill.bs.anger;
+        vo.hitRecover = skill.bs.hitRecover;
+      }
     }
     return vo;
   }
 
   /// <summary>
   /// 攻击力 * 技能系数 + 固定值，减去防御；暴击、闪避按双方属性
+  /// 暴击倍数 = 暴击伤害加成(基础 1.5) - 暴击伤害抵抗；破霸体值来自技能 hitRecover
   /// </summary>
   protected HurtVo GetHurtBuff(FightRoleVo from, BuffController fromBuff, float skillHurt, float skillHurt2)
   {
@@ -592,10 +595,9 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
     if (UnityEngine.Random.value < atkPro.critRate)
     {
       vo.crit = true;
-      hurt *= Mathf.Max(1f, 1.5f + atkPro.critDamageRate - defPro.critReductionRate);
+      hurt *= Mathf.Max(1f, atkPro.critDamageRate - defPro.critReductionRate);
     }
     vo.hurt = Mathf.Max(1, (int)hurt);
-    vo.hitRecover = vo.hurt;
     return vo;
   }
 

@@ -1,0 +1,93 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class Jobs1bTests
+{
+	[Fact]
+	public void FirstRecharge_AToppedUpPlayerClaimsTheGift_TheRewardTipListsIt()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("FirstRecharge");
+			Assert.Contains("txt_btnName \"Claim\"", city.Screen());
+
+			UnityEngine.Object.FindObjectOfType<FirstRecharge>().OnClickRecharge();
+			city.Until(() => city.LastCommand("Recharge.GetFirstChargeAwards") != null, "Recharge.GetFirstChargeAwards");
+			city.Until(() => city.Screen().Contains("txtName \"Gold x10000\""), "the reward tip");
+			Assert.Contains("txtName \"Exp bottle x5\"", city.Screen());
+			Assert.True(DataPort.user.data.getFirst);
+		}
+	}
+	[Fact]
+	public void GmTools_WithNoCommandChosenSendingIsRefused_AParameterEnteredIsKept()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("GM_Manage");
+			Assert.Contains("txt_content \"Add gold\"", city.Screen());
+			UnityEngine.Object.FindObjectOfType<GM_Manage>().OnClickSend();
+			city.Frames(2);
+			Assert.Contains("txtContent \"选项不能为空\"", city.Screen());
+
+			Cell_GM_Manage gold = UnityEngine.Object.FindObjectsOfType<Cell_GM_Manage>().First(c => c.transform.Find("txt_content").GetComponent<UnityEngine.UI.Text>().text == "Add gold");
+			gold.OnClickOpen();
+			city.Frames(10);
+			Cell_GM_Params param = UnityEngine.Object.FindObjectsOfType<Cell_GM_Params>().First(c => c.transform.Find("txt_name").GetComponent<UnityEngine.UI.Text>().text == "gold：");
+			param.transform.Find("txt_value").GetComponent<UnityEngine.UI.Text>().text = "1000";
+			param.OnChangeValue();
+			UnityEngine.Object.FindObjectOfType<GM_Params>().OnClickEnter();
+			city.Frames(2);
+			Assert.Contains("txtContent \"参数设置成功\"", city.Screen());
+			Assert.Equal("1000", DataPort.GM.getBaseDataFirst(1).value);
+		}
+	}
+	[Fact]
+	public void SevenDay_TheDoneTaskIsClaimedOfTheServer_TheRewardTipShowsItAndTheRowShowsClaimed()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("ActivityCrazy");
+			// what the view's enter event calls in the prefab
+			UnityEngine.Object.FindObjectOfType<ActivityCrazyController>().OnBeforeShowT();
+			city.Until(() => city.Screen().Contains("txtTitle \"Log in once\""), "day 1's tasks");
+			Assert.NotNull(city.LastCommand("SevenAct.open"));
+			Assert.Contains("txtNum \"Progress: 1/1\"", city.Screen());
+
+			ActivityCrazyCell cell = UnityEngine.Object.FindObjectsOfType<ActivityCrazyCell>().First(c => c.transform.Find("btnGet") != null && c.transform.Find("btnGet").gameObject.activeSelf);
+			cell.OnClickBtn(3);
+			city.Until(() => city.LastCommand("SevenAct.getAward") != null, "SevenAct.getAward");
+			city.Until(() => city.Screen().Contains("txtName \"Gold x5000\""), "the reward tip");
+			Assert.Equal(9101, (int)city.LastCommand("SevenAct.getAward")["id"]);
+			Assert.Equal(0, (int)city.LastCommand("SevenAct.getAward")["index"]);
+			Assert.True(cell.transform.Find("completeImg").gameObject.activeSelf);
+		}
+	}
+	[Fact]
+	public void Operations_ATierNotReachedSendsNothing_TheReachedOnesPrizeIsClaimedOfTheServer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("ActivityYY");
+			// what the view's enter event calls in the prefab
+			UnityEngine.Object.FindObjectOfType<ActivityYYController>().OnBeforeShowT();
+			city.Until(() => city.Screen().Contains("txtTitle \"Top-up rewards\""), "the plan list");
+			UnityEngine.Object.FindObjectOfType<ActivityYYCell>().OnClickPanel();
+			city.Until(() => city.Screen().Contains("txt_title \"Top up 300 spar\""), "the plan's tiers");
+			Assert.Equal(9201, (int)city.LastCommand("Plan.get")["pid"]);
+
+			ActivityYYPanelSumCell[] tiers = UnityEngine.Object.FindObjectsOfType<ActivityYYPanelSumCell>().Where(c => c.name.EndsWith("(Clone)")).ToArray();
+			Func<string, ActivityYYPanelSumCell> tier = title => tiers.First(c => c.transform.Find("txt_title").GetComponent<UnityEngine.UI.Text>().text == title);
+			tier("Top up 300 spar").OnClickGetPrize();
+			city.Frames(5);
+			Assert.Null(city.LastCommand("Plan.getPrize"));
+
+			tier("Top up 60 spar").OnClickGetPrize();
+			city.Until(() => city.Screen().Contains("txtName \"Gold x3000\""), "the reward tip");
+			Assert.Equal(1, (int)city.LastCommand("Plan.getPrize")["lid"]);
+			Assert.True(tier("Top up 60 spar").transform.Find("completeImg").gameObject.activeSelf);
+		}
+	}
+}
