@@ -15,3 +15,4 @@ CREATE TABLE base_title (
 );
 INSERT INTO base_title ("id", "name", "info", "type", "genre", "sort", "orderfunc", "condition", "num", "nextId", "property", "urlPic", "icon") VALUES (1, 'Brave', 'Win the spring contest', 1, 1001, 1, 1, 1, 1, 0, '{"hp":50}', 'title_1', 'title_1');
 INSERT INTO base_title ("id", "name", "info", "type", "genre", "sort", "orderfunc", "condition", "num", "nextId", "property", "urlPic", "icon") VALUES (2, 'Valiant', 'Reach level 30', 0, 1000, 2, 1, 1, 30, 0, '{"hp":150}', 'title_2', 'title_2');
+INSERT INTO base_title ("id", "name", "info", "type", "genre", "sort", "orderfunc", "condition", "num", "nextId", "property", "urlPic", "icon") VALUES (3401, 'Rose friend', 'Reach 100 social', 2, 1002, 3, 1, 100, 100, 0, '{"hp":20}', 'title_3401', 'title_3401');

@@ -3,6 +3,7 @@
 /// </summary>
 public enum SocialJumpType
 {
+    MYFRIEND,
     ADDFRIEND,
     NOTICE,
     FLOWERRECOEDONE,

@@ -48,6 +48,31 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 		Assert.Null(UIViewManager.FindPanel("WorldBossReadyFight"));
 	}
 
+	[Fact]
+	public void Social_AFriendGetsTheFreeRose_TheLilyDearerThanTheSparIsRefused()
+	{
+		city.OpenUI("Social");
+		city.Until(() => UnityEngine.Object.FindObjectOfType<Social_MyFriends_Item>() != null && Text(UnityEngine.Object.FindObjectOfType<Social_MyFriends_Item>(), "txt_name") == "Rival", "the friends list");
+		Assert.NotNull(city.LastCommand("Social.getFriends"));
+
+		UnityEngine.Object.FindObjectOfType<Social_MyFriends_Item>().OnClickSendFlower();
+		city.Until(() => UnityEngine.Object.FindObjectOfType<SocialSendFlowerCell>() != null, "the flowers");
+		SocialSendFlowerController flowers = UnityEngine.Object.FindObjectOfType<SocialSendFlowerController>();
+		SocialSendFlowerCell[] cells = flowers.transform.Find("socialGiveFlowerMiddle/tbView").GetComponentsInChildren<SocialSendFlowerCell>();
+		Assert.Equal("12", Text(flowers, "txtFlower"));
+
+		cells[0].OnClickSend();
+		city.Until(() => Text(flowers, "txtFlower") == "13", "the rose sent");
+		Assert.Equal(10002, (int)city.LastCommand("Social.giveFlower")["fid"]);
+		Assert.Equal(1, (int)city.LastCommand("Social.giveFlower")["id"]);
+		Assert.Contains("txtContent \"34021\"", city.Screen());
+
+		cells[1].OnClickSend();
+		city.Frames(2);
+		Assert.Contains("txtContent \"Not enough diamonds\"", city.Screen());
+		Assert.Equal(1, (int)city.LastCommand("Social.giveFlower")["id"]);
+	}
+
 	static string Text(Component panel, string child)
 	{
 		return panel.transform.Find(child).GetComponent<Text>().text;
