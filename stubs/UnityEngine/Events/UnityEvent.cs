@@ -1,6 +1,8 @@
-// Stand-in for UnityEngine.Events.UnityEventBase / UnityEvent / UnityEvent<T0> (Unity 5): runtime listeners only.
+// Stand-in for UnityEngine.Events.UnityEventBase / UnityEvent / UnityEvent<T0> (Unity 5): runtime listeners, and the
+// Inspector's calls of a UnityEvent (an object's method by name), which Instantiate points at the copy.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -8,6 +10,43 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		readonly List<Delegate> listeners = new List<Delegate>();
+
+		[Serializable]
+		class PersistentCall
+		{
+			public Object target;
+			public string methodName;
+		}
+
+		[SerializeField]
+		List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+		// what the Inspector sets (the editor's UnityEventTools.AddVoidPersistentListener): here, the start's prefab table
+		public void AddPersistentListener(Object target, string methodName)
+		{
+			m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+		}
+
+		// the Inspector's calls run before the runtime listeners
+		protected void InvokePersistent()
+		{
+			foreach (PersistentCall call in m_PersistentCalls.ToArray())
+			{
+				if (call.target == null)
+					continue;
+				MethodInfo m = call.target.GetType().GetMethod(call.methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+				if (m == null)
+					continue;
+				try
+				{
+					m.Invoke(call.target, null);
+				}
+				catch (TargetInvocationException e)
+				{
+					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				}
+			}
+		}
 
 		protected void AddCall(Delegate call)
 		{
@@ -47,6 +86,7 @@ namespace UnityEngine.Events
 
 		public void Invoke()
 		{
+			InvokePersistent();
 			foreach (var d in Calls())
 				((UnityAction)d)();
 		}

@@ -1,0 +1,16 @@
+CREATE TABLE base_god_grade (
+  "lv" INTEGER PRIMARY KEY,
+  "petLv" INTEGER,
+  "isUpdate" INTEGER,
+  "needGold" INTEGER,
+  "upGradeItem" TEXT,
+  "failedMinAdd" REAL,
+  "failedMaxAdd" REAL,
+  "successChance" REAL,
+  "heartPro" TEXT,
+  "bodyPro" TEXT,
+  "spritePro" TEXT,
+  "eyePro" TEXT,
+  "reviveOp" TEXT
+);
+INSERT INTO base_god_grade ("lv", "petLv", "isUpdate", "needGold", "upGradeItem", "failedMinAdd", "failedMaxAdd", "successChance", "heartPro", "bodyPro", "spritePro", "eyePro", "reviveOp") VALUES (1, 10, 1, 1000, '', 0.01, 0.05, 0.5, '', '', '', '', 'gold:500');
