@@ -3,3 +3,7 @@ CREATE TABLE base_ride_group (
   "sort" INTEGER
 );
 INSERT INTO base_ride_group ("id", "sort") VALUES (1, 1);
+INSERT INTO base_ride_group ("id", "sort") VALUES (2, 2);
+INSERT INTO base_ride_group ("id", "sort") VALUES (3, 3);
+INSERT INTO base_ride_group ("id", "sort") VALUES (4, 4);
+INSERT INTO base_ride_group ("id", "sort") VALUES (5, 5);

@@ -43,6 +43,64 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 		Assert.Null(UIViewManager.FindPanel("TipUseGet"));
 	}
 
+	[Fact]
+	public void MountBuy_TheGoldLionCostsMoreSparThanThePlayerHas_TheSandCatIsBought()
+	{
+		city.OpenUI("RideDressUp");
+		city.Until(() => RideController.Instance != null && Row("Gold lion") != null, "the mounts");
+		Row("Gold lion").OnClickBtnYellow();
+		city.Frames(5);
+		UnityEngine.Object.FindObjectOfType<TipRideBuyController>().OnClickBtnBuyRide();
+		city.Frames(2);
+		Assert.Contains("txtContent \"30059\"", city.Screen());
+		Assert.Null(city.LastCommand("Ride.Buy"));
+
+		city.Frames(30);
+		Row("Sand cat").OnClickBtnYellow();
+		city.Frames(5);
+		UnityEngine.Object.FindObjectOfType<TipRideBuyController>().OnClickBtnBuyRide();
+		city.Until(() => DataPort.ride.GetUserRideId(301) != null, "the bought mount");
+		city.Frames(5);
+		Assert.Equal(301, (int)city.LastCommand("Ride.Buy")["rid"]);
+		Assert.Equal("50", Player.Find("MainTop/txt_sparS").GetComponent<Text>().text);
+		Assert.Equal("30039", Text(Row("Sand cat"), "txtBtnEquip"));
+		MainController.CloseUI("RideDressUp");
+		city.Frames(10);
+	}
+
+	[Fact]
+	public void MountEvolve_TheOwlLacksStonesAndOffersThem_TheRedFoxBecomesTheFireFox()
+	{
+		city.OpenUI("RideDressUp");
+		city.Until(() => RideController.Instance != null && Row("Snow owl") != null, "the mounts");
+		RideDetailController detail = RideController.Instance.GetComponentInChildren<RideDetailController>(true);
+		Row("Snow owl").GetComponent<Button>().onClick.Invoke();
+		Assert.Equal("<color=red>1</color>/3", Text(detail, "txtStone"));
+		detail.OnClickBtnUpgrade();
+		city.Frames(2);
+		Assert.Contains("txtContent \"30035\"", city.Screen());
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<TipBuy>());
+		Assert.Null(city.LastCommand("Ride.GrowUp"));
+		UnityEngine.Object.FindObjectOfType<TipBuy>().OnCancel();
+		city.Frames(30);
+
+		Row("Red fox").GetComponent<Button>().onClick.Invoke();
+		Assert.Equal("L1/1", Text(detail, "txtLv"));
+		detail.OnClickBtnUpgrade();
+		city.Until(() => Text(detail, "txtLv") == "L1/10", "the evolved mount");
+		Assert.Equal(201, (int)city.LastCommand("Ride.GrowUp")["rid"]);
+		Assert.Equal("A fire fox", Text(detail, "rideInfo/txtRideInfo"));
+		Assert.NotNull(UIViewManager.FindPanel("TipGetRide"));
+		MainController.CloseUI("RideDressUp");
+		city.Frames(10);
+	}
+
+	// the mount screen's row of that mount
+	static RideGroupListCell Row(string mount)
+	{
+		return Array.Find(RideController.Instance.tbView.GetComponentsInChildren<RideGroupListCell>(true), c => Text(c, "txtName") == mount);
+	}
+
 	static string Text(Component panel, string child)
 	{
 		return panel.transform.Find(child).GetComponent<Text>().text;
