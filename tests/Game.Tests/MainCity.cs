@@ -22,9 +22,10 @@ public sealed class MainCity : IDisposable
 	{
 		Player.Reset();
 		savedSettings = Environment.GetEnvironmentVariable("GAME_SETTINGS");
-		Fresh();
 		host = new Host();
 		host.Start();
+		// after the Host has set this run's own persistent folder, which the stand-in reads then
+		Fresh();
 		com.pelsalio.starutil.StarUtil.Reload();
 		SceneManager.LoadScene(SceneTable.Register());
 		Until(() => Cover.instance != null, "the cover scene");
