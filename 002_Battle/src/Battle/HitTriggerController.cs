@@ -8,7 +8,7 @@ namespace Battle
     /// <summary>
     /// 攻击判定框：收集碰到的受击框，在判定时间内把 Hit 交给目标
     /// </summary>
-    public class HitTriggerController : MonoBehaviour, IOnTriggerTest
+    public class HitTriggerController : TriggerTestController
     {
         public StateTestHit_SObject data;
         public IHit[] LockTarget = new IHit[0];
@@ -19,25 +19,9 @@ namespace Battle
         private Transform target;
         private Vector3 targetOffset;
         private float hitTime;
-        private Dictionary<IHit, OnTriggerTest> _hitTargets = new Dictionary<IHit, OnTriggerTest>();
-        private Dictionary<IHit, OnTriggerTest> _blockableTargets = new Dictionary<IHit, OnTriggerTest>();
         private HashSet<IHit> hitDone = new HashSet<IHit>();
 
-        public Transform m_Transform { get; private set; }
-
         public bool isChaos { get { return hit != null && hit.isChaos; } }
-
-        public Dictionary<IHit, OnTriggerTest> hitTargets { get { return _hitTargets; } }
-        public Dictionary<IHit, OnTriggerTest> blockableTargets { get { return _blockableTargets; } }
-
-        void Awake()
-        {
-            m_Transform = transform;
-            if (GetComponentInChildren<OnTriggerTest>(true) == null)
-                gameObject.AddComponent<OnTriggerTest>();
-            if (GetComponentInChildren<Collider2D>(true) == null)
-                gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
-        }
 
         void OnEnable()
         {
@@ -104,52 +88,6 @@ namespace Battle
                     from.OnHitInArm(hit);
                 }
             }
-        }
-
-        IHit TargetOf(Component other)
-        {
-            HurtTrigger hurt = other.GetComponent<HurtTrigger>();
-            if (hurt != null)
-                return hurt.owner;
-            return other.GetComponentInParent<BattleStageObject>();
-        }
-
-        public void OnTriggerTestEnter(OnTriggerTest trigger, Collider other)
-        {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets[t] = trigger;
-        }
-
-        public void OnTriggerTestStay(OnTriggerTest trigger, Collider other)
-        {
-            OnTriggerTestEnter(trigger, other);
-        }
-
-        public void OnTriggerTestExit(OnTriggerTest trigger, Collider other)
-        {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets.Remove(t);
-        }
-
-        public void OnTriggerTestEnter2D(OnTriggerTest trigger, Collider2D other)
-        {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets[t] = trigger;
-        }
-
-        public void OnTriggerTestStay2D(OnTriggerTest trigger, Collider2D other)
-        {
-            OnTriggerTestEnter2D(trigger, other);
-        }
-
-        public void OnTriggerTestExit2D(OnTriggerTest trigger, Collider2D other)
-        {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets.Remove(t);
         }
 
         void OnDisable()

@@ -9,7 +9,7 @@ namespace Battle
     /// <summary>
     /// 飞行道具：按 Projectile 配置移动、判定命中、到时/到距离/落地/打满次数后销毁
     /// </summary>
-    public class ProjectileController : MonoBehaviour, IOnTriggerTest
+    public class ProjectileController : TriggerTestController
     {
         public Projectile originalPData;
         public Projectile pData;
@@ -25,22 +25,7 @@ namespace Battle
         private Vector3 velocity;
         private Dictionary<IHit, int> hitCount = new Dictionary<IHit, int>();
         private Dictionary<IHit, float> lastHitTime = new Dictionary<IHit, float>();
-        private Dictionary<IHit, OnTriggerTest> _hitTargets = new Dictionary<IHit, OnTriggerTest>();
-        private Dictionary<IHit, OnTriggerTest> _blockableTargets = new Dictionary<IHit, OnTriggerTest>();
         private bool isOver;
-
-        public Transform m_Transform { get; private set; }
-        public Dictionary<IHit, OnTriggerTest> hitTargets { get { return _hitTargets; } }
-        public Dictionary<IHit, OnTriggerTest> blockableTargets { get { return _blockableTargets; } }
-
-        void Awake()
-        {
-            m_Transform = transform;
-            if (GetComponentInChildren<OnTriggerTest>(true) == null)
-                gameObject.AddComponent<OnTriggerTest>();
-            if (GetComponentInChildren<Collider2D>(true) == null)
-                gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
-        }
 
         /// <summary>
         /// owner、pData 等赋值后调用
@@ -215,52 +200,6 @@ namespace Battle
             if (isImpact)
                 Effect(pData.impactPrefabVo);
             Destroy(gameObject);
-        }
-
-        IHit TargetOf(Component other)
-        {
-            HurtTrigger hurt = other.GetComponent<HurtTrigger>();
-            if (hurt != null)
-                return hurt.owner;
-            return other.GetComponentInParent<BattleStageObject>();
-        }
-
-        public void OnTriggerTestEnter(OnTriggerTest trigger, Collider other)
-        {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets[t] = trigger;
-        }
-
-        public void OnTriggerTestStay(OnTriggerTest trigger, Collider other)
-        {
-            OnTriggerTestEnter(trigger, other);
-        }
-
-        public void OnTriggerTestExit(OnTriggerTest trigger, Collider other)
-        {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets.Remove(t);
-        }
-
-        public void OnTriggerTestEnter2D(OnTriggerTest trigger, Collider2D other)
-        {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets[t] = trigger;
-        }
-
-        public void OnTriggerTestStay2D(OnTriggerTest trigger, Collider2D other)
-        {
-            OnTriggerTestEnter2D(trigger, other);
-        }
-
-        public void OnTriggerTestExit2D(OnTriggerTest trigger, Collider2D other)
-        {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets.Remove(t);
         }
     }
 }

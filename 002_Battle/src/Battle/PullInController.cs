@@ -8,7 +8,7 @@ namespace Battle
     /// <summary>
     /// 吸附：delayTime 后的 duration 内把范围内的目标拉向自己
     /// </summary>
-    public class PullInController : MonoBehaviour, IOnTriggerTest
+    public class PullInController : TriggerTestController
     {
         public IHit owner;
         public IHit[] LockTarget = new IHit[0];
@@ -30,21 +30,6 @@ namespace Battle
         private Vector3 targetOffset;
         private float time;
         private List<BattleStageObject> pulled = new List<BattleStageObject>();
-        private Dictionary<IHit, OnTriggerTest> _hitTargets = new Dictionary<IHit, OnTriggerTest>();
-        private Dictionary<IHit, OnTriggerTest> _blockableTargets = new Dictionary<IHit, OnTriggerTest>();
-
-        public Transform m_Transform { get; private set; }
-        public Dictionary<IHit, OnTriggerTest> hitTargets { get { return _hitTargets; } }
-        public Dictionary<IHit, OnTriggerTest> blockableTargets { get { return _blockableTargets; } }
-
-        void Awake()
-        {
-            m_Transform = transform;
-            if (GetComponentInChildren<OnTriggerTest>(true) == null)
-                gameObject.AddComponent<OnTriggerTest>();
-            if (GetComponentInChildren<Collider2D>(true) == null)
-                gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
-        }
 
         void OnEnable()
         {
@@ -120,52 +105,6 @@ namespace Battle
         {
             EndPull();
             _hitTargets.Clear();
-        }
-
-        IHit TargetOf(Component other)
-        {
-            HurtTrigger hurt = other.GetComponent<HurtTrigger>();
-            if (hurt != null)
-                return hurt.owner;
-            return other.GetComponentInParent<BattleStageObject>();
-        }
-
-        public void OnTriggerTestEnter(OnTriggerTest trigger, Collider other)
-        {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets[t] = trigger;
-        }
-
-        public void OnTriggerTestStay(OnTriggerTest trigger, Collider other)
-        {
-            OnTriggerTestEnter(trigger, other);
-        }
-
-        public void OnTriggerTestExit(OnTriggerTest trigger, Collider other)
-        {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets.Remove(t);
-        }
-
-        public void OnTriggerTestEnter2D(OnTriggerTest trigger, Collider2D other)
-        {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets[t] = trigger;
-        }
-
-        public void OnTriggerTestStay2D(OnTriggerTest trigger, Collider2D other)
-        {
-            OnTriggerTestEnter2D(trigger, other);
-        }
-
-        public void OnTriggerTestExit2D(OnTriggerTest trigger, Collider2D other)
-        {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets.Remove(t);
         }
     }
 }
