@@ -1,0 +1,108 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// More jobs of jobs-3.md in one main city: hero reset, runes, skill points, the tower's team, the
+/// mounts' other jobs, item use and materials. Each opens as the game opens it and its handler (what
+/// its button's Inspector listener calls) sends its command to the game server.
+/// </summary>
+[Collection("engine")]
+public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
+{
+	public sealed class City : IDisposable
+	{
+		public readonly MainCity city = new MainCity();
+
+		public void Dispose()
+		{
+			city.Dispose();
+		}
+	}
+
+	readonly MainCity city;
+
+	public Jobs3bTests(City shared)
+	{
+		city = shared.city;
+	}
+
+	[Fact]
+	public void ItemUse_AllTheGoldBoxesAreOpenedAtOnce()
+	{
+		User_item box = DataPort.item.GetAllUserByType(new[] { 1 }).Find(x => x.iid == 1101);
+		city.OpenUI("TipUseGet", box);
+		TipUseGet tip = UnityEngine.Object.FindObjectOfType<TipUseGet>();
+		Assert.True(tip.transform.Find("btn_OneKeyUse").gameObject.activeSelf);
+
+		tip.ClickOneKeyUse();
+		city.Until(() => city.Screen().Contains("txtName \"Gold x300\""), "the awards popup");
+		Assert.Equal(2, (int)city.LastCommand("Item.UseMax")["id"]);
+		Assert.Equal(0, box.num);
+		Assert.Null(UIViewManager.FindPanel("TipUseGet"));
+	}
+
+	[Fact]
+	public void MountBuy_TheGoldLionCostsMoreSparThanThePlayerHas_TheSandCatIsBought()
+	{
+		city.OpenUI("RideDressUp");
+		city.Until(() => RideController.Instance != null && Row("Gold lion") != null, "the mounts");
+		Row("Gold lion").OnClickBtnYellow();
+		city.Frames(5);
+		UnityEngine.Object.FindObjectOfType<TipRideBuyController>().OnClickBtnBuyRide();
+		city.Frames(2);
+		Assert.Contains("txtContent \"30059\"", city.Screen());
+		Assert.Null(city.LastCommand("Ride.Buy"));
+
+		city.Frames(30);
+		Row("Sand cat").OnClickBtnYellow();
+		city.Frames(5);
+		UnityEngine.Object.FindObjectOfType<TipRideBuyController>().OnClickBtnBuyRide();
+		city.Until(() => DataPort.ride.GetUserRideId(301) != null, "the bought mount");
+		city.Frames(5);
+		Assert.Equal(301, (int)city.LastCommand("Ride.Buy")["rid"]);
+		Assert.Equal("50", Player.Find("MainTop/txt_sparS").GetComponent<Text>().text);
+		Assert.Equal("30039", Text(Row("Sand cat"), "txtBtnEquip"));
+		MainController.CloseUI("RideDressUp");
+		city.Frames(10);
+	}
+
+	[Fact]
+	public void MountEvolve_TheOwlLacksStonesAndOffersThem_TheRedFoxBecomesTheFireFox()
+	{
+		city.OpenUI("RideDressUp");
+		city.Until(() => RideController.Instance != null && Row("Snow owl") != null, "the mounts");
+		RideDetailController detail = RideController.Instance.GetComponentInChildren<RideDetailController>(true);
+		Row("Snow owl").GetComponent<Button>().onClick.Invoke();
+		Assert.Equal("<color=red>1</color>/3", Text(detail, "txtStone"));
+		detail.OnClickBtnUpgrade();
+		city.Frames(2);
+		Assert.Contains("txtContent \"30035\"", city.Screen());
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<TipBuy>());
+		Assert.Null(city.LastCommand("Ride.GrowUp"));
+		UnityEngine.Object.FindObjectOfType<TipBuy>().OnCancel();
+		city.Frames(30);
+
+		Row("Red fox").GetComponent<Button>().onClick.Invoke();
+		Assert.Equal("L1/1", Text(detail, "txtLv"));
+		detail.OnClickBtnUpgrade();
+		city.Until(() => Text(detail, "txtLv") == "L1/10", "the evolved mount");
+		Assert.Equal(201, (int)city.LastCommand("Ride.GrowUp")["rid"]);
+		Assert.Equal("A fire fox", Text(detail, "rideInfo/txtRideInfo"));
+		Assert.NotNull(UIViewManager.FindPanel("TipGetRide"));
+		MainController.CloseUI("RideDressUp");
+		city.Frames(10);
+	}
+
+	// the mount screen's row of that mount
+	static RideGroupListCell Row(string mount)
+	{
+		return Array.Find(RideController.Instance.tbView.GetComponentsInChildren<RideGroupListCell>(true), c => Text(c, "txtName") == mount);
+	}
+
+	static string Text(Component panel, string child)
+	{
+		return panel.transform.Find(child).GetComponent<Text>().text;
+	}
+}
