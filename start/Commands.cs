@@ -7,7 +7,9 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// The typed commands: screen; call &lt;path&gt; &lt;Component.Method&gt; [arg]; type &lt;path&gt; &lt;text&gt;;
-/// wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy; a part name[i] is the i-th
+/// touch &lt;path&gt; &lt;dx&gt; &lt;dy&gt; &lt;seconds&gt; (a finger on that object: down, moved by dx, dy pixels
+/// evenly over the seconds as frames run, lifted; 0 0 0 is a tap, 0 0 1 a one-second hold, 300 0 0.05 a
+/// swipe right); wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy; a part name[i] is the i-th
 /// (from 0) child of that name. A word in double quotes may hold spaces; a line starting with # is a comment.
 /// </summary>
 static class Commands
@@ -41,10 +43,13 @@ static class Commands
 			case "type":
 				TypeText(rest);
 				return true;
+			case "touch":
+				Touch(rest, frame);
+				return true;
 			case "quit":
 				return false;
 			default:
-				Console.WriteLine("? commands: screen | call <path> <Component.Method> [arg] | type <path> <text> | wait <seconds> | quit");
+				Console.WriteLine("? commands: screen | call <path> <Component.Method> [arg] | type <path> <text> | touch <path> <dx> <dy> <seconds> | wait <seconds> | quit");
 				return true;
 		}
 	}
@@ -132,6 +137,70 @@ static class Commands
 		}
 		input.text = words.Length > 1 ? words[1] : "";
 		input.onEndEdit.Invoke(input.text);
+	}
+
+	/// <summary>
+	/// A finger on the object, as the event system passes it to the object's pointer handlers: down at the
+	/// screen's centre, then each frame of the given seconds moved its share of (dx, dy) (a drag when it moves),
+	/// then up (a click when it never moved).
+	/// </summary>
+	static void Touch(string rest, Action frame)
+	{
+		string[] words = Words(rest, 4);
+		float dx = 0, dy = 0, seconds = 0;
+		var inv = System.Globalization.CultureInfo.InvariantCulture;
+		var number = System.Globalization.NumberStyles.Float;
+		if (words.Length < 4 || !float.TryParse(words[1], number, inv, out dx) || !float.TryParse(words[2], number, inv, out dy) || !float.TryParse(words[3], number, inv, out seconds))
+		{
+			Console.WriteLine("? touch <path> <dx> <dy> <seconds>");
+			return;
+		}
+		GameObject go = Find(words[0]);
+		if (go == null)
+			return;
+		Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
+		var finger = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { pointerId = 0, position = start, pressPosition = start, pointerPress = go, eligibleForClick = true };
+		Send<UnityEngine.EventSystems.IPointerDownHandler>(go, h => h.OnPointerDown(finger));
+		float began = Time.unscaledTime;
+		while (Time.unscaledTime < began + seconds - 1e-5f && !Player.QuitRequested && go != null)
+		{
+			frame();
+			float share = Mathf.Min(1f, (Time.unscaledTime - began) / seconds);
+			Vector2 at = start + new Vector2(dx, dy) * share;
+			if (at == finger.position)
+				continue;
+			finger.delta = at - finger.position;
+			finger.position = at;
+			if (!finger.dragging)
+			{
+				finger.dragging = true;
+				finger.eligibleForClick = false;
+				Send<UnityEngine.EventSystems.IBeginDragHandler>(go, h => h.OnBeginDrag(finger));
+			}
+			Send<UnityEngine.EventSystems.IDragHandler>(go, h => h.OnDrag(finger));
+		}
+		if (go == null)
+			return;
+		finger.delta = Vector2.zero;
+		Send<UnityEngine.EventSystems.IPointerUpHandler>(go, h => h.OnPointerUp(finger));
+		if (finger.dragging)
+			Send<UnityEngine.EventSystems.IEndDragHandler>(go, h => h.OnEndDrag(finger));
+		else
+			Send<UnityEngine.EventSystems.IPointerClickHandler>(go, h => h.OnPointerClick(finger));
+	}
+
+	static void Send<T>(GameObject go, Action<T> handle) where T : class
+	{
+		foreach (Component c in go.GetComponents<Component>())
+			if (c is T && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled))
+				try
+				{
+					handle(c as T);
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
 	}
 
 	/// <summary>What a button's Inspector listener does: calls that method on that object's component.</summary>

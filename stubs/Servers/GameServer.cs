@@ -107,7 +107,7 @@ namespace Servers
                         }
                         if (!args.IsObject || !args.Keys.Contains("sig"))
                             continue;
-                        string reply = (name == "Main.test" && HasNoRole(args) ? NewUser() : Answer(name)).ToJson();
+                        string reply = (name == "Main.test" ? PlayerOf(args) : Answer(name)).ToJson();
                         WriteFrame(stream, Encode(args["sig"].ToString(), reply));
                     }
                 }
@@ -129,22 +129,40 @@ namespace Servers
                 newAccounts.Add(openid);
         }
 
-        private bool HasNoRole(JsonData args)
+        // accounts whose role was made here: their player starts as "Main.test.newRole" stores it
+        private readonly HashSet<string> newRoles = new HashSet<string>();
+
+        /// <summary>
+        /// Main.test: {"newuser":1} for a new account with no role yet; for a role made here, the stored
+        /// player with the fields of "Main.test.newRole" in place of its own (a new role's start); else
+        /// the stored player.
+        /// </summary>
+        private JsonData PlayerOf(JsonData args)
         {
-            if (!args.IsObject || !args.Keys.Contains("openid") || args["openid"] == null)
-                return false;
-            string openid = args["openid"].ToString();
+            string openid = args.IsObject && args.Keys.Contains("openid") && args["openid"] != null ? args["openid"].ToString() : null;
             lock (newAccounts)
             {
-                if (!newAccounts.Contains(openid))
-                    return false;
-                if (args.Keys.Contains("roleId"))
+                if (openid != null && newAccounts.Contains(openid))
                 {
+                    if (!args.Keys.Contains("roleId"))
+                        return NewUser();
                     newAccounts.Remove(openid);
-                    return false;
+                    newRoles.Add(openid);
                 }
-                return true;
+                if (openid == null || !newRoles.Contains(openid))
+                    return Answer("Main.test");
             }
+            JsonData reply = Answer("Main.test");
+            JsonData start = Answer("Main.test.newRole");
+            foreach (string key in start.Keys)
+            {
+                if (start[key].IsObject && reply.Keys.Contains(key) && reply[key].IsObject)
+                    foreach (string field in start[key].Keys)
+                        reply[key][field] = start[key][field];
+                else
+                    reply[key] = start[key];
+            }
+            return reply;
         }
 
         /// <summary>Main.test for an account with no role: newuser, and the server's clock as every Main.test gives it.</summary>

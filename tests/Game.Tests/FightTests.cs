@@ -52,7 +52,7 @@ public class FightTests
 	}
 
 	[Fact]
-	public void NewAccount_TheRoleChosen_TheFirstFightOnAutoRunsToItsEnd_ThenItsResultAndTheTown()
+	public void NewAccount_TheRoleChosen_TheTutorialFightLocksAutoAndWaitsForEachMove_TapsWinIt_ThenItsResultAndTheTownsTutorial()
 	{
 		string saved = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
 		Player.Reset();
@@ -85,21 +85,35 @@ public class FightTests
 			Until(() => GameInfo.isStartFight, "the first fight");
 			Assert.Equal(1011, GameInfo.fightSType.fightStartCommon.id);
 
+			// a new role starts at the tutorial: the first fight runs in teach mode, auto locked
+			Assert.True(FightTeachManager.isTeach);
 			Type("call \"Main Camera\" FightEntrance.OnClickAuto");
+			Assert.False(GameInfo.isAuto);
+			Type("wait 2");
+			// the player's moves the tutorial waits for: walk (a drag), attack (a tap), dash (a swipe), both skills, the special
+			Type("touch FightUI/VirtualJoyStick/SkillLauncher 150 0 1", "wait 1",
+				"touch FightUI/VirtualJoyStick/SkillLauncher 0 0 0", "wait 1",
+				"touch FightUI/VirtualJoyStick/SkillLauncher 300 0 0.05", "wait 1",
+				"call FightUI FightUI.OnClickSkill1", "wait 2",
+				"call FightUI FightUI.OnClickSkill2", "wait 2",
+				"call FightUI FightUI.OnClickAY", "wait 2");
+			Assert.Equal(8, FightTeachManager.I.curStep);
+			// then taps until both waves are down
 			float end = Time.time + 200;
 			while (host.game.Last("Copy.endFight") == null && Time.time < end)
-				Frame();
+				Type("touch FightUI/VirtualJoyStick/SkillLauncher 0 0 0", "wait 0.5");
 			Assert.NotNull(host.game.Last("W.CL"));
 			JsonData payload = host.game.Last("Copy.endFight");
 			Assert.Equal("1011", payload["cid"].ToString());
 			Assert.Equal("1", payload["win"].ToString());
 			Type("wait 1");
+			Assert.False(FightTeachManager.isTeach);
 			Assert.Contains("FRTipWin", Player.Dump());
 
 			// the result panel's "to town" button, as its Inspector listener calls it
 			Type("call FightUI/FightResult/FRBtnConnent(Clone) FRBtnCommon.OnClick FightUI/FightResult/FRBtnConnent(Clone)/btnR1");
-			Until(() => MainTop.instances != null && !GameInfo.isLoadFight, "the main city");
-			Assert.Contains("MainTop", Player.Dump());
+			Until(() => MainTop.instances != null && !GameInfo.isLoadFight && Teach.instances != null, "the main city and its tutorial");
+			Assert.Contains("txt_lv \"L1\"", Player.Dump());
 		}
 		finally
 		{
