@@ -78,4 +78,35 @@ public class Jobs1aTests
 			city.Until(() => city.Screen().Contains("role_2001_1"), "the hero in the line");
 		}
 	}
+
+	[Fact]
+	public void Forge_DecomposingNothingIsRefused_TheChosenGearGoesToTheServerAndItsDustIsShown()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// as the top bar's silver button opens it, on the decompose page; the view's state events call the controller
+			city.OpenUI("Forge", ForgeOpen.DECOMPOSE);
+			ForgeController forge = Panel<ForgeController>();
+			forge.CallBeforeEnterState();
+			forge.CallAfterEnterState();
+			city.Frames(30);
+			ForgeDecomposeController decompose = Panel<ForgeDecomposeController>();
+			Assert.Equal(2, Object.FindObjectsOfType<TipMaterialCell>().Count(c => c.name == "prefabCell(Clone)"));
+
+			decompose.OnClickOpenConfirmUI();
+			city.Frames(2);
+			Assert.Contains("txtContent \"请添加装备进行分解\"", city.Screen());
+
+			decompose.OnClickOneAdd();
+			Assert.Contains("txtCost \"200\"", city.Screen());
+			decompose.OnClickOpenConfirmUI();
+			city.Until(() => Panel<TipForgeDecomposeConfirmController>() != null, "the decompose question");
+			city.Frames(30);
+			Panel<TipForgeDecomposeConfirmController>().OnClickConfirm();
+			city.Until(() => city.LastCommand("Composite.Decomposite") != null, "Composite.Decomposite");
+			Assert.Equal("ue_1:1,ue_2:1", (string)city.LastCommand("Composite.Decomposite")["sub"]);
+			city.Until(() => city.Screen().Contains("txtName \"Refine dust x4\""), "the dust's tip");
+			Assert.Empty(DataPort.equip.GetAllUserEquip());
+		}
+	}
 }
