@@ -88,3 +88,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23143, '膜拜大神'
 INSERT INTO base_language ("id", "ch", "language") VALUES (23266, '公会之间的战斗', 'Guild against guild');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23267, '每周开战', 'Every week');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23268, '未上榜', 'Unranked');
+INSERT INTO base_language ("id", "ch", "language") VALUES (30023, '钻石不足，是否前往充值？', 'Not enough diamonds to buy these. Top up?');

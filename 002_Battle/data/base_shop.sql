@@ -9,3 +9,4 @@ CREATE TABLE base_shop (
 );
 INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow") VALUES (1, 1, 20, 'spar', 'i_1101_0:1', 1, 1);
 INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow") VALUES (2, 1, 500, 'spar', 'i_1101_0:10', 1, 1);
+INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow") VALUES (9301, 3, 800, 'spar', 'dr_302:1', 0, 0);

@@ -3,7 +3,8 @@
 /// </summary>
 public enum DressUpPage
 {
-    Dress,
     Fashion,
+    // the menu's name for the outfits page
+    Dress = Fashion,
     Ride
 }

@@ -115,16 +115,27 @@ public class SocketController : MonoBehaviour
             blocked.Add(content);
             return true;
         }
+        Dictionary<string, int> updateType = new Dictionary<string, int>();
         foreach (string key in new List<string>(content.Keys))
         {
             Action<JsonData> load;
             if (loaders.TryGetValue(key, out load) && content[key] != null)
             {
                 load(content[key]);
+                if (roleParts.Contains(key))
+                    updateType[key.Substring("user_".Length)] = 1;
             }
+        }
+        // what the pets take from these stores (outfits, gear, titles, mounts, ...) is worked out again
+        if (updateType.Count > 0)
+        {
+            DataPort.pet.UpdateRolePet(updateType);
         }
         return true;
     }
+
+    // the stores whose change the pets' cached parts follow, by the keys User_pet.UpdateData reads
+    private static readonly HashSet<string> roleParts = new HashSet<string> { "user_dress", "user_equip", "user_title", "user_ride", "user_maid", "user_artifact" };
 
     private static Dictionary<string, Action<JsonData>> loaders = new Dictionary<string, Action<JsonData>>
     {

@@ -109,4 +109,43 @@ public class Jobs1aTests
 			Assert.Empty(DataPort.equip.GetAllUserEquip());
 		}
 	}
+
+	[Fact]
+	public void DressUp_BuyingBeyondTheSparIsRefused_AnOwnedOutfitIsWornAndSaved()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("DressUp");
+			DressUpController dressUp = Panel<DressUpController>();
+			dressUp.ChangePage(1);
+			city.Frames(5);
+			DressSuitListCell[] rows = Object.FindObjectsOfType<DressSuitListCell>().Where(c => c.name == "prefabCell(Clone)").ToArray();
+			Assert.Contains("txtPrice \"800\"", city.Screen());
+
+			// the gold armour is not owned: its detail puts it on to try, and buying it asks more spar than the player has
+			rows.First(r => r.Data.id == 302).OnClickOneKeyEquip();
+			Panel<DressDetailController>().OnClickEquipDress();
+			dressUp.OnClose();
+			city.Until(() => Panel<DressUpSaveController>() != null, "the save question");
+			city.Frames(30);
+			Panel<DressUpSaveController>().OnClickBtnBuyAndSave();
+			city.Frames(2);
+			Assert.Contains("txtContent \"Not enough diamonds to buy these. Top up?\"", city.Screen());
+			Assert.Null(city.LastCommand("Dress.EquipDressAndRide"));
+			Panel<DressUpSaveController>().OnClickBtnClose();
+			city.Frames(30);
+
+			rows.First(r => r.Data.id == 301).OnClickOneKeyEquip();
+			dressUp.OnClose();
+			city.Until(() => city.LastCommand("Dress.EquipDressAndRide") != null, "Dress.EquipDressAndRide");
+			Assert.Equal("301", (string)city.LastCommand("Dress.EquipDressAndRide")["did"]);
+			city.Until(() => Panel<DressUpController>() == null, "the dress-up's close");
+
+			// worn now: the row shows it so when the view opens again
+			city.OpenUI("DressUp");
+			Panel<DressUpController>().ChangePage(1);
+			city.Frames(5);
+			Assert.True(Object.FindObjectsOfType<DressSuitListCell>().First(c => c.name == "prefabCell(Clone)" && c.Data.id == 301).transform.Find("_status2").gameObject.activeSelf);
+		}
+	}
 }
