@@ -42,6 +42,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23098, '申请', 'App
 INSERT INTO base_language ("id", "ch", "language") VALUES (23108, '等级要求:', 'Level from ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23109, '战力要求:', 'Power from ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25003, '刷新太频繁，请稍后再试', 'Refreshing too often, try again shortly');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43004, '需要星数：', 'Stars needed:');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43005, '活动副本', 'Event stages');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43015, '宝箱奖励', 'Chest reward');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43024, '今日挑战次数已用完', 'No attempts left on this stage today');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38027, '未绑定', 'Not bound');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38044, '修改成功', 'Successfully changed!');

@@ -112,4 +112,32 @@ public class Jobs1bTests
 			Assert.True(boxes[0].transform.Find("boxIsGet").gameObject.activeSelf);
 		}
 	}
+	[Fact]
+	public void CampaignChest_AChestBeyondTheStarsCannotBeClaimed_OneWithinIsClaimedOfTheServer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("CopySelect");
+			city.Until(() => GameObject.Find("mapRes(Clone)") != null, "the campaign map");
+			MapDrag map = GameObject.Find("mapRes(Clone)").GetComponent<MapDrag>();
+			map.OnTouch_Down();
+			map.EasyTouch_Up(map.transform.Find("chapter_1").gameObject);
+			city.Until(() => city.Screen().Contains("txt_star1 \"Stars needed: 3\""), "chapter 1's chests");
+			CopyBox chests = Player.Find("UIViewManager/Panel_CopyList/copyBox").GetComponent<CopyBox>();
+			UnityEngine.UI.Button claim = chests.transform.Find("btn").GetComponent<UnityEngine.UI.Button>();
+
+			chests.OnClickBox(1);
+			city.Frames(2);
+			Assert.Contains("txt_star1 \"Stars needed: 6\"", city.Screen());
+			Assert.False(claim.interactable);
+
+			chests.OnClickBox(0);
+			Assert.True(claim.interactable);
+			chests.OnClickGetPrize();
+			city.Until(() => city.Screen().Contains("txtName \"Gold x3000\""), "the reward tip");
+			Assert.Equal(1, (int)city.LastCommand("Copy.GetBoxPrize")["index"]);
+			Assert.Equal(1, (int)city.LastCommand("Copy.GetBoxPrize")["chapter"]);
+			Assert.Contains("txt \"Claimed\"", city.Screen());
+		}
+	}
 }
