@@ -50,8 +50,6 @@ public class Jobs1bTests
 		{
 			city.OpenUI("ActivityCrazy");
 			city.Until(() => UnityEngine.Object.FindObjectOfType<ActivityCrazyController>() != null, "the seven-day panel");
-			// what the view's enter event calls in the prefab
-			UnityEngine.Object.FindObjectOfType<ActivityCrazyController>().OnBeforeShowT();
 			city.Until(() => city.Screen().Contains("txtTitle \"Log in once\""), "day 1's tasks");
 			Assert.NotNull(city.LastCommand("SevenAct.open"));
 			Assert.Contains("txtNum \"Progress: 1/1\"", city.Screen());
@@ -72,8 +70,6 @@ public class Jobs1bTests
 		{
 			city.OpenUI("ActivityYY");
 			city.Until(() => UnityEngine.Object.FindObjectOfType<ActivityYYController>() != null, "the operations panel");
-			// what the view's enter event calls in the prefab
-			UnityEngine.Object.FindObjectOfType<ActivityYYController>().OnBeforeShowT();
 			city.Until(() => city.Screen().Contains("txtTitle \"Top-up rewards\""), "the plan list");
 			UnityEngine.Object.FindObjectOfType<ActivityYYCell>().OnClickPanel();
 			city.Until(() => city.Screen().Contains("txt_title \"Top up 300 spar\""), "the plan's tiers");
