@@ -175,9 +175,16 @@ public class SocketController : MonoBehaviour
         // the player's own worship record, or (an array) the guild's top members to worship
         { "user_guild_manito", j => { if (j.IsArray) DataPort.manito.LoadManitoList(j); else DataPort.manito.LoadManitoUser(j); } },
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
+        { "user_plan", j => DataPort.activity.LoadUserPlan(j) },
+        { "user_seven", j => DataPort.seven.Load(j) },
+        { "user_sevenGamesShop", j => DataPort.seven.LoadShop(j) },
         { "base_charge", j => DataPort.charge.Load(j) },
+        { "firstcharge", j => DataPort.firstCharge = new PortFirstChargeAward(j.ToString()) },
         { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
         { "user_box", j => DataPort.box.Load(j) },
+        { "user_noticeAct", j => DataPort.noticeAct.LoadNoticeActUser(j) },
+        { "base_noticeAct", j => DataPort.noticeAct.LoadNoticeActList(j) },
+        { "base_notice", j => DataPort.notice.Load(j) },
     };
 
     private static void SetServerTime(int time)

@@ -144,4 +144,26 @@ public class Jobs2aTests
 			city.Until(() => city.Screen().Contains("txtContent \"No worships left today\""), "the refusal");
 		}
 	}
+
+	[Fact]
+	public void GuildWar_InALevelTwoGuildTheBoardShowsTheReadyPhase()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// Dawn takes members at once
+			city.OpenUI("GuildMain");
+			city.Until(() => Object.FindObjectsOfType<Guild_ListCell>().Length == 2, "the guild list");
+			System.Array.Find(Object.FindObjectsOfType<Guild_ListCell>(), c => c.transform.Find("txt_name").GetComponent<Text>().text == "Dawn").OnClickApply();
+			city.Until(() => city.Screen().Contains("txtContent \"You joined the guild\""), "joining Dawn");
+			city.OpenUI("GuildMain");
+			Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
+			city.Frames(10);
+			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs3").onClick();
+
+			city.Until(() => city.Screen().Contains("txtFightNum \"Season 2 battle 3\""), "the war board");
+			Assert.NotNull(city.LastCommand("GuildFight.open"));
+			Assert.Contains("txtReadyTime \"Getting ready00:", city.Screen());
+			Assert.Equal("Dusk", Panel<GuildFightList>().transform.Find("topCellEnemy/txtName").GetComponent<Text>().text);
+		}
+	}
 }
