@@ -5,3 +5,4 @@ CREATE TABLE base_balance (
 );
 INSERT INTO base_balance ("id", "key", "T") VALUES (1, 'GuildBoss', '4.0,30');
 INSERT INTO base_balance ("id", "key", "T") VALUES (2, 'GuildManito', '4.0,30');
+INSERT INTO base_balance ("id", "key", "T") VALUES (3, 'GulfTreasure', '4.0,30');

@@ -121,3 +121,12 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23218, '第#赛季 �
 INSERT INTO base_language ("id", "ch", "language") VALUES (47, '等级', 'Lv.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23265, '今日点赞#', 'Likes left #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23271, '被点赞奖励#', 'Each like gives #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (28004, '成为VIP可加快开箱', 'VIP opens chests faster');
+INSERT INTO base_language ("id", "ch", "language") VALUES (28005, '活动剩余时间', 'Event ends in');
+INSERT INTO base_language ("id", "ch", "language") VALUES (28009, '今日可开宝箱:', 'Chests left today: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (28013, '等级:', 'Lv.');
+INSERT INTO base_language ("id", "ch", "language") VALUES (36004, '暂无排行', 'No ranking for this round');
+INSERT INTO base_language ("id", "ch", "language") VALUES (36006, '等级:', 'Lv.');
+INSERT INTO base_language ("id", "ch", "language") VALUES (36007, '积分:', 'Points ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43032, '寻找海湾中的宝藏', 'Hunt the bay for treasure');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43033, '剩余宝箱:', 'Chests left: ');

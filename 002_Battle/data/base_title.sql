@@ -15,3 +15,4 @@ CREATE TABLE base_title (
 );
 INSERT INTO base_title ("id", "name", "info", "type", "genre", "sort", "orderfunc", "condition", "num", "nextId", "property", "urlPic", "icon") VALUES (1, 'Brave', 'Win the spring contest', 1, 1001, 1, 1, 1, 1, 0, '{"hp":50}', 'title_1', 'title_1');
 INSERT INTO base_title ("id", "name", "info", "type", "genre", "sort", "orderfunc", "condition", "num", "nextId", "property", "urlPic", "icon") VALUES (2, 'Valiant', 'Reach level 30', 0, 1000, 2, 1, 1, 30, 0, '{"hp":150}', 'title_2', 'title_2');
+INSERT INTO base_title ("id", "name", "info", "type", "genre", "sort", "orderfunc", "condition", "num", "nextId", "property", "urlPic", "icon") VALUES (61, 'Treasure king', 'First in the gulf treasure', 2, 1061, 61, 1, 1, 1, 0, '{"hp":100}', 'title_61', 'title_61');

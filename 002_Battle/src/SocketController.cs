@@ -174,6 +174,7 @@ public class SocketController : MonoBehaviour
         { "user_guild_boss", j => { if (j.IsArray) DataPort.guild.LoadUserGuildBossList(j); else DataPort.guild.LoadUserGuildBoss(j); } },
         // the player's own worship record, or (an array) the guild's top members to worship
         { "user_guild_manito", j => { if (j.IsArray) DataPort.manito.LoadManitoList(j); else DataPort.manito.LoadManitoUser(j); } },
+        { "user_chest", j => DataPort.chest.LoadUserChest(j) },
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
         { "user_plan", j => DataPort.activity.LoadUserPlan(j) },
         { "user_seven", j => DataPort.seven.Load(j) },

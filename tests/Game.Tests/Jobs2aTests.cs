@@ -166,4 +166,24 @@ public class Jobs2aTests
 			Assert.Equal("Dusk", Panel<GuildFightList>().transform.Find("topCellEnemy/txtName").GetComponent<Text>().text);
 		}
 	}
+
+	[Fact]
+	public void GulfTreasure_TheRankingShowsThisRound_LastRoundHasNone()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("CopyActivPanel");
+			Panel<Cell_ActivGulf>().onClick();
+			city.Until(() => GulfTreasure.instance != null && city.Screen().Contains("openChestNumText \"Chests left today: 47\""), "the treasure bay");
+
+			GulfTreasure.instance.OnClickRank();
+			city.Until(() => city.Screen().Contains("txtRank \"2\""), "this round's ranking");
+			Assert.Contains("txtFight \"Points 300\"", city.Screen());
+			Assert.NotNull(city.LastCommand("Chest.CheckNowLog"));
+
+			Panel<GulfTreasureRank>().selectTab(1);
+			city.Until(() => city.Screen().Contains("txtContent \"No ranking for this round\""), "last round's empty ranking");
+			Assert.NotNull(city.LastCommand("Chest.CheckLastLog"));
+		}
+	}
 }
