@@ -5,6 +5,9 @@ CREATE TABLE base_language (
 );
 INSERT INTO base_language ("id", "ch", "language") VALUES (1, '确定', 'OK');
 INSERT INTO base_language ("id", "ch", "language") VALUES (8, '钻石不足', 'Not enough diamonds');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11005, '每日#点刷新', 'Refreshes daily at #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11023, '宝箱奖励', 'Chest rewards');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11024, '当前活跃度：', 'Activity now: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (2, '取消', 'Cancel');
 INSERT INTO base_language ("id", "ch", "language") VALUES (3, '确认', 'Confirm');
 INSERT INTO base_language ("id", "ch", "language") VALUES (4, '前往充值', 'Top up');
@@ -40,6 +43,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23108, '等级要求:
 INSERT INTO base_language ("id", "ch", "language") VALUES (23109, '战力要求:', 'Power from ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25003, '刷新太频繁，请稍后再试', 'Refreshing too often, try again shortly');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43024, '今日挑战次数已用完', 'No attempts left on this stage today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34031, '今日领取:', 'Collected today: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34032, '没有可领取的体力', 'No stamina to collect');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34034, '赠送体力x', 'Sent you stamina x');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38027, '未绑定', 'Not bound');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38044, '修改成功', 'Successfully changed!');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38061, '请输入手机号码', 'Enter your phone number');
@@ -49,6 +55,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (38064, '请输入4位
 INSERT INTO base_language ("id", "ch", "language") VALUES (38065, '邮箱已绑定', 'This e-mail is bound');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38066, '请输入邮箱', 'Enter your e-mail');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38068, '账号长度需4位以上', 'Username must be 4 characters or longer');
+INSERT INTO base_language ("id", "ch", "language") VALUES (46005, '主角不能下阵', 'Your own role stays in the line-up');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48003, '剩余时间：', 'Time left: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48005, '活动截止：#', 'Ends in #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23096, ' 等级', ' Lv.');
