@@ -90,3 +90,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23143, '膜拜大神'
 INSERT INTO base_language ("id", "ch", "language") VALUES (23266, '公会之间的战斗', 'Guild against guild');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23267, '每周开战', 'Every week');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23268, '未上榜', 'Unranked');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12026, '#级可培养', 'Fosters at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12028, '培养', 'Foster');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12029, '英雄等级不足，无法培养', 'The hero''s level is too low to foster');

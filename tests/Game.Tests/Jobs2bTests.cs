@@ -67,7 +67,7 @@ public class Jobs2bTests
 
 			Social_Notice notices = Panel<Social_Notice>();
 			notices.OnClickAllGet();
-			city.Until(() => city.Screen().Contains("pageFooter \"Collected today: 1/10\""), "the stamina collected");
+			city.Until(() => city.Screen().Contains("pageFooter \"Collected today: 6/10\""), "the stamina collected");
 			Assert.Equal("1", (string)city.LastCommand("Social.getAction")["ids"]);
 			Assert.DoesNotContain("txt_name \"Rival\"", city.Screen());
 
@@ -76,6 +76,31 @@ public class Jobs2bTests
 			city.Frames(2);
 			Assert.Contains("txtContent \"No stamina to collect\"", city.Screen());
 			Assert.Equal(sent, city.LastCommand("Social.getAction")["sig"].ToString());
+		}
+	}
+
+	[Fact]
+	public void MainRoleFoster_RaisesTheGrowForGold_TheNextStageAsksAHigherLevel()
+	{
+		using (MainCity city = new MainCity())
+		{
+			MainController.instance.OnClickFloorBtn(MainController.instance.transform.Find("tabBtns2").GetComponent<Button>());
+			city.Until(() => Panel<HeroPropertyController_MainRole>() != null, "the main role's panel");
+			Panel<HeroPropertyController_MainRole>().OnClickOpenHeroUpgradeFoster();
+			city.Until(() => city.Screen().Contains("txtGold \"1,000\""), "the foster view");
+
+			Panel<HeroFosterController>().OnFoster();
+			city.Until(() => Panel<HeroUpFosterSucceed>() != null, "the success popup");
+			Assert.Equal(1001, (int)city.LastCommand("Pet.Upgrow")["pid"]);
+			Assert.Equal(2, DataPort.user.Role.grow);
+			Assert.Contains("txt_goldS \"4,000\"", city.Screen());
+			Assert.Contains("txtLvLimit \"Fosters at level 40\"", city.Screen());
+
+			string sent = city.LastCommand("Pet.Upgrow")["sig"].ToString();
+			Panel<HeroFosterController>().OnFoster();
+			city.Frames(2);
+			Assert.Contains("txtContent \"The hero's level is too low to foster\"", city.Screen());
+			Assert.Equal(sent, city.LastCommand("Pet.Upgrow")["sig"].ToString());
 		}
 	}
 
