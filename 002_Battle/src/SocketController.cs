@@ -145,6 +145,11 @@ public class SocketController : MonoBehaviour
         { "user_copyActivityDig", j => DataPort.copyDig.Load(j) },
         { "user_copyActivity_tower", j => DataPort.tower.Load(j) },
         { "user_tower", j => DataPort.tower.LoadTower(j) },
+        { "user_worldboss", j => DataPort.worldBoss.LoadLog(j) },
+        { "user_worldboss_invite", j => DataPort.worldBoss.LoadInviteLog(j) },
+        { "user_worldbossC", j => DataPort.worldBoss.LoadUser(j) },
+        { "worldbossRank", j => DataPort.worldBoss.Load(j) },
+        { "worldbossToday", j => DataPort.worldBoss.LoadBossToday(int.Parse(j.ToString())) },
         { "user_mission", j => DataPort.mission.Load(j) },
         { "user_mission_daily", j => DataPort.missionDaily.Load(j) },
         { "user_mission_box", j => DataPort.missionDaily.LoadBox(j) },
@@ -172,6 +177,8 @@ public class SocketController : MonoBehaviour
         { "user_guild_log", j => DataPort.guild.LoadUserGuildLog(j) },
         // the player's own guild-boss record, or (an array) the guild's members' records for the damage ranking
         { "user_guild_boss", j => { if (j.IsArray) DataPort.guild.LoadUserGuildBossList(j); else DataPort.guild.LoadUserGuildBoss(j); } },
+        // the player's own worship record, or (an array) the guild's top members to worship
+        { "user_guild_manito", j => { if (j.IsArray) DataPort.manito.LoadManitoList(j); else DataPort.manito.LoadManitoUser(j); } },
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
         { "user_plan", j => DataPort.activity.LoadUserPlan(j) },
         { "user_seven", j => DataPort.seven.Load(j) },

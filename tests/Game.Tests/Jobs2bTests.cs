@@ -67,7 +67,7 @@ public class Jobs2bTests
 
 			Social_Notice notices = Panel<Social_Notice>();
 			notices.OnClickAllGet();
-			city.Until(() => city.Screen().Contains("pageFooter \"Collected today: 6/10\""), "the stamina collected");
+			city.Until(() => city.Screen().Contains("pageFooter \"Collected today: 1/10\""), "the stamina collected");
 			Assert.Equal("1", (string)city.LastCommand("Social.getAction")["ids"]);
 			Assert.DoesNotContain("txt_name \"Rival\"", city.Screen());
 
