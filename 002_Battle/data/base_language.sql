@@ -98,6 +98,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23266, '公会之间�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23267, '每周开战', 'Every week');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23268, '未上榜', 'Unranked');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30023, '钻石不足，是否前往充值？', 'Not enough diamonds to buy these. Top up?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12026, '#级可培养', 'Fosters at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12028, '培养', 'Foster');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12029, '英雄等级不足，无法培养', 'The hero''s level is too low to foster');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23145, '今日最佳:#', 'Best today: #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23146, '今日暂无最佳', 'No best guess today');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23147, '今日参与#/#', 'Played today #/#');
