@@ -73,6 +73,23 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 		Assert.Equal(1, (int)city.LastCommand("Social.giveFlower")["id"]);
 	}
 
+	[Fact]
+	public void Artifact_TheTurntableShowsEachArtifactsAwakening_OnThePropertyTabWhileNotOwned()
+	{
+		city.OpenUI("SuperEquip");
+		SuperEquipController screen = UnityEngine.Object.FindObjectOfType<SuperEquipController>();
+		Assert.NotNull(city.LastCommand("Artifact.init"));
+		Assert.Equal("Clear stage 1-5 to awaken", Text(screen, "superEquipPropertyInfo/txtInfoY"));
+		Assert.Equal("0", Text(screen, "superEquipPropertyInfo/heroPropertyInfoController/languageLabel0"));
+		Assert.False(screen.transform.Find("tabController/btnTabs0").GetComponent<Button>().interactable);
+
+		screen.OnClickBtnRight();
+		city.Frames(2);
+		Assert.Equal("Reach level 40 to awaken", Text(screen, "superEquipPropertyInfo/txtInfoY"));
+		screen.OnClickCloseUI();
+		city.Frames(5);
+	}
+
 	static string Text(Component panel, string child)
 	{
 		return panel.transform.Find(child).GetComponent<Text>().text;
