@@ -5,44 +5,22 @@ using LitJson;
 /// The player's record of one stage: copyID names its base_copy row; starMission holds one "0"/"1"
 /// a star mission, comma separated.
 /// </summary>
-public class User_copy
+public class User_copy : User_copyBase<Base_copy>
 {
-	public int id { get; set; }
-	public int uid { get; set; }
-	public int copyID { get; set; }
-	public int num { get; set; }
 	public int starNum { get; set; }
 	public int isPass { get; set; }
 	public int resetNum { get; set; }
 	public string[] starMissionStatus = new string[0];
 
-	private Base_copy _baseData;
-
-	public User_copy(JsonData json)
+	public User_copy(JsonData json) : base("base_copy")
 	{
 		setData(json);
 	}
 
-	public void setData(JsonData json)
+	public override void setData(JsonData json)
 	{
+		base.setData(json);
 		IDictionary ti = json;
-		if (ti.Contains("id"))
-		{
-			id = int.Parse(json["id"].ToString());
-		}
-		if (ti.Contains("uid"))
-		{
-			uid = int.Parse(json["uid"].ToString());
-		}
-		if (ti.Contains("copyID"))
-		{
-			copyID = int.Parse(json["copyID"].ToString());
-			_baseData = null;
-		}
-		if (ti.Contains("num"))
-		{
-			num = int.Parse(json["num"].ToString());
-		}
 		if (ti.Contains("starNum"))
 		{
 			starNum = int.Parse(json["starNum"].ToString());
@@ -60,26 +38,6 @@ public class User_copy
 			string s = json["starMission"].ToString();
 			starMissionStatus = s == string.Empty ? new string[0] : s.Split(',');
 		}
-	}
-
-	public Base_copy baseData
-	{
-		get
-		{
-			if (_baseData == null)
-			{
-				_baseData = Singleton.Instance.DBH.SelectFirstDB<Base_copy>("base_copy", "id=" + copyID, string.Empty);
-			}
-			return _baseData;
-		}
-	}
-
-	/// <summary>
-	/// Drops the cached row so the next read queries it again.
-	/// </summary>
-	public void clearBaseData()
-	{
-		_baseData = null;
 	}
 
 	public int chapter

@@ -5,43 +5,21 @@ using LitJson;
 /// The player's record of one event stage: copyID names its base_copyActivity row; starMission holds
 /// one "0"/"1" a star mission, comma separated.
 /// </summary>
-public class User_copyActivity
+public class User_copyActivity : User_copyBase<Base_copyActivity>
 {
-	public int id { get; set; }
-	public int uid { get; set; }
-	public int copyID { get; set; }
-	public int num { get; set; }
 	public int starNum { get; set; }
 	public int isPass { get; set; }
 	public string[] starMissionStatus = new string[0];
 
-	private Base_copyActivity _baseData;
-
-	public User_copyActivity(JsonData json)
+	public User_copyActivity(JsonData json) : base("base_copyActivity")
 	{
 		setData(json);
 	}
 
-	public void setData(JsonData json)
+	public override void setData(JsonData json)
 	{
+		base.setData(json);
 		IDictionary ti = json;
-		if (ti.Contains("id"))
-		{
-			id = int.Parse(json["id"].ToString());
-		}
-		if (ti.Contains("uid"))
-		{
-			uid = int.Parse(json["uid"].ToString());
-		}
-		if (ti.Contains("copyID"))
-		{
-			copyID = int.Parse(json["copyID"].ToString());
-			_baseData = null;
-		}
-		if (ti.Contains("num"))
-		{
-			num = int.Parse(json["num"].ToString());
-		}
 		if (ti.Contains("starNum"))
 		{
 			starNum = int.Parse(json["starNum"].ToString());
@@ -54,18 +32,6 @@ public class User_copyActivity
 		{
 			string s = json["starMission"].ToString();
 			starMissionStatus = s == string.Empty ? new string[0] : s.Split(',');
-		}
-	}
-
-	public Base_copyActivity baseData
-	{
-		get
-		{
-			if (_baseData == null)
-			{
-				_baseData = Singleton.Instance.DBH.SelectFirstDB<Base_copyActivity>("base_copyActivity", "id=" + copyID, string.Empty);
-			}
-			return _baseData;
 		}
 	}
 

@@ -5,12 +5,8 @@ using LitJson;
 /// The player's board in the digging event. status and type hold one value a tile, comma separated;
 /// award and fight one entry a tile, '|' separated (an award entry is itself an award list).
 /// </summary>
-public class User_copyActivity_dig
+public class User_copyActivity_dig : User_copyBase<Base_copyActivity_dig>
 {
-	public int id { get; set; }
-	public int uid { get; set; }
-	public int copyID { get; set; }
-	public int num { get; set; }
 	public int isDouble { get; set; }
 	public int isBox { get; set; }
 	public int refresh { get; set; }
@@ -19,33 +15,15 @@ public class User_copyActivity_dig
 	public string[] awardArr = new string[0];
 	public string[] fightArr = new string[0];
 
-	private Base_copyActivity_dig _baseData;
-
-	public User_copyActivity_dig(JsonData json)
+	public User_copyActivity_dig(JsonData json) : base("base_copyActivity_dig")
 	{
 		setData(json);
 	}
 
-	public void setData(JsonData json)
+	public override void setData(JsonData json)
 	{
+		base.setData(json);
 		IDictionary ti = json;
-		if (ti.Contains("id"))
-		{
-			id = int.Parse(json["id"].ToString());
-		}
-		if (ti.Contains("uid"))
-		{
-			uid = int.Parse(json["uid"].ToString());
-		}
-		if (ti.Contains("copyID"))
-		{
-			copyID = int.Parse(json["copyID"].ToString());
-			_baseData = null;
-		}
-		if (ti.Contains("num"))
-		{
-			num = int.Parse(json["num"].ToString());
-		}
 		if (ti.Contains("isDouble"))
 		{
 			isDouble = int.Parse(json["isDouble"].ToString());
@@ -73,18 +51,6 @@ public class User_copyActivity_dig
 		if (ti.Contains("fight"))
 		{
 			fightArr = json["fight"].ToString().Split('|');
-		}
-	}
-
-	public Base_copyActivity_dig baseData
-	{
-		get
-		{
-			if (_baseData == null)
-			{
-				_baseData = Singleton.Instance.DBH.SelectFirstDB<Base_copyActivity_dig>("base_copyActivity_dig", "id=" + copyID, string.Empty);
-			}
-			return _baseData;
 		}
 	}
 }
