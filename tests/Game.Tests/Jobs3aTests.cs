@@ -43,8 +43,7 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 		Assert.Contains("txtName0 \"Rival\"", city.Screen());
 
 		panel.OnClickFight();
-		city.Frames(2);
-		Assert.Contains("txtContent \"50025\"", city.Screen());
+		city.Until(() => city.Screen().Contains("txtContent \"50025\""), "the no-fights-left tip");
 		Assert.Null(UIViewManager.FindPanel("WorldBossReadyFight"));
 	}
 
@@ -68,8 +67,7 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 		Assert.Contains("txtContent \"34021\"", city.Screen());
 
 		cells[1].OnClickSend();
-		city.Frames(2);
-		Assert.Contains("txtContent \"Not enough diamonds\"", city.Screen());
+		city.Until(() => city.Screen().Contains("txtContent \"Not enough diamonds\""), "the recharge prompt");
 		Assert.Equal(1, (int)city.LastCommand("Social.giveFlower")["id"]);
 	}
 
@@ -87,6 +85,30 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 		city.Frames(2);
 		Assert.Equal("Reach level 40 to awaken", Text(screen, "superEquipPropertyInfo/txtInfoY"));
 		screen.OnClickCloseUI();
+		city.Frames(5);
+	}
+
+	[Fact]
+	public void WorldBossHelp_AFriendIsInvited_TheGuildInviteIsRefusedWithoutAGuild()
+	{
+		city.OpenUI("WorldBoss");
+		WorldBossController boss = UnityEngine.Object.FindObjectOfType<WorldBossController>();
+		boss.BeforeShowEnter();
+		city.Until(() => DataPort.worldBoss.baseWorldbossToday != null, "today's boss");
+		boss.OnClickHelp();
+		city.Until(() => UnityEngine.Object.FindObjectOfType<WorldBossMyFriendsCell>() != null, "the friends to invite");
+		WorldBossMyFriendsCell friend = UnityEngine.Object.FindObjectOfType<WorldBossMyFriendsCell>();
+		Assert.Equal("Rival", Text(friend, "txt_name"));
+
+		friend.OnClickInvite();
+		city.Until(() => city.LastCommand("WorldBoss.invite") != null && city.Screen().Contains("txtContent \"50029\""), "the invite");
+		Assert.Equal("10002", city.LastCommand("WorldBoss.invite")["fid"].ToString());
+
+		UnityEngine.Object.FindObjectOfType<WorldBossMyFriends>().OnClickGuildInvite();
+		city.Until(() => city.Screen().Contains("txtContent \"50030\""), "the no-guild tip");
+		Assert.Null(city.LastCommand("WorldBoss.invite_once"));
+		MainController.CloseUI("WorldBossHelp");
+		MainController.CloseUI("WorldBoss");
 		city.Frames(5);
 	}
 
