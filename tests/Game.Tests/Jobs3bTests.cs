@@ -95,6 +95,36 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 		city.Frames(10);
 	}
 
+	[Fact]
+	public void Materials_FourOfTheFoxsShardsFillTheComposeSlots_AFifthIsRefused()
+	{
+		city.OpenUI("Forge");
+		UnityEngine.Object.FindObjectOfType<ForgeController>().CallAfterEnterState();
+		city.Frames(10);
+		ForgeComposeController compose = UnityEngine.Object.FindObjectOfType<ForgeComposeController>();
+		compose.OnClickAddMat();
+		city.Frames(10);
+		TipMaterial picker = UnityEngine.Object.FindObjectOfType<TipMaterial>();
+		TipMaterialCell shards = picker.transform.Find("tbView").GetComponentInChildren<TipMaterialCell>();
+		Assert.Equal("25", Text(shards.GetComponentInChildren<CommonCell>(), "txtNum"));
+		for (int i = 0; i < 5; i++)
+			shards.GetComponentInChildren<CommonCell>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+		Assert.Equal("4", Text(shards, "txtNum"));
+
+		picker.OnConfirmClick();
+		city.Frames(10);
+		Assert.Equal("32002: 4/4", Text(compose, "txtMatNum"));
+		Assert.Equal("5,000", Text(compose, "txtCoin"));
+		for (int i = 0; i < 4; i++)
+			Assert.NotNull(compose.transform.Find("consComCell" + i).GetComponentInChildren<CommonCell>());
+		compose.OnClickAddMat();
+		city.Frames(2);
+		Assert.Contains("txtContent \"32004\"", city.Screen());
+		Assert.Null(UIViewManager.FindPanel("TipMaterial"));
+		MainController.CloseUI("Forge");
+		city.Frames(10);
+	}
+
 	// the mount screen's row of that mount
 	static RideGroupListCell Row(string mount)
 	{
