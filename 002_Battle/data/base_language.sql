@@ -117,3 +117,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23026, '膜拜次数�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23027, '钻石不足', 'Not enough diamonds to worship');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23031, '战力:#', 'Power #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23023, '战力:#', 'Power #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25012, '今天', 'Today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25013, '#天前', '# days ago');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25014, 'Lv.#', 'Lv.#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25015, '暂无战斗记录', 'No fight records yet');
