@@ -144,3 +144,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (36006, '等级:', 'Lv
 INSERT INTO base_language ("id", "ch", "language") VALUES (36007, '积分:', 'Points ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43032, '寻找海湾中的宝藏', 'Hunt the bay for treasure');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43033, '剩余宝箱:', 'Chests left: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25012, '今天', 'Today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25013, '#天前', '# days ago');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25014, 'Lv.#', 'Lv.#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25015, '暂无战斗记录', 'No fight records yet');
