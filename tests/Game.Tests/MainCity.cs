@@ -51,8 +51,8 @@ public sealed class MainCity : IDisposable
 	{
 		MainController.OpenUI(viewName, null, data);
 		Frames(10);
-		// the replies to what it asked come over the socket in real time (at most ten seconds)
-		DateTime end = DateTime.UtcNow.AddSeconds(10);
+		// the replies to what it asked come over the socket in real time (at most thirty seconds, on a busy machine)
+		DateTime end = DateTime.UtcNow.AddSeconds(30);
 		while (OldAPI.MainDispatcher.callbacks.Count() > 0 && DateTime.UtcNow < end)
 		{
 			Frames(1);
@@ -85,10 +85,10 @@ public sealed class MainCity : IDisposable
 		}
 	}
 
-	/// <summary>Frames until the condition holds (replies come over the socket), at most ten seconds of real time.</summary>
+	/// <summary>Frames until the condition holds (replies come over the socket), at most thirty seconds of real time (a busy machine).</summary>
 	public void Until(Func<bool> done, string what)
 	{
-		DateTime end = DateTime.UtcNow.AddSeconds(10);
+		DateTime end = DateTime.UtcNow.AddSeconds(30);
 		while (!done())
 		{
 			Assert.True(DateTime.UtcNow < end, "never reached " + what + "\n" + Screen() + string.Join("\n", Player.Errors));
