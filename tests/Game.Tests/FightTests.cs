@@ -9,13 +9,22 @@ using Xunit;
 public class FightTests
 {
 	[Fact]
-	public void StageScreen_GoFight_OnAutoTheHeroKillsBothWaves_AWinByDeaths_WCLThenCopyEndFight_ThenTheTown()
+	public void StageMap_Chapter1_Stage1011_GoFight_OnAutoTheHeroKillsBothWaves_AWinByDeaths_WCLThenCopyEndFight_ThenTheTown()
 	{
 		using (MainCity city = new MainCity())
 		{
-			Panel_ReadyFight.showPanel(1011, MainController.ContainerNormal);
+			// the main city's stage button, a finger on chapter 1 of the map, the stage list's cell of stage 1011
+			city.OpenUI("CopySelect");
+			city.Until(() => CopySelectMap.single != null, "the stage map");
+			MapDrag map = CopySelectMap.single.GetComponent<MapDrag>();
+			map.OnTouch_Down();
+			map.EasyTouch_Up(CopySelectMap.single.transform.Find("chapter_1").gameObject);
+			city.Until(() => UnityEngine.Object.FindObjectsOfType<Cell_CopyInfoItem>().Any(c => c.baseCopyData() != null && c.baseCopyData().id == 1011), "chapter 1's stage list");
+			Assert.Contains("txt_CopyName \"Chapter 1\"", city.Screen());
+			UnityEngine.Object.FindObjectsOfType<Cell_CopyInfoItem>().First(c => c.baseCopyData() != null && c.baseCopyData().id == 1011).OnClickOpen();
+			city.Until(() => Panel_ReadyFight.single != null, "the stage screen");
 			city.Frames(10);
-			UnityEngine.Object.FindObjectOfType<Panel_ReadyFight>().ClickGoFight();
+			Panel_ReadyFight.single.ClickGoFight();
 			city.Until(() => GameInfo.isStartFight, "the fight");
 			// the fight's auto button
 			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
