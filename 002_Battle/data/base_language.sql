@@ -26,6 +26,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (16015, '是否花费#
 INSERT INTO base_language ("id", "ch", "language") VALUES (34067, '活动剩余：', 'Event ends in ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15, '已领取', 'Claimed');
 INSERT INTO base_language ("id", "ch", "language") VALUES (198, '#钻石', '# spar');
+INSERT INTO base_language ("id", "ch", "language") VALUES (17013, '活动剩余*天', '* days left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (17016, '暂无活动', 'No events now');
+INSERT INTO base_language ("id", "ch", "language") VALUES (17021, '第#天', 'Day #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (17023, '签到', 'Sign in');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15013, '#级开放聊天', 'Chat opens at level #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15014, '请输入聊天内容', 'Please enter a message');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15015, '发言过于频繁', 'You are sending too often');

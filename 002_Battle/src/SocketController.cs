@@ -185,6 +185,8 @@ public class SocketController : MonoBehaviour
         { "user_sevenGamesShop", j => DataPort.seven.LoadShop(j) },
         { "base_charge", j => DataPort.charge.Load(j) },
         { "firstcharge", j => DataPort.firstCharge = new PortFirstChargeAward(j.ToString()) },
+        { "base_activity", j => DataPort.activity.LoadBaseList(j) },
+        { "newActivDays", j => DataPort.activity.setNewActivDays(int.Parse(j.ToString())) },
         { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
         { "user_box", j => DataPort.box.Load(j) },
         { "user_noticeAct", j => DataPort.noticeAct.LoadNoticeActUser(j) },

@@ -136,4 +136,21 @@ public class Jobs1bTests
 			Assert.Contains("txt \"Claimed\"", city.Screen());
 		}
 	}
+	[Fact]
+	public void NewServerActivity_OpensOnLandingWithTheWeeklySignIn_TheDueDayIsSignedOfTheServer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.Until(() => city.Screen().Contains("txt_title \"Day 2\""), "the weekly sign-in tab");
+			Assert.Contains("txt_endTime \"7 days left\"", city.Screen());
+			ActivCellSign[] days = UnityEngine.Object.FindObjectsOfType<ActivCellSign>().Where(c => c.name.EndsWith("(Clone)")).OrderBy(c => c.transform.GetSiblingIndex()).ToArray();
+			Assert.True(days[0].transform.Find("btnEnter").gameObject.activeSelf);
+			Assert.False(days[1].transform.Find("btnEnter").gameObject.activeSelf);
+
+			days[0].OnClickBtn();
+			city.Until(() => city.LastCommand("Sign.signWeek") != null, "Sign.signWeek");
+			city.Until(() => city.Screen().Contains("txtName \"Gold x1000\""), "the reward tip");
+			Assert.True(days[0].transform.Find("imgComplete").gameObject.activeSelf);
+		}
+	}
 }
