@@ -190,6 +190,7 @@ public class SocketController : MonoBehaviour
         { "user_noticeAct", j => DataPort.noticeAct.LoadNoticeActUser(j) },
         { "base_noticeAct", j => DataPort.noticeAct.LoadNoticeActList(j) },
         { "base_notice", j => DataPort.notice.Load(j) },
+        { "getWay", j => DataPort.getWay.Load(j) },
     };
 
     private static void SetServerTime(int time)

@@ -105,6 +105,29 @@ public class Jobs2bTests
 	}
 
 	[Fact]
+	public void ItemSource_TheGoldBoxTipListsTheShop_ItsRowOpensTheShop()
+	{
+		using (MainCity city = new MainCity())
+		{
+			MainController.instance.OnClickOpenUI("Bag");
+			city.Frames(10);
+			Panel<Panel_Bag>().OnClickItem();
+			city.Frames(2);
+			CommonCell box = Panel<Panel_Bag>().tbView.GetComponentInChildren<CommonCell>();
+			box.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			city.Until(() => Panel<TipUseGet>() != null, "the gold box's tip");
+
+			Panel<TipUseGet>().ClickGet();
+			city.Until(() => Panel<GetWayTo.GetWayCellTo>() != null, "the sources");
+			Assert.Contains("txt_name \"Gold box\"", city.Screen());
+
+			Panel<GetWayTo.GetWayCellTo>().onClickTo();
+			city.Until(() => Panel<Exchange>() != null, "the shop");
+			Assert.Contains("price \"20\"", city.Screen());
+		}
+	}
+
+	[Fact]
 	public void LoginNotice_ShowsTheNoticeSentWithTheServerList()
 	{
 		Player.Reset();

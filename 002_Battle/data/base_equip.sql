@@ -1,0 +1,19 @@
+CREATE TABLE base_equip (
+  "id" INTEGER PRIMARY KEY,
+  "name" TEXT,
+  "quality" INTEGER,
+  "strength" INTEGER,
+  "career" INTEGER,
+  "showType" TEXT,
+  "type" INTEGER,
+  "property" TEXT,
+  "propertyUp" TEXT,
+  "info" TEXT,
+  "urlPic" TEXT,
+  "isBox" INTEGER,
+  "compose" TEXT,
+  "grade" INTEGER,
+  "exp" INTEGER
+);
+INSERT INTO base_equip ("id", "name", "quality", "strength", "career", "showType", "type", "property", "propertyUp", "info", "urlPic", "isBox", "compose", "grade", "exp") VALUES (5101, 'Iron sword', 1, 0, 1, '', 2, '{"attack":20}', '{"attack":2}', 'An iron sword', 'equip_5101', 0, '', 1, 10);
+INSERT INTO base_equip ("id", "name", "quality", "strength", "career", "showType", "type", "property", "propertyUp", "info", "urlPic", "isBox", "compose", "grade", "exp") VALUES (5102, 'Oak shield', 2, 0, 1, '', 1, '{"pDef":15}', '{"pDef":2}', 'An oak shield', 'equip_5102', 0, '', 1, 20);

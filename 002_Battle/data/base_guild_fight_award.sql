@@ -1,0 +1,5 @@
+CREATE TABLE base_guild_fight_award (
+  "minlv" INTEGER,
+  "maxlv" INTEGER,
+  "award" TEXT
+);
