@@ -201,6 +201,9 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		Assert.Equal("Rival", Text(rows[0], "txtName"));
 		Assert.Equal("5", Text(rows[0], "txtBoxNum"));
 		Assert.Equal("7" + "27036", Text(rows[2], "txtLayer"));
+		// the tower's own test opens it afresh
+		MainController.CloseUI("TowerPanel");
+		city.Frames(5);
 	}
 
 	[Fact]
