@@ -229,8 +229,6 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	{
 		city.OpenUI("Ranking", Rank.RankType.Fight);
 		Rank.Ranking panel = UnityEngine.Object.FindObjectOfType<Rank.Ranking>();
-
-		panel.beforeEnter();
 		city.Until(() => Text(panel, "txtRank") != "", "the ranking");
 		Assert.Equal("Fight", (string)city.LastCommand("Ranking.getRanking")["type"]);
 		Assert.Equal("2", Text(panel, "txtRank"));

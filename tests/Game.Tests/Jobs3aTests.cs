@@ -33,8 +33,6 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 	{
 		city.OpenUI("WorldBoss");
 		WorldBossController panel = UnityEngine.Object.FindObjectOfType<WorldBossController>();
-		// the Show state's Inspector listener
-		panel.BeforeShowEnter();
 		city.Until(() => Text(panel, "txtBossName") != "", "today's boss");
 		Assert.NotNull(city.LastCommand("WorldBoss.init"));
 		Assert.Equal("Stone giant", Text(panel, "txtBossName"));
@@ -93,7 +91,6 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 	{
 		city.OpenUI("WorldBoss");
 		WorldBossController boss = UnityEngine.Object.FindObjectOfType<WorldBossController>();
-		boss.BeforeShowEnter();
 		city.Until(() => DataPort.worldBoss.baseWorldbossToday != null, "today's boss");
 		boss.OnClickHelp();
 		city.Until(() => UnityEngine.Object.FindObjectOfType<WorldBossMyFriendsCell>() != null, "the friends to invite");
