@@ -10,4 +10,4 @@ CREATE TABLE base_grow (
 );
 INSERT INTO base_grow ("id", "grow", "star", "phase", "lvLimit", "material", "growUp", "phaseUp") VALUES (0, 0, 0, 0, 10, '', 1, 1);
 INSERT INTO base_grow ("id", "grow", "star", "phase", "lvLimit", "material", "growUp", "phaseUp") VALUES (1, 1, 1, 1, 20, '', 1, 1);
-INSERT INTO base_grow ("id", "grow", "star", "phase", "lvLimit", "material", "growUp", "phaseUp") VALUES (2, 2, 1, 1, 30, '', 1.1, 1);
+INSERT INTO base_grow ("id", "grow", "star", "phase", "lvLimit", "material", "growUp", "phaseUp") VALUES (2, 2, 1, 1, 30, 'pf:30', 1.1, 1);

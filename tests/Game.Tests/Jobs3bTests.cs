@@ -106,7 +106,7 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 		city.Frames(10);
 		TipMaterial picker = UnityEngine.Object.FindObjectOfType<TipMaterial>();
 		TipMaterialCell shards = picker.transform.Find("tbView").GetComponentInChildren<TipMaterialCell>();
-		Assert.Equal("25", Text(shards.GetComponentInChildren<CommonCell>(), "txtNum"));
+		Assert.Equal(DataPort.pet.GetUserPetPID(2001).card.ToString(), Text(shards.GetComponentInChildren<CommonCell>(), "txtNum"));
 		for (int i = 0; i < 5; i++)
 			shards.GetComponentInChildren<CommonCell>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
 		Assert.Equal("4", Text(shards, "txtNum"));
@@ -122,6 +122,49 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 		Assert.Contains("txtContent \"32004\"", city.Screen());
 		Assert.Null(UIViewManager.FindPanel("TipMaterial"));
 		MainController.CloseUI("Forge");
+		city.Frames(10);
+	}
+
+	[Fact]
+	public void HeroReset_NoHeroIsRefused_TheRecruitedFoxRefundsItsExpAndRuneForSpar()
+	{
+		city.OpenUI("ResetHero");
+		ResetHero panel = UnityEngine.Object.FindObjectOfType<ResetHero>();
+		panel.onClickReset();
+		city.Frames(2);
+		Assert.Contains("txtContent \"13047\"", city.Screen());
+		MainController.CloseUI("ResetHero");
+		city.Frames(10);
+
+		// the Fox, recruited from its shards on the heroes' screen, is the hero the reset takes
+		city.OpenUI("HeroPet");
+		HeroPetController heroes = UnityEngine.Object.FindObjectOfType<HeroPetController>();
+		heroes.OnBeforeShowN();
+		city.Frames(2);
+		heroes.tbView.GetComponentInChildren<HeroPetCard>().OnClickCard();
+		city.Until(() => DataPort.pet.GetUserPetPID(2001).lv == 1 && UnityEngine.Object.FindObjectOfType<CardAnimHeroEff>() != null, "the recruited hero");
+		city.Frames(5);
+		// the player leaves the reveal
+		UnityEngine.Object.FindObjectOfType<CardAnimHeroEff>().onClickBack();
+		city.Frames(5);
+		MainController.CloseUI("HeroPet");
+		city.Frames(10);
+
+		city.OpenUI("ResetHero", DataPort.pet.GetUserPetPID(2001));
+		panel = UnityEngine.Object.FindObjectOfType<ResetHero>();
+		Assert.Equal("7", Text(panel, "txtMoney"));
+		Assert.Contains("txtNum \"2\"", city.Screen());
+		// taps within two seconds of the last are ignored
+		Player.Run(2f);
+		panel.onClickReset();
+		city.Frames(2);
+		Assert.Contains("txtContent \"13048\"", city.Screen());
+		UnityEngine.Object.FindObjectOfType<TipDialog>().OnClickEnter();
+		city.Until(() => Text(panel, "txtMoney") == "X0", "the reset's refund");
+		Assert.Equal(2001, (int)city.LastCommand("Revive.petRevive")["pid"]);
+		Assert.Equal(0, (int)city.LastCommand("Revive.petRevive")["type"]);
+		Assert.NotNull(TipManage.Instance);
+		MainController.CloseUI("ResetHero");
 		city.Frames(10);
 	}
 
