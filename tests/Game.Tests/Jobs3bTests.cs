@@ -4,9 +4,10 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// More jobs of jobs-3.md in one main city: hero reset, runes, skill points, the tower's team, the
-/// mounts' other jobs, item use and materials. Each opens as the game opens it and its handler (what
-/// its button's Inspector listener calls) sends its command to the game server.
+/// More jobs of jobs-3.md in one main city: hero reset, buying and evolving mounts, using all of an
+/// item, picking materials. Each opens as the game opens it and its handler (what its button's
+/// Inspector listener calls) sends its command to the game server. The tests share the city: a
+/// later one reads the state an earlier one left (the Fox's shards after its recruiting).
 /// </summary>
 [Collection("engine")]
 public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
