@@ -6,3 +6,4 @@ CREATE TABLE base_balance (
 INSERT INTO base_balance ("id", "key", "T") VALUES (9301, 'DayMission', '5.00');
 INSERT INTO base_balance ("id", "key", "T") VALUES (1, 'GuildBoss', '4.0,30');
 INSERT INTO base_balance ("id", "key", "T") VALUES (2, 'GuildManito', '4.0,30');
+INSERT INTO base_balance ("id", "key", "T") VALUES (9401, 'Ladder', '4.0,30');

@@ -121,3 +121,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (25012, '今天', 'Tod
 INSERT INTO base_language ("id", "ch", "language") VALUES (25013, '#天前', '# days ago');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25014, 'Lv.#', 'Lv.#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25015, '暂无战斗记录', 'No fight records yet');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25023, '可扫荡', 'Sweepable');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25024, '排名:#', 'Rank #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25025, '战力:#', 'Power #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (6, '去布阵', 'Set formation');
+INSERT INTO base_language ("id", "ch", "language") VALUES (46019, '阵容未满，是否前往布阵？', 'Your formation has free places. Set it first?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (46020, '直接战斗', 'Fight now');
