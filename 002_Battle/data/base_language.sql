@@ -154,3 +154,12 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (25025, '战力:#', 'P
 INSERT INTO base_language ("id", "ch", "language") VALUES (6, '去布阵', 'Set formation');
 INSERT INTO base_language ("id", "ch", "language") VALUES (46019, '阵容未满，是否前往布阵？', 'Your formation has free places. Set it first?');
 INSERT INTO base_language ("id", "ch", "language") VALUES (46020, '直接战斗', 'Fight now');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22007, '今日刷新次数：', 'Restocks left today: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22008, '银币商店', 'Silver shop');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22009, '竞技场商店', 'Arena shop');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22012, '钻石不足，无法刷新', 'Not enough diamonds to restock');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22013, '今日刷新次数已用完', 'No restocks left today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22014, '刷新成功', 'Restocked');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43036, '小偷哥布林', 'Goblin thieves');
+INSERT INTO base_language ("id", "ch", "language") VALUES (58, '#级开放', 'Opens at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43029, '活动副本暂不支持扫荡', 'Event stages cannot be swept');

@@ -153,6 +153,7 @@ public class SocketController : MonoBehaviour
         { "user_ride", j => DataPort.ride.Load(j) },
         { "user_copy", j => DataPort.copy.Load(j) },
         { "user_copyActivity", j => DataPort.copyAct.Load(j) },
+        { "user_copyActNum", j => DataPort.copyAct.LoadNum(j) },
         { "user_copyActivityDig", j => DataPort.copyDig.Load(j) },
         { "user_copyActivity_tower", j => DataPort.tower.Load(j) },
         { "user_tower", j => DataPort.tower.LoadTower(j) },

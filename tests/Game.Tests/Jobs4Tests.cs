@@ -60,4 +60,60 @@ public class Jobs4Tests
 			Assert.Contains("topLadder", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void SilverShop_ItsStockComesFromTheServer_ARestockBeyondTheSparIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Exchange");
+			Exchange shop = Panel<Exchange>();
+			shop.ListChoose("silver");
+			city.Until(() => city.Screen().Contains("silverCell(Clone)"), "the silver shop's stock");
+			Assert.Equal("silver", city.LastCommand("Exchange.GetInitData")["type"].ToString());
+			Assert.Contains("itemName \"Gold box\"", city.Screen());
+
+			shop.Refresh("silver");
+			city.Frames(2);
+			Assert.Contains("txtContent \"Not enough diamonds to restock\"", city.Screen());
+			Assert.Equal("0", city.LastCommand("Exchange.GetInitData")["refresh"].ToString());
+		}
+	}
+
+	[Fact]
+	public void ArenaShop_OpensFromTheLadder_ARestockAsksTheServerForNewStock()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Ladder");
+			Panel<LadderController>().OnClickBtnShop();
+			city.Until(() => city.Screen().Contains("ladderCell(Clone)"), "the arena shop's stock");
+			Assert.Equal("ladder", city.LastCommand("Exchange.GetInitData")["type"].ToString());
+
+			Panel<Exchange>().Refresh("ladder");
+			city.Until(() => city.Screen().Contains("txtContent \"Restocked\""), "the restocked tip");
+			Assert.Equal("1", city.LastCommand("Exchange.GetInitData")["refresh"].ToString());
+		}
+	}
+
+	[Fact]
+	public void EventStages_TheThievesEntryListsItsStage_ASweepIsRefused_TheFightGoesToTheServer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("CopyActivPanel");
+			Object.FindObjectsOfType<Cell_ActivNormal>().First().onClick();
+			city.Until(() => Panel<Cell_CopyActivInfoItem>() != null && city.Screen().Contains("txt_title \"Goblin thief\""), "the thieves' stage list");
+
+			Object.FindObjectsOfType<Cell_CopyActivInfoItem>().First(c => c.gameObject.activeInHierarchy).OnClickOpen();
+			city.Until(() => Panel<Panel_ReadyFightAct>() != null && city.Screen().Contains("txt_action \"6\""), "the stage's fight preparation");
+			Panel<Panel_ReadyFightAct>().ClickSweep();
+			city.Frames(2);
+			Assert.Contains("txtContent \"Event stages cannot be swept\"", city.Screen());
+
+			Panel<Panel_ReadyFightAct>().OnClickFight();
+			city.Until(() => Player.Find("FightUI") != null, "the fight scene");
+			Assert.Equal(3011, (int)city.LastCommand("CopyActivity.goFight")["cid"]);
+		}
+	}
 }
