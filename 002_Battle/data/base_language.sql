@@ -163,3 +163,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (22014, '刷新成功'
 INSERT INTO base_language ("id", "ch", "language") VALUES (43036, '小偷哥布林', 'Goblin thieves');
 INSERT INTO base_language ("id", "ch", "language") VALUES (58, '#级开放', 'Opens at level #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43029, '活动副本暂不支持扫荡', 'Event stages cannot be swept');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25016, '保持当前的排名（第#名），可领取奖励：', 'Keep rank # to get daily:');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25017, '保持当前的排名（第#名至第#名），可领取奖励：', 'Keep a rank from # to # to get daily:');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25018, '排名在#名以外没有任何奖励', 'No rewards below rank #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25019, '历史最高排名：#', 'Best rank: #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25020, '第#名', 'Rank #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25021, '#名以后', 'Below rank #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25022, '第#-#名', 'Ranks #-#');

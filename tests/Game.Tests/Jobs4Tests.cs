@@ -116,4 +116,19 @@ public class Jobs4Tests
 			Assert.Equal(3011, (int)city.LastCommand("CopyActivity.goFight")["cid"]);
 		}
 	}
+
+	[Fact]
+	public void LadderRules_ShowTheRewardTheRankKeepsAndEachRangesReward()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Ladder");
+			Panel<LadderController>().OnClickBtnRule();
+			city.Until(() => Panel<LadderInstructionCell>() != null, "the rules");
+			city.Frames(5);
+
+			Assert.Contains("textKeepRank \"Keep a rank from 101 to 500 to get daily:\"\n          textHonor \"X30\"\n          textSpar \"X20\"\n          textHistroyRank \"Best rank: 100\"", city.Screen());
+			Assert.Contains("rank \"Ranks 2-100\"\n              sparNum \"x100\"", city.Screen());
+		}
+	}
 }
