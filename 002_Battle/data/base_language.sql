@@ -174,3 +174,15 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (25019, '历史最高�
 INSERT INTO base_language ("id", "ch", "language") VALUES (25020, '第#名', 'Rank #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25021, '#名以后', 'Below rank #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25022, '第#-#名', 'Ranks #-#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (56, '免费次数：', 'Free: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (57, 'VIP#开启', 'Opens at VIP #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31011, '女仆出游未开启', 'Maid outings are not open yet');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31012, '没有可出游的女仆', 'No maid can go on an outing');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31013, '已满级', 'Max level');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31031, 'L#开启', 'At L#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31033, '下一级：', 'Next level: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31061, '经验x#', 'Exp x#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31062, '消耗礼物#', 'Costs # gifts');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31063, '礼物不足', 'Not enough gifts');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31064, 'VIP#开启', 'Opens at VIP #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31066, '主角攻击+', 'Hero attack +');
