@@ -220,6 +220,8 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		Assert.Equal(0, DataPort.tower.GetMainTower().num);
 		Assert.EndsWith(" 0/1", Text(panel, "txt_raidNum"));
 
+		// a tip asked for in the frame the last one removes itself would go with it
+		city.Until(() => UnityEngine.Object.FindObjectOfType<TipSys>() == null, "the last tip to go");
 		panel.OnClickSaoDang();
 		city.Until(() => city.Screen().Contains("txtContent \"27024\""), "the no-sweeps-left tip");
 	}

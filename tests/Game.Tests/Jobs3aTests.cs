@@ -40,6 +40,7 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 		Assert.Equal("8,000", Text(panel, "worldBossCell/txtHurtAll"));
 		Assert.Contains("txtName0 \"Rival\"", city.Screen());
 
+		NoTip();
 		panel.OnClickFight();
 		city.Until(() => city.Screen().Contains("txtContent \"50025\""), "the no-fights-left tip");
 		Assert.Null(UIViewManager.FindPanel("WorldBossReadyFight"));
@@ -58,6 +59,7 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 		SocialSendFlowerCell[] cells = flowers.transform.Find("socialGiveFlowerMiddle/tbView").GetComponentsInChildren<SocialSendFlowerCell>();
 		Assert.Equal("12", Text(flowers, "txtFlower"));
 
+		NoTip();
 		cells[0].OnClickSend();
 		city.Until(() => Text(flowers, "txtFlower") == "13", "the rose sent");
 		Assert.Equal(10002, (int)city.LastCommand("Social.giveFlower")["fid"]);
@@ -97,16 +99,27 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 		WorldBossMyFriendsCell friend = UnityEngine.Object.FindObjectOfType<WorldBossMyFriendsCell>();
 		Assert.Equal("Rival", Text(friend, "txt_name"));
 
+		NoTip();
 		friend.OnClickInvite();
 		city.Until(() => city.LastCommand("WorldBoss.invite") != null && city.Screen().Contains("txtContent \"50029\""), "the invite");
 		Assert.Equal("10002", city.LastCommand("WorldBoss.invite")["fid"].ToString());
 
+		NoTip();
 		UnityEngine.Object.FindObjectOfType<WorldBossMyFriends>().OnClickGuildInvite();
 		city.Until(() => city.Screen().Contains("txtContent \"50030\""), "the no-guild tip");
 		Assert.Null(city.LastCommand("WorldBoss.invite_once"));
 		MainController.CloseUI("WorldBossHelp");
 		MainController.CloseUI("WorldBoss");
 		city.Frames(5);
+	}
+
+	/// <summary>
+	/// Until the last tip (TipSys) has gone: a tip asked for in the frame the last one removes itself
+	/// would be shown on the object that is going.
+	/// </summary>
+	void NoTip()
+	{
+		city.Until(() => UnityEngine.Object.FindObjectOfType<TipSys>() == null, "the last tip to go");
 	}
 
 	static string Text(Component panel, string child)
