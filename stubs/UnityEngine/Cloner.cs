@@ -68,6 +68,8 @@ namespace UnityEngine
 			map[src] = dst;
 			dst.tag = src.tag;
 			dst.layer = src.layer;
+			// a blank part stays one in the copy: it has the components its users ask for
+			dst.m_Blank = src.m_Blank;
 			dst.m_ActiveSelf = src.m_ActiveSelf;
 			Transform dt = dst.transform;
 			map[st] = dt;
