@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// More jobs of jobs-3.md in one main city: hero reset, buying and evolving mounts, using all of an
-/// item, picking materials. Each opens as the game opens it and its handler (what its button's
+/// More jobs of jobs-3.md in one main city: hero reset, buying and evolving mounts, the tower's
+/// checkpoint reward, using all of an item, picking materials. Each opens as the game opens it and its handler (what its button's
 /// Inspector listener calls) sends its command to the game server. The tests share the city: a
 /// later one reads the state an earlier one left (the Fox's shards after its recruiting).
 /// </summary>
@@ -166,6 +166,24 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 		Assert.Equal(0, (int)city.LastCommand("Revive.petRevive")["type"]);
 		Assert.NotNull(TipManage.Instance);
 		MainController.CloseUI("ResetHero");
+		city.Frames(10);
+	}
+
+	[Fact]
+	public void TowerPass_TheCheckpointsRewardShows_ClosingItReportsThePass()
+	{
+		city.OpenUI("TowerPanel");
+		city.Until(() => UnityEngine.Object.FindObjectOfType<TipInBag>() != null, "the checkpoint's reward");
+		TipInBag reward = UnityEngine.Object.FindObjectOfType<TipInBag>();
+		Assert.Equal("27022", Text(reward, "txtTitle"));
+		Assert.Equal("1,000", Text(reward.GetComponentInChildren<CommonCell>(), "txtNum"));
+		Assert.Null(city.LastCommand("Tower.ShowPass"));
+
+		reward.OnClose();
+		city.Until(() => !DataPort.tower.GetMainTower().isPass, "the pass reported");
+		Assert.NotNull(city.LastCommand("Tower.ShowPass"));
+		Assert.Null(UIViewManager.FindPanel("TipInBag"));
+		MainController.CloseUI("TowerPanel");
 		city.Frames(10);
 	}
 
