@@ -170,3 +170,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (25019, '历史最高�
 INSERT INTO base_language ("id", "ch", "language") VALUES (25020, '第#名', 'Rank #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25021, '#名以后', 'Below rank #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25022, '第#-#名', 'Ranks #-#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43018, '本章节暂无该类关卡', 'This chapter has no such stages yet');

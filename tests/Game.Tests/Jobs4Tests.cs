@@ -131,4 +131,29 @@ public class Jobs4Tests
 			Assert.Contains("rank \"Ranks 2-100\"\n              sparNum \"x100\"", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void CampaignStages_AChaptersListRefusesItsEmptyEliteTab_AStageOpensItsScreen()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("CopySelect");
+			city.Until(() => GameObject.Find("mapRes(Clone)") != null, "the campaign map");
+			MapDrag map = GameObject.Find("mapRes(Clone)").GetComponent<MapDrag>();
+			map.OnTouch_Down();
+			map.EasyTouch_Up(map.transform.Find("chapter_1").gameObject);
+			city.Until(() => city.Screen().Contains("txt_star1 \"Stars needed: 3\""), "chapter 1's stages");
+
+			Panel_CopyList stages = Player.Find("UIViewManager/Panel_CopyList").GetComponent<Panel_CopyList>();
+			stages.OnClickElite();
+			city.Frames(2);
+			Assert.Contains("txtContent \"This chapter has no such stages yet\"", city.Screen());
+
+			stages.GetComponentsInChildren<Cell_CopyInfoItem>().First(c => c.baseCopyData() != null && c.baseCopyData().id == 1011).OnClickOpen();
+			city.Until(() => Panel<Panel_ReadyFight>() != null, "the stage screen");
+			city.Frames(5);
+			Assert.Contains("txt_action \"6\"", city.Screen());
+			Assert.Contains("missionTip\n            txt_title \"Forest edge\"", city.Screen());
+		}
+	}
 }
