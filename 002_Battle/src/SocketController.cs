@@ -153,6 +153,7 @@ public class SocketController : MonoBehaviour
         { "user_ride", j => DataPort.ride.Load(j) },
         { "user_copy", j => DataPort.copy.Load(j) },
         { "user_copyActivity", j => DataPort.copyAct.Load(j) },
+        { "user_copyActNum", j => DataPort.copyAct.LoadNum(j) },
         { "user_copyActivityDig", j => DataPort.copyDig.Load(j) },
         { "user_copyActivity_tower", j => DataPort.tower.Load(j) },
         { "user_tower", j => DataPort.tower.LoadTower(j) },
@@ -197,11 +198,14 @@ public class SocketController : MonoBehaviour
         { "user_sevenGamesShop", j => DataPort.seven.LoadShop(j) },
         { "base_charge", j => DataPort.charge.Load(j) },
         { "firstcharge", j => DataPort.firstCharge = new PortFirstChargeAward(j.ToString()) },
+        { "base_activity", j => DataPort.activity.LoadBaseList(j) },
+        { "newActivDays", j => DataPort.activity.setNewActivDays(int.Parse(j.ToString())) },
         { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
         { "user_box", j => DataPort.box.Load(j) },
         { "user_noticeAct", j => DataPort.noticeAct.LoadNoticeActUser(j) },
         { "base_noticeAct", j => DataPort.noticeAct.LoadNoticeActList(j) },
         { "base_notice", j => DataPort.notice.Load(j) },
+        { "getWay", j => DataPort.getWay.Load(j) },
     };
 
     private static void SetServerTime(int time)

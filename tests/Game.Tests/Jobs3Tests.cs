@@ -201,6 +201,9 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		Assert.Equal("Rival", Text(rows[0], "txtName"));
 		Assert.Equal("5", Text(rows[0], "txtBoxNum"));
 		Assert.Equal("7" + "27036", Text(rows[2], "txtLayer"));
+		// the tower's own test opens it afresh
+		MainController.CloseUI("TowerPanel");
+		city.Frames(5);
 	}
 
 	[Fact]
@@ -217,6 +220,8 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		Assert.Equal(0, DataPort.tower.GetMainTower().num);
 		Assert.EndsWith(" 0/1", Text(panel, "txt_raidNum"));
 
+		// a tip asked for in the frame the last one removes itself would go with it
+		city.Until(() => UnityEngine.Object.FindObjectOfType<TipSys>() == null, "the last tip to go");
 		panel.OnClickSaoDang();
 		city.Until(() => city.Screen().Contains("txtContent \"27024\""), "the no-sweeps-left tip");
 	}
@@ -226,8 +231,6 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	{
 		city.OpenUI("Ranking", Rank.RankType.Fight);
 		Rank.Ranking panel = UnityEngine.Object.FindObjectOfType<Rank.Ranking>();
-
-		panel.beforeEnter();
 		city.Until(() => Text(panel, "txtRank") != "", "the ranking");
 		Assert.Equal("Fight", (string)city.LastCommand("Ranking.getRanking")["type"]);
 		Assert.Equal("2", Text(panel, "txtRank"));

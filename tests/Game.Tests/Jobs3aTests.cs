@@ -33,8 +33,6 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 	{
 		city.OpenUI("WorldBoss");
 		WorldBossController panel = UnityEngine.Object.FindObjectOfType<WorldBossController>();
-		// the Show state's Inspector listener
-		panel.BeforeShowEnter();
 		city.Until(() => Text(panel, "txtBossName") != "", "today's boss");
 		Assert.NotNull(city.LastCommand("WorldBoss.init"));
 		Assert.Equal("Stone giant", Text(panel, "txtBossName"));
@@ -42,6 +40,7 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 		Assert.Equal("8,000", Text(panel, "worldBossCell/txtHurtAll"));
 		Assert.Contains("txtName0 \"Rival\"", city.Screen());
 
+		NoTip();
 		panel.OnClickFight();
 		city.Until(() => city.Screen().Contains("txtContent \"50025\""), "the no-fights-left tip");
 		Assert.Null(UIViewManager.FindPanel("WorldBossReadyFight"));
@@ -60,6 +59,7 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 		SocialSendFlowerCell[] cells = flowers.transform.Find("socialGiveFlowerMiddle/tbView").GetComponentsInChildren<SocialSendFlowerCell>();
 		Assert.Equal("12", Text(flowers, "txtFlower"));
 
+		NoTip();
 		cells[0].OnClickSend();
 		city.Until(() => Text(flowers, "txtFlower") == "13", "the rose sent");
 		Assert.Equal(10002, (int)city.LastCommand("Social.giveFlower")["fid"]);
@@ -93,23 +93,33 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 	{
 		city.OpenUI("WorldBoss");
 		WorldBossController boss = UnityEngine.Object.FindObjectOfType<WorldBossController>();
-		boss.BeforeShowEnter();
 		city.Until(() => DataPort.worldBoss.baseWorldbossToday != null, "today's boss");
 		boss.OnClickHelp();
 		city.Until(() => UnityEngine.Object.FindObjectOfType<WorldBossMyFriendsCell>() != null, "the friends to invite");
 		WorldBossMyFriendsCell friend = UnityEngine.Object.FindObjectOfType<WorldBossMyFriendsCell>();
 		Assert.Equal("Rival", Text(friend, "txt_name"));
 
+		NoTip();
 		friend.OnClickInvite();
 		city.Until(() => city.LastCommand("WorldBoss.invite") != null && city.Screen().Contains("txtContent \"50029\""), "the invite");
 		Assert.Equal("10002", city.LastCommand("WorldBoss.invite")["fid"].ToString());
 
+		NoTip();
 		UnityEngine.Object.FindObjectOfType<WorldBossMyFriends>().OnClickGuildInvite();
 		city.Until(() => city.Screen().Contains("txtContent \"50030\""), "the no-guild tip");
 		Assert.Null(city.LastCommand("WorldBoss.invite_once"));
 		MainController.CloseUI("WorldBossHelp");
 		MainController.CloseUI("WorldBoss");
 		city.Frames(5);
+	}
+
+	/// <summary>
+	/// Until the last tip (TipSys) has gone: a tip asked for in the frame the last one removes itself
+	/// would be shown on the object that is going.
+	/// </summary>
+	void NoTip()
+	{
+		city.Until(() => UnityEngine.Object.FindObjectOfType<TipSys>() == null, "the last tip to go");
 	}
 
 	static string Text(Component panel, string child)
