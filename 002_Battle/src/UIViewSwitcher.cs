@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>
 /// Opens and closes views by name. A view not yet there is loaded from the town/ui bundle under
 /// its view name, put under the parent and named after the view. The data goes to UIViewPipeline
-/// under the view name before the view changes state. Without isAdd, the other shown views under
-/// the same parent change state with it: a show replaces them, a hide closes them too.
+/// under the view name before the view changes state. Without isAdd, a show replaces the other
+/// shown views under the same parent; a hide closes that view alone.
 /// </summary>
 public static class UIViewSwitcher
 {
@@ -49,12 +49,12 @@ public static class UIViewSwitcher
     }
 
     /// <summary>
-    /// Moves a view to a state. Without isAdd, the other shown views under the same parent go
-    /// with it: hidden by a show, and hidden as well by a hide.
+    /// Moves a view to a state. Without isAdd, a show hides the other shown views under the same
+    /// parent.
     /// </summary>
     public static void ToState(UIView view, ViewState state, bool isAdd, bool queued, bool useInstant, Action done)
     {
-        if (!isAdd)
+        if (!isAdd && state == ViewState.Show)
         {
             List<UIView> others = Siblings(view);
             for (int i = 0; i < others.Count; i++)

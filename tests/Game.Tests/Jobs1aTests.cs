@@ -71,9 +71,8 @@ public class Jobs1aTests
 			Assert.Equal(2001, (int)city.LastCommand("Formation.SetFormation")["2"]["pid"]);
 			Assert.Equal("position", (string)city.LastCommand("Formation.SetFormation")["keystr"]);
 
-			// the stage's preparation shows the line the server keeps
+			// the stage's preparation, still open under the closed formation, shows the line the server keeps
 			city.Until(() => Panel<Formation>() == null, "the formation's close");
-			Assert.DoesNotContain("role_2001_1", city.Screen());
 			city.OpenUI("ReadyFight", new Vo_CellCopy(DataPort.copy.GetCopyBuyID(1012)));
 			city.Until(() => city.Screen().Contains("role_2001_1"), "the hero in the line");
 		}
