@@ -174,3 +174,18 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (25019, '历史最高�
 INSERT INTO base_language ("id", "ch", "language") VALUES (25020, '第#名', 'Rank #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25021, '#名以后', 'Below rank #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25022, '第#-#名', 'Ranks #-#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26009, '激活', 'Activate');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26016, '#级', 'Lv.#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26017, '下一级', 'Next level');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26018, '#成功', '# succeeded');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26019, '没有这个章节', 'No such chapter');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26020, '图鉴', 'Collection');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26021, '已激活', 'Active');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26022, '激活#组可得加成', 'Bonus at # groups');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26023, '已在本章节', 'Already on this chapter');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26024, '章节已切换', 'Chapter changed');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31066, '主角攻击+', 'Hero attack +');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31067, '主角生命+', 'Hero HP +');
+INSERT INTO base_language ("id", "ch", "language") VALUES (33, '升级', 'Upgrade');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26031, '免费刷新', 'Free refreshes');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26033, '普通', 'Normal');

@@ -1,0 +1,34 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// The monster-card collection (jobs-2.md L) from the main city: the panel opens through MainController.OpenUI
+/// and asks Monster.open; a card group's button sends Monster.upGroup.
+/// </summary>
+[Collection("engine")]
+public class JobsCardsTests
+{
+	[Fact]
+	public void MonsterCards_ShowTheChaptersGroupsAndHeldCards_ThenActivateTheGroupThePlayerHoldsEnoughCardsFor()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("MonsterCard");
+			city.Until(() => city.LastCommand("Monster.open") != null, "Monster.open");
+			city.Until(() => city.Screen().Contains("txt_currActiv \"Active 0/2\""), "the chapter's groups");
+			Assert.Contains("txt_title2 \"Green Woods Collection\"", city.Screen());
+			Assert.Contains("txt_numMy \"<color=#ff0000>1/5</color>\"", city.Screen());
+
+			MonsterCard.MonsterCard_Cell pair = Object.FindObjectsOfType<MonsterCard.MonsterCard_Cell>().First(c => c.getVo() != null && c.getVo().dataVoCurr.id == 9601);
+			pair.onClickLvUp();
+			city.Until(() => city.Screen().Contains("txtContent \"Activate succeeded\""), "the activation");
+
+			Assert.Equal(9601, (int)city.LastCommand("Monster.upGroup")["groupid"]);
+			Assert.Contains("txt_currActiv \"Active 1/2\"", city.Screen());
+			Assert.Contains("txt_currProperty \"Woodland Pair Lv.1\"\n          txt_nextProperty \"Next level Hero attack +20\"", city.Screen());
+		}
+	}
+}
