@@ -189,3 +189,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (31067, '主角生命+
 INSERT INTO base_language ("id", "ch", "language") VALUES (33, '升级', 'Upgrade');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26031, '免费刷新', 'Free refreshes');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26033, '普通', 'Normal');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26034, '精英', 'Elite');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26032, '暂无关卡', 'No stage yet');

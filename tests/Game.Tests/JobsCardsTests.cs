@@ -31,4 +31,20 @@ public class JobsCardsTests
 			Assert.Contains("txt_currProperty \"Woodland Pair Lv.1\"\n          txt_nextProperty \"Next level Hero attack +20\"", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void MonsterCards_AFreeRefreshOfTheChaptersStage_ShowsTheNewStageAndOneFreeRefreshFewer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("MonsterCard");
+			city.Until(() => city.Screen().Contains("txt_refreshFree \"Free refreshes 5/5\""), "the chapter's stage");
+
+			Object.FindObjectOfType<MonsterPanelTopCell>().onClickRefresh();
+			city.Until(() => city.Screen().Contains("txt_refreshFree \"Free refreshes 4/5\""), "the refresh");
+
+			Assert.Equal(1, (int)city.LastCommand("Monster.refreshCopy")["chapter"]);
+			Assert.Contains("txt_title \"Bat Roost <color=#ffeb8d>Elite</color>\"", city.Screen());
+		}
+	}
 }
