@@ -203,3 +203,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (31063, '礼物不足'
 INSERT INTO base_language ("id", "ch", "language") VALUES (31064, 'VIP#开启', 'Opens at VIP #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31066, '主角攻击+', 'Hero attack +');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43018, '本章节暂无该类关卡', 'This chapter has no such stages yet');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26026, '拥有：', 'Owned: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26027, '出处：', 'Found in: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26028, '没有可分解的卡牌', 'No cards to break down');

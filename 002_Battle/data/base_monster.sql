@@ -10,6 +10,7 @@ CREATE TABLE base_monster (
   "info" TEXT,
   "urlPic" TEXT
 );
-INSERT INTO base_monster ("id", "name", "quality", "untie", "card", "chapter", "price", "groupid", "info", "urlPic") VALUES (9601, 'Slime', 1, 0, 0, 1, 5, 9601, 'A slime', '9601');
+INSERT INTO base_monster ("id", "name", "quality", "untie", "card", "chapter", "price", "groupid", "info", "urlPic") VALUES (9601, 'Slime', 1, 2, 0, 1, 5, 9601, 'A slime', '9601');
 INSERT INTO base_monster ("id", "name", "quality", "untie", "card", "chapter", "price", "groupid", "info", "urlPic") VALUES (9602, 'Bat', 1, 0, 0, 1, 5, 9601, 'A bat', '9602');
 INSERT INTO base_monster ("id", "name", "quality", "untie", "card", "chapter", "price", "groupid", "info", "urlPic") VALUES (9603, 'Wolf', 2, 0, 0, 1, 10, 9603, 'A wolf', '9603');
+INSERT INTO base_monster ("id", "name", "quality", "untie", "card", "chapter", "price", "groupid", "info", "urlPic") VALUES (9604, 'Hill Wolf', 2, 0, 0, 2, 10, 9604, 'A grey wolf', '9604');

@@ -47,4 +47,26 @@ public class JobsCardsTests
 			Assert.Contains("txt_title \"Bat Roost <color=#ffeb8d>Elite</color>\"", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void MonsterCards_BreakDownAHeldCard_TheGroupsRowThenShowsOneSlimeFewer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("MonsterCard");
+			city.Until(() => city.Screen().Contains("txt_numMy \"<color=#00ff00>2/2</color>\""), "the held cards");
+			MainController.OpenUI("MonsterInfo", MainController.ContainerFrontTop, DataPort.monsterC.listBaseMonster.Find(m => m.id == 9601), true);
+			city.Until(() => city.Screen().Contains("txt_num \"Owned: 2\""), "the Slime's info");
+			Object.FindObjectOfType<MonsterInfo>().onClickDisassembly();
+			city.Until(() => Object.FindObjectOfType<MonsterDisassembly>() != null, "the break-down panel");
+			city.Frames(5);
+
+			Object.FindObjectOfType<MonsterDisassembly>().onClickDisassembly();
+			city.Until(() => city.Screen().Contains("txt_numMy \"<color=#ff0000>1/2</color>\""), "the break-down");
+
+			Assert.Equal(9601, (int)city.LastCommand("Monster.decompose")["mid"]);
+			Assert.Equal(1, (int)city.LastCommand("Monster.decompose")["num"]);
+			Assert.Contains("txt_DisaNum \"+2\"", city.Screen());
+		}
+	}
 }
