@@ -56,11 +56,17 @@ static class Commands
 
 	static GameObject Find(string path)
 	{
+		GameObject go = Lookup(path);
+		if (go == null)
+			Console.WriteLine("? no object " + path);
+		return go;
+	}
+
+	static GameObject Lookup(string path)
+	{
 		GameObject go = Player.Find(path);
 		if (go == null && path.IndexOf('[') >= 0)
 			go = FindIndexed(path.Trim('/').Split('/'));
-		if (go == null)
-			Console.WriteLine("? no object " + path);
 		return go;
 	}
 
@@ -240,7 +246,7 @@ static class Commands
 		if (arg != null)
 		{
 			object value = null;
-			m = methods.FirstOrDefault(x => Convert(arg, x.GetParameters()[0].ParameterType, out value, methods.Length == 1));
+			m = methods.FirstOrDefault(x => Convert(arg, x.GetParameters()[0].ParameterType, out value));
 			if (m == null)
 			{
 				Console.WriteLine("? " + arg + " fits no " + componentName + "." + methodName);
@@ -259,44 +265,27 @@ static class Commands
 	}
 
 	// an object argument is given by its path, as the Inspector names an object of the scene
-	static bool Convert(string arg, System.Type type, out object value, bool tell = true)
+	static bool Convert(string arg, System.Type type, out object value)
 	{
 		value = null;
-		if (!tell)
-		{
-			// trying one of several methods: say nothing of an argument that is not for this one
-			System.IO.TextWriter output = Console.Out;
-			Console.SetOut(System.IO.TextWriter.Null);
-			try
-			{
-				return Convert(arg, type, out value, true);
-			}
-			finally
-			{
-				Console.SetOut(output);
-			}
-		}
 		if (type == typeof(string))
 			value = arg;
 		else if (type == typeof(UnityEngine.EventSystems.PointerEventData))
 		{
 			// a tap: given by the path of the object tapped
-			GameObject go = Find(arg);
+			GameObject go = Lookup(arg);
 			if (go == null)
 				return false;
 			value = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { pointerPress = go };
 		}
 		else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 		{
-			GameObject go = Find(arg);
+			GameObject go = Lookup(arg);
 			if (go == null)
 				return false;
 			value = type == typeof(GameObject) ? (object)go : go.GetComponent(type);
 			if (value as Component == null && type != typeof(GameObject))
-			{
-				Console.WriteLine("? no " + type.Name + " on " + arg);
 				return false;
-			}
 		}
 		else
 		{
@@ -306,7 +295,6 @@ static class Commands
 			}
 			catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
 			{
-				Console.WriteLine("? " + arg + " is not a " + type.Name);
 				return false;
 			}
 		}

@@ -14,11 +14,7 @@ public class FightTests
 		using (MainCity city = new MainCity())
 		{
 			// the main city's stage button, a finger on chapter 1 of the map, the stage list's cell of stage 1011
-			city.OpenUI("CopySelect");
-			city.Until(() => CopySelectMap.single != null, "the stage map");
-			MapDrag map = CopySelectMap.single.GetComponent<MapDrag>();
-			map.OnTouch_Down();
-			map.EasyTouch_Up(CopySelectMap.single.transform.Find("chapter_1").gameObject);
+			city.OpenChapter1();
 			city.Until(() => UnityEngine.Object.FindObjectsOfType<Cell_CopyInfoItem>().Any(c => c.baseCopyData() != null && c.baseCopyData().id == 1011), "chapter 1's stage list");
 			Assert.Contains("txt_CopyName \"Chapter 1\"", city.Screen());
 			UnityEngine.Object.FindObjectsOfType<Cell_CopyInfoItem>().First(c => c.baseCopyData() != null && c.baseCopyData().id == 1011).OnClickOpen();

@@ -113,11 +113,7 @@ public class Jobs1bTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			city.OpenUI("CopySelect");
-			city.Until(() => GameObject.Find("mapRes(Clone)") != null, "the campaign map");
-			MapDrag map = GameObject.Find("mapRes(Clone)").GetComponent<MapDrag>();
-			map.OnTouch_Down();
-			map.EasyTouch_Up(map.transform.Find("chapter_1").gameObject);
+			city.OpenChapter1();
 			city.Until(() => city.Screen().Contains("txt_star1 \"Stars needed: 3\""), "chapter 1's chests");
 			CopyBox chests = Player.Find("UIViewManager/Panel_CopyList/copyBox").GetComponent<CopyBox>();
 			UnityEngine.UI.Button claim = chests.transform.Find("btn").GetComponent<UnityEngine.UI.Button>();

@@ -76,6 +76,16 @@ public sealed class MainCity : IDisposable
 			System.IO.File.Delete(db);
 	}
 
+	/// <summary>The campaign map from the main city's stage button, and a finger on its chapter 1.</summary>
+	public void OpenChapter1()
+	{
+		OpenUI("CopySelect");
+		Until(() => CopySelectMap.single != null, "the campaign map");
+		MapDrag map = CopySelectMap.single.GetComponent<MapDrag>();
+		map.OnTouch_Down();
+		map.EasyTouch_Up(CopySelectMap.single.transform.Find("chapter_1").gameObject);
+	}
+
 	public void Frames(int n)
 	{
 		for (int i = 0; i < n; i++)

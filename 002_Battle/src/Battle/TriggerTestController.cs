@@ -32,42 +32,48 @@ namespace Battle
             return other.GetComponentInParent<BattleStageObject>();
         }
 
-        public void OnTriggerTestEnter(OnTriggerTest trigger, Collider other)
+        void Enter(OnTriggerTest trigger, Component other)
         {
             IHit t = TargetOf(other);
             if (t != null)
                 _hitTargets[t] = trigger;
+        }
+
+        void Exit(Component other)
+        {
+            IHit t = TargetOf(other);
+            if (t != null)
+                _hitTargets.Remove(t);
+        }
+
+        public void OnTriggerTestEnter(OnTriggerTest trigger, Collider other)
+        {
+            Enter(trigger, other);
         }
 
         public void OnTriggerTestStay(OnTriggerTest trigger, Collider other)
         {
-            OnTriggerTestEnter(trigger, other);
+            Enter(trigger, other);
         }
 
         public void OnTriggerTestExit(OnTriggerTest trigger, Collider other)
         {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets.Remove(t);
+            Exit(other);
         }
 
         public void OnTriggerTestEnter2D(OnTriggerTest trigger, Collider2D other)
         {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets[t] = trigger;
+            Enter(trigger, other);
         }
 
         public void OnTriggerTestStay2D(OnTriggerTest trigger, Collider2D other)
         {
-            OnTriggerTestEnter2D(trigger, other);
+            Enter(trigger, other);
         }
 
         public void OnTriggerTestExit2D(OnTriggerTest trigger, Collider2D other)
         {
-            IHit t = TargetOf(other);
-            if (t != null)
-                _hitTargets.Remove(t);
+            Exit(other);
         }
     }
 }
