@@ -206,3 +206,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (43018, '本章节暂�
 INSERT INTO base_language ("id", "ch", "language") VALUES (26026, '拥有：', 'Owned: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26027, '出处：', 'Found in: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26028, '没有可分解的卡牌', 'No cards to break down');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10002, '激活', 'Activate');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10004, '未开启', 'Not lit yet');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10005, '激活#个星点属性提升#%，激活#个星点属性提升#%', '# stars lit: +#%; # stars lit: +#%');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10006, '主角#，#', 'Hero #, #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10007, '全体英雄#，#', 'All heroes #, #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10008, '已激活', 'Activated');

@@ -77,13 +77,13 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 		city.OpenUI("SuperEquip");
 		SuperEquipController screen = UnityEngine.Object.FindObjectOfType<SuperEquipController>();
 		Assert.NotNull(city.LastCommand("Artifact.init"));
-		Assert.Equal("Clear stage 1-5 to awaken", Text(screen, "superEquipPropertyInfo/txtInfoY"));
-		Assert.Equal("0", Text(screen, "superEquipPropertyInfo/heroPropertyInfoController/languageLabel0"));
-		Assert.False(screen.transform.Find("tabController/btnTabs0").GetComponent<Button>().interactable);
 
+		// the first place holds the owned Sun disk; the next is the Moon blade, not owned
 		screen.OnClickBtnRight();
 		city.Frames(2);
 		Assert.Equal("Reach level 40 to awaken", Text(screen, "superEquipPropertyInfo/txtInfoY"));
+		Assert.Equal("0", Text(screen, "superEquipPropertyInfo/heroPropertyInfoController/languageLabel0"));
+		Assert.False(screen.transform.Find("tabController/btnTabs0").GetComponent<Button>().interactable);
 		screen.OnClickCloseUI();
 		city.Frames(5);
 	}

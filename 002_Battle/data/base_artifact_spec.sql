@@ -1,0 +1,17 @@
+CREATE TABLE base_artifact_spec (
+  "id" INTEGER PRIMARY KEY,
+  "type" INTEGER,
+  "open" TEXT,
+  "param" TEXT,
+  "spec_role" TEXT,
+  "spec_pet" TEXT,
+  "tipType" INTEGER
+);
+INSERT INTO base_artifact_spec ("id", "type", "open", "param", "spec_role", "spec_pet", "tipType") VALUES (1, 1, 'Lit by the star before it', '', '{"attack":8}', '', 0);
+INSERT INTO base_artifact_spec ("id", "type", "open", "param", "spec_role", "spec_pet", "tipType") VALUES (2, 1, 'Lit by the star before it', '', '{"pDef":6}', '', 0);
+INSERT INTO base_artifact_spec ("id", "type", "open", "param", "spec_role", "spec_pet", "tipType") VALUES (3, 1, 'Lit by the star before it', '', '{"hp":60}', '', 0);
+INSERT INTO base_artifact_spec ("id", "type", "open", "param", "spec_role", "spec_pet", "tipType") VALUES (4, 1, 'Lit by the star before it', '', '{"attack":10}', '', 0);
+INSERT INTO base_artifact_spec ("id", "type", "open", "param", "spec_role", "spec_pet", "tipType") VALUES (5, 1, 'Lit by the star before it', '', '{"pDef":8}', '', 0);
+INSERT INTO base_artifact_spec ("id", "type", "open", "param", "spec_role", "spec_pet", "tipType") VALUES (6, 1, 'Lit by the star before it', '', '{"hp":80}', '', 0);
+INSERT INTO base_artifact_spec ("id", "type", "open", "param", "spec_role", "spec_pet", "tipType") VALUES (7, 1, 'Lit by the star before it', '', '{"attack":12}', '', 0);
+INSERT INTO base_artifact_spec ("id", "type", "open", "param", "spec_role", "spec_pet", "tipType") VALUES (8, 1, 'Lit by the star before it', '', '{"hp":100}', '', 0);
