@@ -23,3 +23,4 @@ INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "inf
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (15, 'ratioEquip', '', '0.1', 'float', '');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (16, 'ratioHPPer', '', '1', 'float', '');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (17, 'ratioRideProperty', '', '1', 'float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (9401, 'equipLvMax', '', '60', 'int', 'highest gear level');

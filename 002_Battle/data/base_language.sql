@@ -212,3 +212,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (10005, '激活#个星
 INSERT INTO base_language ("id", "ch", "language") VALUES (10006, '主角#，#', 'Hero #, #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10007, '全体英雄#，#', 'All heroes #, #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10008, '已激活', 'Activated');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12013, '金币不足', 'Not enough gold');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12022, '请选择强化材料', 'Choose the materials to feed it first');

@@ -7,7 +7,7 @@ using LitJson;
 /// is worn in (0: in the bag), rank and energy its refining, gem the base gem ids in its sockets,
 /// comma separated ("0": empty).
 /// </summary>
-public class User_equip
+public class User_equip : IEquipStrengthenable
 {
 	public int id { get; set; }
 	public int uid { get; set; }
@@ -199,5 +199,28 @@ public class User_equip
 	public int EquipStrengthenPartType
 	{
 		get { return BaseEquip.type; }
+	}
+
+	public int EquipStrengthenType
+	{
+		get { return 0; }
+	}
+
+	/// <summary>
+	/// The exp it gained by strengthening: its levels' rows and its exp now (TotalExp less the base).
+	/// </summary>
+	public int EquipStrengthenExp
+	{
+		get { return TotalExp - BaseEquip.exp; }
+	}
+
+	public int EquipStrengthenBaseExp
+	{
+		get { return BaseEquip.exp; }
+	}
+
+	public float EquipStrengthenPartExpEx
+	{
+		get { return 1f; }
 	}
 }

@@ -105,7 +105,7 @@ public class Jobs1aTests
 			city.Until(() => city.LastCommand("Composite.Decomposite") != null, "Composite.Decomposite");
 			Assert.Equal("ue_1:1,ue_2:1", (string)city.LastCommand("Composite.Decomposite")["sub"]);
 			city.Until(() => city.Screen().Contains("txtName \"Refine dust x4\""), "the dust's tip");
-			Assert.Empty(DataPort.equip.GetAllUserEquip());
+			Assert.Empty(DataPort.equip.GetUserEquipList(0));
 		}
 	}
 

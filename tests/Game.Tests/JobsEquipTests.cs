@@ -48,4 +48,31 @@ public class JobsEquipTests
 			Assert.Equal("Activated", Text(activity, "txtActivity"));
 		}
 	}
+	[Fact]
+	public void EquipStrengthen_NothingToFeedIsRefused_TheChosenGearLevelsUpTheWornSword()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("EquipsStrengthen");
+			EquipUpgradeStrengthenController strengthen = Panel<EquipUpgradeStrengthenController>();
+			Assert.Equal("L3", Text(strengthen, "txtsLv0"));
+			strengthen.OnEquipLvUpClick(1);
+			city.Frames(2);
+			Assert.Contains("txtContent \"Choose the materials to feed it first\"", city.Screen());
+			Assert.Null(city.LastCommand("Equip.UpdateLv"));
+
+			// the two pieces in the bag, after the stone the list shows first
+			EquipMaterialCell[] cells = Object.FindObjectsOfType<EquipMaterialCell>().Where(c => c.name == "prefabCell(Clone)").ToArray();
+			foreach (EquipMaterialCell cell in cells.Where(c => c.Data.commonCellData.originData is User_equip))
+				cell.GetComponentInChildren<CommonCell>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			Assert.Equal("200", Text(strengthen, "txtGoldLvUp"));
+			// a second tap within the same second of server time is dropped: a second passes
+			city.Frames(70);
+			strengthen.OnEquipLvUpClick(1);
+			city.Until(() => city.LastCommand("Equip.UpdateLv") != null, "Equip.UpdateLv");
+			Assert.Equal("1:1,2:1", (string)city.LastCommand("Equip.UpdateLv")["stuffid"]);
+			city.Until(() => Text(strengthen, "txtsLv0") == "L4", "the sword's new level");
+			Assert.Equal(4, DataPort.equip.queue[3].lv);
+		}
+	}
 }
