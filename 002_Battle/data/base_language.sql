@@ -214,3 +214,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (10007, '全体英雄#
 INSERT INTO base_language ("id", "ch", "language") VALUES (10008, '已激活', 'Activated');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12013, '金币不足', 'Not enough gold');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12022, '请选择强化材料', 'Choose the materials to feed it first');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12007, '精炼', 'Refine');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12008, '精炼', 'Refine');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12010, '精炼值', 'Refining');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12014, '请选择注入材料', 'Choose the dust to pour in first');

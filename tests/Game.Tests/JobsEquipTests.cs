@@ -75,4 +75,31 @@ public class JobsEquipTests
 			Assert.Equal(4, DataPort.equip.queue[3].lv);
 		}
 	}
+	[Fact]
+	public void EquipRefine_NoDustPouredInIsRefused_TheDustRefinesTheWornSword()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("EquipsRefine");
+			EquipDataListController slots = Panel<EquipDataListController>();
+			slots.transform.Find("equipsTrans1").GetComponentInChildren<CommonCell>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			EquipUpgradeRefineController refine = Panel<EquipUpgradeRefineController>();
+			Assert.Equal("Refining:0/100", Text(refine, "txtRefineEnergy"));
+			refine.OnEquipRefineClick();
+			city.Frames(2);
+			Assert.Contains("txtContent \"Choose the dust to pour in first\"", city.Screen());
+			Assert.Null(city.LastCommand("Equip.GrownUpEquip"));
+
+			CommonCell dust = refine.transform.Find("cellsTipMat0").GetComponentInChildren<CommonCell>();
+			dust.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			dust.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			refine.OnEquipRefineClick();
+			city.Until(() => city.LastCommand("Equip.GrownUpEquip") != null, "Equip.GrownUpEquip");
+			Assert.Equal("i_2101:2", (string)city.LastCommand("Equip.GrownUpEquip")["iids"]);
+			city.Until(() => DataPort.equip.queue[3].energy == 20, "the sword's energy");
+			city.Frames(30);
+			Assert.Equal("Refining:20/100", Text(refine, "txtRefineEnergy"));
+			Assert.Equal(3, DataPort.item.GetUserBag(2101).num);
+		}
+	}
 }
