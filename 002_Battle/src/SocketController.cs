@@ -173,6 +173,12 @@ public class SocketController : MonoBehaviour
         { "user_gold_pointing", j => DataPort.goldPointting.Load(j) },
         { "user_raids", j => DataPort.raids.Load(j) },
         { "user_farm", j => DataPort.farm.Load(j) },
+        { "user_wish", j => DataPort.farm.LoadWish(j) },
+        // a friend's farm while visiting it, the friends whose farms can be visited, who visited the player's farm
+        { "user_farm_friend", j => DataPort.farm.LoadFriendFarm(j) },
+        { "farm_friends", j => DataPort.farm.LoadFriend(j) },
+        { "user_social_visit", j => DataPort.farm.LoadSocialVisit(j) },
+        { "user_social", j => DataPort.social.Load(j) },
         { "user_star_box", j => DataPort.starBox.Load(j) },
         { "user_maid", j => DataPort.maid.Load(j) },
         { "user_monster_copy", j => DataPort.monsterC.LoadUserCopy(j) },
