@@ -7,7 +7,8 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// The typed commands: screen; call &lt;path&gt; &lt;Component.Method&gt; [arg]; type &lt;path&gt; &lt;text&gt;;
-/// touch &lt;path&gt; &lt;dx&gt; &lt;dy&gt; &lt;seconds&gt; (a finger on that object: down, moved by dx, dy pixels
+/// touch &lt;path&gt; &lt;dx&gt; &lt;dy&gt; &lt;seconds&gt; (a finger on that object, at the screen's centre or, on an object of
+/// the world with a collider, where the main camera shows it: down, moved by dx, dy pixels
 /// evenly over the seconds as frames run, lifted; 0 0 0 is a tap, 0 0 1 a one-second hold, 300 0 0.05 a
 /// swipe right); wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy; a part name[i] is the i-th
 /// (from 0) child of that name. A word in double quotes may hold spaces; a line starting with # is a comment.
@@ -164,9 +165,14 @@ static class Commands
 		GameObject go = Find(words[0]);
 		if (go == null)
 			return;
-		Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
+		// an object of the world that a ray can meet: the finger goes down where the main camera shows it, for a frame at least
+		bool world = go.GetComponent<Collider>() != null && Camera.main != null;
+		Vector2 start = world ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : new Vector2(Screen.width / 2f, Screen.height / 2f);
 		var finger = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { pointerId = 0, position = start, pressPosition = start, pointerPress = go, eligibleForClick = true };
 		Send<UnityEngine.EventSystems.IPointerDownHandler>(go, h => h.OnPointerDown(finger));
+		Player.Press(start);
+		if (world && seconds <= 0)
+			frame();
 		float began = Time.unscaledTime;
 		while (Time.unscaledTime < began + seconds - 1e-5f && !Player.QuitRequested && go != null)
 		{
@@ -177,6 +183,7 @@ static class Commands
 				continue;
 			finger.delta = at - finger.position;
 			finger.position = at;
+			Player.Move(at);
 			if (!finger.dragging)
 			{
 				finger.dragging = true;
@@ -186,13 +193,17 @@ static class Commands
 			Send<UnityEngine.EventSystems.IDragHandler>(go, h => h.OnDrag(finger));
 		}
 		if (go == null)
+		{
+			Player.Release();
 			return;
+		}
 		finger.delta = Vector2.zero;
 		Send<UnityEngine.EventSystems.IPointerUpHandler>(go, h => h.OnPointerUp(finger));
 		if (finger.dragging)
 			Send<UnityEngine.EventSystems.IEndDragHandler>(go, h => h.OnEndDrag(finger));
 		else
 			Send<UnityEngine.EventSystems.IPointerClickHandler>(go, h => h.OnPointerClick(finger));
+		Player.Release();
 	}
 
 	static void Send<T>(GameObject go, Action<T> handle) where T : class

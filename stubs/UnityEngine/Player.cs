@@ -73,9 +73,30 @@ namespace UnityEngine
 			PlayerPrefs.Reset();
 			Physics2D.Reset();
 			Time.Reset();
+			Input.s_Held = false;
+			Input.s_DownFrame = Input.s_UpFrame = -1;
 			Application.s_Quit = false;
 			Application.s_Persistent = null;
 			lock (Errors) Errors.Clear();
+		}
+
+		// the finger: down at a screen point (seen by the next frame), moved, lifted
+		public static void Press(Vector2 position)
+		{
+			Input.s_Position = position;
+			Input.s_Held = true;
+			Input.s_DownFrame = Time.frameCount + 1;
+		}
+
+		public static void Move(Vector2 position)
+		{
+			Input.s_Position = position;
+		}
+
+		public static void Release()
+		{
+			Input.s_Held = false;
+			Input.s_UpFrame = Time.frameCount + 1;
 		}
 
 		public static GameObject Find(string path)

@@ -1,9 +1,15 @@
-// Stand-in for UnityEngine.Input (Unity 5): the player has no mouse, keyboard or touch, so nothing is ever pressed.
+// Stand-in for UnityEngine.Input (Unity 5): no mouse or keyboard; the one finger the driver puts down (Player.Press) is
+// reported through the mouse calls, as Unity does on a touch screen.
 namespace UnityEngine
 {
 	public static class Input
 	{
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		internal static Vector3 s_Position;
+		internal static bool s_Held;
+		// the frames in which the finger went down and came up
+		internal static int s_DownFrame = -1, s_UpFrame = -1;
+
+		public static Vector3 mousePosition { get { return s_Position; } }
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static int touchCount { get { return 0; } }
 		public static bool anyKey { get { return false; } }
@@ -12,9 +18,9 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetMouseButton(int button) { return button == 0 && s_Held; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_DownFrame == Time.frameCount; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && s_UpFrame == Time.frameCount; }
 		public static float GetAxis(string axisName) { return 0f; }
 		public static float GetAxisRaw(string axisName) { return 0f; }
 	}

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine 3D physics (Unity 5): Ray, RaycastHit, Collider, Rigidbody, Physics. There is no 3D world: a ray hits nothing.
+// Stand-in for UnityEngine 3D physics (Unity 5): Ray, RaycastHit, Collider, BoxCollider, Rigidbody, Physics. A ray meets the
+// boxes of the active box colliders (their world bounds, unrotated); nothing else moves or collides.
 namespace UnityEngine
 {
 	public struct Ray
@@ -42,6 +43,19 @@ namespace UnityEngine
 		}
 	}
 
+	public class BoxCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public Vector3 size { get; set; } = Vector3.one;
+
+		internal Bounds WorldBounds()
+		{
+			Vector3 scale = transform.lossyScale;
+			Vector3 s = new Vector3(Mathf.Abs(size.x * scale.x), Mathf.Abs(size.y * scale.y), Mathf.Abs(size.z * scale.z));
+			return new Bounds(transform.TransformPoint(center), s);
+		}
+	}
+
 	public sealed class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
@@ -68,7 +82,14 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = default(RaycastHit);
-			return false;
+			bool hit = false;
+			foreach (RaycastHit h in RaycastAll(ray, maxDistance, layerMask))
+				if (!hit || h.distance < hitInfo.distance)
+				{
+					hitInfo = h;
+					hit = true;
+				}
+			return hit;
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
@@ -84,7 +105,16 @@ namespace UnityEngine
 
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
 		{
-			return new RaycastHit[0];
+			var hits = new System.Collections.Generic.List<RaycastHit>();
+			foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+			{
+				float distance;
+				if (!box.enabled || !box.gameObject.activeInHierarchy || (layerMask & (1 << box.gameObject.layer)) == 0)
+					continue;
+				if (box.WorldBounds().IntersectRay(ray, out distance) && distance <= maxDistance)
+					hits.Add(new RaycastHit { collider = box, distance = distance, point = ray.GetPoint(distance) });
+			}
+			return hits.ToArray();
 		}
 	}
 }
