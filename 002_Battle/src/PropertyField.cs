@@ -3,7 +3,7 @@
 /// </summary>
 public enum PropertyField
 {
-    Hp,
+    Hp = 300,
     Attack,
     PDef,
     MDef,
