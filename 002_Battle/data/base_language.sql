@@ -223,3 +223,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (313, '生命加成', 
 INSERT INTO base_language ("id", "ch", "language") VALUES (314, '攻击加成', 'Attack bonus');
 INSERT INTO base_language ("id", "ch", "language") VALUES (315, '物防加成', 'Physical defence bonus');
 INSERT INTO base_language ("id", "ch", "language") VALUES (316, '魔防加成', 'Magic defence bonus');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43007, '挑战', 'Fight');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43009, '精英挑战', 'Elite fight');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43020, '推荐战力：', 'Recommended power: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43021, '今日剩余次数：', 'Attempts left today: ');
