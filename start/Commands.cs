@@ -9,7 +9,8 @@ using Object = UnityEngine.Object;
 /// The typed commands: screen; call &lt;path&gt; &lt;Component.Method&gt; [arg]; type &lt;path&gt; &lt;text&gt;;
 /// touch &lt;path&gt; &lt;dx&gt; &lt;dy&gt; &lt;seconds&gt; (a finger on that object: down, moved by dx, dy pixels
 /// evenly over the seconds as frames run, lifted; 0 0 0 is a tap, 0 0 1 a one-second hold, 300 0 0.05 a
-/// swipe right); wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy; a part name[i] is the i-th
+/// swipe right); click &lt;path&gt; [&lt;dx&gt; &lt;dy&gt;] (the mouse pressed and released where the main camera shows that
+/// object, moved by dx, dy pixels); wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy; a part name[i] is the i-th
 /// (from 0) child of that name. A word in double quotes may hold spaces; a line starting with # is a comment.
 /// </summary>
 static class Commands
@@ -46,10 +47,13 @@ static class Commands
 			case "touch":
 				Touch(rest, frame);
 				return true;
+			case "click":
+				Click(rest, frame);
+				return true;
 			case "quit":
 				return false;
 			default:
-				Console.WriteLine("? commands: screen | call <path> <Component.Method> [arg] | type <path> <text> | touch <path> <dx> <dy> <seconds> | wait <seconds> | quit");
+				Console.WriteLine("? commands: screen | call <path> <Component.Method> [arg] | type <path> <text> | touch <path> <dx> <dy> <seconds> | click <path> [<dx> <dy>] | wait <seconds> | quit");
 				return true;
 		}
 	}
@@ -193,6 +197,38 @@ static class Commands
 			Send<UnityEngine.EventSystems.IEndDragHandler>(go, h => h.OnEndDrag(finger));
 		else
 			Send<UnityEngine.EventSystems.IPointerClickHandler>(go, h => h.OnPointerClick(finger));
+	}
+
+	/// <summary>
+	/// The mouse's left button pressed for a frame and released for the next, on the spot of the screen where the
+	/// main camera shows the object (its collider's centre, else its position), moved by dx, dy pixels.
+	/// </summary>
+	static void Click(string rest, Action frame)
+	{
+		string[] words = Words(rest, 3);
+		float dx = 0, dy = 0;
+		var inv = System.Globalization.CultureInfo.InvariantCulture;
+		var number = System.Globalization.NumberStyles.Float;
+		if (words.Length == 0 || words.Length == 2 || (words.Length == 3 && (!float.TryParse(words[1], number, inv, out dx) || !float.TryParse(words[2], number, inv, out dy))))
+		{
+			Console.WriteLine("? click <path> [<dx> <dy>]");
+			return;
+		}
+		GameObject go = Find(words[0]);
+		if (go == null)
+			return;
+		Camera camera = Camera.main;
+		if (camera == null)
+		{
+			Console.WriteLine("? no main camera");
+			return;
+		}
+		Collider collider = go.GetComponentInChildren<Collider>();
+		Vector3 at = camera.WorldToScreenPoint(collider != null ? collider.bounds.center : go.transform.position) + new Vector3(dx, dy, 0f);
+		Player.Mouse(at, true);
+		frame();
+		Player.Mouse(at, false);
+		frame();
 	}
 
 	static void Send<T>(GameObject go, Action<T> handle) where T : class

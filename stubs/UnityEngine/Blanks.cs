@@ -24,6 +24,8 @@ namespace UnityEngine
 						if (!Engine.IsSerialized(f) || f.Name.IndexOf('<') >= 0 || f.GetValue(mb) != null) continue;
 						// a field hidden from the Inspector was never set in a scene or prefab: it stays null
 						if (f.IsDefined(typeof(HideInInspector), false) && typeof(Component).IsAssignableFrom(f.FieldType)) continue;
+						// nor one the scenes and prefabs leave None
+						if (Player.Unassigned.Contains(t.Name + "." + f.Name)) continue;
 						object v = Make(f.FieldType, f.Name, mb.transform, 0);
 						if (v != null) f.SetValue(mb, v);
 					}

@@ -12,6 +12,8 @@ namespace UnityEngine
 	{
 		// scene name -> creates that scene's root objects
 		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
+		// "Class.field": serialized fields the scenes and prefabs leave None (a target the code sets as it runs): no blank part fills them
+		public static readonly HashSet<string> Unassigned = new HashSet<string>();
 		// errors and exceptions logged since the last Reset
 		public static readonly List<string> Errors = new List<string>();
 		// pace frames to the wall clock (one fixed step of real time a frame)
@@ -30,6 +32,7 @@ namespace UnityEngine
 				s_NextFrame = Math.Max(s_NextFrame, s_Clock.Elapsed.TotalSeconds - 1) + Time.fixedDeltaTime;
 			}
 			Time.Advance(Time.fixedDeltaTime);
+			Input.Step();
 			Engine.ProcessDestroys();
 			SceneManagement.SceneManager.ProcessPending();
 			Engine.RunStarts();
@@ -45,6 +48,7 @@ namespace UnityEngine
 				}
 				finally { Time.s_InFixed = false; }
 			}
+			NavMeshAgent.StepAll(Time.deltaTime);
 			Engine.CallAll("Update");
 			Scheduler.RunInvokes();
 			Scheduler.Resume(Scheduler.Phase.Update);
@@ -72,10 +76,18 @@ namespace UnityEngine
 			Application.s_Persistent = null;
 			PlayerPrefs.Reset();
 			Physics2D.Reset();
+			Input.Reset();
 			Time.Reset();
 			Application.s_Quit = false;
 			Application.s_Persistent = null;
 			lock (Errors) Errors.Clear();
+		}
+
+		/// <summary>The mouse from the next frame on: at that screen point, its left button held or not.</summary>
+		public static void Mouse(Vector3 position, bool held)
+		{
+			Input.s_SetPosition = position;
+			Input.s_SetHeld = held;
 		}
 
 		public static GameObject Find(string path)

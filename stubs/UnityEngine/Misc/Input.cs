@@ -1,9 +1,29 @@
-// Stand-in for UnityEngine.Input (Unity 5): the player has no mouse, keyboard or touch, so nothing is ever pressed.
+// Stand-in for UnityEngine.Input (Unity 5): no keyboard or touch; the mouse's left button and position are what the driver
+// sets (Player.Mouse), read as Unity does: held, pressed this frame, released this frame.
 namespace UnityEngine
 {
 	public static class Input
 	{
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		// what the driver has set; what the current frame sees; what the frame before saw
+		internal static Vector3 s_SetPosition;
+		internal static bool s_SetHeld, s_Held, s_WasHeld;
+		static Vector3 s_Position;
+
+		// a frame begins: the mouse as the driver left it
+		internal static void Step()
+		{
+			s_WasHeld = s_Held;
+			s_Held = s_SetHeld;
+			s_Position = s_SetPosition;
+		}
+
+		internal static void Reset()
+		{
+			s_SetHeld = s_Held = s_WasHeld = false;
+			s_SetPosition = s_Position = Vector3.zero;
+		}
+
+		public static Vector3 mousePosition { get { return s_Position; } }
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static int touchCount { get { return 0; } }
 		public static bool anyKey { get { return false; } }
@@ -12,9 +32,9 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetMouseButton(int button) { return button == 0 && s_Held; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Held && !s_WasHeld; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && !s_Held && s_WasHeld; }
 		public static float GetAxis(string axisName) { return 0f; }
 		public static float GetAxisRaw(string axisName) { return 0f; }
 	}
