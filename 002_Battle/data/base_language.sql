@@ -206,3 +206,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (43018, '本章节暂�
 INSERT INTO base_language ("id", "ch", "language") VALUES (26026, '拥有：', 'Owned: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26027, '出处：', 'Found in: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26028, '没有可分解的卡牌', 'No cards to break down');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10, '点击太快了', 'Too fast, wait a moment');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11013, '前往', 'Go');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11014, '领取', 'Claim');

@@ -8,3 +8,5 @@ CREATE TABLE base_npc (
   "viewName" TEXT
 );
 INSERT INTO base_npc ("id", "name", "scene", "nid", "talkBtnName", "talkInfo", "viewName") VALUES (9201, 'Elder Mo', 1, 9201, '', 'Welcome to town, traveller. The square is safe by day.', 'none');
+INSERT INTO base_npc ("id", "name", "scene", "nid", "talkBtnName", "talkInfo", "viewName") VALUES (9202, 'Captain Lin', 1, 9202, '', 'Keep your blade sharp, the roads are not safe.', 'none');
+INSERT INTO base_npc ("id", "name", "scene", "nid", "talkBtnName", "talkInfo", "viewName") VALUES (9203, 'Smith Hu', 1, 9203, '', 'Fine steel takes time.', 'none');

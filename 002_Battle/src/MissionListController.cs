@@ -57,7 +57,17 @@ public static class MissionListController
         closeOtherPanel();
         NpcMissionVO vo = new NpcMissionVO();
         vo.userMission = um;
-        LocalRoleCreater.singleton.gotoNpc(nid.ToString(), vo);
+        // on arrival the NPC's talk opens, as a tap on the NPC opens it
+        LocalRoleCreater.singleton.gotoNpc(nid.ToString(), vo, o => OpenNpcTalk(nid));
+    }
+
+    static void OpenNpcTalk(int nid)
+    {
+        Base_npc npc = Singleton.Instance.DBH.SelectFirstDB<Base_npc>("base_npc", "nid=" + nid, string.Empty);
+        if (npc != null)
+        {
+            MainController.OpenUI(UIViewName.NPCTALK, null, npc);
+        }
     }
 
     /// <summary>

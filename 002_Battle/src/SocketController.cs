@@ -163,6 +163,8 @@ public class SocketController : MonoBehaviour
         { "worldbossRank", j => DataPort.worldBoss.Load(j) },
         { "worldbossToday", j => DataPort.worldBoss.LoadBossToday(int.Parse(j.ToString())) },
         { "user_mission", j => DataPort.mission.Load(j) },
+        // the missions done and gone: a mid, or a list of them
+        { "delectMissions", j => { if (j.IsArray) { for (int i = 0; i < j.Count; i++) DataPort.mission.RemoveUserMission(int.Parse(j[i].ToString())); } else DataPort.mission.RemoveUserMission(int.Parse(j.ToString())); } },
         { "user_mission_daily", j => DataPort.missionDaily.Load(j) },
         { "user_mission_box", j => DataPort.missionDaily.LoadBox(j) },
         { "user_sign", j => DataPort.sign.Load(j) },

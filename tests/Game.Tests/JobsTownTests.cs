@@ -34,4 +34,49 @@ public class JobsTownTests : IDisposable
 		Assert.True(Vector3.Distance(role.transform.position, talkPoint.position) < 0.1f);
 		Assert.NotNull(city.LastCommand("W.B"));
 	}
+
+	NpcTalkV2 TalkToTheEnd(string npcName)
+	{
+		city.Until(() => city.Screen().Contains("txtTalkName \"" + npcName + "\""), npcName + "'s talk");
+		NpcTalkV2 talk = UnityEngine.Object.FindObjectOfType<NpcTalkV2>();
+		talk.OnClickNext();
+		talk.OnClickNext();
+		return talk;
+	}
+
+	[Fact]
+	public void MissionClaim_TheMissionButtonWalksToTheEndNpc_TheClaimShowsTheRewardAndWalksOnToTheNextMission()
+	{
+		MainController.instance.OnClickMainMission(null);
+		Assert.Contains("txtTalk \"So the western road is clear? Then this is yours, as promised.\"", WaitFor("txtTalkName \"Smith Hu\""));
+		NpcTalkV2 talk = TalkToTheEnd("Smith Hu");
+		Assert.Contains("txt_btnGo \"Claim\"", city.Screen());
+
+		talk.GetComponentInChildren<NpcTalkEndCell>().onClickBtn();
+		city.Until(() => city.Screen().Contains("txtName \"Gold x300\""), "the reward");
+		Assert.Equal(9201, (int)city.LastCommand("Mission.GetMissionAward")["mid"]);
+		Assert.Null(DataPort.mission.GetUserMission(9201));
+		WaitFor("txtTalk \"Well met, Player. The guard needs more hands on patrol.\"");
+	}
+
+	[Fact]
+	public void MissionAccept_GoPressedTwiceAtOnceIsRefusedOnce_TheAcceptedMissionOpensTheCampaignMap()
+	{
+		Click("scene_1/npc_9202");
+		NpcTalkEndCell end = TalkToTheEnd("Captain Lin").GetComponentInChildren<NpcTalkEndCell>();
+		Assert.Contains("txt_btnGo \"Go\"", city.Screen());
+
+		end.onClickBtn();
+		end.onClickBtn();
+		Assert.Contains("txtContent \"Too fast, wait a moment\"", city.Screen());
+		WaitFor("titles0 \"Chapter 1\"");
+		Assert.Equal(9202, (int)city.LastCommand("Mission.ReceiveMission")["mid"]);
+		Assert.True(DataPort.mission.GetUserMission(9202).isReceive);
+	}
+
+	string WaitFor(string text)
+	{
+		city.Until(() => city.Screen().Contains(text), text);
+		return city.Screen();
+	}
 }
