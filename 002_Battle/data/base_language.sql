@@ -227,3 +227,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (43007, '挑战', 'Fig
 INSERT INTO base_language ("id", "ch", "language") VALUES (43009, '精英挑战', 'Elite fight');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43020, '推荐战力：', 'Recommended power: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43021, '今日剩余次数：', 'Attempts left today: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10, '点击太快了', 'Too fast, wait a moment');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11013, '前往', 'Go');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11014, '领取', 'Claim');

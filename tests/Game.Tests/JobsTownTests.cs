@@ -1,0 +1,82 @@
+using System;
+using DORVILIO.Walk;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Town walking (jobs-1.md R) and missions (jobs-2.md M) from the main city: the role walks where the
+/// player clicks (the start's click command: the mouse pressed where the town camera shows the object),
+/// and the missions' screens send their commands to the game server.
+/// </summary>
+[Collection("engine")]
+public class JobsTownTests : IDisposable
+{
+	readonly MainCity city = new MainCity();
+
+	public void Dispose()
+	{
+		city.Dispose();
+	}
+
+	void Click(string path)
+	{
+		Commands.Run("click " + path, () => city.Frames(1));
+	}
+
+	[Fact]
+	public void TownWalk_AClickOnTheNpcWalksTheRoleToItsTalk()
+	{
+		NavMove role = UnityEngine.Object.FindObjectOfType<NavMove>();
+		Click("scene_1/npc_9201");
+		city.Until(() => city.Screen().Contains("txt_Name \"Elder Mo\""), "the NPC's talk");
+		Assert.Contains("txt_info \"Welcome to town, traveller. The square is safe by day.\"", city.Screen());
+		Transform talkPoint = GameObject.Find("scene_1/npc_9201/talkTarget").transform;
+		Assert.True(Vector3.Distance(role.transform.position, talkPoint.position) < 0.1f);
+		Assert.NotNull(city.LastCommand("W.B"));
+	}
+
+	NpcTalkV2 TalkToTheEnd(string npcName)
+	{
+		city.Until(() => city.Screen().Contains("txtTalkName \"" + npcName + "\""), npcName + "'s talk");
+		NpcTalkV2 talk = UnityEngine.Object.FindObjectOfType<NpcTalkV2>();
+		talk.OnClickNext();
+		talk.OnClickNext();
+		return talk;
+	}
+
+	[Fact]
+	public void MissionClaim_TheMissionButtonWalksToTheEndNpc_TheClaimShowsTheRewardAndWalksOnToTheNextMission()
+	{
+		MainController.instance.OnClickMainMission(null);
+		Assert.Contains("txtTalk \"So the western road is clear? Then this is yours, as promised.\"", WaitFor("txtTalkName \"Smith Hu\""));
+		NpcTalkV2 talk = TalkToTheEnd("Smith Hu");
+		Assert.Contains("txt_btnGo \"Claim\"", city.Screen());
+
+		talk.GetComponentInChildren<NpcTalkEndCell>().onClickBtn();
+		city.Until(() => city.Screen().Contains("txtName \"Gold x300\""), "the reward");
+		Assert.Equal(9201, (int)city.LastCommand("Mission.GetMissionAward")["mid"]);
+		Assert.Null(DataPort.mission.GetUserMission(9201));
+		WaitFor("txtTalk \"Well met, Player. The guard needs more hands on patrol.\"");
+	}
+
+	[Fact]
+	public void MissionAccept_GoPressedTwiceAtOnceIsRefusedOnce_TheAcceptedMissionOpensTheCampaignMap()
+	{
+		Click("scene_1/npc_9202");
+		NpcTalkEndCell end = TalkToTheEnd("Captain Lin").GetComponentInChildren<NpcTalkEndCell>();
+		Assert.Contains("txt_btnGo \"Go\"", city.Screen());
+
+		end.onClickBtn();
+		end.onClickBtn();
+		Assert.Contains("txtContent \"Too fast, wait a moment\"", city.Screen());
+		WaitFor("titles0 \"Chapter 1\"");
+		Assert.Equal(9202, (int)city.LastCommand("Mission.ReceiveMission")["mid"]);
+		Assert.True(DataPort.mission.GetUserMission(9202).isReceive);
+	}
+
+	string WaitFor(string text)
+	{
+		city.Until(() => city.Screen().Contains(text), text);
+		return city.Screen();
+	}
+}
