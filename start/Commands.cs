@@ -9,7 +9,8 @@ using Object = UnityEngine.Object;
 /// The typed commands: screen; call &lt;path&gt; &lt;Component.Method&gt; [arg]; type &lt;path&gt; &lt;text&gt;;
 /// touch &lt;path&gt; &lt;dx&gt; &lt;dy&gt; &lt;seconds&gt; (a finger on that object: down, moved by dx, dy pixels
 /// evenly over the seconds as frames run, lifted; 0 0 0 is a tap, 0 0 1 a one-second hold, 300 0 0.05 a
-/// swipe right); wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy; a part name[i] is the i-th
+/// swipe right); client &lt;account&gt; &lt;Command&gt; [json] (another player's client on the game server sends that
+/// command as that account, and its reply is printed); wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy; a part name[i] is the i-th
 /// (from 0) child of that name. A word in double quotes may hold spaces; a line starting with # is a comment.
 /// </summary>
 static class Commands
@@ -46,12 +47,50 @@ static class Commands
 			case "touch":
 				Touch(rest, frame);
 				return true;
+			case "client":
+				Client(rest);
+				return true;
 			case "quit":
 				return false;
 			default:
-				Console.WriteLine("? commands: screen | call <path> <Component.Method> [arg] | type <path> <text> | touch <path> <dx> <dy> <seconds> | wait <seconds> | quit");
+				Console.WriteLine("? commands: screen | call <path> <Component.Method> [arg] | type <path> <text> | touch <path> <dx> <dy> <seconds> | client <account> <Command> [json] | wait <seconds> | quit");
 				return true;
 		}
+	}
+
+	/// <summary>The game server's port, for the other players' clients.</summary>
+	public static int GamePort;
+
+	static readonly System.Collections.Generic.Dictionary<string, Servers.GameClient> clients = new System.Collections.Generic.Dictionary<string, Servers.GameClient>();
+
+	/// <summary>Another player: its client (one link an account, made at its first command) sends the command with the JSON arguments.</summary>
+	static void Client(string rest)
+	{
+		string[] words = Words(rest, 3);
+		if (words.Length < 2)
+		{
+			Console.WriteLine("? client <account> <Command> [json]");
+			return;
+		}
+		Servers.GameClient client;
+		if (!clients.TryGetValue(words[0], out client))
+		{
+			client = new Servers.GameClient("127.0.0.1", GamePort, words[0]);
+			clients[words[0]] = client;
+		}
+		LitJson.JsonData args;
+		try
+		{
+			args = words.Length > 2 ? LitJson.JsonMapper.ToObject(words[2]) : null;
+		}
+		catch (LitJson.JsonException)
+		{
+			Console.WriteLine("? not JSON: " + words[2]);
+			return;
+		}
+		LitJson.JsonData reply = client.Call(words[1], args);
+		string text = reply == null ? "no reply" : reply.ToJson();
+		Console.WriteLine("client " + words[0] + ": " + (text.Length > 200 ? text.Substring(0, 200) + "..." : text));
 	}
 
 	static GameObject Find(string path)

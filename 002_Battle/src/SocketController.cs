@@ -58,6 +58,12 @@ public class SocketController : MonoBehaviour
         hook = updateData;
         SocketServer.Init();
         NetDispatcher.EvSendBegin += TimerUtil.APICallTimeBegin;
+        // the chat messages the server pushes, under their channel's name, go to the chat store
+        foreach (string type in new[] { "worldChat", "privateChat", "sysChat", "guildChat" })
+        {
+            string name = type;
+            SocketServer.AddHandleOnce(name, (j) => DataPort.chat.Received(name, j));
+        }
     }
 
     void OnDestroy()
@@ -185,6 +191,7 @@ public class SocketController : MonoBehaviour
         { "user_newRank", j => DataPort.newRank.Load(j) },
         { "user_gameGuess", j => DataPort.guessGame.Load(j) },
         { "user_puzzle", j => DataPort.puzzle.Load(j) },
+        { "user_social", j => DataPort.social.Load(j) },
         { "user_guild", j => DataPort.guild.LoadUserGuild(j) },
         { "guildlist", j => DataPort.guild.LoadGuildList(j) },
         { "user_guild_apply", j => DataPort.guild.LoadUserApply(j) },

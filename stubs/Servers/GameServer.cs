@@ -45,7 +45,10 @@ namespace Servers
         {
             replies = JsonMapper.ToObject(File.ReadAllText(dataFile));
             Port = port;
+            chat = new ChatRelay(this);
         }
+
+        private readonly ChatRelay chat;
 
         public void Start()
         {
@@ -82,11 +85,61 @@ namespace Servers
             }
         }
 
+        /// <summary>
+        /// One connected client: its stream (replies and pushes are written under its lock) and the player
+        /// it plays: the Main.test it was sent, whose "user" the "user" of later replies changes.
+        /// </summary>
+        internal sealed class Session
+        {
+            public NetworkStream stream;
+            public JsonData player;
+
+            public JsonData user
+            {
+                get { return player != null && player.Keys.Contains("user") ? player["user"] : null; }
+            }
+
+            public string Uid
+            {
+                get { return user != null && user.Keys.Contains("uid") ? user["uid"].ToString() : null; }
+            }
+
+            public void Send(string name, JsonData content)
+            {
+                byte[] body = Encode(name, content.ToJson());
+                lock (this)
+                    WriteFrame(stream, body);
+            }
+
+            public void Follow(string name, JsonData reply)
+            {
+                if (!reply.IsObject || !reply.Keys.Contains("user") || !reply["user"].IsObject)
+                    return;
+                if (name == "Main.test" || user == null)
+                    player = JsonMapper.ToObject(reply.ToJson());
+                else
+                    foreach (string key in reply["user"].Keys)
+                        user[key] = reply["user"][key];
+            }
+        }
+
+        private readonly List<Session> sessions = new List<Session>();
+
+        /// <summary>The connected clients that play a player, at this moment.</summary>
+        internal List<Session> Players()
+        {
+            lock (sessions)
+                return sessions.FindAll(s => s.Uid != null);
+        }
+
         private void Serve(TcpClient client)
         {
             using (client)
             {
                 NetworkStream stream = client.GetStream();
+                Session session = new Session { stream = stream };
+                lock (sessions)
+                    sessions.Add(session);
                 try
                 {
                     while (running)
@@ -107,12 +160,20 @@ namespace Servers
                         }
                         if (!args.IsObject || !args.Keys.Contains("sig"))
                             continue;
-                        string reply = (name == "Main.test" ? PlayerOf(args) : Answer(name)).ToJson();
-                        WriteFrame(stream, Encode(args["sig"].ToString(), reply));
+                        JsonData reply = name == "Main.test" ? PlayerOf(args) : Answer(name);
+                        if (name.StartsWith("Chat."))
+                            chat.Handle(session, name, args, reply);
+                        session.Follow(name, reply);
+                        session.Send(args["sig"].ToString(), reply);
                     }
                 }
                 catch (Exception)
                 {
+                }
+                finally
+                {
+                    lock (sessions)
+                        sessions.Remove(session);
                 }
             }
         }
@@ -150,10 +211,25 @@ namespace Servers
                     newRoles.Add(openid);
                 }
                 if (openid == null || !newRoles.Contains(openid))
-                    return Answer("Main.test");
+                    return Stored(openid);
             }
-            JsonData reply = Answer("Main.test");
-            JsonData start = Answer("Main.test.newRole");
+            return Overlay(Answer("Main.test"), Answer("Main.test.newRole"));
+        }
+
+        /// <summary>
+        /// The stored player of that account: Main.test, with the fields "Main.test.accounts" keeps for
+        /// that openid (another player's uid, name, level...) in place of its own.
+        /// </summary>
+        private JsonData Stored(string openid)
+        {
+            JsonData accounts = Answer("Main.test.accounts");
+            if (openid != null && accounts.Keys.Contains(openid))
+                return Overlay(Answer("Main.test"), accounts[openid]);
+            return Answer("Main.test");
+        }
+
+        private static JsonData Overlay(JsonData reply, JsonData start)
+        {
             foreach (string key in start.Keys)
             {
                 if (start[key].IsObject && reply.Keys.Contains(key) && reply[key].IsObject)
@@ -163,6 +239,35 @@ namespace Servers
                     reply[key] = start[key];
             }
             return reply;
+        }
+
+        /// <summary>
+        /// The data of the player of that uid (its Main.test): a connected client's, else a stored one
+        /// (Main.test's, the accounts'); or null.
+        /// </summary>
+        internal JsonData PlayerByUid(string uid)
+        {
+            foreach (Session s in Players())
+                if (s.Uid == uid)
+                    return s.player;
+            List<JsonData> stored = new List<JsonData> { Answer("Main.test") };
+            JsonData accounts = Answer("Main.test.accounts");
+            foreach (string openid in accounts.Keys)
+                stored.Add(Stored(openid));
+            foreach (JsonData player in stored)
+                if (player.Keys.Contains("user") && player["user"]["uid"].ToString() == uid)
+                    return player;
+            return null;
+        }
+
+        private readonly DateTime started = DateTime.UtcNow;
+
+        /// <summary>The server's clock: the stored servertime when it started, on from there.</summary>
+        internal int Now()
+        {
+            JsonData player = Answer("Main.test");
+            int at = player.Keys.Contains("servertime") ? int.Parse(player["servertime"].ToString()) : 0;
+            return at + (int)(DateTime.UtcNow - started).TotalSeconds;
         }
 
         /// <summary>Main.test for an account with no role: newuser, and the server's clock as every Main.test gives it.</summary>
@@ -206,7 +311,7 @@ namespace Servers
             return reply;
         }
 
-        private static byte[] Encode(string name, string content)
+        internal static byte[] Encode(string name, string content)
         {
             MemoryStream inner = new MemoryStream();
             WriteUTF(inner, name);
@@ -227,7 +332,7 @@ namespace Servers
             return outer.ToArray();
         }
 
-        private static Dictionary<string, object> Decode(byte[] body)
+        internal static Dictionary<string, object> Decode(byte[] body)
         {
             BinaryReader r = new BinaryReader(new MemoryStream(body));
             Dictionary<string, object> msg = new Dictionary<string, object>();
@@ -248,14 +353,14 @@ namespace Servers
             return msg;
         }
 
-        private static byte[] ReadFrame(NetworkStream stream)
+        internal static byte[] ReadFrame(NetworkStream stream)
         {
             byte[] head = ReadFully(stream, 4);
             int length = (head[0] << 24) | (head[1] << 16) | (head[2] << 8) | head[3];
             return ReadFully(stream, length);
         }
 
-        private static void WriteFrame(NetworkStream stream, byte[] body)
+        internal static void WriteFrame(NetworkStream stream, byte[] body)
         {
             MemoryStream frame = new MemoryStream();
             WriteInt(frame, body.Length);
@@ -278,7 +383,7 @@ namespace Servers
             return buffer;
         }
 
-        private static int ReadInt(BinaryReader r)
+        internal static int ReadInt(BinaryReader r)
         {
             byte[] b = r.ReadBytes(4);
             if (b.Length < 4)
@@ -286,7 +391,7 @@ namespace Servers
             return (b[0] << 24) | (b[1] << 16) | (b[2] << 8) | b[3];
         }
 
-        private static string ReadUTF(BinaryReader r)
+        internal static string ReadUTF(BinaryReader r)
         {
             int length = (r.ReadByte() << 8) | r.ReadByte();
             return Encoding.UTF8.GetString(r.ReadBytes(length));
