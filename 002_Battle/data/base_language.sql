@@ -230,3 +230,11 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (43021, '今日剩余�
 INSERT INTO base_language ("id", "ch", "language") VALUES (10, '点击太快了', 'Too fast, wait a moment');
 INSERT INTO base_language ("id", "ch", "language") VALUES (11013, '前往', 'Go');
 INSERT INTO base_language ("id", "ch", "language") VALUES (11014, '领取', 'Claim');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10002, '激活', 'Activate');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10004, '未开启', 'Not lit yet');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10005, '激活#个星点属性提升#%，激活#个星点属性提升#%', '# stars lit: +#%; # stars lit: +#%');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10006, '主角#，#', 'Hero #, #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10007, '全体英雄#，#', 'All heroes #, #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10008, '已激活', 'Activated');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12013, '金币不足', 'Not enough gold');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12022, '请选择强化材料', 'Choose the materials to feed it first');
