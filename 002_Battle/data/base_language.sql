@@ -206,3 +206,14 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (43018, '本章节暂�
 INSERT INTO base_language ("id", "ch", "language") VALUES (26026, '拥有：', 'Owned: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26027, '出处：', 'Found in: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26028, '没有可分解的卡牌', 'No cards to break down');
+INSERT INTO base_language ("id", "ch", "language") VALUES (30153, '金币加成+', 'Gold bonus +');
+INSERT INTO base_language ("id", "ch", "language") VALUES (30154, '礼物加成+', 'Gift bonus +');
+INSERT INTO base_language ("id", "ch", "language") VALUES (30155, '宝箱加成+', 'Chest bonus +');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31015, '出游结束，可领取奖励', 'The outing is over: collect its rewards');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31016, '今日剩余出游次数：', 'Outings left today: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31017, '抢夺次数不足', 'No raids left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31018, '剩余抢夺次数：', 'Raids left: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31019, '今日出游次数已用完', 'No outings left today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31024, '购买次数已用完', 'No more raids to buy today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31029, '出游进度：', 'Outing stage: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31030, '剩余时间：', 'Time left: ');
