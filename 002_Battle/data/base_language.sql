@@ -217,3 +217,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (31019, '今日出游�
 INSERT INTO base_language ("id", "ch", "language") VALUES (31024, '购买次数已用完', 'No more raids to buy today');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31029, '出游进度：', 'Outing stage: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31030, '剩余时间：', 'Time left: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23071, '钻石', ' spar');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23075, '剩余挑战次数:', 'Challenges left: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23078, '挑战次数不足', 'No challenges left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23079, '公会BOSS', 'Guild boss');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44018, '当前排名:', 'Rank: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44019, '总伤害:', 'Total damage: ');

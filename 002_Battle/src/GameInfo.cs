@@ -218,8 +218,9 @@ public static class GameInfo
         if (listRole.Count > 0)
         {
             mainRoleData = listRole[0];
+            // rid -1 (a PvE fight's default) is the main role's own mount, the one its skill "Mount" comes from
             if (mainRoleData.skills.ContainsKey("Mount"))
-                rideUIId = vo.rid > 0 ? vo.rid : 0;
+                rideUIId = vo.rid > 0 ? vo.rid : (vo.rid < 0 && vo.pets[0].UserRide != null ? vo.pets[0].UserRide.rid : 0);
         }
 
         FightStartPvp pvp = vo as FightStartPvp;

@@ -1,4 +1,6 @@
 using UnityEngine;
+using UnityEngine.UI;
+using LitJson;
 using Xunit;
 
 /// <summary>
@@ -12,6 +14,22 @@ public class JobsGuildTests
 	static T Panel<T>() where T : Object
 	{
 		return Object.FindObjectOfType<T>();
+	}
+
+	// the guild the player makes from the guild list, then its activities' cell (Objs0..3: dice, boss, worship, war)
+	static void GuildActivity(MainCity city, string cell)
+	{
+		city.OpenUI("GuildMain");
+		city.Until(() => Panel<Guild_List>() != null, "the guild list");
+		Panel<Guild_List>().OnClickCreate();
+		city.Frames(2);
+		Guild_Create form = Panel<Guild_Create>();
+		form.transform.Find("txtName").GetComponent<InputField>().text = "Knights";
+		form.OnClickCreate();
+		city.Until(() => Panel<GuildMain>() != null, "the guild's main panel");
+		Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
+		city.Frames(10);
+		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == cell).onClick();
 	}
 
 	[Fact]
@@ -35,6 +53,42 @@ public class JobsGuildTests
 			Assert.Equal(1, (int)city.LastCommand("Maid.MaidTravle")["mid"]);
 			city.Until(() => !city.Screen().Contains("MaidTipOut"), "the prompt closed");
 			Assert.Equal(1, DataPort.user.data.maidNum);
+		}
+	}
+
+	[Fact]
+	public void GuildBossFight_TheReadyScreensFightHitsTheBossUntilTheClock_TheDamageReachesTheServer_TheResultShowsTheRank()
+	{
+		using (MainCity city = new MainCity())
+		{
+			GuildActivity(city, "Objs1");
+			city.Until(() => Panel<GuildBossController>() != null, "the boss panel");
+			// the view's before-enter event, which the prefab's Inspector wires to it
+			Panel<GuildBossController>().BeforeShowEnter();
+			city.Until(() => city.Screen().Contains("txtHurtScore \"5200\""), "the damage ranking");
+
+			Panel<GuildBossController>().OnClickFight();
+			city.Until(() => Panel<GuildBossReadyFight>() != null, "the ready screen");
+			city.Frames(10);
+			Panel<GuildBossReadyFight>().OnClickFight();
+			city.Until(() => GameInfo.isStartFight, "the boss fight");
+			Assert.True(GameInfo.fightSType.isBossGuild);
+			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
+
+			float end = Time.time + 120;
+			float hurt = 0;
+			while (city.LastCommand("GuildBoss.fightEnd") == null && Time.time < end)
+			{
+				city.Frames(1);
+				if (FightTypeBoss.isValid)
+					hurt = FightTypeBoss.I.point;
+			}
+			// the team's hits on the boss, as the fight counted them
+			JsonData payload = city.LastCommand("GuildBoss.fightEnd");
+			Assert.True(hurt > 0);
+			Assert.Equal(hurt, float.Parse(payload["num"].ToString()));
+			city.Until(() => city.Screen().Contains("txtPoint \"Total damage: 6400\""), "the result panel");
+			Assert.Contains("txtRank \"Rank: 1", city.Screen());
 		}
 	}
 }

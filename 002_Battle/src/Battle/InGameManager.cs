@@ -70,6 +70,9 @@ namespace Battle
             role.m_tag = tag;
             role.transform.position = position;
             role.InitData(vo);
+            // the fight's screen shows each skill a fighter casts (its name, a mount's entry)
+            if (fightEntrance != null)
+                role.onSkill = fightEntrance.OnSkill;
             GameInfo.AddRoleInAll(role);
             if (addShowTarget && fightEntrance != null && fightEntrance.cameraManager != null)
                 fightEntrance.cameraManager.AddShowTarget(role);
