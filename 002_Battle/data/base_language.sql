@@ -206,3 +206,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (43018, '本章节暂�
 INSERT INTO base_language ("id", "ch", "language") VALUES (26026, '拥有：', 'Owned: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26027, '出处：', 'Found in: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26028, '没有可分解的卡牌', 'No cards to break down');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26029, '确定兑换#', 'Exchange for #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26030, '兑换积分不足', 'Not enough exchange points');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26060, '通关#后开放', 'Opens once # is cleared');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26061, '本章没有可兑换的卡牌', 'No cards to exchange in this chapter');
