@@ -210,3 +210,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (26029, '确定兑换#
 INSERT INTO base_language ("id", "ch", "language") VALUES (26030, '兑换积分不足', 'Not enough exchange points');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26060, '通关#后开放', 'Opens once # is cleared');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26061, '本章没有可兑换的卡牌', 'No cards to exchange in this chapter');
+INSERT INTO base_language ("id", "ch", "language") VALUES (30, '挑战', 'Fight');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26038, '扫荡', 'Sweep');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26039, '激活?组可扫荡', 'Sweep opens at ? groups');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26045, '挑战次数不足', 'No attempts left');
