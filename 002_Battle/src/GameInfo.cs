@@ -220,6 +220,9 @@ public static class GameInfo
             mainRoleData = listRole[0];
             if (mainRoleData.skills.ContainsKey("Mount"))
                 rideUIId = vo.rid > 0 ? vo.rid : 0;
+            // a fight without a mount (rid 0 or -1) leaves the role no mount skill to play
+            if (rideUIId == 0)
+                mainRoleData.skills.Remove("Mount");
         }
 
         FightStartPvp pvp = vo as FightStartPvp;
