@@ -214,3 +214,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (30, '挑战', 'Fight'
 INSERT INTO base_language ("id", "ch", "language") VALUES (26038, '扫荡', 'Sweep');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26039, '激活?组可扫荡', 'Sweep opens at ? groups');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26045, '挑战次数不足', 'No attempts left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (184, '等级#/#', 'Lv.#/#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (30053, '#后孵化', 'Hatches in #');
