@@ -199,7 +199,6 @@ public class SocketController : MonoBehaviour
         { "user_newRank", j => DataPort.newRank.Load(j) },
         { "user_gameGuess", j => DataPort.guessGame.Load(j) },
         { "user_puzzle", j => DataPort.puzzle.Load(j) },
-        { "user_social", j => DataPort.social.Load(j) },
         { "user_guild", j => DataPort.guild.LoadUserGuild(j) },
         { "guildlist", j => DataPort.guild.LoadGuildList(j) },
         { "user_guild_apply", j => DataPort.guild.LoadUserApply(j) },
