@@ -54,6 +54,12 @@ public class JobsFarmTests : IDisposable
 		Settle();
 	}
 
+	/// <summary>The text on screen once the tip or the reward list that shows it has come up.</summary>
+	void Shows(string text)
+	{
+		city.Until(() => city.Screen().Contains(text), text);
+	}
+
 	static Vector2 PlotOnScreen(int plot)
 	{
 		return FarmScene.instance.cameraFarm.WorldToScreenPoint(GameObject.Find("scene_farm").transform.Find("land_" + plot).position);
@@ -104,7 +110,7 @@ public class JobsFarmTests : IDisposable
 		OpenSeeds();
 		Tap(0);
 		Assert.Equal(1, (int)city.LastCommand("Farm.Gather")["farmid"]);
-		Assert.Contains("txtName \"Carrot x5\"", city.Screen());
+		Shows("txtName \"Carrot x5\"");
 		Assert.Equal(0, DataPort.farm.GetUserFarmLandId(1).seedid);
 		Assert.False(Part("farmPlant/btnAllGather").activeInHierarchy);
 	}
@@ -124,7 +130,7 @@ public class JobsFarmTests : IDisposable
 
 		Part("farmLandTipCells3").GetComponent<FarmLandTipCell>().clickOpenLand();
 		city.Frames(2);
-		Assert.Contains("等级不足", city.Screen());
+		Shows("等级不足");
 	}
 
 	[Fact]
@@ -140,8 +146,8 @@ public class JobsFarmTests : IDisposable
 		Assert.Equal(10002, (int)city.LastCommand("Farm.VisitOneFriend")["fid"]);
 		string screen = city.Screen();
 		Assert.Contains("farmName \"Friend的庄园\"", screen);
-		Assert.Contains("进来噜", screen);
-		Assert.Contains("txtName \"Gold x50\"", screen);
+		Shows("进来噜");
+		Shows("txtName \"Gold x50\"");
 		Assert.Contains("firstNum \"4\"", screen);
 		Assert.Equal(10002, FarmScene.instance.GetComponentsInChildren<FarmLand>()[0].UserFarm.uid);
 	}
@@ -158,7 +164,7 @@ public class JobsFarmTests : IDisposable
 
 		Assert.Equal(1, (int)city.LastCommand("Farm.Watering")["farmid"]);
 		Assert.Equal(10002, (int)city.LastCommand("Farm.Watering")["fid"]);
-		Assert.Contains("txtName \"Gold x20\"", city.Screen());
+		Shows("txtName \"Gold x20\"");
 		Assert.Contains("waterNum \"9\"", city.Screen());
 		Assert.Contains("10001", DataPort.farm.GetFriendFarm(9111).waterids);
 	}
@@ -175,7 +181,7 @@ public class JobsFarmTests : IDisposable
 		Settle();
 
 		Assert.NotNull(city.LastCommand("Farm.BackHome"));
-		Assert.Contains("回来噜", city.Screen());
+		Shows("回来噜");
 		Assert.Contains("farmName \"我的庄园\"", city.Screen());
 		Assert.Null(global::Farm.instance.farmPlant.curGotoFriendId);
 		Assert.Equal(10001, FarmScene.instance.GetComponentsInChildren<FarmLand>()[0].UserFarm.uid);
@@ -193,7 +199,7 @@ public class JobsFarmTests : IDisposable
 		wish.StartWish();
 		Settle();
 		Assert.Equal(1, (int)city.LastCommand("Farm.Wish")["wishType"]);
-		Assert.Contains("许愿成功", city.Screen());
+		Shows("许愿成功");
 		// the finish price, a second later: an hour to go at 2 spar a minute
 		city.Until(() => city.Screen().Contains("wishFinishTxt \"120\""), "the finish price");
 
@@ -205,7 +211,7 @@ public class JobsFarmTests : IDisposable
 		wish.GetPrizes();
 		Settle();
 		Assert.NotNull(city.LastCommand("Farm.GetWishAward"));
-		Assert.Contains("txtName \"Carrot x3\"", city.Screen());
+		Shows("txtName \"Carrot x3\"");
 		Assert.Equal(0, DataPort.farm.wishData.wid);
 	}
 
@@ -222,12 +228,12 @@ public class JobsFarmTests : IDisposable
 		UnityEngine.Object.FindObjectOfType<TipBuy>().OnEnter();
 		Settle();
 		Assert.Equal(9101, (int)city.LastCommand("Item.BuyItem")["iid"]);
-		Assert.Contains("购买成功", city.Screen());
+		Shows("购买成功");
 
 		cells[1].clickBuyBtn();
 		city.Frames(5);
 		UnityEngine.Object.FindObjectOfType<TipBuy>().OnEnter();
 		city.Frames(2);
-		Assert.Contains("txtContent \"65\"", city.Screen());
+		Shows("txtContent \"65\"");
 	}
 }
