@@ -1,13 +1,27 @@
-// Stand-in for UnityEngine.Input (Unity 5): no mouse or keyboard; the one finger the driver puts down (Player.Press) is
-// reported through the mouse calls, as Unity does on a touch screen.
+// Stand-in for UnityEngine.Input (Unity 5): no keyboard or touch; the mouse's left button and position are what the driver
+// sets (Player.Mouse), read as Unity does: held, pressed this frame, released this frame.
 namespace UnityEngine
 {
 	public static class Input
 	{
-		internal static Vector3 s_Position;
-		internal static bool s_Held;
-		// the frames in which the finger went down and came up
-		internal static int s_DownFrame = -1, s_UpFrame = -1;
+		// what the driver has set; what the current frame sees; what the frame before saw
+		internal static Vector3 s_SetPosition;
+		internal static bool s_SetHeld, s_Held, s_WasHeld;
+		static Vector3 s_Position;
+
+		// a frame begins: the mouse as the driver left it
+		internal static void Step()
+		{
+			s_WasHeld = s_Held;
+			s_Held = s_SetHeld;
+			s_Position = s_SetPosition;
+		}
+
+		internal static void Reset()
+		{
+			s_SetHeld = s_Held = s_WasHeld = false;
+			s_SetPosition = s_Position = Vector3.zero;
+		}
 
 		public static Vector3 mousePosition { get { return s_Position; } }
 		public static bool multiTouchEnabled { get; set; } = true;
@@ -19,8 +33,8 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool GetMouseButton(int button) { return button == 0 && s_Held; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && s_DownFrame == Time.frameCount; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_UpFrame == Time.frameCount; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Held && !s_WasHeld; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && !s_Held && s_WasHeld; }
 		public static float GetAxis(string axisName) { return 0f; }
 		public static float GetAxisRaw(string axisName) { return 0f; }
 	}
