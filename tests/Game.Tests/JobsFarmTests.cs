@@ -48,9 +48,9 @@ public class JobsFarmTests : IDisposable
 	/// <summary>A finger down on the plot where the farm's camera shows it, held a frame, lifted.</summary>
 	void Tap(int plot)
 	{
-		Player.Press(PlotOnScreen(plot));
+		Player.Mouse(PlotOnScreen(plot), true);
 		city.Frames(1);
-		Player.Release();
+		Player.Mouse(PlotOnScreen(plot), false);
 		Settle();
 	}
 
@@ -89,12 +89,14 @@ public class JobsFarmTests : IDisposable
 		OpenSeeds();
 		FarmFollowObjDrag seed = Part("farmPlant/warehouseAndSeeds/tbView/prefabCell(Clone)/farmFollowObjDrag").GetComponent<FarmFollowObjDrag>();
 		var finger = new PointerEventData(EventSystem.current);
-		Player.Press(new Vector2(Screen.width / 2f, Screen.height / 2f));
+		Player.Mouse(new Vector2(Screen.width / 2f, Screen.height / 2f), true);
+		city.Frames(1);
 		seed.OnBeginDrag(finger);
-		Player.Move(PlotOnScreen(1));
+		Player.Mouse(PlotOnScreen(1), true);
+		city.Frames(1);
 		seed.OnDrag(finger);
 		seed.OnEndDrag(finger);
-		Player.Release();
+		Player.Mouse(PlotOnScreen(1), false);
 		Settle();
 
 		Assert.Equal(2, (int)city.LastCommand("Farm.Crop")["farmid"]);
