@@ -24,9 +24,21 @@ public class JobsTownTests : IDisposable
 	}
 
 	[Fact]
-	public void TownWalk_AClickOnTheNpcWalksTheRoleToItsTalk()
+	public void TownWalk_AClickWithTheHeroesOpenIsIgnored_AClickOnTheNpcWalksTheRoleToItsTalk()
 	{
 		NavMove role = UnityEngine.Object.FindObjectOfType<NavMove>();
+		Vector3 start = role.transform.position;
+		city.OpenUI("HeroPet");
+		HeroPetController heroes = UnityEngine.Object.FindObjectOfType<HeroPetController>();
+		// the view's show and hide events, which the prefab's Inspector wires to these
+		heroes.OnBeforeShowN();
+		Click("scene_1/npc_9201");
+		city.Frames(30);
+		Assert.Equal(start, role.transform.position);
+		heroes.BeforeHideEnter();
+		MainController.CloseUI("HeroPet", false);
+		city.Frames(5);
+
 		Click("scene_1/npc_9201");
 		city.Until(() => city.Screen().Contains("txt_Name \"Elder Mo\""), "the NPC's talk");
 		Assert.Contains("txt_info \"Welcome to town, traveller. The square is safe by day.\"", city.Screen());
