@@ -7,10 +7,12 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// The typed commands: screen; call &lt;path&gt; &lt;Component.Method&gt; [arg]; type &lt;path&gt; &lt;text&gt;;
-/// touch &lt;path&gt; &lt;dx&gt; &lt;dy&gt; &lt;seconds&gt; (a finger on that object: down, moved by dx, dy pixels
+/// touch &lt;path&gt; &lt;dx&gt; &lt;dy&gt; &lt;seconds&gt; (a finger on that object, at the screen's centre or, on an object of
+/// the world with a collider, where the main camera shows it: down, moved by dx, dy pixels
 /// evenly over the seconds as frames run, lifted; 0 0 0 is a tap, 0 0 1 a one-second hold, 300 0 0.05 a
 /// swipe right); click &lt;path&gt; [&lt;dx&gt; &lt;dy&gt;] (the mouse pressed and released where the main camera shows that
-/// object, moved by dx, dy pixels); wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy; a part name[i] is the i-th
+/// object, moved by dx, dy pixels); client &lt;account&gt; &lt;Command&gt; [json] (another player's client on the game server
+/// sends that command as that account, and its reply is printed); wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy; a part name[i] is the i-th
 /// (from 0) child of that name. A word in double quotes may hold spaces; a line starting with # is a comment.
 /// </summary>
 static class Commands
@@ -50,12 +52,50 @@ static class Commands
 			case "click":
 				Click(rest, frame);
 				return true;
+			case "client":
+				Client(rest);
+				return true;
 			case "quit":
 				return false;
 			default:
-				Console.WriteLine("? commands: screen | call <path> <Component.Method> [arg] | type <path> <text> | touch <path> <dx> <dy> <seconds> | click <path> [<dx> <dy>] | wait <seconds> | quit");
+				Console.WriteLine("? commands: screen | call <path> <Component.Method> [arg] | type <path> <text> | touch <path> <dx> <dy> <seconds> | click <path> [<dx> <dy>] | client <account> <Command> [json] | wait <seconds> | quit");
 				return true;
 		}
+	}
+
+	/// <summary>The game server's port, for the other players' clients.</summary>
+	public static int GamePort;
+
+	static readonly System.Collections.Generic.Dictionary<string, Servers.GameClient> clients = new System.Collections.Generic.Dictionary<string, Servers.GameClient>();
+
+	/// <summary>Another player: its client (one link an account, made at its first command) sends the command with the JSON arguments.</summary>
+	static void Client(string rest)
+	{
+		string[] words = Words(rest, 3);
+		if (words.Length < 2)
+		{
+			Console.WriteLine("? client <account> <Command> [json]");
+			return;
+		}
+		Servers.GameClient client;
+		if (!clients.TryGetValue(words[0], out client))
+		{
+			client = new Servers.GameClient("127.0.0.1", GamePort, words[0]);
+			clients[words[0]] = client;
+		}
+		LitJson.JsonData args;
+		try
+		{
+			args = words.Length > 2 ? LitJson.JsonMapper.ToObject(words[2]) : null;
+		}
+		catch (LitJson.JsonException)
+		{
+			Console.WriteLine("? not JSON: " + words[2]);
+			return;
+		}
+		LitJson.JsonData reply = client.Call(words[1], args);
+		string text = reply == null ? "no reply" : reply.ToJson();
+		Console.WriteLine("client " + words[0] + ": " + (text.Length > 200 ? text.Substring(0, 200) + "..." : text));
 	}
 
 	static GameObject Find(string path)
@@ -168,9 +208,14 @@ static class Commands
 		GameObject go = Find(words[0]);
 		if (go == null)
 			return;
-		Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
+		// an object of the world that a ray can meet: the finger goes down where the main camera shows it, for a frame at least
+		bool world = go.GetComponent<Collider>() != null && Camera.main != null;
+		Vector2 start = world ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : new Vector2(Screen.width / 2f, Screen.height / 2f);
 		var finger = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { pointerId = 0, position = start, pressPosition = start, pointerPress = go, eligibleForClick = true };
 		Send<UnityEngine.EventSystems.IPointerDownHandler>(go, h => h.OnPointerDown(finger));
+		Player.Mouse(start, true);
+		if (world && seconds <= 0)
+			frame();
 		float began = Time.unscaledTime;
 		while (Time.unscaledTime < began + seconds - 1e-5f && !Player.QuitRequested && go != null)
 		{
@@ -181,6 +226,7 @@ static class Commands
 				continue;
 			finger.delta = at - finger.position;
 			finger.position = at;
+			Player.Mouse(at, true);
 			if (!finger.dragging)
 			{
 				finger.dragging = true;
@@ -190,13 +236,17 @@ static class Commands
 			Send<UnityEngine.EventSystems.IDragHandler>(go, h => h.OnDrag(finger));
 		}
 		if (go == null)
+		{
+			Player.Mouse(finger.position, false);
 			return;
+		}
 		finger.delta = Vector2.zero;
 		Send<UnityEngine.EventSystems.IPointerUpHandler>(go, h => h.OnPointerUp(finger));
 		if (finger.dragging)
 			Send<UnityEngine.EventSystems.IEndDragHandler>(go, h => h.OnEndDrag(finger));
 		else
 			Send<UnityEngine.EventSystems.IPointerClickHandler>(go, h => h.OnPointerClick(finger));
+		Player.Mouse(finger.position, false);
 	}
 
 	/// <summary>

@@ -58,6 +58,12 @@ public class SocketController : MonoBehaviour
         hook = updateData;
         SocketServer.Init();
         NetDispatcher.EvSendBegin += TimerUtil.APICallTimeBegin;
+        // the chat messages the server pushes, under their channel's name, go to the chat store
+        foreach (string type in new[] { "worldChat", "privateChat", "sysChat", "guildChat" })
+        {
+            string name = type;
+            SocketServer.AddHandleOnce(name, (j) => DataPort.chat.Received(name, j));
+        }
     }
 
     void OnDestroy()
@@ -175,6 +181,12 @@ public class SocketController : MonoBehaviour
         { "user_gold_pointing", j => DataPort.goldPointting.Load(j) },
         { "user_raids", j => DataPort.raids.Load(j) },
         { "user_farm", j => DataPort.farm.Load(j) },
+        { "user_wish", j => DataPort.farm.LoadWish(j) },
+        // a friend's farm while visiting it, the friends whose farms can be visited, who visited the player's farm
+        { "user_farm_friend", j => DataPort.farm.LoadFriendFarm(j) },
+        { "farm_friends", j => DataPort.farm.LoadFriend(j) },
+        { "user_social_visit", j => DataPort.farm.LoadSocialVisit(j) },
+        { "user_social", j => DataPort.social.Load(j) },
         { "user_star_box", j => DataPort.starBox.Load(j) },
         { "user_maid", j => DataPort.maid.Load(j) },
         { "user_monster_copy", j => DataPort.monsterC.LoadUserCopy(j) },
@@ -187,6 +199,7 @@ public class SocketController : MonoBehaviour
         { "user_newRank", j => DataPort.newRank.Load(j) },
         { "user_gameGuess", j => DataPort.guessGame.Load(j) },
         { "user_puzzle", j => DataPort.puzzle.Load(j) },
+        { "user_social", j => DataPort.social.Load(j) },
         { "user_guild", j => DataPort.guild.LoadUserGuild(j) },
         { "guildlist", j => DataPort.guild.LoadGuildList(j) },
         { "user_guild_apply", j => DataPort.guild.LoadUserApply(j) },

@@ -1,0 +1,78 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Equipment, the new-server window's other tabs and artifact activation from the main city: each
+/// panel opens as its main-city button opens it, and what its buttons call sends the command and
+/// shows the result.
+/// </summary>
+[Collection("engine")]
+public class JobsEquipTests
+{
+	static T Panel<T>() where T : Object
+	{
+		return Object.FindObjectOfType<T>();
+	}
+
+	static string Text(Component panel, string path)
+	{
+		return panel.transform.Find(path).GetComponent<Text>().text;
+	}
+
+	[Fact]
+	public void ArtifactActivation_AStarNotLitYetSendsNothing_ALitStarIsActivated()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("SuperEquip");
+			// the activation panel made from its template
+			SuperEquipActivity activity = Object.FindObjectsOfType<SuperEquipActivity>().First(a => a.name.EndsWith("(Clone)"));
+			Transform stars = Panel<SuperEquipPoint>().transform;
+			Assert.Equal("Activate", Text(activity, "txtActivity"));
+
+			// the third star: nothing lights it yet
+			stars.Find("points2").GetComponent<SuperEquipPointCell>().OnChangeToggle(true);
+			activity.OnClickActivity();
+			city.Frames(5);
+			Assert.Equal("Not lit yet", Text(activity, "txtActivity"));
+			Assert.Null(city.LastCommand("Artifact.add_artifact_spec"));
+
+			stars.Find("points1").GetComponent<SuperEquipPointCell>().OnChangeToggle(true);
+			activity.OnClickActivity();
+			city.Until(() => city.LastCommand("Artifact.add_artifact_spec") != null, "Artifact.add_artifact_spec");
+			Assert.Equal(1, (int)city.LastCommand("Artifact.add_artifact_spec")["num"]);
+			city.Until(() => DataPort.artifact.GetActivityNum(1) == 2, "the star's activation");
+			stars.Find("points1").GetComponent<SuperEquipPointCell>().OnChangeToggle(true);
+			Assert.Equal("Activated", Text(activity, "txtActivity"));
+		}
+	}
+	[Fact]
+	public void EquipStrengthen_NothingToFeedIsRefused_TheChosenGearLevelsUpTheWornSword()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("EquipsStrengthen");
+			EquipUpgradeStrengthenController strengthen = Panel<EquipUpgradeStrengthenController>();
+			Assert.Equal("L3", Text(strengthen, "txtsLv0"));
+			strengthen.OnEquipLvUpClick(1);
+			city.Frames(2);
+			Assert.Contains("txtContent \"Choose the materials to feed it first\"", city.Screen());
+			Assert.Null(city.LastCommand("Equip.UpdateLv"));
+
+			// the two pieces in the bag, after the stone the list shows first
+			EquipMaterialCell[] cells = Object.FindObjectsOfType<EquipMaterialCell>().Where(c => c.name == "prefabCell(Clone)").ToArray();
+			foreach (EquipMaterialCell cell in cells.Where(c => c.Data.commonCellData.originData is User_equip))
+				cell.GetComponentInChildren<CommonCell>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			Assert.Equal("200", Text(strengthen, "txtGoldLvUp"));
+			// a second tap within the same second of server time is dropped: a second passes
+			city.Frames(70);
+			strengthen.OnEquipLvUpClick(1);
+			city.Until(() => city.LastCommand("Equip.UpdateLv") != null, "Equip.UpdateLv");
+			Assert.Equal("1:1,2:1", (string)city.LastCommand("Equip.UpdateLv")["stuffid"]);
+			city.Until(() => Text(strengthen, "txtsLv0") == "L4", "the sword's new level");
+			Assert.Equal(4, DataPort.equip.queue[3].lv);
+		}
+	}
+}
