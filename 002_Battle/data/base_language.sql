@@ -33,6 +33,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (17023, '签到', 'Sig
 INSERT INTO base_language ("id", "ch", "language") VALUES (15013, '#级开放聊天', 'Chat opens at level #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15014, '请输入聊天内容', 'Please enter a message');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15015, '发言过于频繁', 'You are sending too often');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15016, '在线人数：', 'Online: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15020, '选择一个私聊对象', 'Choose a conversation');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15021, '还没有私聊，去加好友吧', 'No private chats yet: add a friend');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15022, ' 等级', ' Lv.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (40008, 'US$#', 'US$#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (40009, '#钻石' || char(10) || '赠送#钻石', '# spar' || char(10) || 'bonus # spar');
 INSERT INTO base_language ("id", "ch", "language") VALUES (40010, '倍', 'x');

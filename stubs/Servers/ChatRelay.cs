@@ -1,4 +1,4 @@
-// Stand-in for the game server's chat: passes what a connected client says on to the other clients of that channel, and keeps the private conversations.
+// Stand-in for the game server's chat: passes what a connected client says on to the other clients of that channel, keeps the private conversations, counts a guild's players online.
 using System.Collections.Generic;
 using LitJson;
 
@@ -12,7 +12,8 @@ namespace Servers
     /// in both players' conversations, answers its time and pushes it to the other player ("privateChat":
     /// the speaker's entry with the message as "Chat"). Chat.getPrivateChat lists the asker's conversations
     /// ("none" when there are none); Chat.refushStatue marks conversations read; Chat.closeChat drops one.
-    /// Chat.GetChatPlayerData {ouid} answers the card of a player the server holds (else its stored reply).
+    /// Chat.GetChatPlayerData {ouid} answers the card of a player the server holds (else its stored reply);
+    /// Guild.onlineNum {gid}, the number of that guild's players connected.
     /// </summary>
     internal sealed class ChatRelay
     {
@@ -120,6 +121,13 @@ namespace Servers
                                         pets.Add(p);
                                     }
                             reply["pets"] = pets;
+                            break;
+                        }
+                    case "Guild.onlineNum":
+                        {
+                            // the guild's players connected now
+                            string gid = Text(args, "gid");
+                            reply["num"] = server.Players().FindAll(s => gid != "" && Text(s.user, "gid") == gid).Count;
                             break;
                         }
                     case "Chat.getPrivateChat":

@@ -161,7 +161,7 @@ namespace Servers
                         if (!args.IsObject || !args.Keys.Contains("sig"))
                             continue;
                         JsonData reply = name == "Main.test" ? PlayerOf(args) : Answer(name);
-                        if (name.StartsWith("Chat."))
+                        if (name.StartsWith("Chat.") || name == "Guild.onlineNum")
                             chat.Handle(session, name, args, reply);
                         session.Follow(name, reply);
                         session.Send(args["sig"].ToString(), reply);
