@@ -87,7 +87,7 @@ namespace Servers
 
         /// <summary>
         /// One connected client: its stream (replies and pushes are written under its lock) and the player
-        /// it plays: the Main.test it was sent, whose "user" the "user" of later replies changes.
+        /// it plays: its account's Main.test, whose "user" the "user" of later replies changes.
         /// </summary>
         internal sealed class Session
         {
@@ -111,19 +111,38 @@ namespace Servers
                     WriteFrame(stream, body);
             }
 
+            /// <summary>
+            /// The player of the account the call names (its openid, as each of the game's calls carries it):
+            /// the one its Main.test was sent, on whichever link that came.
+            /// </summary>
+            public void Identify(JsonData args, string name, JsonData reply, Dictionary<string, JsonData> players)
+            {
+                if (!args.Keys.Contains("openid") || args["openid"] == null)
+                    return;
+                string openid = args["openid"].ToString();
+                lock (players)
+                {
+                    if (name == "Main.test" && reply.IsObject && reply.Keys.Contains("user"))
+                        players[openid] = JsonMapper.ToObject(reply.ToJson());
+                    JsonData known;
+                    if (players.TryGetValue(openid, out known))
+                        player = known;
+                }
+            }
+
+            /// <summary>The "user" of a reply changes the player's.</summary>
             public void Follow(string name, JsonData reply)
             {
-                if (!reply.IsObject || !reply.Keys.Contains("user") || !reply["user"].IsObject)
+                if (name == "Main.test" || user == null || !reply.IsObject || !reply.Keys.Contains("user") || !reply["user"].IsObject)
                     return;
-                if (name == "Main.test" || user == null)
-                    player = JsonMapper.ToObject(reply.ToJson());
-                else
-                    foreach (string key in reply["user"].Keys)
-                        user[key] = reply["user"][key];
+                foreach (string key in reply["user"].Keys)
+                    user[key] = reply["user"][key];
             }
         }
 
         private readonly List<Session> sessions = new List<Session>();
+        // openid -> the player its Main.test was sent
+        private readonly Dictionary<string, JsonData> players = new Dictionary<string, JsonData>();
 
         /// <summary>The connected clients that play a player, at this moment.</summary>
         internal List<Session> Players()
@@ -161,6 +180,7 @@ namespace Servers
                         if (!args.IsObject || !args.Keys.Contains("sig"))
                             continue;
                         JsonData reply = name == "Main.test" ? PlayerOf(args) : Answer(name);
+                        session.Identify(args, name, reply, players);
                         if (name.StartsWith("Chat.") || name == "Guild.onlineNum")
                             chat.Handle(session, name, args, reply);
                         session.Follow(name, reply);
