@@ -10,8 +10,8 @@ using Object = UnityEngine.Object;
 /// touch &lt;path&gt; &lt;dx&gt; &lt;dy&gt; &lt;seconds&gt; (a finger on that object: down, moved by dx, dy pixels
 /// evenly over the seconds as frames run, lifted; 0 0 0 is a tap, 0 0 1 a one-second hold, 300 0 0.05 a
 /// swipe right); client &lt;account&gt; &lt;Command&gt; [json] (another player's client on the game server sends that
-/// command as that account, and its reply is printed); wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy; a part name[i] is the i-th
-/// (from 0) child of that name. A word in double quotes may hold spaces; a line starting with # is a comment.
+/// command as that account, and its reply is printed); wait &lt;seconds&gt;; quit. A path is a GameObject's path in
+/// the hierarchy; a part name[i] is the i-th (from 0) child of that name. A word in double quotes may hold spaces; a line starting with # is a comment.
 /// </summary>
 static class Commands
 {
