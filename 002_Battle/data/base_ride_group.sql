@@ -8,3 +8,4 @@ INSERT INTO base_ride_group ("id", "sort") VALUES (3, 3);
 INSERT INTO base_ride_group ("id", "sort") VALUES (4, 4);
 INSERT INTO base_ride_group ("id", "sort") VALUES (5, 5);
 INSERT INTO base_ride_group ("id", "sort") VALUES (97, 97);
+INSERT INTO base_ride_group ("id", "sort") VALUES (98, 98);

@@ -11,3 +11,4 @@ INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow
 INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow") VALUES (2, 1, 500, 'spar', 'i_1101_0:10', 1, 1);
 INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow") VALUES (9301, 3, 800, 'spar', 'dr_302:1', 0, 0);
 INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow") VALUES (1011, 9, 30, 'spar', 'i_1011', 0, 0);
+INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow") VALUES (9702, 3, 900, 'spar', 'r_9702:1', 0, 0);
