@@ -218,9 +218,10 @@ public static class GameInfo
         if (listRole.Count > 0)
         {
             mainRoleData = listRole[0];
+            // rid -1 (a PvE fight's default) is the main role's own mount, the one its skill "Mount" comes from
             if (mainRoleData.skills.ContainsKey("Mount"))
-                rideUIId = vo.rid > 0 ? vo.rid : 0;
-            // a fight without a mount (rid 0 or -1) leaves the role no mount skill to play
+                rideUIId = vo.rid > 0 ? vo.rid : (vo.rid < 0 && vo.pets[0].UserRide != null ? vo.pets[0].UserRide.rid : 0);
+            // a fight without a mount leaves the role no mount skill to play
             if (rideUIId == 0)
                 mainRoleData.skills.Remove("Mount");
         }

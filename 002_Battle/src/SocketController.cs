@@ -58,6 +58,12 @@ public class SocketController : MonoBehaviour
         hook = updateData;
         SocketServer.Init();
         NetDispatcher.EvSendBegin += TimerUtil.APICallTimeBegin;
+        // the chat messages the server pushes, under their channel's name, go to the chat store
+        foreach (string type in new[] { "worldChat", "privateChat", "sysChat", "guildChat" })
+        {
+            string name = type;
+            SocketServer.AddHandleOnce(name, (j) => DataPort.chat.Received(name, j));
+        }
     }
 
     void OnDestroy()
@@ -163,6 +169,8 @@ public class SocketController : MonoBehaviour
         { "worldbossRank", j => DataPort.worldBoss.Load(j) },
         { "worldbossToday", j => DataPort.worldBoss.LoadBossToday(int.Parse(j.ToString())) },
         { "user_mission", j => DataPort.mission.Load(j) },
+        // the missions done and gone: a mid, or a list of them
+        { "delectMissions", j => { if (j.IsArray) { for (int i = 0; i < j.Count; i++) DataPort.mission.RemoveUserMission(int.Parse(j[i].ToString())); } else DataPort.mission.RemoveUserMission(int.Parse(j.ToString())); } },
         { "user_mission_daily", j => DataPort.missionDaily.Load(j) },
         { "user_mission_box", j => DataPort.missionDaily.LoadBox(j) },
         { "user_sign", j => DataPort.sign.Load(j) },
@@ -173,6 +181,12 @@ public class SocketController : MonoBehaviour
         { "user_gold_pointing", j => DataPort.goldPointting.Load(j) },
         { "user_raids", j => DataPort.raids.Load(j) },
         { "user_farm", j => DataPort.farm.Load(j) },
+        { "user_wish", j => DataPort.farm.LoadWish(j) },
+        // a friend's farm while visiting it, the friends whose farms can be visited, who visited the player's farm
+        { "user_farm_friend", j => DataPort.farm.LoadFriendFarm(j) },
+        { "farm_friends", j => DataPort.farm.LoadFriend(j) },
+        { "user_social_visit", j => DataPort.farm.LoadSocialVisit(j) },
+        { "user_social", j => DataPort.social.Load(j) },
         { "user_star_box", j => DataPort.starBox.Load(j) },
         { "user_maid", j => DataPort.maid.Load(j) },
         { "user_monster_copy", j => DataPort.monsterC.LoadUserCopy(j) },
