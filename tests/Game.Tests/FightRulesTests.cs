@@ -94,6 +94,8 @@ public class FightRulesTests
 			SkillData attack1 = hero.Data.skills["Attack1"];
 			Hit hit = new Hit { id = attack1.id.ToString() };
 			hero.Data.property.critRate = 0;
+			// an attack whose plain hit and crit both leave the woodcutter (300 hp) alive, whatever the hero wears
+			hero.Data.property.attack = 100;
 			woodcutter.Data.property.missRate = 0;
 			float plain = (int)(hero.Data.property.attack * attack1.atk + attack1.atk2 - woodcutter.Data.property.pDef);
 
