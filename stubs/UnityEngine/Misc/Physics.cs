@@ -66,7 +66,7 @@ namespace UnityEngine
 			}
 		}
 
-		// where the ray first enters the box, within maxDistance (a ray starting inside hits where it starts)
+		// where the ray enters the box, within maxDistance (a ray starting inside does not hit it)
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = default(RaycastHit);
@@ -90,8 +90,9 @@ namespace UnityEngine
 				far = Mathf.Min(far, t2);
 				if (near > far) return false;
 			}
+			if (axis < 0) return false;
 			Vector3 normal = Vector3.zero;
-			if (axis >= 0) normal[axis] = d[axis] > 0 ? -1f : 1f;
+			normal[axis] = d[axis] > 0 ? -1f : 1f;
 			hitInfo = new RaycastHit { point = ray.GetPoint(near), distance = near, normal = transform.TransformDirection(normal), collider = this };
 			return true;
 		}
