@@ -269,3 +269,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (26039, '激活?组可
 INSERT INTO base_language ("id", "ch", "language") VALUES (26045, '挑战次数不足', 'No attempts left');
 INSERT INTO base_language ("id", "ch", "language") VALUES (184, '等级#/#', 'Lv.#/#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30053, '#后孵化', 'Hatches in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12030, '材料不足', 'Not enough materials to rise');

@@ -102,4 +102,32 @@ public class JobsEquipTests
 			Assert.Equal(3, DataPort.item.GetUserBag(2101).num);
 		}
 	}
+	[Fact]
+	public void EquipRise_ShortOfRiseStonesIsRefused_TheShieldRisesToTheIronShield()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("EquipsStrengthen");
+			EquipDataListController slots = Panel<EquipDataListController>();
+			EquipRiseController rise = Panel<EquipRiseController>();
+			// the robe: 5 rise stones wanted, 3 held
+			slots.transform.Find("equipsTrans2").GetComponentInChildren<CommonCell>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			city.Frames(2);
+			rise.OnClickUpgradeEquip();
+			city.Frames(2);
+			Assert.Contains("txtContent \"Not enough materials to rise\"", city.Screen());
+			Assert.Null(city.LastCommand("Equip.RiseLv"));
+
+			// the shield, after a second (a second tap within one is dropped)
+			city.Frames(70);
+			slots.transform.Find("equipsTrans0").GetComponentInChildren<CommonCell>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			city.Frames(2);
+			Assert.Equal("1,000", Text(rise, "txtCost"));
+			rise.OnClickUpgradeEquip();
+			city.Until(() => city.LastCommand("Equip.RiseLv") != null, "Equip.RiseLv");
+			Assert.Equal(4, (int)city.LastCommand("Equip.RiseLv")["id"]);
+			city.Until(() => Text(Panel<EquipUpgradeStrengthenController>(), "txtsPropertyLvUp0") == "Physical defence: 117", "the risen shield");
+			Assert.Equal(9402, DataPort.equip.queue[4].eid);
+		}
+	}
 }
