@@ -274,3 +274,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (26045, '挑战次数�
 INSERT INTO base_language ("id", "ch", "language") VALUES (184, '等级#/#', 'Lv.#/#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30053, '#后孵化', 'Hatches in #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30055, '该坐骑需孵化获得', 'This mount hatches from an egg');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12030, '材料不足', 'Not enough materials to rise');
