@@ -21,6 +21,7 @@ public class FightRulesTests
 		Panel_ReadyFight.showPanel(1011, MainController.ContainerNormal);
 		city.Frames(10);
 		UnityEngine.Object.FindObjectOfType<Panel_ReadyFight>().ClickGoFight();
+		city.FightNow();
 		city.Until(() => GameInfo.isLoadFight, "the fight");
 		city.Until(() => UnityEngine.Object.FindObjectsOfType<RoleBase>().Count(r => r.Data != null) == 3, "the fighters");
 		return UnityEngine.Object.FindObjectsOfType<RoleBase>().Where(r => r.Data != null).ToArray();

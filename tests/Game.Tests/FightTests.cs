@@ -21,6 +21,7 @@ public class FightTests
 			city.Until(() => Panel_ReadyFight.single != null, "the stage screen");
 			city.Frames(10);
 			Panel_ReadyFight.single.ClickGoFight();
+			city.FightNow();
 			city.Until(() => GameInfo.isStartFight, "the fight");
 			// the fight's auto button
 			Camera.main.GetComponent<FightEntrance>().OnClickAuto();

@@ -62,7 +62,7 @@ public class Jobs1aTests
 			city.Frames(2);
 			Assert.Contains("txtContent \"Your own role stays in the line-up\"", city.Screen());
 
-			FormationHeroPetCell fox = Panel<FormationHeroPetCell>();
+			FormationHeroPetCell fox = UnityEngine.Object.FindObjectsOfType<FormationHeroPetCell>().First(c => c.GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == "Fox"));
 			fox.OnClickGetHeroPet();
 			city.Until(() => DataPort.pet.GetUserPetPID(2001).lv == 1, "the recruited hero");
 			fox.OnClickFomation();

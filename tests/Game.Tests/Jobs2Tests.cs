@@ -124,6 +124,7 @@ public class Jobs2Tests
 		{
 			city.OpenUI("ReadyFight", new Vo_CellCopy(DataPort.copy.GetCopyBuyID(1012)));
 			Panel<Panel_ReadyFight>().ClickGoFight();
+			city.FightNow();
 			city.Frames(2);
 			Assert.Contains("txtContent \"No attempts left on this stage today\"", city.Screen());
 			Assert.Null(city.LastCommand("Copy.goFight"));
@@ -133,6 +134,7 @@ public class Jobs2Tests
 			city.OpenUI("ReadyFight", new Vo_CellCopy(DataPort.copy.GetCopyBuyID(1011)));
 			city.Until(() => city.Screen().Contains("txt_title \"Forest edge\""), "stage 1011's panel");
 			Panel<Panel_ReadyFight>().ClickGoFight();
+			city.FightNow();
 			city.Until(() => Player.Find("FightUI") != null, "the fight scene");
 
 			Assert.Equal(1011, (int)city.LastCommand("Copy.goFight")["cid"]);

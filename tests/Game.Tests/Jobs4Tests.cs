@@ -53,6 +53,7 @@ public class Jobs4Tests
 		{
 			city.OpenUI("Ladder");
 			Object.FindObjectsOfType<LadderPlayerChallenge>().First(c => c.Vo != null).challenge();
+			city.FightNow();
 			city.Until(() => Player.Find("FightUI") != null, "the fight scene");
 			city.Frames(5);
 

@@ -86,6 +86,16 @@ public sealed class MainCity : IDisposable
 		map.EasyTouch_Up(CopySelectMap.single.transform.Find("chapter_1").gameObject);
 	}
 
+	/// <summary>
+	/// A fight's go button with heroes owned outside the line-up: the dialog that offers the formation
+	/// first (46019), answered "Fight now".
+	/// </summary>
+	public void FightNow()
+	{
+		Until(() => UnityEngine.Object.FindObjectOfType<TipDialog>() != null, "the formation dialog");
+		UnityEngine.Object.FindObjectOfType<TipDialog>().OnClickCancel();
+	}
+
 	public void Frames(int n)
 	{
 		for (int i = 0; i < n; i++)
