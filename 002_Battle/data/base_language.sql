@@ -206,3 +206,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (43018, '本章节暂�
 INSERT INTO base_language ("id", "ch", "language") VALUES (26026, '拥有：', 'Owned: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26027, '出处：', 'Found in: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26028, '没有可分解的卡牌', 'No cards to break down');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12021, '英雄等级不能超过主角等级', 'The hero can''t pass your own level');
