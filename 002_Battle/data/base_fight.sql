@@ -4,3 +4,4 @@ CREATE TABLE base_fight (
 );
 INSERT INTO base_fight ("id", "data") VALUES (1011, '{"scene": "Scene_Fight_1", "time": 180, "rolePos": 0, "wave": [{"bgm": "fight", "enemys": [{"eid": 3001, "ai": 1, "aiIdle": 2, "num": 1, "pos": 0, "skillLv": 1}, {"eid": 3001, "ai": 1, "aiIdle": 2, "num": 1, "pos": 1, "skillLv": 1}]}, {"bgm": "fight", "enemys": [{"eid": 3002, "ai": 1, "aiIdle": 2, "num": 1, "pos": 2, "skillLv": 1}]}]}');
 INSERT INTO base_fight ("id", "data") VALUES (1012, '{"scene": "Scene_Fight_1", "time": 180, "rolePos": 0, "wave": [{"bgm": "fight", "enemys": [{"eid": 3001, "ai": 1, "aiIdle": 2, "num": 1, "pos": 0, "skillLv": 1}]}, {"bgm": "fight", "enemys": [{"eid": 3002, "ai": 1, "aiIdle": 2, "num": 1, "pos": 0, "skillLv": 1}]}]}');
+INSERT INTO base_fight ("id", "data") VALUES (1, '{"scene": "Scene_Fight_tower", "time": 180, "rolePos": 0, "wave": [{"bgm": "fight", "enemys": [{"eid": 3001, "ai": 1, "aiIdle": 2, "num": 1, "pos": 0, "skillLv": 1}]}]}');

@@ -207,3 +207,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (26026, '拥有：', '
 INSERT INTO base_language ("id", "ch", "language") VALUES (26027, '出处：', 'Found in: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26028, '没有可分解的卡牌', 'No cards to break down');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12021, '英雄等级不能超过主角等级', 'The hero can''t pass your own level');
+INSERT INTO base_language ("id", "ch", "language") VALUES (49, '推荐战力', 'Recommended power');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27037, '第#层', 'Layer #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27044, '至少需要三名英雄出战', 'At least three heroes must fight');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27030, '花费#钻石为英雄恢复生命？', 'Heal the hero for # spar?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27007, '恢复', 'Heal');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27027, '复活', 'Revive');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27029, '今天的恢复次数已用完', 'No heals left today');

@@ -52,4 +52,62 @@ public class JobsHeroTests
 			Assert.Equal("2001:1", (string)city.LastCommand("Pet.AddExp")["items"]);
 		}
 	}
+
+	static TowerUI.TowerCellPet TowerCell(string name)
+	{
+		return Object.FindObjectsOfType<TowerUI.TowerCellPet>().First(c => c.GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == name));
+	}
+
+	[Fact]
+	public void TowerTeam_FewerThanThreeIsRefused_TheThreeOwnedHeroesGoToTheServerAndIntoTheTowersFight()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("TowerPanel");
+			city.Until(() => TowerPanel.instance != null && city.LastCommand("Tower.Open") != null, "the tower");
+			city.Frames(10);
+			TowerPanel.instance.OnClickFight();
+			city.Until(() => Object.FindObjectsOfType<TowerUI.TowerCellPet>().Length == 3, "the team's picker");
+			TowerUI.TowerFormation team = Object.FindObjectOfType<TowerUI.TowerFormation>();
+			team.onClickFight();
+			city.Frames(2);
+			Assert.Contains("txtContent \"At least three heroes must fight\"", city.Screen());
+			Assert.Null(city.LastCommand("Tower.StartFight"));
+
+			foreach (string hero in new[] { "Knight", "Wolf", "Owl" })
+				TowerCell(hero).onClickUpFormat();
+			city.Frames(2);
+			team.onClickFight();
+			city.Until(() => city.LastCommand("Tower.StartFight") != null, "Tower.StartFight");
+			LitJson.JsonData sent = city.LastCommand("Tower.StartFight");
+			Assert.Equal(7, (int)sent["towerid"]);
+			Assert.Equal(new[] { 1001, 9501, 9502 }, new[] { "1", "2", "3" }.Select(p => (int)sent[p]["pid"]).OrderBy(p => p));
+			city.Until(() => GameInfo.isLoadFight && Player.Find("role_9502_1") != null, "the tower's fight");
+			Assert.Equal("Scene_Fight_tower", GameInfo.scene);
+		}
+	}
+
+	[Fact]
+	public void TowerHeal_AHeroWithNoHealsLeftIsRefused_TheWoundedOwlIsHealedForItsPrice()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("TowerPanel");
+			city.Until(() => TowerPanel.instance != null && city.LastCommand("Tower.Open") != null, "the tower");
+			city.Frames(10);
+			TowerPanel.instance.OnClickFight();
+			city.Until(() => Object.FindObjectsOfType<TowerUI.TowerCellPet>().Length == 3, "the team's picker");
+			TowerCell("Wolf").OnClickDisable();
+			city.Frames(2);
+			Assert.Contains("txtContent \"No heals left today\"", city.Screen());
+
+			TowerCell("Owl").OnClickAddHP_Revive();
+			city.Frames(2);
+			Assert.Contains("txtContent \"Heal the hero for 20 spar?\"", city.Screen());
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("Tower.AddPetBlood") != null && DataPort.user.data.spar == 180, "the heal");
+			Assert.Equal(9502, (int)city.LastCommand("Tower.AddPetBlood")["pid"]);
+			Assert.Equal(100, DataPort.pet.GetUserPetPID(9502).blood);
+		}
+	}
 }

@@ -23,7 +23,11 @@ namespace TowerUI
             List<User_pet> pets = DataPort.pet.GetAllUserPet();
             for (int i = 0; i < pets.Count; i++)
             {
-                listPet.Add(new TowerPetVO(pets[i]));
+                // a pet with shards only (level 0) is not recruited yet
+                if (DataPort.pet.IsPetUserHave(pets[i]))
+                {
+                    listPet.Add(new TowerPetVO(pets[i]));
+                }
             }
             List<User_ride> rides = DataPort.ride.GetUserRides(false);
             for (int i = 0; i < rides.Count; i++)
