@@ -273,3 +273,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (26039, '激活?组可
 INSERT INTO base_language ("id", "ch", "language") VALUES (26045, '挑战次数不足', 'No attempts left');
 INSERT INTO base_language ("id", "ch", "language") VALUES (184, '等级#/#', 'Lv.#/#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30053, '#后孵化', 'Hatches in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13014, '没有可以穿戴的符文', 'No runes to wear');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13054, '可穿戴', 'Can wear');

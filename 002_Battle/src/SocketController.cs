@@ -195,6 +195,7 @@ public class SocketController : MonoBehaviour
         { "user_ladder", j => DataPort.ladder.Load(j) },
         { "user_artifact", j => DataPort.artifact.Load(j) },
         { "user_gem", j => DataPort.gem.Load(j) },
+        { "user_rune", j => DataPort.rune.Load(j) },
         { "user_fetters", j => DataPort.fetter.Load(j) },
         { "user_newRank", j => DataPort.newRank.Load(j) },
         { "user_gameGuess", j => DataPort.guessGame.Load(j) },

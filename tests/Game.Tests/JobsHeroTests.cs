@@ -110,4 +110,30 @@ public class JobsHeroTests
 			Assert.Equal(100, DataPort.pet.GetUserPetPID(9502).blood);
 		}
 	}
+
+	[Fact]
+	public void HeroRunes_ASlotWithTheRunesHeldIsWorn_ThenTheOneKeyWearFindsNothingMore()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("HeroPet");
+			HeroPetController heroes = Object.FindObjectOfType<HeroPetController>();
+			heroes.OnBeforeShowN();
+			city.Frames(2);
+			heroes.tbView.GetComponentsInChildren<HeroPetCard>().First(c => c.UserPet != null && c.UserPet.pid == 9501).OnClickCard();
+			city.Until(() => city.Screen().Contains("Can wear"), "the hero's rune slots");
+			RunePropertyCell slot = Object.FindObjectOfType<HeroPetPropertyController>().transform.Find("runePropertyCell0").GetComponent<RunePropertyCell>();
+			slot.OnClickRune(slot.GetComponentInChildren<CommonCell>());
+			city.Until(() => city.LastCommand("Rune.EquipRune") != null && DataPort.rune.getUserRune(3001).num == 0, "the worn rune");
+			Assert.Equal(0, (int)city.LastCommand("Rune.EquipRune")["index"]);
+			Assert.Equal(9501, (int)city.LastCommand("Rune.EquipRune")["pid"]);
+			Assert.Equal("3001", DataPort.pet.GetUserPetPID(9501).rune[0]);
+			city.Frames(2);
+			Assert.DoesNotContain("Can wear", city.Screen());
+
+			Object.FindObjectOfType<HeroPetPropertyController>().OnClickWearRune();
+			city.Frames(2);
+			Assert.Contains("txtContent \"No runes to wear\"", city.Screen());
+		}
+	}
 }
