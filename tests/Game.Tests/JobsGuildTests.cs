@@ -71,6 +71,7 @@ public class JobsGuildTests
 			city.Until(() => Panel<GuildBossReadyFight>() != null, "the ready screen");
 			city.Frames(10);
 			Panel<GuildBossReadyFight>().OnClickFight();
+			city.FightNow();
 			city.Until(() => GameInfo.isStartFight, "the boss fight");
 			Assert.True(GameInfo.fightSType.isBossGuild);
 			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
