@@ -33,6 +33,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (17023, '签到', 'Sig
 INSERT INTO base_language ("id", "ch", "language") VALUES (15013, '#级开放聊天', 'Chat opens at level #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15014, '请输入聊天内容', 'Please enter a message');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15015, '发言过于频繁', 'You are sending too often');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15016, '在线人数：', 'Online: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15020, '选择一个私聊对象', 'Choose a conversation');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15021, '还没有私聊，去加好友吧', 'No private chats yet: add a friend');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15022, ' 等级', ' Lv.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (40008, 'US$#', 'US$#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (40009, '#钻石' || char(10) || '赠送#钻石', '# spar' || char(10) || 'bonus # spar');
 INSERT INTO base_language ("id", "ch", "language") VALUES (40010, '倍', 'x');
@@ -263,6 +267,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (10007, '全体英雄#
 INSERT INTO base_language ("id", "ch", "language") VALUES (10008, '已激活', 'Activated');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12013, '金币不足', 'Not enough gold');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12022, '请选择强化材料', 'Choose the materials to feed it first');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12007, '精炼', 'Refine');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12008, '精炼', 'Refine');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12010, '精炼值', 'Refining');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12014, '请选择注入材料', 'Choose the dust to pour in first');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26029, '确定兑换#', 'Exchange for #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26030, '兑换积分不足', 'Not enough exchange points');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26060, '通关#后开放', 'Opens once # is cleared');
@@ -275,3 +283,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (184, '等级#/#', 'Lv
 INSERT INTO base_language ("id", "ch", "language") VALUES (30053, '#后孵化', 'Hatches in #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13014, '没有可以穿戴的符文', 'No runes to wear');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13054, '可穿戴', 'Can wear');
+INSERT INTO base_language ("id", "ch", "language") VALUES (30055, '该坐骑需孵化获得', 'This mount hatches from an egg');
