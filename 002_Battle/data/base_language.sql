@@ -284,3 +284,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (30053, '#后孵化', 
 INSERT INTO base_language ("id", "ch", "language") VALUES (13014, '没有可以穿戴的符文', 'No runes to wear');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13054, '可穿戴', 'Can wear');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30055, '该坐骑需孵化获得', 'This mount hatches from an egg');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12113, 'VIP2及以上才能购买技能点', 'Skill points can be bought from VIP 2');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13018, '技能点：', 'Skill points: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'full');

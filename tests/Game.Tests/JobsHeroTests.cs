@@ -136,4 +136,31 @@ public class JobsHeroTests
 			Assert.Contains("txtContent \"No runes to wear\"", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void HeroSkillPoints_TheSkillsTabShowsThePointsLeft_BuyingMoreBelowVip2OnlyOffersTheVipScreen()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("HeroPet");
+			HeroPetController heroes = Object.FindObjectOfType<HeroPetController>();
+			heroes.OnBeforeShowN();
+			city.Frames(2);
+			heroes.tbView.GetComponentsInChildren<HeroPetCard>().First(c => c.UserPet != null && c.UserPet.pid == 9501).OnClickCard();
+			city.Until(() => HeroPetProperty.instance != null && city.Screen().Contains("txtlv \"L10\""), "the hero's detail");
+			HeroPetProperty.instance.SelectTab(2);
+			city.Until(() => Object.FindObjectOfType<HeroSkillController>() != null, "the skills tab");
+			city.Frames(2);
+			Assert.Contains("txtSkillLeastInfo \"Skill points: <color=#F37500FF>0</color> (full)\"", city.Screen());
+
+			Object.FindObjectOfType<HeroSkillController>().OnClickAddSkillStudyPoint();
+			city.Until(() => Object.FindObjectOfType<TipBuySkillDialog>() != null, "the buy dialog");
+			city.Frames(2);
+			Assert.Contains("content \"Skill points can be bought from VIP 2\"", city.Screen());
+			Assert.DoesNotContain("buttonBuy", city.Screen());
+			Object.FindObjectOfType<TipBuySkillDialog>().OnClickVip();
+			city.Until(() => city.Screen().Contains("_vipProgressText \"0/100\""), "the VIP screen");
+			Assert.Null(city.LastCommand("Skill.BuyNum"));
+		}
+	}
 }
