@@ -210,6 +210,14 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (43018, '本章节暂�
 INSERT INTO base_language ("id", "ch", "language") VALUES (26026, '拥有：', 'Owned: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26027, '出处：', 'Found in: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26028, '没有可分解的卡牌', 'No cards to break down');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12021, '英雄等级不能超过主角等级', 'The hero can''t pass your own level');
+INSERT INTO base_language ("id", "ch", "language") VALUES (49, '推荐战力', 'Recommended power');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27037, '第#层', 'Layer #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27044, '至少需要三名英雄出战', 'At least three heroes must fight');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27030, '花费#钻石为英雄恢复生命？', 'Heal the hero for # spar?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27007, '恢复', 'Heal');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27027, '复活', 'Revive');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27029, '今天的恢复次数已用完', 'No heals left today');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30153, '金币加成+', 'Gold bonus +');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30154, '礼物加成+', 'Gift bonus +');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30155, '宝箱加成+', 'Chest bonus +');
@@ -273,5 +281,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (26039, '激活?组可
 INSERT INTO base_language ("id", "ch", "language") VALUES (26045, '挑战次数不足', 'No attempts left');
 INSERT INTO base_language ("id", "ch", "language") VALUES (184, '等级#/#', 'Lv.#/#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30053, '#后孵化', 'Hatches in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13014, '没有可以穿戴的符文', 'No runes to wear');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13054, '可穿戴', 'Can wear');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30055, '该坐骑需孵化获得', 'This mount hatches from an egg');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12030, '材料不足', 'Not enough materials to rise');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12113, 'VIP2及以上才能购买技能点', 'Skill points can be bought from VIP 2');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13018, '技能点：', 'Skill points: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'full');
