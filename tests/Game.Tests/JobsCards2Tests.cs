@@ -5,8 +5,9 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The monster cards' exchange, stage fight and sweep (jobs-2.md L2, L5), and the mount screen's hatched
-/// egg and saved mount (jobs-3.md RIDE-5, RIDE-7), from the main city.
+/// The monster cards' exchange, stage fight and sweep (jobs-2.md L2, L5), the mount screen's hatched
+/// egg and saved mount (jobs-3.md RIDE-5, RIDE-7), and a soft guide a fight starts (jobs-3.md tutorials),
+/// from the main city.
 /// </summary>
 [Collection("engine")]
 public class JobsCards2Tests
@@ -126,6 +127,45 @@ public class JobsCards2Tests
 			Assert.Equal("201", (string)city.LastCommand("Dress.EquipDressAndRide")["rid"]);
 			Assert.Equal(201, DataPort.ride.GetEquipedUserRide().rid);
 			Assert.NotNull(GameObject.Find("scene_1/LocalRoleCreater/role_1001_1/ride_201"));
+		}
+	}
+	[Fact]
+	public void SoftGuide_AStageWinNamesTheCampaignGuide_TheTownStartsIt_TheCampaignAndItsActivityEntryTakeItToItsEnd()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenChapter1();
+			city.Until(() => Object.FindObjectsOfType<Cell_CopyInfoItem>().Any(c => c.baseCopyData() != null && c.baseCopyData().id == 1011), "chapter 1's stage list");
+			Object.FindObjectsOfType<Cell_CopyInfoItem>().First(c => c.baseCopyData() != null && c.baseCopyData().id == 1011).OnClickOpen();
+			city.Until(() => Panel_ReadyFight.single != null, "the stage screen");
+			city.Frames(10);
+			Panel_ReadyFight.single.ClickGoFight();
+			city.Until(() => GameInfo.isStartFight, "the fight");
+			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
+			float end = Time.time + 200;
+			while (city.LastCommand("Copy.endFight") == null && Time.time < end)
+				city.Frames(1);
+			city.Frames(10);
+			Object.FindObjectOfType<FRBtnCommon>().OnClick(ResultBtnState.ToTown);
+			city.Until(() => MainController.instance != null && !GameInfo.isLoadFight && WeakTip.instances != null && WeakTip.instances.CurrStep == 1, "the guide's first step in town");
+
+			Assert.Equal(30001, DataPort.user.data.weakID);
+			Assert.IsType<Weak.Step.WeakTip_StMisCopyBox>(WeakTip.instances.STEP_VO);
+			Assert.Equal("打开副本界面", WeakTip.instances.stepGet.name);
+			Assert.Null(city.LastCommand("Main.UpOldLv"));
+
+			city.OpenUI("CopySelect");
+			city.Until(() => city.LastCommand("Main.UpOldLv") != null, "the guide's second step");
+			Assert.Equal(-1, (int)city.LastCommand("Main.UpOldLv")["weakID"]);
+			Assert.Equal("打开章节", WeakTip.instances.stepGet.name);
+
+			MapDrag map = CopySelectMap.single.GetComponent<MapDrag>();
+			map.OnTouch_Down();
+			map.EasyTouch_Up(CopySelectMap.single.transform.Find("touchActiv").gameObject);
+			city.Frames(5);
+			Assert.Null(WeakTip.instances.stepGet);
+			Assert.Empty(WeakTip.instances.GetListSteps);
+			Assert.False(WeakTip.instances.gameObject.activeSelf);
 		}
 	}
 }
