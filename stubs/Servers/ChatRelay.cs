@@ -50,7 +50,7 @@ namespace Servers
                             if (Text(args, "isWorldTalk") == "1")
                                 said["horn"] = 1;
                             foreach (GameServer.Session s in server.Players())
-                                if (s != from)
+                                if (s.Uid != uid)
                                     s.Send("worldChat", said);
                             break;
                         }
@@ -68,7 +68,7 @@ namespace Servers
                             said["msg"] = Text(args, "msg");
                             said["jump"] = 0;
                             foreach (GameServer.Session s in server.Players())
-                                if (s != from && Text(s.user, "gid") == gid)
+                                if (s.Uid != uid && Text(s.user, "gid") == gid)
                                     s.Send("guildChat", said);
                             break;
                         }
