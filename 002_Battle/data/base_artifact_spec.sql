@@ -7,7 +7,7 @@ CREATE TABLE base_artifact_spec (
   "spec_pet" TEXT,
   "tipType" INTEGER
 );
-INSERT INTO base_artifact_spec ("id", "type", "open", "param", "spec_role", "spec_pet", "tipType") VALUES (1, 1, 'Lit by the star before it', '', '{"attack":8}', '', 0);
+INSERT INTO base_artifact_spec ("id", "type", "open", "param", "spec_role", "spec_pet", "tipType") VALUES (1, 1, 'Lit by the star before it', '', '{"hp":50}', '', 0);
 INSERT INTO base_artifact_spec ("id", "type", "open", "param", "spec_role", "spec_pet", "tipType") VALUES (2, 1, 'Lit by the star before it', '', '{"pDef":6}', '', 0);
 INSERT INTO base_artifact_spec ("id", "type", "open", "param", "spec_role", "spec_pet", "tipType") VALUES (3, 1, 'Lit by the star before it', '', '{"hp":60}', '', 0);
 INSERT INTO base_artifact_spec ("id", "type", "open", "param", "spec_role", "spec_pet", "tipType") VALUES (4, 1, 'Lit by the star before it', '', '{"attack":10}', '', 0);

@@ -270,3 +270,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (26045, '挑战次数�
 INSERT INTO base_language ("id", "ch", "language") VALUES (184, '等级#/#', 'Lv.#/#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30053, '#后孵化', 'Hatches in #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12030, '材料不足', 'Not enough materials to rise');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12063, '请先选择装备', 'Choose a piece of gear first');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12064, '该装备没有镶嵌宝石', 'This gear holds no gems');

@@ -96,7 +96,7 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 
 		detail.OnClickBtnUpgrade();
 		city.Frames(2);
-		Assert.Contains("txtContent \"12013\"", city.Screen());
+		Assert.Contains("txtContent \"Not enough gold\"", city.Screen());
 	}
 
 	[Fact]

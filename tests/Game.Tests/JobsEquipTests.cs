@@ -49,7 +49,7 @@ public class JobsEquipTests
 		}
 	}
 	[Fact]
-	public void EquipStrengthen_NothingToFeedIsRefused_TheChosenGearLevelsUpTheWornSword()
+	public void EquipStrengthen_NothingToFeedIsRefused_TheChosenGearLevelsUpTheWornBoots()
 	{
 		using (MainCity city = new MainCity())
 		{
@@ -71,18 +71,18 @@ public class JobsEquipTests
 			strengthen.OnEquipLvUpClick(1);
 			city.Until(() => city.LastCommand("Equip.UpdateLv") != null, "Equip.UpdateLv");
 			Assert.Equal("1:1,2:1", (string)city.LastCommand("Equip.UpdateLv")["stuffid"]);
-			city.Until(() => Text(strengthen, "txtsLv0") == "L4", "the sword's new level");
+			city.Until(() => Text(strengthen, "txtsLv0") == "L4", "the boots' new level");
 			Assert.Equal(4, DataPort.equip.queue[3].lv);
 		}
 	}
 	[Fact]
-	public void EquipRefine_NoDustPouredInIsRefused_TheDustRefinesTheWornSword()
+	public void EquipRefine_NoDustPouredInIsRefused_TheDustRefinesTheWornBoots()
 	{
 		using (MainCity city = new MainCity())
 		{
 			city.OpenUI("EquipsRefine");
 			EquipDataListController slots = Panel<EquipDataListController>();
-			slots.transform.Find("equipsTrans1").GetComponentInChildren<CommonCell>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			slots.transform.Find("equipsTrans3").GetComponentInChildren<CommonCell>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
 			EquipUpgradeRefineController refine = Panel<EquipUpgradeRefineController>();
 			Assert.Equal("Refining:0/100", Text(refine, "txtRefineEnergy"));
 			refine.OnEquipRefineClick();
@@ -96,7 +96,7 @@ public class JobsEquipTests
 			refine.OnEquipRefineClick();
 			city.Until(() => city.LastCommand("Equip.GrownUpEquip") != null, "Equip.GrownUpEquip");
 			Assert.Equal("i_2101:2", (string)city.LastCommand("Equip.GrownUpEquip")["iids"]);
-			city.Until(() => DataPort.equip.queue[3].energy == 20, "the sword's energy");
+			city.Until(() => DataPort.equip.queue[3].energy == 20, "the boots' energy");
 			city.Frames(30);
 			Assert.Equal("Refining:20/100", Text(refine, "txtRefineEnergy"));
 			Assert.Equal(3, DataPort.item.GetUserBag(2101).num);
