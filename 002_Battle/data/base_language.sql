@@ -290,3 +290,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (12064, '该装备没�
 INSERT INTO base_language ("id", "ch", "language") VALUES (12113, 'VIP2及以上才能购买技能点', 'Skill points can be bought from VIP 2');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13018, '技能点：', 'Skill points: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'full');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12067, '#品质开启', 'Opens at # quality');

@@ -130,4 +130,28 @@ public class JobsEquipTests
 			Assert.Equal(9402, DataPort.equip.queue[4].eid);
 		}
 	}
+	[Fact]
+	public void EquipGems_GearWithoutGemsIsRefused_TheRobesRubyIsTakenOff()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("EquipsStone");
+			EquipStoneController stones = Panel<EquipStoneController>();
+			// the boots: no gems
+			stones.transform.Find("equipsTrans3").GetComponentInChildren<CommonCell>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			stones.OnClickOneUnEquipStone();
+			city.Frames(2);
+			Assert.Contains("txtContent \"This gear holds no gems\"", city.Screen());
+			Assert.Null(city.LastCommand("Gem.TakeOff"));
+
+			// the robe: a ruby in its first slot
+			stones.transform.Find("equipsTrans2").GetComponentInChildren<CommonCell>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			stones.OnClickOneUnEquipStone();
+			city.Until(() => city.LastCommand("Gem.TakeOff") != null, "Gem.TakeOff");
+			Assert.Equal(5, (int)city.LastCommand("Gem.TakeOff")["id"]);
+			Assert.Equal(1, (int)city.LastCommand("Gem.TakeOff")["type"]);
+			city.Until(() => DataPort.gem.GetUserGemByGid(9401) != null, "the ruby in the bag");
+			Assert.Empty(DataPort.equip.queue[5].Gems);
+		}
+	}
 }
