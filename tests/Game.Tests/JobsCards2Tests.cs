@@ -140,6 +140,7 @@ public class JobsCards2Tests
 			city.Until(() => Panel_ReadyFight.single != null, "the stage screen");
 			city.Frames(10);
 			Panel_ReadyFight.single.ClickGoFight();
+			city.FightNow();
 			city.Until(() => GameInfo.isStartFight, "the fight");
 			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
 			float end = Time.time + 200;
