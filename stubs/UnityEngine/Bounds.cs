@@ -27,26 +27,6 @@ namespace UnityEngine
 			return min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
 		}
 
-		// where the ray enters the box (0 when it starts inside), by the slabs of the three axes
-		public bool IntersectRay(Ray ray, out float distance)
-		{
-			float near = 0f, far = float.PositiveInfinity;
-			Vector3 o = ray.origin, d = ray.direction, a = min, b = max;
-			for (int i = 0; i < 3; i++)
-			{
-				if (Mathf.Abs(d[i]) < 1e-7f)
-				{
-					if (o[i] < a[i] || o[i] > b[i]) { distance = 0f; return false; }
-					continue;
-				}
-				float t1 = (a[i] - o[i]) / d[i], t2 = (b[i] - o[i]) / d[i];
-				near = Mathf.Max(near, Mathf.Min(t1, t2));
-				far = Mathf.Min(far, Mathf.Max(t1, t2));
-			}
-			distance = near <= far ? near : 0f;
-			return near <= far;
-		}
-
 		public override string ToString() { return string.Format("Center: {0}, Extents: {1}", m_Center, m_Extents); }
 	}
 }
