@@ -285,6 +285,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (13014, '没有可以�
 INSERT INTO base_language ("id", "ch", "language") VALUES (13054, '可穿戴', 'Can wear');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30055, '该坐骑需孵化获得', 'This mount hatches from an egg');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12030, '材料不足', 'Not enough materials to rise');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12059, '镶嵌', 'Inlay');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12063, '请先选择装备', 'Choose a piece of gear first');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12064, '该装备没有镶嵌宝石', 'This gear holds no gems');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12113, 'VIP2及以上才能购买技能点', 'Skill points can be bought from VIP 2');
