@@ -16,7 +16,7 @@ public class Jobs2aTests
 	}
 
 	// the guild the player makes from the guild list, whose main panel then opens
-	static void MakeGuild(MainCity city)
+	internal static void MakeGuild(MainCity city)
 	{
 		city.OpenUI("GuildMain");
 		city.Until(() => Panel<Guild_List>() != null, "the guild list");

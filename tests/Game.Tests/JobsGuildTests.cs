@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using LitJson;
 using Xunit;
 
@@ -19,14 +18,7 @@ public class JobsGuildTests
 	// the guild the player makes from the guild list, then its activities' cell (Objs0..3: dice, boss, worship, war)
 	static void GuildActivity(MainCity city, string cell)
 	{
-		city.OpenUI("GuildMain");
-		city.Until(() => Panel<Guild_List>() != null, "the guild list");
-		Panel<Guild_List>().OnClickCreate();
-		city.Frames(2);
-		Guild_Create form = Panel<Guild_Create>();
-		form.transform.Find("txtName").GetComponent<InputField>().text = "Knights";
-		form.OnClickCreate();
-		city.Until(() => Panel<GuildMain>() != null, "the guild's main panel");
+		Jobs2aTests.MakeGuild(city);
 		Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
 		city.Frames(10);
 		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == cell).onClick();

@@ -21,16 +21,22 @@ public class JobsHeroTests
 			h.OnPointerUp(finger);
 	}
 
+	// the heroes screen, then the Wolf's card: its detail
+	static void OpenWolf(MainCity city)
+	{
+		city.OpenUI("HeroPet");
+		HeroPetController heroes = Object.FindObjectOfType<HeroPetController>();
+		heroes.OnBeforeShowN();
+		city.Frames(2);
+		heroes.tbView.GetComponentsInChildren<HeroPetCard>().First(c => c.UserPet != null && c.UserPet.pid == 9501).OnClickCard();
+	}
+
 	[Fact]
 	public void HeroLevelUp_TheOwnedHerosDetail_APotionTakesItToTheRolesLevel_AnotherIsRefused_ClosingSendsThePotionsUsed()
 	{
 		using (MainCity city = new MainCity())
 		{
-			city.OpenUI("HeroPet");
-			HeroPetController heroes = Object.FindObjectOfType<HeroPetController>();
-			heroes.OnBeforeShowN();
-			city.Frames(2);
-			heroes.tbView.GetComponentsInChildren<HeroPetCard>().First(c => c.UserPet != null && c.UserPet.pid == 9501).OnClickCard();
+			OpenWolf(city);
 			city.Until(() => city.Screen().Contains("txtlv \"L10\""), "the hero's detail");
 			Assert.Contains("txtName \"Wolf\"", city.Screen());
 			Assert.Equal(6, Object.FindObjectsOfType<RunePropertyCell>().Length);
@@ -116,11 +122,7 @@ public class JobsHeroTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			city.OpenUI("HeroPet");
-			HeroPetController heroes = Object.FindObjectOfType<HeroPetController>();
-			heroes.OnBeforeShowN();
-			city.Frames(2);
-			heroes.tbView.GetComponentsInChildren<HeroPetCard>().First(c => c.UserPet != null && c.UserPet.pid == 9501).OnClickCard();
+			OpenWolf(city);
 			city.Until(() => city.Screen().Contains("Can wear"), "the hero's rune slots");
 			RunePropertyCell slot = Object.FindObjectOfType<HeroPetPropertyController>().transform.Find("runePropertyCell0").GetComponent<RunePropertyCell>();
 			slot.OnClickRune(slot.GetComponentInChildren<CommonCell>());
@@ -142,11 +144,7 @@ public class JobsHeroTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			city.OpenUI("HeroPet");
-			HeroPetController heroes = Object.FindObjectOfType<HeroPetController>();
-			heroes.OnBeforeShowN();
-			city.Frames(2);
-			heroes.tbView.GetComponentsInChildren<HeroPetCard>().First(c => c.UserPet != null && c.UserPet.pid == 9501).OnClickCard();
+			OpenWolf(city);
 			city.Until(() => HeroPetProperty.instance != null && city.Screen().Contains("txtlv \"L10\""), "the hero's detail");
 			HeroPetProperty.instance.SelectTab(2);
 			city.Until(() => Object.FindObjectOfType<HeroSkillController>() != null, "the skills tab");
