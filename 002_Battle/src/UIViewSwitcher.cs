@@ -40,6 +40,15 @@ public static class UIViewSwitcher
     }
 
     /// <summary>
+    /// Without a state, switches a view by name: a shown view hides (a list closing itself), any
+    /// other shows.
+    /// </summary>
+    public static void SetState(string viewName)
+    {
+        Open(null, viewName, ViewState.Show, ViewState.Hide, null, true, true, false, false, null);
+    }
+
+    /// <summary>
     /// Changes the state of a view by name; a view to show that is not there is loaded under the
     /// view manager.
     /// </summary>
