@@ -59,6 +59,16 @@ public class JobsHeroTests
 		}
 	}
 
+	// the tower, then its fight button: the team's picker with the three owned heroes
+	static void OpenTowerTeam(MainCity city)
+	{
+		city.OpenUI("TowerPanel");
+		city.Until(() => TowerPanel.instance != null && city.LastCommand("Tower.Open") != null, "the tower");
+		city.Frames(10);
+		TowerPanel.instance.OnClickFight();
+		city.Until(() => Object.FindObjectsOfType<TowerUI.TowerCellPet>().Length == 3, "the team's picker");
+	}
+
 	static TowerUI.TowerCellPet TowerCell(string name)
 	{
 		return Object.FindObjectsOfType<TowerUI.TowerCellPet>().First(c => c.GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text == name));
@@ -69,11 +79,7 @@ public class JobsHeroTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			city.OpenUI("TowerPanel");
-			city.Until(() => TowerPanel.instance != null && city.LastCommand("Tower.Open") != null, "the tower");
-			city.Frames(10);
-			TowerPanel.instance.OnClickFight();
-			city.Until(() => Object.FindObjectsOfType<TowerUI.TowerCellPet>().Length == 3, "the team's picker");
+			OpenTowerTeam(city);
 			TowerUI.TowerFormation team = Object.FindObjectOfType<TowerUI.TowerFormation>();
 			team.onClickFight();
 			city.Frames(2);
@@ -98,11 +104,7 @@ public class JobsHeroTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			city.OpenUI("TowerPanel");
-			city.Until(() => TowerPanel.instance != null && city.LastCommand("Tower.Open") != null, "the tower");
-			city.Frames(10);
-			TowerPanel.instance.OnClickFight();
-			city.Until(() => Object.FindObjectsOfType<TowerUI.TowerCellPet>().Length == 3, "the team's picker");
+			OpenTowerTeam(city);
 			TowerCell("Wolf").OnClickDisable();
 			city.Frames(2);
 			Assert.Contains("txtContent \"No heals left today\"", city.Screen());
