@@ -1,5 +1,6 @@
 /// <summary>
-/// 活动
+/// 活动; the base_activity id an Activity window tab shows. The one-yuan snatch, the achievements
+/// and the discount shop have the id of their tab (Activity tabs 5, 7 and 8).
 /// </summary>
 public enum ActivityType
 {
@@ -8,4 +9,7 @@ public enum ActivityType
     MoneyBasin,
     Bank,
     Recharge,
+    Snatch = 5,
+    Achieve = 7,
+    Shop = 8,
 }

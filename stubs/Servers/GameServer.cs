@@ -179,7 +179,7 @@ namespace Servers
                         }
                         if (!args.IsObject || !args.Keys.Contains("sig"))
                             continue;
-                        JsonData reply = name == "Main.test" ? PlayerOf(args) : Answer(name);
+                        JsonData reply = name == "Main.test" ? PlayerOf(args) : Answer(StoredName(name, args));
                         session.Identify(args, name, reply, players);
                         if (name.StartsWith("Chat.") || name == "Guild.onlineNum")
                             chat.Handle(session, name, args, reply);
@@ -307,6 +307,19 @@ namespace Servers
             JsonData args;
             lock (Received)
                 return lastArgs.TryGetValue(name, out args) ? args : null;
+        }
+
+        /// <summary>
+        /// A reply stored for one value of an argument ("Cmd?arg=value", e.g. "Achieve.getAwards?id=3")
+        /// goes before the one stored for the command.
+        /// </summary>
+        private string StoredName(string name, JsonData args)
+        {
+            if (args.IsObject)
+                foreach (string key in args.Keys)
+                    if (args[key] != null && replies.Keys.Contains(name + "?" + key + "=" + args[key].ToString()))
+                        return name + "?" + key + "=" + args[key].ToString();
+            return name;
         }
 
         private JsonData Answer(string name)

@@ -1,0 +1,29 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class JobsActTests
+{
+	[Fact]
+	public void Achievement_AReachedOneIsClaimedOfTheServer_TheRowShowsClaimed()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.Until(() => Activity.instance != null, "the activity window");
+			Activity.instance.GetComponentInChildren<TabController>().OnSwitchTab(7);
+			city.Until(() => city.Screen().Contains("txt_title \"Reach level 20\""), "the achievements tab");
+			ActivCellAchieve[] rows = UnityEngine.Object.FindObjectsOfType<ActivCellAchieve>().Where(c => c.name.EndsWith("(Clone)")).OrderBy(c => c.transform.GetSiblingIndex()).ToArray();
+			Assert.True(rows[0].transform.Find("btnEnter").gameObject.activeSelf);
+			Assert.False(rows[1].transform.Find("btnEnter").gameObject.activeSelf);
+
+			rows[0].OnClickBtn();
+			city.Until(() => city.LastCommand("Achieve.getAwards") != null, "Achieve.getAwards");
+			Assert.Equal(1, (int)city.LastCommand("Achieve.getAwards")["id"]);
+			city.Until(() => city.Screen().Contains("txtName \"Gold x2000\""), "the reward tip");
+			Assert.Equal(2, DataPort.achieve.GetUserAchieve(1).status);
+			Assert.False(rows[0].transform.Find("btnEnter").gameObject.activeSelf);
+		}
+	}
+}
