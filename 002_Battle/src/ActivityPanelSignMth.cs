@@ -4,8 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Monthly sign-in calendar: one ActivCellSignMth per day of the month box (base_sign type 3) and
-/// the sign button, which signs the day after the last signed one, today's or a VIP make-up sign.
+/// Monthly sign-in calendar (the daily sign): one ActivCellSignMth per day of the month box
+/// (base_sign type 3) and the sign button, which signs the day after the last signed one, today's or
+/// a VIP make-up sign, through Sign.signDays {day} as the sign cells do.
 /// </summary>
 public class ActivityPanelSignMth : MonoBehaviour
 {
@@ -84,7 +85,7 @@ public class ActivityPanelSignMth : MonoBehaviour
 		}
 		JsonData jd = new JsonData();
 		jd["day"] = DataPort.sign.data.mthSignNum + 1;
-		SocketController.api("Sign.signMonth", jd, callback, true);
+		SocketController.api("Sign.signDays", jd, callback, true);
 	}
 
 	private void callback(JsonData p)

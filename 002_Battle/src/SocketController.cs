@@ -219,6 +219,8 @@ public class SocketController : MonoBehaviour
         { "firstcharge", j => DataPort.firstCharge = new PortFirstChargeAward(j.ToString()) },
         { "base_activity", j => DataPort.activity.LoadBaseList(j) },
         { "newActivDays", j => DataPort.activity.setNewActivDays(int.Parse(j.ToString())) },
+        // whether the month sign-in (SignMthPanel) runs now
+        { "inSignActivity", j => DataPort.activity.inSignActivity = (bool)j },
         { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
         { "user_box", j => DataPort.box.Load(j) },
         { "user_noticeAct", j => DataPort.noticeAct.LoadNoticeActUser(j) },

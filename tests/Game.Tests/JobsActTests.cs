@@ -26,4 +26,22 @@ public class JobsActTests
 			Assert.False(rows[0].transform.Find("btnEnter").gameObject.activeSelf);
 		}
 	}
+	[Fact]
+	public void DailySign_TheDueDayIsSignedOfTheServer_ASecondSignTheSameDayIsOff()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("SignMthPanel");
+			ActivityPanelSignMth panel = UnityEngine.Object.FindObjectsOfType<ActivityPanelSignMth>().First(p => p.name.EndsWith("(Clone)"));
+			UnityEngine.UI.Button sign = panel.transform.Find("btnSign").GetComponent<UnityEngine.UI.Button>();
+			Assert.True(sign.interactable);
+
+			panel.OnClickSign();
+			city.Until(() => city.LastCommand("Sign.signDays") != null, "Sign.signDays");
+			Assert.Equal(1, (int)city.LastCommand("Sign.signDays")["day"]);
+			city.Until(() => city.Screen().Contains("txtName \"Gold x500\""), "the reward tip");
+			Assert.Equal(1, DataPort.sign.data.mthSignNum);
+			Assert.False(sign.interactable);
+		}
+	}
 }
