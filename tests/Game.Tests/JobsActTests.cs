@@ -44,4 +44,24 @@ public class JobsActTests
 			Assert.False(sign.interactable);
 		}
 	}
+	[Fact]
+	public void RechargeTier_AReachedTierIsClaimedOfTheServer_AHigherOneStaysOff()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.Until(() => Activity.instance != null, "the activity window");
+			Activity.instance.GetComponentInChildren<TabController>().OnSwitchTab(0);
+			city.Until(() => city.Screen().Contains("txt_title \"Top up 300 in all\""), "the accumulated recharge tab");
+			ActivCellRecharge[] tiers = UnityEngine.Object.FindObjectsOfType<ActivCellRecharge>().Where(c => c.name.EndsWith("(Clone)")).OrderBy(c => c.transform.GetSiblingIndex()).ToArray();
+			Assert.True(tiers[0].transform.Find("btnEnter").GetComponent<UnityEngine.UI.Button>().interactable);
+			Assert.False(tiers[1].transform.Find("btnEnter").GetComponent<UnityEngine.UI.Button>().interactable);
+
+			tiers[0].OnClickBtn();
+			city.Until(() => city.LastCommand("Achieve.getAwards") != null, "Achieve.getAwards");
+			Assert.Equal(3, (int)city.LastCommand("Achieve.getAwards")["id"]);
+			city.Until(() => city.Screen().Contains("txtName \"Gold x3000\""), "the reward tip");
+			Assert.Equal(2, DataPort.achieve.GetUserAchieve(3).status);
+			Assert.False(tiers[0].transform.Find("btnEnter").GetComponent<UnityEngine.UI.Button>().interactable);
+		}
+	}
 }
