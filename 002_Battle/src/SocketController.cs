@@ -210,7 +210,7 @@ public class SocketController : MonoBehaviour
         // the player's own worship record, or (an array) the guild's top members to worship
         { "user_guild_manito", j => { if (j.IsArray) DataPort.manito.LoadManitoList(j); else DataPort.manito.LoadManitoUser(j); } },
         { "user_chest", j => DataPort.chest.LoadUserChest(j) },
-        { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
+        { "user_activity_snatch", j => DataPort.activitySnatch.Load(j) },
         { "user_achieve", j => DataPort.achieve.Load(j) },
         { "user_plan", j => DataPort.activity.LoadUserPlan(j) },
         { "user_seven", j => DataPort.seven.Load(j) },

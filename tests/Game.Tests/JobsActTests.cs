@@ -64,4 +64,27 @@ public class JobsActTests
 			Assert.False(tiers[0].transform.Find("btnEnter").GetComponent<UnityEngine.UI.Button>().interactable);
 		}
 	}
+	[Fact]
+	public void Snatch_ATicketIsBoughtOfTheServer_ADearOneOffersToTopUp()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.Until(() => Activity.instance != null, "the activity window");
+			Activity.instance.GetComponentInChildren<TabController>().OnSwitchTab(5);
+			city.Until(() => city.Screen().Contains("txt_title \"Exp vat\""), "the snatch tab");
+			ActivCellSnatch[] prizes = UnityEngine.Object.FindObjectsOfType<ActivCellSnatch>().Where(c => c.name.EndsWith("(Clone)")).OrderBy(c => c.transform.GetSiblingIndex()).ToArray();
+
+			prizes[1].OnClickBuy();
+			city.Frames(2);
+			Assert.Contains("txtContent \"Not enough diamonds\"", city.Screen());
+			Assert.Null(city.LastCommand("Activity_snatch.Buy"));
+
+			prizes[0].OnClickBuy();
+			city.Until(() => city.LastCommand("Activity_snatch.Buy") != null, "Activity_snatch.Buy");
+			Assert.Equal(71001, (int)city.LastCommand("Activity_snatch.Buy")["snid"]);
+			city.Until(() => city.Screen().Contains("txtContent \"Bought\""), "the bought tip");
+			Assert.Equal(31, DataPort.activitySnatch.GetDataBuyID(71001).num);
+			Assert.Equal(100, DataPort.user.data.spar);
+		}
+	}
 }
