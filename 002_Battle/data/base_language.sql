@@ -294,3 +294,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'ful
 INSERT INTO base_language ("id", "ch", "language") VALUES (12067, '#品质开启', 'Opens at # quality');
 INSERT INTO base_language ("id", "ch", "language") VALUES (17026, '第#期 进度#%', 'Round # · #% taken');
 INSERT INTO base_language ("id", "ch", "language") VALUES (17027, 'VIP#可参与', 'Open from VIP #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (162, '条件未达成', 'Not reached yet');

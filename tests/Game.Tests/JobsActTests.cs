@@ -87,4 +87,25 @@ public class JobsActTests
 			Assert.Equal(100, DataPort.user.data.spar);
 		}
 	}
+	[Fact]
+	public void SevenDayPoints_TheTaskPointsOpenTheFirstChest_ItIsClaimedOfTheServer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("ActivityCrazy");
+			city.Until(() => city.Screen().Contains("txtTitle \"Log in once\""), "day 1's tasks");
+			SliderBoxsCell[] chests = UnityEngine.Object.FindObjectsOfType<SliderBoxsCell>().Where(c => c.name.EndsWith("(Clone)")).OrderBy(c => c.transform.GetSiblingIndex()).ToArray();
+			Assert.False(chests[0].transform.Find("fxOpens").gameObject.activeSelf);
+
+			UnityEngine.Object.FindObjectsOfType<ActivityCrazyCell>().First(c => c.transform.Find("btnGet") != null && c.transform.Find("btnGet").gameObject.activeSelf).OnClickBtn(3);
+			city.Until(() => DataPort.user.data.flock == 20, "the task's points");
+			Assert.True(chests[0].transform.Find("fxOpens").gameObject.activeSelf);
+
+			chests[0].OnClick();
+			city.Until(() => city.LastCommand("SevenAct.getFlockAward") != null, "SevenAct.getFlockAward");
+			Assert.Equal(0, (int)city.LastCommand("SevenAct.getFlockAward")["index"]);
+			city.Until(() => city.Screen().Contains("txtName \"Gold x1000\""), "the reward tip");
+			Assert.False(chests[0].transform.Find("fxOpens").gameObject.activeSelf);
+		}
+	}
 }
