@@ -108,4 +108,20 @@ public class JobsActTests
 			Assert.False(chests[0].transform.Find("fxOpens").gameObject.activeSelf);
 		}
 	}
+	[Fact]
+	public void SparCard_TheFirstRechargeCardIsAskedOfTheServer_UnpaidNoSparComes()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("FirstRecharge");
+			city.Until(() => city.Screen().Contains("txt_basic \"60 spar\""), "the first-recharge panel");
+
+			UnityEngine.Object.FindObjectOfType<FirstRecharge>().RechargeSixCard();
+			city.Until(() => city.LastCommand("Recharge.RechargeRMB") != null, "Recharge.RechargeRMB");
+			Assert.Equal(1, (int)city.LastCommand("Recharge.RechargeRMB")["id"]);
+			city.Frames(10);
+			Assert.Equal(200, DataPort.user.data.spar);
+			Assert.Contains("txt_sparS \"200\"", city.Screen());
+		}
+	}
 }
