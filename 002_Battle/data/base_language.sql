@@ -69,6 +69,14 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (38068, '账号长度�
 INSERT INTO base_language ("id", "ch", "language") VALUES (46005, '主角不能下阵', 'Your own role stays in the line-up');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48003, '剩余时间：', 'Time left: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48005, '活动截止：#', 'Ends in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (16, 'VIP', 'VIP');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48006, '活动结束：#后', 'Event ends in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48007, '下次刷新：#', 'Restocks in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48011, 'VIP等级不足', 'Your VIP level is too low');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48030, '原价：#', 'Was #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48031, '现价：#', 'Now #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48033, '限购：', 'Left: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48034, '#折扣', '#% off');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23096, ' 等级', ' Lv.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23097, '已申请', 'Applied');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23112, '等级不足，无法申请', 'Your level is too low for this guild');

@@ -212,6 +212,9 @@ public class SocketController : MonoBehaviour
         { "user_chest", j => DataPort.chest.LoadUserChest(j) },
         { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
         { "user_plan", j => DataPort.activity.LoadUserPlan(j) },
+        // the timed event shop's goods (before the player's purchases, which link to them) and the purchases
+        { "base_planShop", j => DataPort.activityYY.planShop.LoadShopBase(j) },
+        { "user_planShop", j => DataPort.activityYY.planShop.LoadActivityShop(j) },
         { "user_seven", j => DataPort.seven.Load(j) },
         { "user_sevenGamesShop", j => DataPort.seven.LoadShop(j) },
         { "base_charge", j => DataPort.charge.Load(j) },

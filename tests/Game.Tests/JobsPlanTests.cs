@@ -1,0 +1,42 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("engine")]
+public class JobsPlanTests
+{
+	// the operations panel's plan of that id, opened as its cell's tap opens it
+	static void OpenPlan(MainCity city, int pid)
+	{
+		city.OpenUI("ActivityYY");
+		city.Until(() => city.Screen().Contains("txtTitle \"Top-up rewards\""), "the plan list");
+		ActivityYYCell cell = UnityEngine.Object.FindObjectsOfType<ActivityYYCell>().First(c => c.name.EndsWith("(Clone)") && c.transform.Find("txtTitle").GetComponent<UnityEngine.UI.Text>().text == DataPort.activity.listPlan.First(p => p.id == pid).name);
+		cell.OnClickPanel();
+	}
+
+	static T Row<T>(string title) where T : Component
+	{
+		return UnityEngine.Object.FindObjectsOfType<T>().First(c => c.transform.Find("txt_title").GetComponent<UnityEngine.UI.Text>().text == title);
+	}
+
+	[Fact]
+	public void PlanShop_APackAboveThePlayersVipIsRefused_TheGoldPackIsBoughtOfTheServer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			OpenPlan(city, 72001);
+			city.Until(() => city.Screen().Contains("txt_title \"Gold pack\""), "the shop's goods");
+			Assert.Equal(72001, (int)city.LastCommand("Plan.getShopData")["pid"]);
+
+			Row<PlanCellShop>("Noble pack(VIP3)").OnClickBuy();
+			city.Frames(2);
+			Assert.Contains("txtContent \"Your VIP level is too low\"", city.Screen());
+			Assert.Null(city.LastCommand("Plan.buyShop"));
+
+			Row<PlanCellShop>("Gold pack").OnClickBuy();
+			city.Until(() => city.Screen().Contains("txtName \"Gold x5000\""), "the reward tip");
+			Assert.Equal(72001, (int)city.LastCommand("Plan.buyShop")["aid"]);
+			Assert.Equal("Left: 2/3", Row<PlanCellShop>("Gold pack").transform.Find("txt_slide").GetComponent<UnityEngine.UI.Text>().text);
+		}
+	}
+}
