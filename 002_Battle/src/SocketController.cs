@@ -215,6 +215,9 @@ public class SocketController : MonoBehaviour
         // the timed event shop's goods (before the player's purchases, which link to them) and the purchases
         { "base_planShop", j => DataPort.activityYY.planShop.LoadShopBase(j) },
         { "user_planShop", j => DataPort.activityYY.planShop.LoadActivityShop(j) },
+        // the treasure bowl: the player's tier, the latest throw of anyone
+        { "user_planTreasure", j => DataPort.activityYY.planTreasure.Load(j) },
+        { "user_planTreasureLog", j => DataPort.activityYY.planTreasureLog.Load(j) },
         { "user_seven", j => DataPort.seven.Load(j) },
         { "user_sevenGamesShop", j => DataPort.seven.LoadShop(j) },
         { "base_charge", j => DataPort.charge.Load(j) },

@@ -39,4 +39,26 @@ public class JobsPlanTests
 			Assert.Equal("Left: 2/3", Row<PlanCellShop>("Gold pack").transform.Find("txt_slide").GetComponent<UnityEngine.UI.Text>().text);
 		}
 	}
+	[Fact]
+	public void PlanTreasure_ATierIsThrownInOfTheServer_TheNextTierIsBeyondTheSparLeftAndNothingIsSent()
+	{
+		using (MainCity city = new MainCity())
+		{
+			OpenPlan(city, 72002);
+			city.Until(() => city.Screen().Contains("txt_in \"Throw in 100 spar\""), "the bowl's next tier");
+			Assert.Equal(72002, (int)city.LastCommand("Plan.init")["pid"]);
+			ActivityPlanPanelTreasure bowl = UnityEngine.Object.FindObjectOfType<ActivityPlanPanelTreasure>();
+
+			bowl.onClickThrow();
+			city.Until(() => city.Screen().Contains("txtName \"Spar x150\""), "the reward tip");
+			LitJson.JsonData thrown = city.LastCommand("Plan.Add");
+			Assert.Equal(72002, (int)thrown["pid"]);
+			city.Until(() => city.Screen().Contains("txt_in \"Throw in 300 spar\""), "the next tier");
+
+			bowl.onClickThrow();
+			city.Frames(2);
+			Assert.Contains("txtContent \"Not enough diamonds\"", city.Screen());
+			Assert.Same(thrown, city.LastCommand("Plan.Add"));
+		}
+	}
 }
