@@ -77,6 +77,12 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (48026, '投入#钻石
 INSERT INTO base_language ("id", "ch", "language") VALUES (48027, '可获得：', 'Get back: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48028, '#从聚宝盆获得了#', '# got # from the bowl');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48029, '已投入到最高档', 'The bowl is full: every tier is thrown in');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48039, '活动剩余：#', 'Event ends in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48040, '免费刷新：#', 'Free eggs again in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48041, '活动已结束', 'The event has ended');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48042, '成为VIP', 'Become VIP');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48043, '羽毛不足，无法兑换', 'Not enough feathers to exchange');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48068, '免费', 'Free');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48030, '原价：#', 'Was #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48031, '现价：#', 'Now #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48033, '限购：', 'Left: ');

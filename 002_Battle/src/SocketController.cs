@@ -218,6 +218,11 @@ public class SocketController : MonoBehaviour
         // the treasure bowl: the player's tier, the latest throw of anyone
         { "user_planTreasure", j => DataPort.activityYY.planTreasure.Load(j) },
         { "user_planTreasureLog", j => DataPort.activityYY.planTreasureLog.Load(j) },
+        // the egg game: its eggs and exchange (one plan's), when the free eggs come back, the player's day and feathers
+        { "base_plan_egg", j => DataPort.activityYY.gameEgg.LoadBaseData(j) },
+        { "eggRefreshTime", j => DataPort.activityYY.gameEgg.LoadRefreshTime(j) },
+        { "user_plan_egg", j => DataPort.activityYY.gameEgg.LoadUserData(j) },
+        { "user_plan_egg_item", j => DataPort.activityYY.gameEgg.LoadUserEggItem(j) },
         { "user_seven", j => DataPort.seven.Load(j) },
         { "user_sevenGamesShop", j => DataPort.seven.LoadShop(j) },
         { "base_charge", j => DataPort.charge.Load(j) },

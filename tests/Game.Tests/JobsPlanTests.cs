@@ -61,4 +61,28 @@ public class JobsPlanTests
 			Assert.Same(thrown, city.LastCommand("Plan.Add"));
 		}
 	}
+	[Fact]
+	public void PlanEggs_TheFreeEggIsSmashedOfTheServer_ItsFeathersLetTheExchangeThroughWhichBeforeWasRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			OpenPlan(city, 72003);
+			city.Until(() => city.Screen().Contains("txt_foot1 \"2/3\""), "the egg game's feathers");
+			Assert.Equal(72003, (int)city.LastCommand("Plan.eggInit")["pid"]);
+			EggGameController game = UnityEngine.Object.FindObjectOfType<EggGameController>();
+
+			game.OnClickExChange();
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough feathers to exchange\""), "the exchange's refusal");
+			Assert.Null(city.LastCommand("Plan.breakEgg"));
+
+			game.transform.Find("eggs0").GetComponent<EggGameCell>().OnClickFreeBtnFunc();
+			city.Until(() => city.Screen().Contains("txt_foot1 \"3/3\""), "the feathers the egg gave");
+			Assert.Equal(72001, (int)city.LastCommand("Plan.breakEgg")["id"]);
+			Assert.NotNull(Player.Find("UIController/canvasFront/TipEggAwards"));
+
+			game.OnClickExChange();
+			city.Until(() => (int)city.LastCommand("Plan.breakEgg")["id"] == 72004, "the exchange");
+			Assert.Equal(72003, (int)city.LastCommand("Plan.breakEgg")["pid"]);
+		}
+	}
 }
