@@ -83,6 +83,11 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (48041, '活动已结�
 INSERT INTO base_language ("id", "ch", "language") VALUES (48042, '成为VIP', 'Become VIP');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48043, '羽毛不足，无法兑换', 'Not enough feathers to exchange');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48068, '免费', 'Free');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48077, '确定', 'OK');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48079, '刷新时间', 'Refresh in');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48081, '本次转动消耗#钻石', 'This spin costs # spar');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48082, '未选择分区，转动后随机选择', 'No section picked: one will be picked at random');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48083, '未选择分区，将随机选择一个分区', 'No section picked: one will be picked at random for the free spin');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48030, '原价：#', 'Was #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48031, '现价：#', 'Now #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48033, '限购：', 'Left: ');

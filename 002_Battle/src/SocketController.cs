@@ -223,6 +223,8 @@ public class SocketController : MonoBehaviour
         { "eggRefreshTime", j => DataPort.activityYY.gameEgg.LoadRefreshTime(j) },
         { "user_plan_egg", j => DataPort.activityYY.gameEgg.LoadUserData(j) },
         { "user_plan_egg_item", j => DataPort.activityYY.gameEgg.LoadUserEggItem(j) },
+        // the lucky turntable: the player's sections, bets and free spins
+        { "user_plan_betting", j => DataPort.planBetting.Load(j) },
         { "user_seven", j => DataPort.seven.Load(j) },
         { "user_sevenGamesShop", j => DataPort.seven.LoadShop(j) },
         { "base_charge", j => DataPort.charge.Load(j) },

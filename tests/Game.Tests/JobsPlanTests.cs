@@ -85,4 +85,27 @@ public class JobsPlanTests
 			Assert.Equal(72003, (int)city.LastCommand("Plan.breakEgg")["pid"]);
 		}
 	}
+	[Fact]
+	public void PlanTurntable_ARefreshRerollsThePrizes_APickedSectionIsSpunOfTheServerAndThePointerStopsWhereItSays()
+	{
+		using (MainCity city = new MainCity())
+		{
+			OpenPlan(city, 72004);
+			city.Until(() => city.Screen().Contains("txtRefresh \"20\""), "the wheel");
+			Assert.Equal(72004, (int)city.LastCommand("Plan.initBetting")["id"]);
+			ActivTurnDisc wheel = UnityEngine.Object.FindObjectOfType<ActivTurnDisc>();
+
+			wheel.onClickRefResh();
+			city.Until(() => city.Screen().Contains("txtNum \"6,000\""), "the new prizes");
+			Assert.Equal(72004, (int)city.LastCommand("Plan.refreshBetting")["id"]);
+			Assert.Contains("txtRefresh \"50\"", city.Screen());
+
+			wheel.transform.Find("listDiscCell2").GetComponent<ActivCellTurnDisc>().onClick();
+			wheel.onClickAction();
+			city.Until(() => city.LastCommand("Plan.lottery") != null, "Plan.lottery");
+			Assert.Equal(2, (int)city.LastCommand("Plan.lottery")["index"]);
+			city.Until(() => city.Screen().Contains("txtTipSeverInfo \"The pointer stopped on your section: Exp bottle x2\""), "the spin's end");
+			Assert.Equal(90f, wheel.transform.Find("point").localEulerAngles.z, 1);
+		}
+	}
 }
