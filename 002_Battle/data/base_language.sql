@@ -82,6 +82,13 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (48040, '免费刷新�
 INSERT INTO base_language ("id", "ch", "language") VALUES (48041, '活动已结束', 'The event has ended');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48042, '成为VIP', 'Become VIP');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48043, '羽毛不足，无法兑换', 'Not enough feathers to exchange');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48046, '暂无幸运儿', 'No lucky winner yet');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48047, '免费次数：#', 'Free spins: #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48048, '剩余时间：#', 'Ends in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48049, '活动已结束', 'The event has ended');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48050, '花费#钻石转动一次？', 'Spin once for # spar?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48051, '钻石不足', 'Not enough spar for this spin');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48052, '花费#钻石转动十次？', 'Spin ten times for # spar?');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48068, '免费', 'Free');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48077, '确定', 'OK');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48079, '刷新时间', 'Refresh in');

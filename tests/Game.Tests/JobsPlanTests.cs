@@ -108,4 +108,25 @@ public class JobsPlanTests
 			Assert.Equal(90f, wheel.transform.Find("point").localEulerAngles.z, 1);
 		}
 	}
+	[Fact]
+	public void PlanWheel_TheFreeSpinIsAskedOfTheServer_ThePaidButtonFollowsAndLeavingTellsTheServer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			OpenPlan(city, 72005);
+			city.Until(() => city.Screen().Contains("txt_free \"Free spins: 1\""), "the wheel");
+			Assert.Equal(72005, (int)city.LastCommand("Plan.get")["pid"]);
+			LuckyGameController wheel = UnityEngine.Object.FindObjectOfType<LuckyGameController>();
+
+			wheel.OnClickBtnOneTime();
+			city.Until(() => city.Screen().Contains("txt_awards \"20\""), "the spin's end");
+			Assert.Equal(0, (int)city.LastCommand("Plan.getWheelPrize")["type"]);
+			Assert.Equal(72005, (int)city.LastCommand("Plan.getWheelPrize")["pid"]);
+			Assert.Contains("button_play [Button]", city.Screen());
+			Assert.Null(city.LastCommand("Plan.quitWheel"));
+
+			ActivityYYSpecialPanelController.Instance.OnClickCloseUI();
+			city.Until(() => city.LastCommand("Plan.quitWheel") != null, "Plan.quitWheel");
+		}
+	}
 }
