@@ -225,6 +225,11 @@ public class SocketController : MonoBehaviour
         { "user_plan_egg_item", j => DataPort.activityYY.gameEgg.LoadUserEggItem(j) },
         // the lucky turntable: the player's sections, bets and free spins
         { "user_plan_betting", j => DataPort.planBetting.Load(j) },
+        // the treasure snatch: the player's snatch counts, the rounds' fill, the draws of everyone and the player's own
+        { "user_snatch", j => DataPort.activityYY.planSnatch.LoadUserSnatch(j) },
+        { "user_plan_snatch", j => DataPort.activityYY.planSnatch.Load(j) },
+        { "user_planSnatchLog", j => DataPort.activityYY.planSnatchLog.Load(j) },
+        { "user_planSnatchLogMy", j => DataPort.activityYY.planSnatchLog.LoadMy(j) },
         { "user_seven", j => DataPort.seven.Load(j) },
         { "user_sevenGamesShop", j => DataPort.seven.LoadShop(j) },
         { "base_charge", j => DataPort.charge.Load(j) },

@@ -129,4 +129,57 @@ public class JobsPlanTests
 			city.Until(() => city.LastCommand("Plan.quitWheel") != null, "Plan.quitWheel");
 		}
 	}
+	[Fact]
+	public void PlanSnatch_TheRoundsDrawsAndPointTiersShow_ThePointShopButtonOpensTheShopsOnThePointShop()
+	{
+		using (MainCity city = new MainCity())
+		{
+			OpenPlan(city, 72006);
+			city.Until(() => city.Screen().Contains("txt_info \"Round 3: 75% filled\""), "the snatch rounds");
+			Assert.Equal(72006, (int)city.LastCommand("Plan.Init")["pid"]);
+			Assert.Contains("txt_info \"Wanderer won Gold x50000 in round 2\"", city.Screen());
+			Assert.Contains("txt_today_point \"Today 0 of 1 snatches: +100 points\"", city.Screen());
+			ActivityPlanPanelSnatch snatch = UnityEngine.Object.FindObjectOfType<ActivityPlanPanelSnatch>();
+
+			snatch.OnClickMy();
+			city.Frames(2);
+			Assert.Contains("txt_title \"My snatches\"", city.Screen());
+
+			snatch.OnClickGoToPointShop();
+			city.Until(() => PointShopController.Instance != null && city.Screen().Contains("txt_cost \"80\""), "the point shop");
+			Assert.DoesNotContain("txtTitle \"Top-up rewards\"", city.Screen());
+			Assert.Contains("txt_name \"Exp bottle\"", city.Screen());
+		}
+	}
+	[Fact]
+	public void PointShop_ASnatchTicketsPointsBuyTheExpBottlesOfTheServer_TheGoldBeyondThemIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			OpenPlan(city, 72006);
+			city.Until(() => city.Screen().Contains("txt_info \"Round 3: 75% filled\""), "the snatch rounds");
+			UnityEngine.Object.FindObjectsOfType<PlanCellSnatch>().First(c => c.name.EndsWith("(Clone)")).OnClickBuy();
+			city.Until(() => city.Screen().Contains("txt_myPoint \"100\""), "the ticket's points");
+			Assert.Equal(1, (int)city.LastCommand("Plan.Buy")["snid"]);
+			UnityEngine.Object.FindObjectOfType<ActivityPlanPanelSnatch>().OnClickGoToPointShop();
+			city.Until(() => city.Screen().Contains("txt_point \"100\"") && city.Screen().Contains("txt_cost \"80\""), "the point shop");
+			System.Func<string, PointShopItemCell> good = name => UnityEngine.Object.FindObjectsOfType<PointShopItemCell>().First(c => c.transform.Find("txt_name").GetComponent<UnityEngine.UI.Text>().text == name);
+
+			good("Gold").OnBtnClickCell();
+			city.Until(() => UnityEngine.Object.FindObjectOfType<TipBuy>() != null, "the buy dialog");
+			UnityEngine.Object.FindObjectOfType<TipBuy>().OnEnter();
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough points\""), "the points refusal");
+			Assert.Null(city.LastCommand("Point.BuyGoods"));
+			UnityEngine.Object.FindObjectOfType<TipBuy>().OnCancel();
+			city.Frames(30);
+
+			good("Exp bottle").OnBtnClickCell();
+			city.Until(() => UnityEngine.Object.FindObjectOfType<TipBuy>() != null, "the buy dialog");
+			UnityEngine.Object.FindObjectOfType<TipBuy>().OnEnter();
+			city.Until(() => city.Screen().Contains("txtName \"Exp bottle x5\""), "the reward tip");
+			Assert.Equal(72001, (int)city.LastCommand("Point.BuyGoods")["gid"]);
+			Assert.Equal(1, (int)city.LastCommand("Point.BuyGoods")["num"]);
+			Assert.Equal(20, DataPort.user.data.point);
+		}
+	}
 }
