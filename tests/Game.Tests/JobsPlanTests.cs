@@ -182,4 +182,21 @@ public class JobsPlanTests
 			Assert.Equal(20, DataPort.user.data.point);
 		}
 	}
+	[Fact]
+	public void PointShopToSnatch_TheSnatchButtonAsksThePlansOfTheServer_TheStartedSnatchOpensOnItsPanel()
+	{
+		using (MainCity city = new MainCity())
+		{
+			OpenPlan(city, 72006);
+			city.Until(() => city.Screen().Contains("txt_info \"Round 3: 75% filled\""), "the snatch rounds");
+			UnityEngine.Object.FindObjectOfType<ActivityPlanPanelSnatch>().OnClickGoToPointShop();
+			city.Until(() => PointShopController.Instance != null && city.Screen().Contains("txt_cost \"80\""), "the point shop");
+			LitJson.JsonData listed = city.LastCommand("Plan.getData");
+
+			PointShopController.Instance.OnClickGoToSnatch();
+			city.Until(() => city.LastCommand("Plan.getData") != listed, "Plan.getData");
+			city.Until(() => city.Screen().Contains("txt_info \"Round 3: 75% filled\""), "the snatch panel");
+			Assert.DoesNotContain("txt_cost \"80\"", city.Screen());
+		}
+	}
 }
