@@ -213,6 +213,24 @@ public class SocketController : MonoBehaviour
         { "user_activity_snatch", j => DataPort.activitySnatch.Load(j) },
         { "user_achieve", j => DataPort.achieve.Load(j) },
         { "user_plan", j => DataPort.activity.LoadUserPlan(j) },
+        // the timed event shop's goods (before the player's purchases, which link to them) and the purchases
+        { "base_planShop", j => DataPort.activityYY.planShop.LoadShopBase(j) },
+        { "user_planShop", j => DataPort.activityYY.planShop.LoadActivityShop(j) },
+        // the treasure bowl: the player's tier, the latest throw of anyone
+        { "user_planTreasure", j => DataPort.activityYY.planTreasure.Load(j) },
+        { "user_planTreasureLog", j => DataPort.activityYY.planTreasureLog.Load(j) },
+        // the egg game: its eggs and exchange (one plan's), when the free eggs come back, the player's day and feathers
+        { "base_plan_egg", j => DataPort.activityYY.gameEgg.LoadBaseData(j) },
+        { "eggRefreshTime", j => DataPort.activityYY.gameEgg.LoadRefreshTime(j) },
+        { "user_plan_egg", j => DataPort.activityYY.gameEgg.LoadUserData(j) },
+        { "user_plan_egg_item", j => DataPort.activityYY.gameEgg.LoadUserEggItem(j) },
+        // the lucky turntable: the player's sections, bets and free spins
+        { "user_plan_betting", j => DataPort.planBetting.Load(j) },
+        // the treasure snatch: the player's snatch counts, the rounds' fill, the draws of everyone and the player's own
+        { "user_snatch", j => DataPort.activityYY.planSnatch.LoadUserSnatch(j) },
+        { "user_plan_snatch", j => DataPort.activityYY.planSnatch.Load(j) },
+        { "user_planSnatchLog", j => DataPort.activityYY.planSnatchLog.Load(j) },
+        { "user_planSnatchLogMy", j => DataPort.activityYY.planSnatchLog.LoadMy(j) },
         { "user_seven", j => DataPort.seven.Load(j) },
         { "user_sevenGamesShop", j => DataPort.seven.LoadShop(j) },
         { "base_charge", j => DataPort.charge.Load(j) },
