@@ -292,3 +292,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (12113, 'VIP2及以上
 INSERT INTO base_language ("id", "ch", "language") VALUES (13018, '技能点：', 'Skill points: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'full');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12067, '#品质开启', 'Opens at # quality');
+INSERT INTO base_language ("id", "ch", "language") VALUES (162, '达成条件可领取', 'Reach the goal to claim');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23088, '签到加成:', 'Sign-in bonus +');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23089, 'ID:', 'ID ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23090, '今日经验(#', 'Exp today (#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23091, '今日签到:', 'Signed in today ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23092, '公告已保存', 'The notice is saved');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23093, '今日已签到', 'You have signed in today');

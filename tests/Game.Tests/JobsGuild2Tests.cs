@@ -1,0 +1,63 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Guild jobs of jobs-2.md past joining (sign-in and its chests, the notice, ranks, settings, icon, logs,
+/// the boss's rankings, bonus heroes and reminders, the dice game's extra tries): each from the guild the
+/// player makes, as its button calls it, ending in what the player sees and what reached the game server.
+/// </summary>
+[Collection("engine")]
+public class JobsGuild2Tests
+{
+	static T Panel<T>() where T : Object
+	{
+		return Object.FindObjectOfType<T>();
+	}
+
+	// the guild's information view, from the hub of the guild the player makes, once it has the sign-in data
+	static GuildInformation Information(MainCity city)
+	{
+		Jobs2aTests.MakeGuild(city);
+		Panel<GuildMain>().OnClickFloorBtn("GuildInformation");
+		city.Until(() => city.Screen().Contains("txtTodaySignNum \"Signed in today 2/3\""), "the guild's information");
+		return Panel<GuildInformation>();
+	}
+
+	[Fact]
+	public void GuildSign_SigningInGivesGoldAndCountsOneMore_ASecondSignInIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			GuildInformation info = Information(city);
+			info.OnClickGuildSign();
+			city.Until(() => city.Screen().Contains("txtName \"Gold x500\""), "the sign-in's gold");
+			Assert.Contains("txtTodaySignNum \"Signed in today 3/3\"", city.Screen());
+			Assert.Equal(303, (int)city.LastCommand("Guild.sign")["gid"]);
+			Assert.Equal(5500, DataPort.user.GetUser().gold);
+
+			info.OnClickGuildSign();
+			city.Until(() => city.Screen().Contains("txtContent \"You have signed in today\""), "the refusal");
+		}
+	}
+
+	[Fact]
+	public void GuildSignChest_TheFirstChestOpensAtThreeSignIns_BeforeThatItOnlyShowsItsAward()
+	{
+		using (MainCity city = new MainCity())
+		{
+			GuildInformation info = Information(city);
+			SliderBoxsCell first = info.transform.Find("sliderBoxsController/prefabCell(Clone)").GetComponent<SliderBoxsCell>();
+			first.OnClick();
+			city.Until(() => city.Screen().Contains("txtTitle \"Reach the goal to claim\""), "the chest's award");
+			Assert.Null(city.LastCommand("Guild.AddAward"));
+
+			info.OnClickGuildSign();
+			city.Until(() => city.Screen().Contains("Signed in today 3/3"), "the sign-in");
+			first.OnClick();
+			city.Until(() => city.Screen().Contains("txtName \"Gold x1000\""), "the chest's gold");
+			Assert.Equal(0, (int)city.LastCommand("Guild.AddAward")["index"]);
+			Assert.Equal("1,0,0", DataPort.guild.GetMyMember().signAward);
+		}
+	}
+}
