@@ -60,4 +60,36 @@ public class JobsGuild2Tests
 			Assert.Equal("1,0,0", DataPort.guild.GetMyMember().signAward);
 		}
 	}
+
+	[Fact]
+	public void GuildNotice_TheLeaderSavesANewNotice_SavingItUnchangedAsksNothing()
+	{
+		using (MainCity city = new MainCity())
+		{
+			GuildInformation info = Information(city);
+			Assert.Contains("txtGuildName \"Player Guild Lv.1\"", city.Screen());
+			Transform save = info.transform.Find("btnSaveNote");
+			Transform change = info.transform.Find("btnChangeNote");
+			InputField note = info.transform.Find("txtContent").GetComponent<InputField>();
+			Assert.True(note.interactable);
+
+			info.OnClickGuildChangeNote();
+			note.text = "Boss at nine";
+			info.OnClickChange();
+			Assert.True(save.gameObject.activeSelf);
+			info.OnClickGuildSaveNote();
+			city.Until(() => city.Screen().Contains("txtContent \"The notice is saved\""), "the saved notice");
+			Assert.Equal("Boss at nine", (string)city.LastCommand("Guild.changeNote")["note"]);
+			Assert.Equal("Boss at nine", DataPort.guild.userGuild.note);
+
+			// the same text again: the buttons go back at once, with no request waiting on the server
+			info.OnClickGuildChangeNote();
+			info.OnClickChange();
+			int waiting = OldAPI.MainDispatcher.callbacks.Count();
+			info.OnClickGuildSaveNote();
+			Assert.False(save.gameObject.activeSelf);
+			Assert.True(change.gameObject.activeSelf);
+			Assert.Equal(waiting, OldAPI.MainDispatcher.callbacks.Count());
+		}
+	}
 }
