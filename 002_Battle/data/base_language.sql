@@ -299,3 +299,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23090, '今日经验(
 INSERT INTO base_language ("id", "ch", "language") VALUES (23091, '今日签到:', 'Signed in today ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23092, '公告已保存', 'The notice is saved');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23093, '今日已签到', 'You have signed in today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23135, '长老人数已达上限', 'The guild has all the elders its level allows');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23138, '该成员今日在线，确定踢出吗？', 'This member was online today. Expel anyway?');

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using LitJson;
 using Xunit;
 
 /// <summary>
@@ -22,6 +23,21 @@ public class JobsGuild2Tests
 		Panel<GuildMain>().OnClickFloorBtn("GuildInformation");
 		city.Until(() => city.Screen().Contains("txtTodaySignNum \"Signed in today 2/3\""), "the guild's information");
 		return Panel<GuildInformation>();
+	}
+
+	// the member row of that name on the member list
+	static Guild_MemberCell Row(string name)
+	{
+		return System.Array.Find(Object.FindObjectsOfType<Guild_MemberCell>(), c => c.transform.Find("txt_name").GetComponent<Text>().text.StartsWith(name));
+	}
+
+	// this test's own reply to a command, in place of the stored one (another player state than gameserver.json's)
+	static void Reply(MainCity city, string name, string json)
+	{
+		System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+		Host host = (Host)typeof(MainCity).GetField("host", hidden).GetValue(city);
+		LitJson.JsonData replies = (JsonData)typeof(Servers.GameServer).GetField("replies", hidden).GetValue(host.game);
+		replies[name] = JsonMapper.ToObject(json);
 	}
 
 	[Fact]
@@ -90,6 +106,43 @@ public class JobsGuild2Tests
 			Assert.False(save.gameObject.activeSelf);
 			Assert.True(change.gameObject.activeSelf);
 			Assert.Equal(waiting, OldAPI.MainDispatcher.callbacks.Count());
+		}
+	}
+
+	[Fact]
+	public void GuildRanks_TheLeaderPromotesAnElder_AThirdElderIsRefused_ExpellingRemovesAMember()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Jobs2aTests.MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
+			city.Until(() => Row("Cinder") != null, "the member list");
+			Assert.Equal("Make elder", Row("Cinder").transform.Find("txtLeft").GetComponent<Text>().text);
+			Row("Cinder").OnClickLeft();
+			city.Until(() => Row("Cinder").transform.Find("txtRight").GetComponent<Text>().text == "Revoke elder", "the new elder");
+			JsonData promote = city.LastCommand("Guild.manageGuild");
+			Assert.Equal(2, (int)promote["type"]);
+			Assert.Equal(20012, (int)promote["fid"]);
+
+			Guild_Member list = Panel<Guild_Member>();
+			list.OnClickApply();
+			city.Until(() => Row("Dale") != null, "the join request");
+			Row("Dale").OnClickYes();
+			city.Until(() => city.LastCommand("Guild.Audit") != null && OldAPI.MainDispatcher.callbacks.Count() == 0, "Dale's admission");
+			list.OnClickManage();
+			city.Until(() => Row("Dale") != null && Row("Dale").transform.Find("txtLeft").GetComponent<Text>().text == "Make elder", "Dale's row");
+			Row("Dale").OnClickLeft();
+			city.Until(() => city.Screen().Contains("txtContent \"The guild has all the elders its level allows\""), "the refusal");
+			Assert.Equal(20012, (int)city.LastCommand("Guild.manageGuild")["fid"]);
+
+			// the server's answer to expelling Dale: his record, out of the guild
+			Reply(city, "Guild.manageGuild", "{\"user_guild_member\": {\"uid\": 20013, \"gid\": 0}}");
+			Row("Dale").OnClickRight();
+			city.Until(() => city.Screen().Contains("This member was online today. Expel anyway?"), "the confirmation");
+			Panel<TipDialog>().OnClickEnter();
+			city.Until(() => Row("Dale") == null, "Dale's row gone");
+			Assert.Equal(3, (int)city.LastCommand("Guild.manageGuild")["type"]);
+			Assert.Equal(3, DataPort.guild.GetDataAllUserMember().Count);
 		}
 	}
 }
