@@ -145,4 +145,70 @@ public class JobsGuild2Tests
 			Assert.Equal(3, DataPort.guild.GetDataAllUserMember().Count);
 		}
 	}
+
+	[Fact]
+	public void GuildClaims_TheNewLevelPowerAndAutoAcceptAreSentAsTheSettingsClose_UnchangedTheyCloseAtOnce()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Jobs2aTests.MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
+			city.Until(() => Panel<Guild_Member>() != null, "the member list");
+			Panel<Guild_Member>().OnClickSetting();
+			city.Until(() => Panel<Guild_Setting>() != null, "the settings");
+			city.Frames(2);
+			Panel<Guild_Setting>().OnClickClose();
+			city.Frames(2);
+			Assert.Null(Panel<Guild_Setting>());
+			Assert.Null(city.LastCommand("Guild.changeClaim"));
+
+			Panel<Guild_Member>().OnClickSetting();
+			city.Until(() => Panel<Guild_Setting>() != null, "the settings again");
+			city.Frames(2);
+			Guild_Setting settings = Panel<Guild_Setting>();
+			Assert.Contains("txtLv [InputField \"1\"]", city.Screen());
+			settings.transform.Find("txtLv").GetComponent<InputField>().text = "-20";
+			settings.onChangeTextLv();
+			settings.transform.Find("txtPower").GetComponent<InputField>().text = "1500";
+			settings.transform.Find("tickAutio").GetComponent<Toggle>().isOn = false;
+			settings.OnClickClose();
+			city.Until(() => Panel<Guild_Setting>() == null, "the settings saved");
+			JsonData claim = city.LastCommand("Guild.changeClaim");
+			Assert.Equal("20", (string)claim["lv"]);
+			Assert.Equal("1500", (string)claim["fight"]);
+			Assert.Equal(0, (int)claim["auto"]);
+			Assert.Equal(20, DataPort.guild.userGuild.lvclaim);
+			Assert.False(DataPort.guild.userGuild.auto);
+		}
+	}
+
+	[Fact]
+	public void GuildIcon_ThePickedIconIsSentAndKept_ConfirmingTheSameIconAsksNothing()
+	{
+		using (MainCity city = new MainCity())
+		{
+			GuildInformation info = Information(city);
+			info.OnClickGuildChangeHead();
+			city.Until(() => city.Screen().Contains("txt_info \"Lion\""), "the icon picker");
+			Panel<Guild_ChangeIcon>().OnClickYes();
+			city.Until(() => Panel<Guild_ChangeIcon>() == null, "the picker closed");
+			Assert.Null(city.LastCommand("Guild.changeIcon"));
+
+			Panel<GuildMain>().OnClickFloorBtn("GuildInformation");
+			city.Until(() => city.Screen().Contains("    GuildInformation\n") && OldAPI.MainDispatcher.callbacks.Count() == 0, "the information view");
+			city.Frames(30);
+			Panel<GuildInformation>().OnClickGuildChangeHead();
+			city.Until(() => city.Screen().Contains("txt_info \"Lion\""), "the icon picker again");
+			System.Func<string, Guild_ChangeIconCell> cell = info_ => System.Array.Find(Object.FindObjectsOfType<Guild_ChangeIconCell>(), c => c.gameObject.activeInHierarchy && c.transform.Find("txt_info").GetComponent<Text>().text == info_);
+			// Dragon needs guild level 2
+			Assert.False(cell("Dragon").transform.Find("btn").GetComponent<Button>().interactable);
+			cell("Lion").OnClickThis();
+			city.Frames(2);
+			Assert.True(cell("Lion").transform.Find("iconTick").gameObject.activeSelf);
+			Panel<Guild_ChangeIcon>().OnClickYes();
+			city.Until(() => Panel<Guild_ChangeIcon>() == null, "the picker closed after the server's answer");
+			Assert.Equal(73001, (int)city.LastCommand("Guild.changeIcon")["iconid"]);
+			Assert.Equal(73001, DataPort.guild.userGuild.iconid);
+		}
+	}
 }
