@@ -301,3 +301,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23092, '公告已保�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23093, '今日已签到', 'You have signed in today');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23135, '长老人数已达上限', 'The guild has all the elders its level allows');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23138, '该成员今日在线，确定踢出吗？', 'This member was online today. Expel anyway?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23171, '#为#捐献，等级#  #', '# donated to #, level #  #');

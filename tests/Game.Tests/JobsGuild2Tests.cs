@@ -211,4 +211,32 @@ public class JobsGuild2Tests
 			Assert.Equal(73001, DataPort.guild.userGuild.iconid);
 		}
 	}
+
+	[Fact]
+	public void GuildLog_TheLogListsTheGuildsEventsWithTheirTimes()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Information(city).OnClickGuildLog();
+			city.Until(() => city.Screen().Contains("txtName \"<color=#65b375>Brook joined the guild</color>\""), "the guild log");
+			Assert.Contains("txtName \"<color=#8b4f20>Player made the guild</color>\"", city.Screen());
+			Assert.Equal(303, (int)city.LastCommand("Guild.guildLog")["gid"]);
+			Assert.Equal(2, DataPort.guild.GetUserGuildLog().Count);
+		}
+	}
+
+	[Fact]
+	public void GuildScienceLog_TheLogShowsWhoDonatedToWhichScience()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Jobs2aTests.MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildScienceList");
+			city.Until(() => Object.FindObjectsOfType<GuildScienceCell>().Length == 5, "the science list");
+			Panel<GuildScienceListController>().OnClickBtnOpenLog();
+			city.Until(() => city.Screen().Contains("txt_info \"Cinder donated to More members, level 1"), "the donation log");
+			Assert.Contains("txt_info \"Brook donated to More members, level 1", city.Screen());
+			Assert.Equal(303, (int)city.LastCommand("Guild.scienceLog")["gid"]);
+		}
+	}
 }
