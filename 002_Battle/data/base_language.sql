@@ -302,3 +302,14 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23093, '今日已签�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23135, '长老人数已达上限', 'The guild has all the elders its level allows');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23138, '该成员今日在线，确定踢出吗？', 'This member was online today. Expel anyway?');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23171, '#为#捐献，等级#  #', '# donated to #, level #  #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23042, '公会伤害', 'Guild damage');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23050, '公会伤害排行', 'Guild damage ranking');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23053, '公会排名', 'Guild rank');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23269, '已经提醒过了', 'Already reminded');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23270, '提醒成功', 'Reminder sent');
+INSERT INTO base_language ("id", "ch", "language") VALUES (14, '钻石不足', 'Not enough spar');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23076, '队伍中已有两名以上加成英雄，确定刷新吗？', 'Two or more bonus heroes are in your team. Refresh anyway?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23077, '加成英雄已刷新', 'The bonus heroes are refreshed');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23072, '稀有加成', 'Rare bonus');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23073, '史诗加成', 'Epic bonus');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23074, '传说加成', 'Legend bonus');

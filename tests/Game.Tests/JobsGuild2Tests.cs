@@ -40,6 +40,19 @@ public class JobsGuild2Tests
 		replies[name] = JsonMapper.ToObject(json);
 	}
 
+	// the boss panel from the guild's activities, with the damage ranking its before-enter event (wired in the prefab's Inspector) asks for
+	static GuildBossController Boss(MainCity city)
+	{
+		Jobs2aTests.MakeGuild(city);
+		Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
+		city.Frames(10);
+		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs1").onClick();
+		city.Until(() => Panel<GuildBossController>() != null, "the boss panel");
+		Panel<GuildBossController>().BeforeShowEnter();
+		city.Until(() => city.Screen().Contains("txtName \"Cinder\""), "the damage ranking");
+		return Panel<GuildBossController>();
+	}
+
 	[Fact]
 	public void GuildSign_SigningInGivesGoldAndCountsOneMore_ASecondSignInIsRefused()
 	{
@@ -237,6 +250,76 @@ public class JobsGuild2Tests
 			city.Until(() => city.Screen().Contains("txt_info \"Cinder donated to More members, level 1"), "the donation log");
 			Assert.Contains("txt_info \"Brook donated to More members, level 1", city.Screen());
 			Assert.Equal(303, (int)city.LastCommand("Guild.scienceLog")["gid"]);
+		}
+	}
+
+	[Fact]
+	public void GuildBossRank_TheGuildTabShowsTheGuildsRankAndDamage_TheMemberTabTheMembers()
+	{
+		using (MainCity city = new MainCity())
+		{
+			GuildBossController boss = Boss(city);
+			Assert.Contains("txtMyRank \"My rank\\n3\"", city.Screen());
+			boss.OnClickSelectTab(1);
+			city.Until(() => city.Screen().Contains("txtMyScore \"Guild damage\\n5200\""), "the guild tab");
+			Assert.Contains("txtMyRank \"Guild rank\\n5\"", city.Screen());
+			Assert.Equal(1, (int)city.LastCommand("GuildBoss.GetRank")["type"]);
+			string sent = city.LastCommand("GuildBoss.GetRank")["sig"].ToString();
+
+			// the tab already shown asks nothing
+			boss.OnClickSelectTab(1);
+			city.Frames(5);
+			Assert.Equal(sent, city.LastCommand("GuildBoss.GetRank")["sig"].ToString());
+			boss.OnClickSelectTab(0);
+			city.Until(() => city.Screen().Contains("txtTitleName \"Member damage\""), "the member tab");
+			Assert.Equal(0, (int)city.LastCommand("GuildBoss.GetRank")["type"]);
+		}
+	}
+
+	[Fact]
+	public void GuildBossRemind_TheLeaderRemindsAMemberWhoHasNotHitTheBoss_ASecondReminderIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Boss(city);
+			GuildBossHurtCell cinder = System.Array.Find(Object.FindObjectsOfType<GuildBossHurtCell>(), c => c.gameObject.activeInHierarchy && c.transform.Find("txtName").GetComponent<Text>().text == "Cinder");
+			GuildBossHurtCell brook = System.Array.Find(Object.FindObjectsOfType<GuildBossHurtCell>(), c => c.gameObject.activeInHierarchy && c.transform.Find("txtName").GetComponent<Text>().text == "Brook");
+			Assert.True(cinder.transform.Find("btnRemind").gameObject.activeSelf);
+			Assert.False(brook.transform.Find("btnRemind").gameObject.activeSelf);
+
+			cinder.OnClickRemind();
+			city.Until(() => city.Screen().Contains("txtContent \"Reminder sent\""), "the reminder");
+			Assert.Equal(20012, (int)city.LastCommand("GuildBoss.remind")["fid"]);
+			string sent = city.LastCommand("GuildBoss.remind")["sig"].ToString();
+
+			cinder.OnClickRemind();
+			city.Until(() => city.Screen().Contains("txtContent \"Already reminded\""), "the refusal");
+			Assert.Equal(sent, city.LastCommand("GuildBoss.remind")["sig"].ToString());
+		}
+	}
+
+	[Fact]
+	public void GuildBossRefresh_NewBonusHeroesForSpar_TooLittleSparIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Boss(city).OnClickFight();
+			city.Until(() => city.Screen().Contains("txtRefreshCost \"20 spar\""), "the ready screen");
+			Panel<GuildBossReadyFight>().OnClickRefresh();
+			city.Until(() => city.Screen().Contains("txtContent \"The bonus heroes are refreshed\""), "the refresh");
+			Assert.NotNull(city.LastCommand("GuildBoss.refresh"));
+			Assert.Equal("1001,9501", DataPort.guild.userGuildBoss.challenge);
+			Assert.Contains("Text \"Rare bonus\"", city.Screen());
+			Assert.Equal(180, DataPort.user.GetUser().spar);
+
+			// a dearer refresh than the spar left: this test's own boss settings
+			Reply(city, "GuildBoss.config", "{\"rank1\": \"3\", \"rank2\": \"5\", \"config\": {\"id\": 1, \"fid\": 9001, \"count\": 2, \"award\": \"gold:1000\", \"cost\": 500, \"info\": \"\"}, \"inspire\": []}");
+			string sent = city.LastCommand("GuildBoss.refresh")["sig"].ToString();
+			Panel<GuildBossController>().BeforeShowEnter();
+			city.Until(() => DataPort.guild.guildBossPrizeData.cost == 500, "the dearer refresh");
+			Panel<GuildBossReadyFight>().OnClickRefresh();
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough spar\""), "the refusal");
+			Assert.Equal(sent, city.LastCommand("GuildBoss.refresh")["sig"].ToString());
 		}
 	}
 }
