@@ -36,7 +36,7 @@ public class JobsGuild2Tests
 	{
 		System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
 		Host host = (Host)typeof(MainCity).GetField("host", hidden).GetValue(city);
-		LitJson.JsonData replies = (JsonData)typeof(Servers.GameServer).GetField("replies", hidden).GetValue(host.game);
+		JsonData replies = (JsonData)typeof(Servers.GameServer).GetField("replies", hidden).GetValue(host.game);
 		replies[name] = JsonMapper.ToObject(json);
 	}
 
@@ -64,9 +64,11 @@ public class JobsGuild2Tests
 			Assert.Contains("txtTodaySignNum \"Signed in today 3/3\"", city.Screen());
 			Assert.Equal(303, (int)city.LastCommand("Guild.sign")["gid"]);
 			Assert.Equal(5500, DataPort.user.GetUser().gold);
+			string sent = city.LastCommand("Guild.sign")["sig"].ToString();
 
 			info.OnClickGuildSign();
 			city.Until(() => city.Screen().Contains("txtContent \"You have signed in today\""), "the refusal");
+			Assert.Equal(sent, city.LastCommand("Guild.sign")["sig"].ToString());
 		}
 	}
 
