@@ -292,3 +292,11 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (12113, 'VIP2及以上
 INSERT INTO base_language ("id", "ch", "language") VALUES (13018, '技能点：', 'Skill points: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'full');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12067, '#品质开启', 'Opens at # quality');
+INSERT INTO base_language ("id", "ch", "language") VALUES (233, '花费#钻石购买5次挑战次数？（今日还可购买#次）', 'Buy 5 challenges for # spar? (# buys left today)');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25001, '挑战次数不足', 'No challenges left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25004, '今日购买次数已用完，提升VIP等级可购买更多次数', 'No more buys today; a higher VIP level buys more');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25005, '提升VIP', 'Raise VIP');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25006, '今日购买次数已用完', 'No more buys today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25008, '购买', 'Buy');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25009, '钻石不足，是否前往充值？', 'Not enough spar; recharge?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25010, '充值', 'Recharge');

@@ -179,7 +179,7 @@ namespace Servers
                         }
                         if (!args.IsObject || !args.Keys.Contains("sig"))
                             continue;
-                        JsonData reply = name == "Main.test" ? PlayerOf(args) : Answer(name);
+                        JsonData reply = name == "Main.test" ? PlayerOf(args) : AnswerFor(args, name);
                         session.Identify(args, name, reply, players);
                         if (name.StartsWith("Chat.") || name == "Guild.onlineNum")
                             chat.Handle(session, name, args, reply);
@@ -246,6 +246,19 @@ namespace Servers
             if (openid != null && accounts.Keys.Contains(openid))
                 return Overlay(Answer("Main.test"), accounts[openid]);
             return Answer("Main.test");
+        }
+
+        /// <summary>
+        /// The reply stored for that command; for an account whose player is in another state (a ladder with
+        /// no attempts left...), the one "Main.test.replies" keeps for its openid, where it keeps one.
+        /// </summary>
+        private JsonData AnswerFor(JsonData args, string name)
+        {
+            JsonData own = Answer("Main.test.replies");
+            string openid = args.Keys.Contains("openid") && args["openid"] != null ? args["openid"].ToString() : null;
+            if (openid != null && own.Keys.Contains(openid) && own[openid].Keys.Contains(name))
+                return own[openid][name];
+            return Answer(name);
         }
 
         private static JsonData Overlay(JsonData reply, JsonData start)
