@@ -300,3 +300,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (25006, '今日购买�
 INSERT INTO base_language ("id", "ch", "language") VALUES (25008, '购买', 'Buy');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25009, '钻石不足，是否前往充值？', 'Not enough spar; recharge?');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25010, '充值', 'Recharge');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31020, '花费#钻石立即完成本段出游？', 'Spend # spar to finish this stage of the outing now?');

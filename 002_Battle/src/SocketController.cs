@@ -189,6 +189,9 @@ public class SocketController : MonoBehaviour
         { "user_social", j => DataPort.social.Load(j) },
         { "user_star_box", j => DataPort.starBox.Load(j) },
         { "user_maid", j => DataPort.maid.Load(j) },
+        // the outing's finished stages waiting to be collected (the whole list), the raids on the maid
+        { "user_maidTravel", j => DataPort.maid.LoadTravel(j) },
+        { "user_maidSnatchLog", j => DataPort.maid.LoadLog(j) },
         { "user_monster_copy", j => DataPort.monsterC.LoadUserCopy(j) },
         { "user_monster", j => DataPort.monsterC.LoadMonster(j) },
         { "user_monster_info", j => DataPort.monsterC.LoadUserInfo(j) },
