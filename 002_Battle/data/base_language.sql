@@ -359,3 +359,12 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23077, '加成英雄�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23072, '稀有加成', 'Rare bonus');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23073, '史诗加成', 'Epic bonus');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23074, '传说加成', 'Legend bonus');
+INSERT INTO base_language ("id", "ch", "language") VALUES (233, '花费#钻石购买5次挑战次数？（今日还可购买#次）', 'Buy 5 challenges for # spar? (# buys left today)');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25001, '挑战次数不足', 'No challenges left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25004, '今日购买次数已用完，提升VIP等级可购买更多次数', 'No more buys today; a higher VIP level buys more');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25005, '提升VIP', 'Raise VIP');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25006, '今日购买次数已用完', 'No more buys today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25008, '购买', 'Buy');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25009, '钻石不足，是否前往充值？', 'Not enough spar; recharge?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (25010, '充值', 'Recharge');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31020, '花费#钻石立即完成本段出游？', 'Spend # spar to finish this stage of the outing now?');
