@@ -286,8 +286,13 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (13054, '可穿戴', '
 INSERT INTO base_language ("id", "ch", "language") VALUES (30055, '该坐骑需孵化获得', 'This mount hatches from an egg');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12030, '材料不足', 'Not enough materials to rise');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12059, '镶嵌', 'Inlay');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12060, '合成', 'Merge');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12061, '升级', 'Upgrade');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12062, '卸下', 'Take off');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12063, '请先选择装备', 'Choose a piece of gear first');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12064, '该装备没有镶嵌宝石', 'This gear holds no gems');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12065, '没有可合成的宝石', 'No gems can be merged');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12066, '没有三颗同类宝石可合成', 'No gem has three of a kind to merge');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12113, 'VIP2及以上才能购买技能点', 'Skill points can be bought from VIP 2');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13018, '技能点：', 'Skill points: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'full');
