@@ -297,3 +297,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (12113, 'VIP2及以上
 INSERT INTO base_language ("id", "ch", "language") VALUES (13018, '技能点：', 'Skill points: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'full');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12067, '#品质开启', 'Opens at # quality');
+INSERT INTO base_language ("id", "ch", "language") VALUES (75001, '强化将花费{0}金币，是否继续？', 'Strengthening costs {0} gold. Go on?');

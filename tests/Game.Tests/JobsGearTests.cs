@@ -1,6 +1,7 @@
 using LitJson;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -20,6 +21,17 @@ public class JobsGearTests
 	static void ThreeRubies()
 	{
 		DataPort.gem.Load(JsonMapper.ToObject("[{\"id\":1,\"uid\":10001,\"gid\":9401,\"num\":3}]"));
+	}
+
+	/// <summary>The gold of the player1 account (Main.test.accounts "10001" in gameserver.json), or Main.test's own.</summary>
+	static void Gold(int gold)
+	{
+		DataPort.user.Load(JsonMapper.ToObject("{\"gold\":" + gold + "}"));
+	}
+
+	static string Text(Component panel, string path)
+	{
+		return panel.transform.Find(path).GetComponent<Text>().text;
 	}
 
 	[Fact]
@@ -67,6 +79,58 @@ public class JobsGearTests
 			Assert.Equal(1, DataPort.gem.GetUserGemByGid(9401).num);
 			city.Frames(2);
 			Assert.Null(Object.FindObjectOfType<TipEquipStoneConfirmController>());
+		}
+	}
+
+	[Fact]
+	public void EquipLevelUp_FiftyGoldIsShort_TheBootsRiseToL4()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Hero");
+			HeroController hero = Object.FindObjectOfType<HeroController>();
+			Tap(hero.transform.Find("equipsTrans3/CommonCell(Clone)"));
+			city.Frames(10);
+			EquipUpgradeController panel = Object.FindObjectOfType<EquipUpgradeController>();
+			Assert.Equal("100", Text(panel, "txtGoldLvUp"));
+
+			Gold(50);
+			panel.OnEquipLvUpClick(1);
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough gold\""), "the gold tip");
+			Assert.Null(city.LastCommand("Equip.EquipLvUp"));
+
+			Gold(5000);
+			panel.OnEquipLvUpClick(1);
+			city.Until(() => city.LastCommand("Equip.EquipLvUp") != null, "Equip.EquipLvUp");
+			Assert.Equal(3, (int)city.LastCommand("Equip.EquipLvUp")["id"]);
+			Assert.Equal(1, (int)city.LastCommand("Equip.EquipLvUp")["num"]);
+			city.Until(() => Text(panel, "txtsLv0") == "L4", "the boots at L4");
+			Assert.Equal(4900, DataPort.user.data.gold);
+		}
+	}
+
+	[Fact]
+	public void StrengthenAll_FiftyGoldIsShort_TheBootsRiseToTheCapForTheAskedCost()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Hero");
+			HeroController hero = Object.FindObjectOfType<HeroController>();
+			Gold(50);
+			hero.OnOneKeyUpgradeClick();
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough gold\""), "the gold tip");
+			Assert.Null(Object.FindObjectOfType<TipDialog>());
+
+			Gold(5000);
+			hero.OnOneKeyUpgradeClick();
+			city.Until(() => Object.FindObjectOfType<TipDialog>() != null, "the question");
+			Assert.Contains("txtContent \"Strengthening costs 2100 gold. Go on?\"", city.Screen());
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("Equip.AllEquipLvUp") != null, "Equip.AllEquipLvUp");
+			Assert.Equal("4,5,3", (string)city.LastCommand("Equip.AllEquipLvUp")["ids"]);
+			city.Until(() => Object.FindObjectOfType<EquipUpLvOneKeySucceed>() != null, "the result view");
+			Assert.Equal("L24", Text(hero, "equipsTrans3/CommonCell(Clone)/txtLv"));
+			Assert.Equal(2900, DataPort.user.data.gold);
 		}
 	}
 }
