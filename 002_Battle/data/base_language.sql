@@ -269,6 +269,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (12013, '金币不足'
 INSERT INTO base_language ("id", "ch", "language") VALUES (12022, '请选择强化材料', 'Choose the materials to feed it first');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12007, '精炼', 'Refine');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12008, '精炼', 'Refine');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12009, '突破', 'Break through');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12010, '精炼值', 'Refining');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12014, '请选择注入材料', 'Choose the dust to pour in first');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26029, '确定兑换#', 'Exchange for #');
@@ -298,3 +299,11 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (13018, '技能点：'
 INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'full');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12067, '#品质开启', 'Opens at # quality');
 INSERT INTO base_language ("id", "ch", "language") VALUES (75001, '强化将花费{0}金币，是否继续？', 'Strengthening costs {0} gold. Go on?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12003, '只能放入一张幸运符', 'Only one lucky paper can go in');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12087, '成功率', 'Success chance');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12056, '精炼 #/#', 'Refine #/#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12057, '全部装备精炼到#', 'All gear refined to +#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12058, '精炼大师#级', 'Refine master tier #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12068, '强化 #/#', 'Level #/#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12069, '全部装备强化到#级', 'All gear strengthened to L#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12070, '强化大师#级', 'Strengthen master tier #');

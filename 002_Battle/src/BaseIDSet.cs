@@ -10,7 +10,7 @@ public static class BaseIDSet
 
 	public static int[] ITEM_EQUIP_REFINE_DUST = new int[] { 2101, 2102, 2103, 2104 };
 
-	public static int[] ITEM_LUCKY_PAPER = new int[] { 2201, 2202, 2203 };
+	public static int[] ITEM_LUCKY_PAPER = new int[] { 2201, 2202, 2203, 2204 };
 
 	/// <summary>
 	/// Indexed by quality (0 unused): white, green, blue, purple, orange, red.

@@ -1,3 +1,4 @@
+using System.Linq;
 using LitJson;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -131,6 +132,67 @@ public class JobsGearTests
 			city.Until(() => Object.FindObjectOfType<EquipUpLvOneKeySucceed>() != null, "the result view");
 			Assert.Equal("L24", Text(hero, "equipsTrans3/CommonCell(Clone)/txtLv"));
 			Assert.Equal(2900, DataPort.user.data.gold);
+		}
+	}
+
+	[Fact]
+	public void EquipBreakThrough_ASecondLuckyPaperIsRefused_TheBootsReachRank3()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// the player1 account's boots refined full at rank 2, its two lucky papers and 50 gold
+			DataPort.equip.Load(JsonMapper.ToObject("[{\"id\":3,\"eid\":9404,\"lv\":3,\"riselv\":0,\"rank\":2,\"energy\":300}]"));
+			DataPort.item.Load(JsonMapper.ToObject("[{\"id\":75001,\"uid\":10001,\"iid\":2201,\"num\":2}]"));
+			Gold(50);
+			city.OpenUI("EquipsRefine");
+			EquipsRefineController refine = Object.FindObjectOfType<EquipsRefineController>();
+			Tap(refine.transform.Find("equipDataListController/equipsTrans3/CommonCell(Clone)"));
+			city.Frames(2);
+			EquipUpgradeRefineController page = Object.FindObjectOfType<EquipUpgradeRefineController>();
+			Assert.Equal("Break through", Text(page, "txtBtnRefine"));
+			Assert.Equal("40", Text(page, "txtBreakthroughCoin"));
+
+			Transform paper = page.transform.Find("cellsTipMat0/CommonCell(Clone)");
+			Tap(paper);
+			Tap(paper);
+			city.Until(() => city.Screen().Contains("txtContent \"Only one lucky paper can go in\""), "the one-paper tip");
+			Assert.Equal("40 %", Text(page, "txtBreakthroughProbNum"));
+
+			page.OnEquipRefineClick();
+			city.Until(() => city.LastCommand("Equip.BreakThroughEquip") != null, "Equip.BreakThroughEquip");
+			Assert.Equal(3, (int)city.LastCommand("Equip.BreakThroughEquip")["eid"]);
+			Assert.Equal("i_2201:1", (string)city.LastCommand("Equip.BreakThroughEquip")["iids"]);
+			city.Until(() => Object.FindObjectOfType<EquipUpRefineSucceed>() != null, "the result view");
+			Assert.Equal("Refine +3", Text(page, "txtsRank0"));
+			Assert.Equal(1, DataPort.item.GetUserBag(2201).num);
+		}
+	}
+
+	[Fact]
+	public void EquipMaster_ShowsEachWornPieceAgainstTheTierGoal_ARowOpensItsStrengthening()
+	{
+		using (MainCity city = new MainCity())
+		{
+			MainController.instance.OnClickFloorBtn(MainController.instance.transform.Find("tabBtns2").GetComponent<Button>());
+			city.Until(() => Object.FindObjectOfType<HeroUpgrade_MainRole>() != null, "the main role's panel");
+			city.Frames(10);
+			Object.FindObjectOfType<HeroUpgrade_MainRole>().SwitchPage(1);
+			city.Frames(2);
+			HeroEquipController.instance.OnClickEquipMaster();
+			city.Until(() => Object.FindObjectOfType<EquipStrengthenController>() != null, "the master's strengthen page");
+			city.Frames(10);
+			EquipStrengthenController page = Object.FindObjectOfType<EquipStrengthenController>();
+			Assert.Equal("All gear strengthened to L10", Text(page, "txtCurrentStrengerEquip"));
+			Assert.Equal("Strengthen master tier 1", Text(page, "txtNextEquipLv"));
+			Transform rows = page.transform.Find("viewContent");
+			Assert.Equal(new[] { "Level 3/10", "Level 30/10", "Level 40/10" },
+				new[] { 0, 1, 2 }.Select(i => rows.GetChild(i).Find("txt_level").GetComponent<Text>().text).ToArray());
+
+			Tap(rows.GetChild(0).Find("cellTransform/CommonCell(Clone)"));
+			city.Until(() => Object.FindObjectOfType<EquipUpgradeStrengthenController>() != null, "the strengthening view");
+			city.Frames(10);
+			Assert.Equal("L3", Text(Object.FindObjectOfType<EquipUpgradeStrengthenController>(), "txtsLv0"));
+			Assert.Null(Object.FindObjectOfType<EquipMasterController>());
 		}
 	}
 }
