@@ -307,3 +307,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (12058, '精炼大师#
 INSERT INTO base_language ("id", "ch", "language") VALUES (12068, '强化 #/#', 'Level #/#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12069, '全部装备强化到#级', 'All gear strengthened to L#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12070, '强化大师#级', 'Strengthen master tier #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13016, '请先穿满符文', 'Wear every rune first');

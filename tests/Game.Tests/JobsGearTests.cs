@@ -195,4 +195,40 @@ public class JobsGearTests
 			Assert.Null(Object.FindObjectOfType<EquipMasterController>());
 		}
 	}
+
+	// the heroes screen, then the Wolf's card: its detail
+	static void OpenWolf(MainCity city)
+	{
+		city.OpenUI("HeroPet");
+		HeroPetController heroes = Object.FindObjectOfType<HeroPetController>();
+		heroes.OnBeforeShowN();
+		city.Frames(2);
+		heroes.tbView.GetComponentsInChildren<HeroPetCard>().First(c => c.UserPet != null && c.UserPet.pid == 9501).OnClickCard();
+		city.Until(() => Object.FindObjectOfType<HeroPetPropertyController>() != null, "the Wolf's detail");
+		city.Frames(10);
+	}
+
+	[Fact]
+	public void RuneRise_RunesStillToWearAreRefused_AllSixWornAdvanceTheTier()
+	{
+		using (MainCity city = new MainCity())
+		{
+			OpenWolf(city);
+			Object.FindObjectOfType<HeroPetPropertyController>().OnClickRiseRune();
+			city.Until(() => city.Screen().Contains("txtContent \"Wear every rune first\""), "the runes tip");
+			Assert.Null(city.LastCommand("Rune.RiseRune"));
+			MainController.CloseUI("HeroPetProperty", true);
+			city.Frames(10);
+
+			// the player1 account's Wolf, all six runes worn
+			DataPort.pet.Load(JsonMapper.ToObject("{\"id\":9501,\"uid\":10001,\"pid\":9501,\"lv\":10,\"exp\":0,\"grow\":1,\"upgrade\":0,\"blood\":70,\"rune\":\"3001,3002,3003,3004,3005,3006\",\"god\":\"0,0,0,0\",\"godRate\":\"\",\"godGem\":\"0,0,0,0\",\"card\":0,\"skill\":\"\",\"position\":0,\"positionTower\":0,\"positionPig\":0,\"positionMaid\":0,\"positionLadder\":0,\"addBloodNum\":0,\"revival\":0,\"property\":\"\"}"));
+			OpenWolf(city);
+			Object.FindObjectOfType<HeroPetPropertyController>().OnClickRiseRune();
+			city.Until(() => city.LastCommand("Rune.RiseRune") != null, "Rune.RiseRune");
+			Assert.Equal(9501, (int)city.LastCommand("Rune.RiseRune")["pid"]);
+			city.Until(() => Object.FindObjectOfType<HeroPetRuneUpSucceed>() != null, "the result view");
+			Assert.Contains("txtName \"Wolf+1\"", city.Screen());
+			Assert.Equal(1, DataPort.pet.GetUserPetPID(9501).upgrade);
+		}
+	}
 }
