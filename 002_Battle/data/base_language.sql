@@ -308,3 +308,15 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (12068, '强化 #/#', 
 INSERT INTO base_language ("id", "ch", "language") VALUES (12069, '全部装备强化到#级', 'All gear strengthened to L#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12070, '强化大师#级', 'Strengthen master tier #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13016, '请先穿满符文', 'Wear every rune first');
+INSERT INTO base_language ("id", "ch", "language") VALUES (65, '金币不足', 'Not enough gold');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13024, '宝石镶嵌开启等级：', 'Gems open at level ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13025, '宝石孔随英雄进阶开启', 'Gem slots open as the hero advances');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13026, '成功率：', 'Success chance: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13027, '进阶开启', 'opens at this tier');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13028, '未开启', 'Not open');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13029, '可镶嵌', 'Can fit');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13030, '英雄等级达到#级才能升级', 'The hero must reach level # first');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13031, '突破失败', 'The breakthrough failed');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13032, '没有可镶嵌的宝石孔', 'No slot for this gem');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13033, '#级开启宝石镶嵌', 'Gems open at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13034, '英雄进阶后开启该宝石孔', 'This slot opens at a higher rune tier');

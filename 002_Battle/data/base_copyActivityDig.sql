@@ -1,0 +1,25 @@
+CREATE TABLE base_copyActivityDig (
+  "id" INTEGER PRIMARY KEY,
+  "name" TEXT,
+  "conditionInfo" TEXT,
+  "openLv" INTEGER,
+  "fightAdvice" INTEGER,
+  "fightID" INTEGER,
+  "fightBossID" INTEGER,
+  "needAction" INTEGER,
+  "expTeam" REAL,
+  "expHero" REAL,
+  "gold" REAL,
+  "awardShow" TEXT,
+  "award" TEXT,
+  "award_Boss" TEXT,
+  "award_Gem" TEXT,
+  "award_Box" TEXT,
+  "scene" TEXT,
+  "info" TEXT,
+  "param" TEXT,
+  "costDig" INTEGER,
+  "costRefresh" INTEGER,
+  "costChange" INTEGER
+);
+INSERT INTO base_copyActivityDig ("id", "name", "conditionInfo", "openLv", "fightAdvice", "fightID", "fightBossID", "needAction", "expTeam", "expHero", "gold", "awardShow", "award", "award_Boss", "award_Gem", "award_Box", "scene", "info", "param", "costDig", "costRefresh", "costChange") VALUES (1, 'Gem mine', '', 20, 2000, 0, 0, 5, 0, 0, 0, '', '', '', '', '', '', 'Dig for gems', '', 1, 10, 10);
