@@ -18,13 +18,25 @@ public class JobsGearTests
 		t.GetComponent<IPointerClickHandler>().OnPointerClick(new PointerEventData(null));
 	}
 
-	/// <summary>The gem bag of the player1 account (Main.test.accounts "10001" in gameserver.json): three rubies.</summary>
-	static void ThreeRubies()
+	/// <summary>
+	/// Fields of the player1 account's stored player (Main.test.accounts "10001" in gameserver.json: three rubies,
+	/// 50 gold, boots refined full at rank 2 and two lucky papers, a Wolf wearing all six runes), loaded into the
+	/// game's stores as that player's Main.test would load them.
+	/// </summary>
+	static void Player1(params string[] fields)
 	{
-		DataPort.gem.Load(JsonMapper.ToObject("[{\"id\":1,\"uid\":10001,\"gid\":9401,\"num\":3}]"));
+		JsonData player1 = JsonMapper.ToObject(System.IO.File.ReadAllText(Servers.GameServer.DefaultDataFile))["Main.test.accounts"]["10001"];
+		foreach (string field in fields)
+		{
+			if (field == "user") DataPort.user.Load(player1[field]);
+			if (field == "user_gem") DataPort.gem.Load(player1[field]);
+			if (field == "user_equip") DataPort.equip.Load(player1[field]);
+			if (field == "user_item") DataPort.item.Load(player1[field]);
+			if (field == "user_pet") DataPort.pet.Load(player1[field]);
+		}
 	}
 
-	/// <summary>The gold of the player1 account (Main.test.accounts "10001" in gameserver.json), or Main.test's own.</summary>
+	/// <summary>Main.test's gold, after player1's.</summary>
 	static void Gold(int gold)
 	{
 		DataPort.user.Load(JsonMapper.ToObject("{\"gold\":" + gold + "}"));
@@ -46,7 +58,7 @@ public class JobsGearTests
 			city.Until(() => city.Screen().Contains("txtContent \"No gem has three of a kind to merge\""), "the tip");
 			Assert.Null(city.LastCommand("Gem.Composite"));
 
-			ThreeRubies();
+			Player1("user_gem");
 			stones.OnClickOneComposeEquipStone();
 			city.Until(() => city.LastCommand("Gem.Composite") != null, "Gem.Composite");
 			Assert.Equal(1, (int)city.LastCommand("Gem.Composite")["type"]);
@@ -64,7 +76,7 @@ public class JobsGearTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			ThreeRubies();
+			Player1("user_gem");
 			city.OpenUI("EquipsStone");
 			EquipStoneController stones = Object.FindObjectOfType<EquipStoneController>();
 			Tap(stones.transform.Find("equipsTrans2/CommonCell(Clone)"));
@@ -95,7 +107,7 @@ public class JobsGearTests
 			EquipUpgradeController panel = Object.FindObjectOfType<EquipUpgradeController>();
 			Assert.Equal("100", Text(panel, "txtGoldLvUp"));
 
-			Gold(50);
+			Player1("user");
 			panel.OnEquipLvUpClick(1);
 			city.Until(() => city.Screen().Contains("txtContent \"Not enough gold\""), "the gold tip");
 			Assert.Null(city.LastCommand("Equip.EquipLvUp"));
@@ -117,7 +129,7 @@ public class JobsGearTests
 		{
 			city.OpenUI("Hero");
 			HeroController hero = Object.FindObjectOfType<HeroController>();
-			Gold(50);
+			Player1("user");
 			hero.OnOneKeyUpgradeClick();
 			city.Until(() => city.Screen().Contains("txtContent \"Not enough gold\""), "the gold tip");
 			Assert.Null(Object.FindObjectOfType<TipDialog>());
@@ -140,10 +152,7 @@ public class JobsGearTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			// the player1 account's boots refined full at rank 2, its two lucky papers and 50 gold
-			DataPort.equip.Load(JsonMapper.ToObject("[{\"id\":3,\"eid\":9404,\"lv\":3,\"riselv\":0,\"rank\":2,\"energy\":300}]"));
-			DataPort.item.Load(JsonMapper.ToObject("[{\"id\":75001,\"uid\":10001,\"iid\":2201,\"num\":2}]"));
-			Gold(50);
+			Player1("user_equip", "user_item", "user");
 			city.OpenUI("EquipsRefine");
 			EquipsRefineController refine = Object.FindObjectOfType<EquipsRefineController>();
 			Tap(refine.transform.Find("equipDataListController/equipsTrans3/CommonCell(Clone)"));
@@ -220,8 +229,7 @@ public class JobsGearTests
 			MainController.CloseUI("HeroPetProperty", true);
 			city.Frames(10);
 
-			// the player1 account's Wolf, all six runes worn
-			DataPort.pet.Load(JsonMapper.ToObject("{\"id\":9501,\"uid\":10001,\"pid\":9501,\"lv\":10,\"exp\":0,\"grow\":1,\"upgrade\":0,\"blood\":70,\"rune\":\"3001,3002,3003,3004,3005,3006\",\"god\":\"0,0,0,0\",\"godRate\":\"\",\"godGem\":\"0,0,0,0\",\"card\":0,\"skill\":\"\",\"position\":0,\"positionTower\":0,\"positionPig\":0,\"positionMaid\":0,\"positionLadder\":0,\"addBloodNum\":0,\"revival\":0,\"property\":\"\"}"));
+			Player1("user_pet");
 			OpenWolf(city);
 			Object.FindObjectOfType<HeroPetPropertyController>().OnClickRiseRune();
 			city.Until(() => city.LastCommand("Rune.RiseRune") != null, "Rune.RiseRune");
@@ -229,6 +237,67 @@ public class JobsGearTests
 			city.Until(() => Object.FindObjectOfType<HeroPetRuneUpSucceed>() != null, "the result view");
 			Assert.Contains("txtName \"Wolf+1\"", city.Screen());
 			Assert.Equal(1, DataPort.pet.GetUserPetPID(9501).upgrade);
+		}
+	}
+
+	// player1's Wolf, its detail and its god tab (the tab button's Inspector listener calls SelectTab 3)
+	static HeroPetGodController OpenWolfsGods(MainCity city)
+	{
+		OpenWolf(city);
+		Object.FindObjectOfType<HeroPetProperty>().SelectTab(3);
+		city.Frames(2);
+		return Object.FindObjectOfType<HeroPetGodController>();
+	}
+
+	[Fact]
+	public void GodRank_TheFreeFirstLevelIsTaken_TheNextIsRefusedOnFiftyGold()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Player1("user_pet", "user");
+			HeroPetGodController gods = OpenWolfsGods(city);
+			Assert.Equal("L0", Text(gods, "UpLvObjLv"));
+			gods.OnClickUpLvGrade();
+			city.Until(() => city.LastCommand("God.UpdateLv") != null, "God.UpdateLv");
+			Assert.Equal(9501, (int)city.LastCommand("God.UpdateLv")["pid"]);
+			Assert.Equal(0, (int)city.LastCommand("God.UpdateLv")["index"]);
+			city.Until(() => Text(gods, "UpLvObjLv") == "L1", "the spirit at L1");
+			Assert.Equal("1000", Text(gods, "UpLvObjNeedGold"));
+
+			gods.OnClickUpLvGrade();
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough gold\""), "the gold tip");
+		}
+	}
+
+	[Fact]
+	public void GodGems_ALockedSlotIsRefused_ARubyIsFittedAndTakenOff()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Player1("user_pet", "user_gem");
+			HeroPetGodController gods = OpenWolfsGods(city);
+			gods.OnClickGemCell(2);
+			city.Until(() => city.Screen().Contains("txtContent \"This slot opens at a higher rune tier\""), "the locked slot's tip");
+
+			gods.OnClickGemCell(0);
+			city.Frames(2);
+			Tap(gods.transform.Find("heroPetGodWearGem/tbView/prefabCell(Clone)/CommonCell(Clone)"));
+			city.Frames(2);
+			Tap(Object.FindObjectOfType<TipEquipStoneConfirmController>().transform.Find("btns0"));
+			city.Until(() => city.LastCommand("God.EquipGem") != null, "God.EquipGem");
+			JsonData fit = city.LastCommand("God.EquipGem");
+			Assert.Equal(new[] { 0, 9401, 0, 9501 }, new[] { (int)fit["godIndex"], (int)fit["gid"], (int)fit["index"], (int)fit["pid"] });
+			city.Until(() => DataPort.gem.GetUserGemByGid(9401).num == 2, "two rubies left");
+			city.Frames(2);
+
+			Tap(gods.transform.Find("stoneObjs0/CommonCell(Clone)"));
+			city.Frames(2);
+			Assert.Contains("txt \"Take off\"", city.Screen());
+			Tap(Object.FindObjectOfType<TipEquipStoneConfirmController>().transform.Find("btns1"));
+			city.Until(() => city.LastCommand("God.UnEquip") != null, "God.UnEquip");
+			Assert.Equal(0, (int)city.LastCommand("God.UnEquip")["index"]);
+			city.Until(() => DataPort.gem.GetUserGemByGid(9401).num == 3, "the ruby back in the bag");
+			Assert.Equal("0,0,0", DataPort.pet.GetUserPetPID(9501).godGem[0]);
 		}
 	}
 }
