@@ -308,7 +308,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (12068, '强化 #/#', 
 INSERT INTO base_language ("id", "ch", "language") VALUES (12069, '全部装备强化到#级', 'All gear strengthened to L#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12070, '强化大师#级', 'Strengthen master tier #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13016, '请先穿满符文', 'Wear every rune first');
-INSERT INTO base_language ("id", "ch", "language") VALUES (65, '金币不足', 'Not enough gold');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13024, '宝石镶嵌开启等级：', 'Gems open at level ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13025, '宝石孔随英雄进阶开启', 'Gem slots open as the hero advances');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13026, '成功率：', 'Success chance: ');

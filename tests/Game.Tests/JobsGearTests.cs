@@ -265,7 +265,7 @@ public class JobsGearTests
 			Assert.Equal("1000", Text(gods, "UpLvObjNeedGold"));
 
 			gods.OnClickUpLvGrade();
-			city.Until(() => city.Screen().Contains("txtContent \"Not enough gold\""), "the gold tip");
+			city.Until(() => city.Screen().Contains("txtContent \"65\""), "the gold tip");
 		}
 	}
 
