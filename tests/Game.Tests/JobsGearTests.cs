@@ -300,4 +300,35 @@ public class JobsGearTests
 			Assert.Equal("0,0,0", DataPort.pet.GetUserPetPID(9501).godGem[0]);
 		}
 	}
+
+	[Fact]
+	public void ForgeCompose_NoShardsAndFiveThousandGoldAreRefused_AfterAGoldPointingFourFoxShardsMakeABear()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Forge");
+			Object.FindObjectOfType<ForgeController>().CallAfterEnterState();
+			city.Frames(10);
+			ForgeComposeController compose = Object.FindObjectOfType<ForgeComposeController>();
+			compose.OnClickCompose();
+			city.Until(() => city.Screen().Contains("txtContent \"Put hero shards in first\""), "the no-shards tip");
+
+			compose.OnClickOneKeyAddMat();
+			city.Frames(2);
+			Assert.Equal("32002: 4/4", Text(compose, "txtMatNum"));
+			compose.OnClickCompose();
+			city.Until(() => city.Screen().Contains("txtContent \"65\""), "the gold tip");
+			Assert.Null(city.LastCommand("Composite.CompositeRes"));
+
+			city.OpenUI("GoldPointing");
+			Object.FindObjectOfType<GoldPointingView>().OnClickUse();
+			city.Until(() => DataPort.user.data.gold == 25000, "the gold pointing");
+			compose.OnClickCompose();
+			city.Until(() => city.LastCommand("Composite.CompositeRes") != null, "Composite.CompositeRes");
+			Assert.Equal("2,2,2,2", (string)city.LastCommand("Composite.CompositeRes")["sub"]);
+			city.Until(() => city.Screen().Contains("txtName \"Bear x1\""), "the new hero in the reward tip");
+			Assert.Equal(1, DataPort.pet.GetUserPetPID(75001).lv);
+			Assert.Equal(21, DataPort.pet.GetUserPetPID(2001).card);
+		}
+	}
 }
