@@ -320,3 +320,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (13032, '没有可镶�
 INSERT INTO base_language ("id", "ch", "language") VALUES (13033, '#级开启宝石镶嵌', 'Gems open at level #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13034, '英雄进阶后开启该宝石孔', 'This slot opens at a higher rune tier');
 INSERT INTO base_language ("id", "ch", "language") VALUES (32008, '请先放入英雄魂石', 'Put hero shards in first');
+INSERT INTO base_language ("id", "ch", "language") VALUES (20, '召唤', 'Summon');

@@ -331,4 +331,24 @@ public class JobsGearTests
 			Assert.Equal(21, DataPort.pet.GetUserPetPID(2001).card);
 		}
 	}
+
+	[Fact]
+	public void BagSummon_TheFoxsShardsSummonTheFox_TheStoneTabKeepsTheFiveLeft()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Bag");
+			Object.FindObjectOfType<Panel_Bag>().OnClickStone();
+			city.Frames(2);
+			Transform summon = Object.FindObjectOfType<Cell_BagCount>().transform.Find("buttons0");
+			Assert.Equal("Summon", Text(summon.GetComponent<Button>(), "txt"));
+			Tap(summon);
+			city.Until(() => city.LastCommand("Composite.SynthesisPet") != null, "Composite.SynthesisPet");
+			Assert.Equal(2001, (int)city.LastCommand("Composite.SynthesisPet")["pid"]);
+			city.Until(() => DataPort.pet.GetUserPetPID(2001).lv == 1, "the Fox summoned");
+			city.Frames(10);
+			Assert.Contains("txtNum \"5\"", city.Screen());
+			Assert.False(summon.gameObject.activeSelf);
+		}
+	}
 }
