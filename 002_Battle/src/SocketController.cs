@@ -224,6 +224,8 @@ public class SocketController : MonoBehaviour
         { "base_noticeAct", j => DataPort.noticeAct.LoadNoticeActList(j) },
         { "base_notice", j => DataPort.notice.Load(j) },
         { "getWay", j => DataPort.getWay.Load(j) },
+        // the red flags the server keeps for the player (RedType names as keys)
+        { "redStatus", j => DataPort.redMessage.Load(j) },
     };
 
     private static void SetServerTime(int time)
