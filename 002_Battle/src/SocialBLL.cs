@@ -433,8 +433,9 @@ public class SocialBLL
 		jd["fid"] = uid;
 		SocketController.api("Social.userInfo", jd, delegate (JsonData d)
 		{
-			if (((IDictionary)d).Contains("user"))
-				OpenSendFlower(new SocialFriendInfo(d["user"]), cb, sendFlowerCb);
+			// not under "user", which the dispatcher takes for the player's own
+			if (((IDictionary)d).Contains("userInfo"))
+				OpenSendFlower(new SocialFriendInfo(d["userInfo"]), cb, sendFlowerCb);
 		}, true);
 	}
 

@@ -1,0 +1,302 @@
+using System;
+using System.Linq;
+using LitJson;
+using Servers;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// The friends screen and the world boss's help in one main city: each test opens its panel as its
+/// button does (the friends screen asks Social.getFriends afresh each time it opens) and closes it again.
+/// The other player is the stored account "wanderer" (uid 93001) on its own client where it must speak.
+/// </summary>
+[Collection("engine")]
+public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
+{
+	public sealed class City : IDisposable
+	{
+		public readonly MainCity city = new MainCity();
+
+		public void Dispose()
+		{
+			city.Dispose();
+		}
+	}
+
+	readonly MainCity city;
+
+	public JobsSocialTests(City shared)
+	{
+		city = shared.city;
+	}
+
+	static T Panel<T>() where T : Object
+	{
+		return Object.FindObjectOfType<T>();
+	}
+
+	static string Text(Component c, string child)
+	{
+		return c.transform.Find(child).GetComponent<Text>().text;
+	}
+
+	void NoTip()
+	{
+		city.Until(() => Panel<TipSys>() == null, "the last tip to go");
+	}
+
+	void Tip(string text)
+	{
+		city.Until(() => city.Screen().Contains("txtContent \"" + text + "\""), "tip " + text);
+	}
+
+	// the friends screen with the server's lists, on tab 1..4
+	SocialFD Social(int tab)
+	{
+		city.OpenUI("Social");
+		city.Until(() => DataPort.social.isInitData && Panel<SocialFD>() != null, "the friends' data");
+		city.Frames(2);
+		Panel<SocialFD>().display(tab);
+		city.Frames(2);
+		return Panel<SocialFD>();
+	}
+
+	void Close(params string[] views)
+	{
+		foreach (string view in views)
+			MainController.CloseUI(view);
+		city.Frames(5);
+		NoTip();
+	}
+
+	static string[] Names<T>(string child) where T : Component
+	{
+		return Object.FindObjectsOfType<T>().Where(c => c.gameObject.activeInHierarchy).Select(c => Text(c, child)).ToArray();
+	}
+
+	[Fact]
+	public void FindFriends_TheRefreshListsPlayers_ASearchReplacesThem_ABlankSearchAsksNothing()
+	{
+		Social(2);
+		Social_AddMyFriends add = Panel<Social_AddMyFriends>();
+		add.display(true);
+		city.Until(() => Names<Social_AddMyFriends_Item>("txt_name").Length == 2, "the recommended players");
+		Assert.True(city.Screen().Contains("myUidTxt \"3402610001\""), city.Screen());
+		Assert.Equal(new[] { "Stranger", "Wanderer" }, Names<Social_AddMyFriends_Item>("txt_name").OrderBy(n => n));
+
+		InputField search = add.transform.Find("input").GetComponent<InputField>();
+		search.text = "   ";
+		add.search();
+		city.Frames(5);
+		Assert.Null(city.LastCommand("Social.search"));
+		Assert.Equal(2, Names<Social_AddMyFriends_Item>("txt_name").Length);
+
+		search.text = "Wanderer";
+		add.search();
+		city.Until(() => Names<Social_AddMyFriends_Item>("txt_name").Length == 1, "the search's answer");
+		Assert.Equal("Wanderer", (string)city.LastCommand("Social.search")["name"]);
+		Assert.Equal("Wanderer", Names<Social_AddMyFriends_Item>("txt_name")[0]);
+		Close("Social");
+	}
+
+	[Fact]
+	public void ApplyForAFriend_SendsTheirUid_ShowsTheTipAndTakesThemOffTheList()
+	{
+		Social(2);
+		Panel<Social_AddMyFriends>().display(true);
+		city.Until(() => Names<Social_AddMyFriends_Item>("txt_name").Length == 2, "the recommended players");
+		Object.FindObjectsOfType<Social_AddMyFriends_Item>().First(i => Text(i, "txt_name") == "Wanderer").makeFriendAskFor();
+		Tip("34027");
+		Assert.Equal("93001", city.LastCommand("Social.applyFriend")["fid"].ToString());
+		Assert.Equal(new[] { "Stranger" }, Names<Social_AddMyFriends_Item>("txt_name"));
+		Close("Social");
+	}
+
+	[Fact]
+	public void FriendRequest_AgreeingMakesWandererAFriend_RefusingDropsTheRequestOnly()
+	{
+		Social(3);
+		Social_Notice_Item request = Object.FindObjectsOfType<Social_Notice_Item>().First(i => Text(i, "txt_name") == "Wanderer");
+		request.MakeFriendAgree();
+		city.Until(() => !Names<Social_Notice_Item>("txt_name").Contains("Wanderer"), "the request to go");
+		Assert.Equal("76001", (string)city.LastCommand("Social.agreeFriend")["id"]);
+		Panel<SocialFD>().display(1);
+		city.Frames(2);
+		Assert.Equal(new[] { "Rival", "Wanderer" }, Names<Social_MyFriends_Item>("txt_name").OrderBy(n => n));
+		Close("Social");
+
+		Social(3);
+		Object.FindObjectsOfType<Social_Notice_Item>().First(i => Text(i, "txt_name") == "Wanderer").MakeFriendCancel();
+		city.Until(() => !Names<Social_Notice_Item>("txt_name").Contains("Wanderer"), "the request to go");
+		Assert.Equal("76001", (string)city.LastCommand("Social.refuseFriend")["id"]);
+		Assert.Equal(new[] { "Rival" }, Names<Social_Notice_Item>("txt_name"));
+		Assert.Equal(new[] { "Rival" }, DataPort.social.Friends.Select(f => f.name));
+		Close("Social");
+	}
+
+	[Fact]
+	public void DeleteAFriend_CancellingKeepsThem_ConfirmingSendsDelFriendAndEmptiesTheList()
+	{
+		Social(1);
+		Panel<Social_MyFriends_Item>().delFriend();
+		city.Until(() => Panel<TipDialog>() != null, "the question");
+		Assert.Contains("txtContent \"34022\"", city.Screen());
+		Panel<TipDialog>().OnClickCancel();
+		city.Until(() => Panel<TipDialog>() == null, "the question to close");
+		Assert.Null(city.LastCommand("Social.delFriend"));
+		Assert.Equal(new[] { "Rival" }, Names<Social_MyFriends_Item>("txt_name"));
+
+		Panel<Social_MyFriends_Item>().delFriend();
+		city.Until(() => Panel<TipDialog>() != null, "the question");
+		Panel<TipDialog>().OnClickEnter();
+		city.Until(() => city.Screen().Contains("notFriends"), "the empty friends list");
+		Assert.Equal("10002", (string)city.LastCommand("Social.delFriend")["fid"]);
+		Assert.Empty(Names<Social_MyFriends_Item>("txt_name"));
+		Close("Social");
+	}
+
+	[Fact]
+	public void Stamina_GivingGreysTheButtonAndASecondGiftIsRefused_AskingTwiceIsRefused()
+	{
+		Social(1);
+		Social_MyFriends_Item rival = Panel<Social_MyFriends_Item>();
+		rival.sendAction();
+		Tip("34021");
+		Assert.Equal("10002", (string)city.LastCommand("Social.sendAction")["fids"]);
+		Assert.False(rival.transform.Find("btn_action").GetComponent<Button>().interactable);
+		string sent = city.LastCommand("Social.sendAction")["sig"].ToString();
+		NoTip();
+		rival.sendAction();
+		Tip("34020");
+		Assert.Equal(sent, city.LastCommand("Social.sendAction")["sig"].ToString());
+
+		NoTip();
+		Panel<Social_MyFriends>().friendGive();
+		Tip("34015");
+		string asked = city.LastCommand("Social.requestAction")["sig"].ToString();
+		NoTip();
+		Panel<Social_MyFriends>().friendGive();
+		Tip("34014");
+		Assert.Equal(asked, city.LastCommand("Social.requestAction")["sig"].ToString());
+		Close("Social");
+	}
+
+	// Wanderer says something in the world channel; the player's finger on its portrait opens the menu
+	TipMenuController WandererMenu(GameClient wanderer)
+	{
+		city.OpenUI("Chat");
+		JsonData said = new JsonData();
+		said["name"] = "Wanderer,12:00,93001,p_1001:0,2,Wanderer";
+		said["msg"] = "anyone for the tower?";
+		wanderer.Call("Chat.worldChat", said);
+		city.Until(() => Object.FindObjectsOfType<ChatBubble>().Any(b => b.transform.Find("txtName") != null && Text(b, "txtName") == "Wanderer"), "the other player's bubble");
+		return Portrait();
+	}
+
+	TipMenuController Portrait()
+	{
+		ChatBubble bubble = Object.FindObjectsOfType<ChatBubble>().Last(b => b.transform.Find("txtName") != null && Text(b, "txtName") == "Wanderer");
+		GameObject head = bubble.transform.Find("headIcon/CommonCell(Clone)").gameObject;
+		head.GetComponent<CommonCell>().OnPointerClick(new PointerEventData(EventSystem.current) { pointerPress = head });
+		city.Until(() => Panel<TipMenuController>() != null, "the player menu");
+		return Panel<TipMenuController>();
+	}
+
+	[Fact]
+	public void BlockAPlayer_FromTheirPortraitsMenu_TheMenuThenOffersNoBlock()
+	{
+		using (GameClient wanderer = new GameClient("127.0.0.1", GameVO.Port, "wanderer"))
+		{
+			Assert.NotNull(wanderer.Call("Main.test", null));
+			TipMenuController menu = WandererMenu(wanderer);
+			Assert.True(menu.transform.Find("BtnBlack").gameObject.activeSelf);
+			menu.OnClickBlack();
+			Tip("15033");
+			Assert.Equal("93001", (string)city.LastCommand("Social.addBlack")["fid"]);
+			Assert.True(DataPort.social.CheckInBlack("93001"));
+
+			city.Until(() => Panel<TipMenuController>() == null, "the menu to close");
+			menu = Portrait();
+			Assert.False(menu.transform.Find("BtnBlack").gameObject.activeSelf);
+			Assert.False(menu.transform.Find("BtnPrivateChat").gameObject.activeSelf);
+			Assert.True(menu.transform.Find("BtnUserInfo").gameObject.activeSelf);
+			Close("TipMenu", "Chat");
+		}
+	}
+
+	[Fact]
+	public void FlowersForAPlayerWhoIsNoFriend_AskUserInfo_AndOpenTheSendFlowerScreenWithThem()
+	{
+		using (GameClient wanderer = new GameClient("127.0.0.1", GameVO.Port, "wanderer"))
+		{
+			Assert.NotNull(wanderer.Call("Main.test", null));
+			WandererMenu(wanderer).OnClickSendFlower();
+			city.Until(() => Panel<SocialSendFlowerController>() != null && city.Screen().Contains("txtName \"Wanderer\""), "the send-flower screen");
+			Assert.Equal("93001", (string)city.LastCommand("Social.userInfo")["fid"]);
+			Assert.Contains("txtFlower \"4\"", city.Screen());
+			Close("SocialSendFlower", "Chat");
+		}
+	}
+
+	[Fact]
+	public void Unblock_TheBlockListsRowSendsRemoveBlackAndGoes()
+	{
+		Social(4);
+		Assert.Equal(new[] { "Grumble" }, Names<Social_Black_Item>("txt_name"));
+		Panel<Social_Black_Item>().OnClickRemove();
+		city.Until(() => Names<Social_Black_Item>("txt_name").Length == 0, "the row to go");
+		Assert.Equal(76010, (int)city.LastCommand("Social.removeBlack")["fid"]);
+		Assert.False(DataPort.social.CheckInBlack("76010"));
+		Close("Social");
+	}
+
+	[Fact]
+	public void FlowerRecords_ListReceivedAndSent_TheRareTabMarksReadOnce()
+	{
+		Social(1);
+		Panel<Social_MyFriends>().OnClickFlowerRecord();
+		city.Until(() => Panel<SocialFlowerRecordCell>() != null, "the records");
+		Assert.NotNull(city.LastCommand("Social.flowerLog"));
+		SocialFlowerRecordController records = Panel<SocialFlowerRecordController>();
+		Assert.Equal("Rival", Text(Panel<SocialFlowerRecordCell>(), "txtName"));
+		Assert.True(Panel<SocialFlowerRecordCell>().transform.Find("btnGive").gameObject.activeSelf);
+
+		records.OnClickTab(2);
+		city.Until(() => city.LastCommand("Social.flowerRead") != null, "the mark-read");
+		Assert.True(records.transform.Find("txtRecordInfo").gameObject.activeSelf);
+		string read = city.LastCommand("Social.flowerRead")["sig"].ToString();
+		records.OnClickTab(3);
+		city.Frames(2);
+		Assert.Equal("34059<color=#ffcb3f>[Rival]</color>", Text(Panel<SocialFlowerRecordCell>(), "txtName"));
+		records.OnClickTab(2);
+		city.Frames(5);
+		Assert.Equal(read, city.LastCommand("Social.flowerRead")["sig"].ToString());
+		Close("SocialFlowerRecord", "Social");
+	}
+
+	[Fact]
+	public void FlowerRanking_RefreshesTheList_TheWeeklyRewardIsClaimedOnce_TheWeeksEndAsksTheNext()
+	{
+		Social(1);
+		Panel<Social_MyFriends>().OnClickFlowerRecord();
+		city.Until(() => Panel<SocialFlowerRecordController>() != null, "the records");
+		Panel<SocialFlowerRecordController>().OnClickFlowerRank();
+		city.Until(() => Panel<TipFlowerRanking>() != null && city.LastCommand("Social.RefreshRank") != null && city.Screen().Contains("txtName \"Wanderer\""), "the refreshed ranking");
+		TipFlowerRanking ranking = Panel<TipFlowerRanking>();
+		Assert.NotNull(city.LastCommand("Social.Open"));
+		Assert.Equal("50", Text(ranking, "txt_prizeNum"));
+		Button claim = ranking.transform.Find("btn_get").GetComponent<Button>();
+		Assert.True(claim.interactable);
+
+		ranking.OnClickGetBox();
+		city.Until(() => !claim.interactable, "the reward claimed");
+		Assert.NotNull(city.LastCommand("Social.GetAward"));
+		Assert.Equal("34068", Text(ranking, "txt_btnGet"));
+
+		city.Until(() => city.LastCommand("Social.ResetAward") != null && Text(ranking, "txt_time").Contains("6天"), "the next week's end");
+		Close("TipFlowerRanking", "SocialFlowerRecord", "Social");
+	}
+}
