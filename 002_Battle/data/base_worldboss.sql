@@ -8,4 +8,4 @@ CREATE TABLE base_worldboss (
   "pet" TEXT,
   "award" TEXT
 );
-INSERT INTO base_worldboss ("id", "name", "type", "times", "invite", "fid", "pet", "award") VALUES (1, 'Stone giant', 1, 3, 5, 1011, '1001,1002', 'gold:1000');
+INSERT INTO base_worldboss ("id", "name", "type", "times", "invite", "fid", "pet", "award") VALUES (1, 'Stone giant', 1, 3, 5, 76001, '1001,1002', 'gold:1000');
