@@ -299,4 +299,119 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 		city.Until(() => city.LastCommand("Social.ResetAward") != null && Text(ranking, "txt_time").Contains("6天"), "the next week's end");
 		Close("TipFlowerRanking", "SocialFlowerRecord", "Social");
 	}
+
+	// the world boss panel (WorldBoss.init afresh) and its help panel on that tab
+	WorldBossHelp BossHelp(int tab)
+	{
+		string before = city.LastCommand("WorldBoss.init") == null ? null : city.LastCommand("WorldBoss.init")["sig"].ToString();
+		city.OpenUI("WorldBoss");
+		city.Until(() => city.LastCommand("WorldBoss.init") != null && city.LastCommand("WorldBoss.init")["sig"].ToString() != before && DataPort.worldBoss.userWorldBossRank != null, "today's boss");
+		city.Frames(5);
+		Panel<WorldBossController>().OnClickHelp();
+		city.Until(() => Panel<WorldBossHelp>() != null && Panel<WorldBossMyFriendsCell>() != null, "the help panel");
+		if (tab != 1)
+			Panel<WorldBossHelp>().OnClickTab(tab);
+		city.Frames(2);
+		return Panel<WorldBossHelp>();
+	}
+
+	[Fact]
+	public void WorldBossInviteAll_SendsInviteOnceForFriends_ItsReplyUsesTheInvitesUp_SoOneFriendIsRefused()
+	{
+		BossHelp(1);
+		Panel<WorldBossMyFriends>().OnClickInviteAll();
+		Tip("50034");
+		Assert.Equal(1, (int)city.LastCommand("WorldBoss.invite_once")["type"]);
+		Assert.Equal(5, DataPort.worldBoss.userWorldBossRank.invite);
+		NoTip();
+		Panel<WorldBossMyFriendsCell>().OnClickInvite();
+		Tip("50028");
+		Assert.Null(city.LastCommand("WorldBoss.invite"));
+		Close("WorldBossHelp", "WorldBoss");
+	}
+
+	[Fact]
+	public void WorldBossInvitations_ListWhoAskedAndTellTheServerTheyWereSeen_ClearEmptiesThem()
+	{
+		WorldBossHelp help = BossHelp(2);
+		city.Until(() => Panel<WorldBossInviteCell>() != null, "the invitations");
+		Assert.Equal("Wanderer50027", Text(Panel<WorldBossInviteCell>(), "txtInfo"));
+		Assert.Equal(1, (int)city.LastCommand("WorldBoss.closeReds")["type"]);
+		Panel<WorldBossInvite>().OnClickClear();
+		city.Until(() => city.LastCommand("WorldBoss.clear_invite") != null && Panel<WorldBossInviteCell>() == null, "the list cleared");
+		Assert.Empty(DataPort.worldBoss.queueNotSortInviteLog);
+		Assert.Equal(1f, Panel<WorldBossInvite>().transform.Find("txtNoLog").localScale.x);
+
+		help.OnClickTab(3);
+		city.Until(() => Panel<WorldBossHelpRecordCell>() != null, "the help records");
+		Assert.Equal("Wanderer50026", Text(Panel<WorldBossHelpRecordCell>(), "txtInfo"));
+		Assert.Equal(2, (int)city.LastCommand("WorldBoss.closeReds")["type"]);
+		Panel<WorldBossHelpRecord>().OnClickClear();
+		city.Until(() => city.LastCommand("WorldBoss.clear_worldboss") != null && Panel<WorldBossHelpRecordCell>() == null, "the records cleared");
+		Assert.Empty(DataPort.worldBoss.queueNotSortLog);
+		Close("WorldBossHelp", "WorldBoss");
+	}
+}
+
+/// <summary>
+/// The world boss's help with a main city of its own: a guild joined, a fight entered.
+/// </summary>
+[Collection("engine")]
+public class JobsSocialBossTests
+{
+	[Fact]
+	public void WorldBossGuildInvite_AfterJoiningAGuild_SendsInviteOnceForTheGuild()
+	{
+		using (MainCity own = new MainCity())
+		{
+			own.OpenUI("GuildMain");
+			own.Until(() => Object.FindObjectOfType<Guild_ListCell>() != null, "the guild list");
+			Object.FindObjectOfType<Guild_ListCell>().OnClickApply();
+			own.Until(() => DataPort.user.data.gid != 0, "the guild joined");
+			own.OpenUI("WorldBoss");
+			own.Until(() => DataPort.worldBoss.userWorldBossRank != null, "today's boss");
+			Object.FindObjectOfType<WorldBossController>().OnClickHelp();
+			own.Until(() => Object.FindObjectOfType<WorldBossMyFriends>() != null, "the help panel");
+			Object.FindObjectOfType<WorldBossMyFriends>().OnClickGuildInvite();
+			own.Until(() => own.Screen().Contains("txtContent \"50032\""), "the guild invited");
+			Assert.Equal(0, (int)own.LastCommand("WorldBoss.invite_once")["type"]);
+		}
+	}
+
+	[Fact]
+	public void WorldBossHelpFight_FromAnInvitation_AcceptsThatPlayersBoss_TheDamageReachesTheServer()
+	{
+		using (MainCity own = new MainCity())
+		{
+			own.OpenUI("WorldBoss");
+			own.Until(() => DataPort.worldBoss.userWorldBossRank != null, "today's boss");
+			Object.FindObjectOfType<WorldBossController>().OnClickHelp();
+			own.Until(() => Object.FindObjectOfType<WorldBossHelp>() != null, "the help panel");
+			Object.FindObjectOfType<WorldBossHelp>().OnClickTab(2);
+			own.Until(() => Object.FindObjectOfType<WorldBossInviteCell>() != null, "the invitations");
+			Object.FindObjectOfType<WorldBossInviteCell>().OnClickGoto();
+			own.Until(() => Object.FindObjectOfType<WorldBossReadyFight>() != null && own.Screen().Contains("cellParent(Clone)"), "the ready screen");
+			own.Frames(10);
+			// the ready screen's go button takes the line-up as it stands (no formation dialog)
+			Object.FindObjectOfType<WorldBossReadyFight>().OnClickFight();
+			own.Until(() => GameInfo.isStartFight, "the boss fight");
+			Assert.Equal(93001, (int)own.LastCommand("WorldBoss.accept")["fid"]);
+			Assert.True(GameInfo.fightSType.isBossWorldHelp);
+			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
+
+			float end = Time.time + 120;
+			float hurt = 0;
+			while (own.LastCommand("WorldBoss.endfight") == null && Time.time < end)
+			{
+				own.Frames(1);
+				if (FightTypeBoss.isValid)
+					hurt = FightTypeBoss.I.point;
+			}
+			JsonData payload = own.LastCommand("WorldBoss.endfight");
+			Assert.True(hurt > 0);
+			Assert.Equal(hurt, float.Parse(payload["hurt"].ToString()));
+			Assert.Equal("93001", payload["fid"].ToString());
+			own.Until(() => own.Screen().Contains("FRContentBossWorldHelp(Clone)"), "the result panel");
+		}
+	}
 }
