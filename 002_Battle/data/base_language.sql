@@ -292,3 +292,18 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (12113, 'VIP2及以上
 INSERT INTO base_language ("id", "ch", "language") VALUES (13018, '技能点：', 'Skill points: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'full');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12067, '#品质开启', 'Opens at # quality');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10010, '灵魂等级#，加成x#（已满级）', 'Soul level #, bonus x# (top level)');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10011, '灵魂等级#，加成x#', 'Soul level #, bonus x#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10012, '灵魂等级#，加成x#（#级', 'Soul level #, bonus x# (level # ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10013, '灵魂：', 'Soul: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10014, '主角', 'Role');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10015, '英雄', 'Heroes');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10016, '激活全部星点后才能注入灵魂', 'Light all eight stars before injecting soul');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10017, '已无灵魂可用', 'No soul left to inject');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10018, '已达最高等级', 'Top soul level reached');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10022, '灵魂已找回', 'Stored soul recovered');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10023, '储存的灵魂：#/#', 'Stored soul: #/#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10024, '每#分钟恢复#点灵魂', 'Every # minutes: # soul');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10025, '每#分钟恢复#点灵魂，VIP#可恢复#点（当前#点）', 'Every # minutes # soul; VIP # gets # (now #)');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10033, '材料不足', 'Not enough materials');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10034, '已达最高阶', 'Top tier reached');
