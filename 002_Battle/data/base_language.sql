@@ -294,7 +294,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'ful
 INSERT INTO base_language ("id", "ch", "language") VALUES (12067, '#品质开启', 'Opens at # quality');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10010, '灵魂等级#，加成x#（已满级）', 'Soul level #, bonus x# (top level)');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10011, '灵魂等级#，加成x#', 'Soul level #, bonus x#');
-INSERT INTO base_language ("id", "ch", "language") VALUES (10012, '灵魂等级#，加成x#（#级', 'Soul level #, bonus x# (level # ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10012, '灵魂等级#，加成x#（#级起', 'Soul level #, bonus x# (from level # ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10013, '灵魂：', 'Soul: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10014, '主角', 'Role');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10015, '英雄', 'Heroes');

@@ -1,0 +1,113 @@
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Artifact tiers and soul, tower revives, stamina, extra attempts, boar and mine stages, buy-backs and
+/// assists from the main city: each panel opens as its main-city button opens it, and what its buttons
+/// call sends the command and shows the result.
+/// </summary>
+[Collection("engine")]
+public class JobsTower2Tests
+{
+	static string Text(Component panel, string path)
+	{
+		return panel.transform.Find(path).GetComponent<Text>().text;
+	}
+
+	/// <summary>
+	/// What the stored account 10001 (player1's) holds beyond the stored player: the Sun disk's and the
+	/// Moon blade's eight stars lit, two Sun shards and one Moon shard, 150 soul and 100 stored.
+	/// </summary>
+	static void AllStarsLit()
+	{
+		DataPort.artifact.Load(JsonMapper.ToObject("[{\"id\":1,\"uid\":10001,\"aid\":1,\"lv\":1,\"spec\":\"2,2,2,2,2,2,2,2\",\"soul\":0,\"slv\":0,\"luck\":0},"
+			+ "{\"id\":2,\"uid\":10001,\"aid\":2,\"lv\":1,\"spec\":\"2,2,2,2,2,2,2,2\",\"soul\":0,\"slv\":0,\"luck\":0}]"));
+		DataPort.item.Load(JsonMapper.ToObject("[{\"id\":77001,\"uid\":10001,\"iid\":77001,\"num\":2},{\"id\":77002,\"uid\":10001,\"iid\":77002,\"num\":1}]"));
+		DataPort.user.data.soul = 150;
+		DataPort.user.data.saveSoul = 100;
+	}
+
+	static void Tap(Component button)
+	{
+		button.GetComponent<PointDownUp>().OnPointerDown(new PointerEventData(null));
+		button.GetComponent<PointDownUp>().OnPointerUp(new PointerEventData(null));
+	}
+
+	[Fact]
+	public void ArtifactUpgrade_TooFewShardsIsRefused_TheSunDiskRisesATier()
+	{
+		using (MainCity city = new MainCity())
+		{
+			AllStarsLit();
+			city.OpenUI("SuperEquip");
+			SuperEquipController screen = Object.FindObjectOfType<SuperEquipController>();
+			screen.OnClickBtnRight();
+			screen.OnClickSelectTab(2);
+			SuperEquipDisk disk = Object.FindObjectsOfType<SuperEquipDisk>().First(d => d.name.EndsWith("(Clone)"));
+			disk.OnClickArtUpgrade();
+			city.Frames(2);
+			Assert.Contains("txtContent \"Not enough materials\"", city.Screen());
+			Assert.Null(city.LastCommand("Artifact.artifact_star_upgrade"));
+
+			screen.OnClickBtnLeft();
+			// a second tap within two seconds of server time is dropped
+			int at = Singleton.Instance.curServerTime;
+			city.Until(() => Singleton.Instance.curServerTime - at >= 2, "two seconds");
+			disk.OnClickArtUpgrade();
+			city.Until(() => Object.FindObjectOfType<SuperEquipUpgradeSucceed>() != null, "the success view");
+			Assert.Equal(1, (int)city.LastCommand("Artifact.artifact_star_upgrade")["aid"]);
+			// the artifact screen redraws once the success view has come in
+			city.Until(() => Text(screen, "txtName") == "Sun disk+1", "the new tier");
+			Assert.Equal("+200", Text(Object.FindObjectOfType<SuperEquipUpgradeSucceed>(), "propRole/languageLabel4"));
+		}
+	}
+
+	[Fact]
+	public void ArtifactSoul_RefusedBeforeAllStarsAreLit_ATapInjectsOneStepOfSoul()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("SuperEquip");
+			Object.FindObjectOfType<SuperEquipController>().OnClickSelectTab(3);
+			SuperEquipSoul soul = Object.FindObjectsOfType<SuperEquipSoul>().First(s => s.name.EndsWith("(Clone)"));
+			Tap(soul.transform.Find("pointDownUp"));
+			city.Frames(2);
+			Assert.Contains("txtContent \"Light all eight stars before injecting soul\"", city.Screen());
+
+			AllStarsLit();
+			Tap(soul.transform.Find("pointDownUp"));
+			city.Until(() => city.LastCommand("Artifact.update_soul") != null, "Artifact.update_soul");
+			Assert.Equal(1, (int)city.LastCommand("Artifact.update_soul")["number"]);
+			Assert.Equal(1, (int)city.LastCommand("Artifact.update_soul")["aid"]);
+			city.Frames(30);
+			Assert.Equal("20/100", Text(soul, "txtNeedSoul"));
+			Assert.Equal("Soul: 130/200", Text(soul, "txtSoul"));
+		}
+	}
+
+	[Fact]
+	public void ArtifactStoredSoul_ThePriceFollowsTheStore_RecoveringItEmptiesTheStore()
+	{
+		using (MainCity city = new MainCity())
+		{
+			AllStarsLit();
+			city.OpenUI("SuperEquip");
+			SuperEquipSoul soul = Object.FindObjectsOfType<SuperEquipSoul>().First(s => s.name.EndsWith("(Clone)"));
+			soul.OnClickAdd();
+			SuperEquipGetSoul store = soul.GetComponentInChildren<SuperEquipGetSoul>();
+			Assert.Equal("Stored soul: 100/400", Text(store, "txtSoul"));
+			Assert.Equal("5", Text(store, "txtGetPrice"));
+
+			store.OnClickGet();
+			city.Until(() => city.Screen().Contains("txtContent \"Stored soul recovered\""), "the recovery");
+			Assert.NotNull(city.LastCommand("Artifact.buyback_soul"));
+			Assert.Equal(0, DataPort.user.data.saveSoul);
+			Assert.Equal(195, DataPort.user.data.spar);
+			Assert.Equal("Stored soul: 0/400", Text(store, "txtSoul"));
+		}
+	}
+}
