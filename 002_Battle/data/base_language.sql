@@ -307,3 +307,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (10024, '每#分钟恢
 INSERT INTO base_language ("id", "ch", "language") VALUES (10025, '每#分钟恢复#点灵魂，VIP#可恢复#点（当前#点）', 'Every # minutes # soul; VIP # gets # (now #)');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10033, '材料不足', 'Not enough materials');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10034, '已达最高阶', 'Top tier reached');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27015, '距离周奖励：', 'Weekly award in ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27028, '今天的复活次数已用完', 'No revives left today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27031, '花费#钻石复活英雄？', 'Revive the hero for # spar?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27034, '钻石复活', ' spar to revive');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27035, '花费#钻石复活坐骑？', 'Revive the mount for # spar?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27033, '等级：', 'Level: ');

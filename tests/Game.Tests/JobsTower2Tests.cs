@@ -110,4 +110,67 @@ public class JobsTower2Tests
 			Assert.Equal("Stored soul: 0/400", Text(store, "txtSoul"));
 		}
 	}
+
+	[Fact]
+	public void TowerWeeklyAward_TheCountdownRunsOut_TheNextWeeksAwardTimeIsAsked()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// the clock of the stored account 10001: twenty seconds before the tower's weekly award (Tower.Open's awardTime)
+			Singleton.Instance.curServerTime = 1700299980;
+			city.OpenUI("TowerPanel");
+			TowerPanel panel = Object.FindObjectOfType<TowerPanel>();
+			Assert.StartsWith("Weekly award in 00", Text(panel, "txt_time"));
+			Assert.Null(city.LastCommand("Tower.ResetAward"));
+
+			city.Until(() => city.LastCommand("Tower.ResetAward") != null, "Tower.ResetAward");
+			city.Until(() => Text(panel, "txt_time").StartsWith("Weekly award in 6天23小时59分"), "the next week's countdown");
+		}
+	}
+
+	[Fact]
+	public void TowerRevive_AHeroWithNoRevivesLeftIsRefused_TheWolfAndTheMountAreRevivedForTheirPrice()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// the stored account 10001's tower: the Wolf and the Owl fell (one revive left for the Wolf), the Red fox used up
+			User_pet wolf = DataPort.pet.GetUserPetPID(9501), owl = DataPort.pet.GetUserPetPID(9502);
+			wolf.blood = 0;
+			wolf.revival = 1;
+			owl.blood = 0;
+			owl.revival = 0;
+			DataPort.ride.GetUserRideId(201).isUsed = true;
+			DataPort.ride.GetUserRideId(201).revival = 1;
+			city.OpenUI("TowerPanel");
+			city.Until(() => TowerPanel.instance != null && city.LastCommand("Tower.Open") != null, "the tower");
+			city.Frames(10);
+			TowerPanel.instance.OnClickFight();
+			city.Until(() => Object.FindObjectsOfType<TowerUI.TowerCellPet>().Length == 3, "the team's picker");
+			TowerCell<TowerUI.TowerCellPet>("Owl").OnClickDisable();
+			city.Frames(2);
+			Assert.Contains("txtContent \"No revives left today\"", city.Screen());
+
+			TowerCell<TowerUI.TowerCellPet>("Wolf").OnClickAddHP_Revive();
+			city.Frames(2);
+			Assert.Contains("txtContent \"Revive the hero for 50 spar?\"", city.Screen());
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("Tower.RivivalPet") != null && DataPort.user.data.spar == 150, "the revive");
+			Assert.Equal(9501, (int)city.LastCommand("Tower.RivivalPet")["pid"]);
+			Assert.Equal(100, DataPort.pet.GetUserPetPID(9501).blood);
+
+			city.Until(() => !city.Screen().Contains("Revive the hero"), "the dialog gone");
+			Object.FindObjectOfType<TowerUI.TowerLoadHeroTW>().onClickRide();
+			city.Until(() => Object.FindObjectsOfType<TowerUI.TowerCellRide>().Any(c => c.name.EndsWith("(Clone)")), "the mount picker");
+			TowerCell<TowerUI.TowerCellRide>("Red fox").onClickAgain();
+			city.Until(() => city.Screen().Contains("txtContent \"Revive the mount for 50 spar?\""), "the mount's price");
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("Tower.RivivalRide") != null && DataPort.user.data.spar == 100, "the mount's revive");
+			Assert.Equal(201, (int)city.LastCommand("Tower.RivivalRide")["rid"]);
+		}
+	}
+
+	static T TowerCell<T>(string name) where T : Component
+	{
+		return Object.FindObjectsOfType<T>().First(c => c.GetComponentsInChildren<Text>().Any(t => t.text == name));
+	}
 }
