@@ -313,3 +313,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (27031, '花费#钻石
 INSERT INTO base_language ("id", "ch", "language") VALUES (27034, '钻石复活', ' spar to revive');
 INSERT INTO base_language ("id", "ch", "language") VALUES (27035, '花费#钻石复活坐骑？', 'Revive the mount for # spar?');
 INSERT INTO base_language ("id", "ch", "language") VALUES (27033, '等级：', 'Level: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (42001, '#:00-#:00', '#:00-#:00');
+INSERT INTO base_language ("id", "ch", "language") VALUES (42003, '花费#钻石补领#点体力？', 'Spend # spar to claim # stamina?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12042, '钻石不足', 'Not enough spar');

@@ -173,4 +173,47 @@ public class JobsTower2Tests
 	{
 		return Object.FindObjectsOfType<T>().First(c => c.GetComponentsInChildren<Text>().Any(t => t.text == name));
 	}
+
+	[Fact]
+	public void StaminaReclaim_TooLittleSparIsRefused_TheMissedWindowIsClaimedForItsPrice()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// both of the day's windows missed, as the stored account 10002 has them (Main.test's 22:13)
+			DataPort.actionGet.userActivityAction.Load("1,1", DataPort.user.data.actGetTime);
+			DataPort.user.data.spar = 10;
+			MainController.OpenUI("TipBuyAction");
+			TipBuyActionController panel = Object.FindObjectOfType<TipBuyActionController>();
+			city.Until(() => city.LastCommand("ActionGet.getActionData") != null && Text(panel, "cells0/txt_act") != "", "the free stamina windows");
+			UserBuyActionCell first = panel.transform.Find("cells0").GetComponent<UserBuyActionCell>();
+			Assert.Equal("20", Text(first, "txt_cost"));
+			first.OnClickReSign();
+			city.Frames(2);
+			Assert.Contains("txtContent \"Not enough spar\"", city.Screen());
+
+			DataPort.user.data.spar = 200;
+			first.OnClickReSign();
+			city.Until(() => city.Screen().Contains("txtContent \"Spend 20 spar to claim 50 stamina?\""), "the price");
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("ActionGet.repick") != null && DataPort.actionGet.userActivityAction.status[0] == "2", "the re-claim");
+			Assert.Equal(0, (int)city.LastCommand("ActionGet.repick")["id"]);
+			Assert.Null(city.LastCommand("ActionGet.getActionAwards"));
+			city.Frames(2);
+			Assert.True(first.transform.Find("Getted").gameObject.activeSelf);
+			Assert.Equal(180, DataPort.user.data.spar);
+		}
+	}
+
+	[Fact]
+	public void StaminaRenew_PastTheIntervalBelowTheCap_ThePointIsAskedAndShown()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Assert.Null(city.LastCommand("Action.Renew"));
+			// the last point 365 s ago, as the stored account 10001 has it (Base_init.renewActionTime 360, checked 10 s late)
+			DataPort.user.data.actionTime = Singleton.Instance.curServerTime - 365;
+			city.Until(() => city.LastCommand("Action.Renew") != null, "Action.Renew");
+			city.Until(() => city.Screen().Contains("txt_actionS \"81/100\""), "the point shown");
+		}
+	}
 }
