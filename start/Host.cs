@@ -71,7 +71,8 @@ sealed class Host : IDisposable
 		JsonArray existing = json["accounts"] as JsonArray;
 		if (existing != null)
 			foreach (JsonNode a in existing)
-				account.Add((string)a["username"], (string)a["password"]);
+				// an account named as a stored player (Main.test.accounts, e.g. wanderer) plays that player
+				game.StoredAccount(account.Add((string)a["username"], (string)a["password"]), (string)a["username"]);
 		// an account made through the register form has no role on the game server yet
 		account.Registered += game.NewAccount;
 

@@ -117,11 +117,11 @@ namespace Servers
             return j;
         }
 
-        /// <summary>Makes an account that is there from the start (the settings file's accounts).</summary>
-        public void Add(string username, string password)
+        /// <summary>Makes an account that is there from the start (the settings file's accounts); answers its uid.</summary>
+        public string Add(string username, string password)
         {
             lock (accounts)
-                Create(username, password);
+                return Create(username, password).uid.ToString();
         }
 
         private Account Create(string username, string password)

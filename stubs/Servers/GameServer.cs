@@ -210,6 +210,19 @@ namespace Servers
                 newAccounts.Add(openid);
         }
 
+        // account server uid -> the stored account ("Main.test.accounts") that account's login plays
+        private readonly Dictionary<string, string> storedAccounts = new Dictionary<string, string>();
+
+        /// <summary>
+        /// An account of the account server whose login (openid: its uid there) plays the stored account
+        /// of that name in "Main.test.accounts" (e.g. wanderer); a name not stored plays Main.test.
+        /// </summary>
+        public void StoredAccount(string openid, string name)
+        {
+            lock (storedAccounts)
+                storedAccounts[openid] = name;
+        }
+
         // accounts whose role was made here: their player starts as "Main.test.newRole" stores it
         private readonly HashSet<string> newRoles = new HashSet<string>();
 
@@ -243,6 +256,10 @@ namespace Servers
         private JsonData Stored(string openid)
         {
             JsonData accounts = Answer("Main.test.accounts");
+            string name;
+            lock (storedAccounts)
+                if (openid != null && storedAccounts.TryGetValue(openid, out name))
+                    openid = name;
             if (openid != null && accounts.Keys.Contains(openid))
                 return Overlay(Answer("Main.test"), accounts[openid]);
             return Answer("Main.test");
