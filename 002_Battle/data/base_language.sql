@@ -292,3 +292,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (12113, 'VIP2及以上
 INSERT INTO base_language ("id", "ch", "language") VALUES (13018, '技能点：', 'Skill points: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'full');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12067, '#品质开启', 'Opens at # quality');
+INSERT INTO base_language ("id", "ch", "language") VALUES (20004, '友情点不足', 'Not enough friendship points');

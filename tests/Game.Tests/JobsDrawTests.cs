@@ -133,4 +133,35 @@ public class JobsDrawTests
 			Assert.NotNull(city.host.game.Last("Box.getTenEquipBox"));
 		}
 	}
+
+	[Fact]
+	public void FriendshipDraw_TenShortOfPointsIsRefused_OneRevealsAMonsterCard()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("ChouCardV2");
+			UnityEngine.Object.FindObjectOfType<DrawHeroCardV2>().OnClickCardDraw();
+			city.Until(() => UnityEngine.Object.FindObjectOfType<CardDrawController>() != null, "the friendship draw");
+			city.Frames(5);
+			CardDrawController draw = UnityEngine.Object.FindObjectOfType<CardDrawController>();
+			Assert.Contains("txt_friend \"100\"", city.Screen());
+			draw.OnClickBtnFriend(1);
+			city.Frames(5);
+			Assert.Null(city.LastCommand("Box.pokedexCard"));
+			Assert.Contains("txtContent \"Not enough friendship points\"", city.Screen());
+
+			// a second draw within the same server second is dropped
+			city.Until(() => { city.Frames(10); return UnityEngine.Object.FindObjectOfType<TipSys>() == null; }, "the tip gone");
+			draw.OnClickBtnFriend(0);
+			city.Until(() => city.LastCommand("Box.pokedexCard") != null, "Box.pokedexCard");
+			Assert.Equal(0, (int)city.LastCommand("Box.pokedexCard")["type"]);
+			city.Until(() => GameObject.Find("UIController/canvasMain/prefAnimation(Clone)") != null, "the card's reveal");
+			CardDrawAnimationController reveal = GameObject.Find("UIController/canvasMain/prefAnimation(Clone)").GetComponent<CardDrawAnimationController>();
+			reveal.OnClickBtnSkip();
+			city.Frames(5);
+			Assert.Equal("Bat", reveal.GetComponentInChildren<CommonCell>().Data.name);
+			Assert.Contains("btn_again [Button]", city.Screen());
+			Assert.Equal(50, DataPort.user.data.love);
+		}
+	}
 }
