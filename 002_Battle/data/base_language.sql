@@ -293,3 +293,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (13018, '技能点：'
 INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'full');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12067, '#品质开启', 'Opens at # quality');
 INSERT INTO base_language ("id", "ch", "language") VALUES (20004, '友情点不足', 'Not enough friendship points');
+INSERT INTO base_language ("id", "ch", "language") VALUES (50043, '積分不足', 'Not enough draw points');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22016, '碎片', ' fragments');
+INSERT INTO base_language ("id", "ch", "language") VALUES (50040, '積分商店', 'Draw points shop');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22034, '#後刷新', 'Refreshes in #');

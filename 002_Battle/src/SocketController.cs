@@ -220,6 +220,9 @@ public class SocketController : MonoBehaviour
         { "newActivDays", j => DataPort.activity.setNewActivDays(int.Parse(j.ToString())) },
         { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
         { "user_box", j => DataPort.box.Load(j) },
+        // the draw-points shop: its goods on offer, and what the player bought there
+        { "user_box_points_shop", j => DataPort.box.LoadPointsShopTW(j) },
+        { "user_box_points", j => DataPort.box.LoadPointsTW(j) },
         { "user_noticeAct", j => DataPort.noticeAct.LoadNoticeActUser(j) },
         { "base_noticeAct", j => DataPort.noticeAct.LoadNoticeActList(j) },
         { "base_notice", j => DataPort.notice.Load(j) },

@@ -164,4 +164,32 @@ public class JobsDrawTests
 			Assert.Equal(50, DataPort.user.data.love);
 		}
 	}
+
+	[Fact]
+	public void DrawPointsShop_TooDearIsRefused_ABuyGoesToTheServerAndSpendsThePoints()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("ChouCardV2");
+			UnityEngine.Object.FindObjectOfType<DrawHeroCardV2>().onClickJumpShop();
+			city.Until(() => city.Screen().Contains("txt_name \"Mage fragments\""), "the draw-points shop's goods");
+			Assert.Contains("txtScore \"300\"", city.Screen());
+			CardShopItemCell[] cells = UnityEngine.Object.FindObjectsOfType<CardShopItemCell>();
+			cells.First(c => c.Data.baseData.id == 78002).OnBtnClickCell();
+			city.Until(() => UnityEngine.Object.FindObjectOfType<TipBuy>() != null, "the buy dialog");
+			UnityEngine.Object.FindObjectOfType<TipBuy>().OnEnter();
+			city.Frames(5);
+			Assert.Null(city.LastCommand("BoxPump.exchange"));
+			Assert.Contains("txtContent \"Not enough draw points\"", city.Screen());
+			UnityEngine.Object.FindObjectOfType<TipBuy>().OnCancel();
+			city.Until(() => UnityEngine.Object.FindObjectOfType<TipBuy>() == null, "the dialog closed");
+
+			cells.First(c => c.Data.baseData.id == 78001).OnBtnClickCell();
+			city.Until(() => UnityEngine.Object.FindObjectOfType<TipBuy>() != null, "the buy dialog");
+			UnityEngine.Object.FindObjectOfType<TipBuy>().OnEnter();
+			city.Until(() => city.LastCommand("BoxPump.exchange") != null, "BoxPump.exchange");
+			Assert.Equal(78001, (int)city.LastCommand("BoxPump.exchange")["id"]);
+			city.Until(() => city.Screen().Contains("txtScore \"100\""), "the points spent");
+		}
+	}
 }
