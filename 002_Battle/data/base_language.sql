@@ -297,3 +297,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (50043, '積分不足'
 INSERT INTO base_language ("id", "ch", "language") VALUES (22016, '碎片', ' fragments');
 INSERT INTO base_language ("id", "ch", "language") VALUES (50040, '積分商店', 'Draw points shop');
 INSERT INTO base_language ("id", "ch", "language") VALUES (22034, '#後刷新', 'Refreshes in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11016, '主线任务', 'Main missions');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11007, '支线任务', 'Side missions');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11009, '进度：', 'Progress: ');

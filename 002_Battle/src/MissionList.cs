@@ -6,5 +6,6 @@ public static class MissionList
     public enum pagingType
     {
         Mission,
+        MissionDaily,
     }
 }
