@@ -192,4 +192,29 @@ public class JobsDrawTests
 			city.Until(() => city.Screen().Contains("txtScore \"100\""), "the points spent");
 		}
 	}
+
+	[Fact]
+	public void MissionList_TheTabListsTheMainMissions_AnOpenOneJumpsToItsScreen_TheFinishedOneWalksToItsNpc()
+	{
+		using (MainCity city = new MainCity())
+		{
+			MainController.instance.OnClickFloorBtn(GameObject.Find("MainController/tabBtns1").GetComponent<UnityEngine.UI.Button>());
+			city.Until(() => city.Screen().Contains("title \"Main missions\""), "the mission list");
+			MissionCellViewPresenter[] cells = UnityEngine.Object.FindObjectsOfType<MissionCellViewPresenter>().Where(c => c.UserMission != null).ToArray();
+			MissionCellViewPresenter done = cells.Single(c => c.UserMission.mid == 9201);
+			MissionCellViewPresenter open = cells.Single(c => c.UserMission.mid == 9202);
+			Assert.True(done.btn_y.activeSelf);
+			Assert.True(open.btn_r.activeSelf);
+			Assert.Equal("Progress: 0/3", open.progress.text);
+
+			open.OnClick();
+			city.Until(() => city.Screen().Contains("titles0 \"Chapter 1\""), "the campaign map");
+			Assert.Null(UIViewManager.FindPanel("Mission"));
+
+			MainController.instance.OnClickFloorBtn(GameObject.Find("MainController/tabBtns1").GetComponent<UnityEngine.UI.Button>());
+			city.Until(() => UnityEngine.Object.FindObjectsOfType<MissionCellViewPresenter>().Any(c => c.UserMission != null && c.UserMission.mid == 9201), "the mission list again");
+			UnityEngine.Object.FindObjectsOfType<MissionCellViewPresenter>().First(c => c.UserMission != null && c.UserMission.mid == 9201).OnClick();
+			city.Until(() => city.Screen().Contains("txtTalkName \"Smith Hu\""), "the end NPC's talk");
+		}
+	}
 }
