@@ -10,3 +10,5 @@ INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (2, 1, 2, 
 INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (3, 1, 3, 1000, 120);
 INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (4, 4, 1, 20, 0);
 INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (5, 4, 2, 40, 0);
+INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (78001, 3, 1, 100, 10);
+INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (78002, 3, 2, 200, 10);

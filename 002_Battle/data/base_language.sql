@@ -300,3 +300,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (22034, '#後刷新', 
 INSERT INTO base_language ("id", "ch", "language") VALUES (11016, '主线任务', 'Main missions');
 INSERT INTO base_language ("id", "ch", "language") VALUES (11007, '支线任务', 'Side missions');
 INSERT INTO base_language ("id", "ch", "language") VALUES (11009, '进度：', 'Progress: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12114, '花费#钻石购买#技能点？今日剩余#/#次', 'Spend # spar for # skill points? Buys left today: #/#');

@@ -217,4 +217,27 @@ public class JobsDrawTests
 			city.Until(() => city.Screen().Contains("txtTalkName \"Smith Hu\""), "the end NPC's talk");
 		}
 	}
+
+	[Fact]
+	public void SkillPoints_AsWandererAtVip2_TheDialogOffersABuy_ItsBuySendsSkillBuyNum()
+	{
+		using (WandererCity city = new WandererCity())
+		{
+			city.Type("call MainController MainController.OnClickOpenUI HeroPet", "wait 2",
+				"call MainController/m_ContainerNormal/HeroPet HeroPetController.OnBeforeShowN", "wait 1",
+				"call MainController/m_ContainerNormal/HeroPet/tbView/prefabCell(Clone)[0] HeroPetCard.OnClickCard", "wait 2",
+				"call MainController/m_ContainerMiddle/HeroPetProperty HeroPetProperty.SelectTab 2", "wait 2");
+			UnityEngine.Object.FindObjectOfType<HeroSkillController>().OnClickAddSkillStudyPoint();
+			city.Until(() => UnityEngine.Object.FindObjectOfType<TipBuySkillDialog>() != null, "the buy dialog");
+			city.Type("wait 0.5");
+			Assert.Contains("content \"Spend 100 spar for 10 skill points? Buys left today: 3/3\"", Player.Dump());
+			Assert.Contains("buttonBuy", Player.Dump());
+
+			UnityEngine.Object.FindObjectOfType<TipBuySkillDialog>().OnClickBuySkillNum();
+			city.Until(() => city.host.game.Last("Skill.BuyNum") != null, "Skill.BuyNum");
+			city.Until(() => DataPort.user.data.skillCount == 10, "the skill points bought");
+			Assert.Equal(4900, DataPort.user.data.spar);
+			Assert.Equal(1, DataPort.user.data.buySkillTime);
+		}
+	}
 }
