@@ -421,3 +421,12 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (27033, '等级：', '
 INSERT INTO base_language ("id", "ch", "language") VALUES (42001, '#:00-#:00', '#:00-#:00');
 INSERT INTO base_language ("id", "ch", "language") VALUES (42003, '花费#钻石补领#点体力？', 'Spend # spar to claim # stamina?');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12042, '钻石不足', 'Not enough spar');
+INSERT INTO base_language ("id", "ch", "language") VALUES (20004, '友情点不足', 'Not enough friendship points');
+INSERT INTO base_language ("id", "ch", "language") VALUES (50043, '積分不足', 'Not enough draw points');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22016, '碎片', ' fragments');
+INSERT INTO base_language ("id", "ch", "language") VALUES (50040, '積分商店', 'Draw points shop');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22034, '#後刷新', 'Refreshes in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11016, '主线任务', 'Main missions');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11007, '支线任务', 'Side missions');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11009, '进度：', 'Progress: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12114, '花费#钻石购买#技能点？今日剩余#/#次', 'Spend # spar for # skill points? Buys left today: #/#');
