@@ -343,7 +343,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (13019, '已满', 'ful
 INSERT INTO base_language ("id", "ch", "language") VALUES (12067, '#品质开启', 'Opens at # quality');
 INSERT INTO base_language ("id", "ch", "language") VALUES (17026, '第#期 进度#%', 'Round # · #% taken');
 INSERT INTO base_language ("id", "ch", "language") VALUES (17027, 'VIP#可参与', 'Open from VIP #');
-INSERT INTO base_language ("id", "ch", "language") VALUES (162, '条件未达成', 'Not reached yet');
 INSERT INTO base_language ("id", "ch", "language") VALUES (162, '达成条件可领取', 'Reach the goal to claim');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23088, '签到加成:', 'Sign-in bonus +');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23089, 'ID:', 'ID ');
