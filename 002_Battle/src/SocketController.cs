@@ -189,6 +189,9 @@ public class SocketController : MonoBehaviour
         { "user_social", j => DataPort.social.Load(j) },
         { "user_star_box", j => DataPort.starBox.Load(j) },
         { "user_maid", j => DataPort.maid.Load(j) },
+        // the outing's finished stages waiting to be collected (the whole list), the raids on the maid
+        { "user_maidTravel", j => DataPort.maid.LoadTravel(j) },
+        { "user_maidSnatchLog", j => DataPort.maid.LoadLog(j) },
         { "user_monster_copy", j => DataPort.monsterC.LoadUserCopy(j) },
         { "user_monster", j => DataPort.monsterC.LoadMonster(j) },
         { "user_monster_info", j => DataPort.monsterC.LoadUserInfo(j) },
@@ -210,7 +213,8 @@ public class SocketController : MonoBehaviour
         // the player's own worship record, or (an array) the guild's top members to worship
         { "user_guild_manito", j => { if (j.IsArray) DataPort.manito.LoadManitoList(j); else DataPort.manito.LoadManitoUser(j); } },
         { "user_chest", j => DataPort.chest.LoadUserChest(j) },
-        { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
+        { "user_activity_snatch", j => DataPort.activitySnatch.Load(j) },
+        { "user_achieve", j => DataPort.achieve.Load(j) },
         { "user_plan", j => DataPort.activity.LoadUserPlan(j) },
         // the timed event shop's goods (before the player's purchases, which link to them) and the purchases
         { "base_planShop", j => DataPort.activityYY.planShop.LoadShopBase(j) },
@@ -236,12 +240,19 @@ public class SocketController : MonoBehaviour
         { "firstcharge", j => DataPort.firstCharge = new PortFirstChargeAward(j.ToString()) },
         { "base_activity", j => DataPort.activity.LoadBaseList(j) },
         { "newActivDays", j => DataPort.activity.setNewActivDays(int.Parse(j.ToString())) },
+        // whether the month sign-in (SignMthPanel) runs now
+        { "inSignActivity", j => DataPort.activity.inSignActivity = (bool)j },
         { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
         { "user_box", j => DataPort.box.Load(j) },
+        // the draw-points shop: its goods on offer, and what the player bought there
+        { "user_box_points_shop", j => DataPort.box.LoadPointsShopTW(j) },
+        { "user_box_points", j => DataPort.box.LoadPointsTW(j) },
         { "user_noticeAct", j => DataPort.noticeAct.LoadNoticeActUser(j) },
         { "base_noticeAct", j => DataPort.noticeAct.LoadNoticeActList(j) },
         { "base_notice", j => DataPort.notice.Load(j) },
         { "getWay", j => DataPort.getWay.Load(j) },
+        // the red flags the server keeps for the player (RedType names as keys)
+        { "redStatus", j => DataPort.redMessage.Load(j) },
     };
 
     private static void SetServerTime(int time)
