@@ -13,7 +13,9 @@ namespace Servers
     /// the speaker's entry with the message as "Chat"). Chat.getPrivateChat lists the asker's conversations
     /// ("none" when there are none); Chat.refushStatue marks conversations read; Chat.closeChat drops one.
     /// Chat.GetChatPlayerData {ouid} answers the card of a player the server holds (else its stored reply);
-    /// Guild.onlineNum {gid}, the number of that guild's players connected.
+    /// Guild.onlineNum {gid}, the number of that guild's players connected. WorldBoss.invite_once {type 0} asks the
+    /// inviter's guild to help: the other players of the guild get it as a guild message with a link (jump 1) from
+    /// the inviter, its text stored as "WorldBoss.invite_once.guild".
     /// </summary>
     internal sealed class ChatRelay
     {
@@ -152,6 +154,21 @@ namespace Servers
                                     foreach (JsonData m in c.chat)
                                         m["isread"] = true;
                         break;
+                    case "WorldBoss.invite_once":
+                        {
+                            string gid = Text(from.user, "gid");
+                            if (Text(args, "type") != "0" || gid == "" || gid == "0")
+                                break;
+                            JsonData user = from.user;
+                            JsonData said = new JsonData();
+                            said["name"] = Text(user, "name") + "," + System.DateTimeOffset.FromUnixTimeSeconds(server.Now()).ToString("HH:mm") + "," + uid + ",p_" + Text(user, "roleId") + ":0," + Text(user, "vip");
+                            said["msg"] = Text(server.Answer("WorldBoss.invite_once.guild"), "msg");
+                            said["jump"] = 1;
+                            foreach (GameServer.Session s in server.Players())
+                                if (s.Uid != uid && Text(s.user, "gid") == gid)
+                                    s.Send("guildChat", said);
+                            break;
+                        }
                     case "Chat.closeChat":
                         Of(uid).RemoveAll(c => c.partner == Text(args, "fid"));
                         break;

@@ -181,7 +181,7 @@ namespace Servers
                             continue;
                         JsonData reply = name == "Main.test" ? PlayerOf(args) : Answer(name);
                         session.Identify(args, name, reply, players);
-                        if (name.StartsWith("Chat.") || name == "Guild.onlineNum")
+                        if (name.StartsWith("Chat.") || name == "Guild.onlineNum" || name == "WorldBoss.invite_once")
                             chat.Handle(session, name, args, reply);
                         session.Follow(name, reply);
                         session.Send(args["sig"].ToString(), reply);
@@ -309,7 +309,7 @@ namespace Servers
                 return lastArgs.TryGetValue(name, out args) ? args : null;
         }
 
-        private JsonData Answer(string name)
+        internal JsonData Answer(string name)
         {
             JsonData reply;
             if (replies.Keys.Contains(name))

@@ -364,10 +364,7 @@ public class JobsSocialBossTests
 	{
 		using (MainCity own = new MainCity())
 		{
-			own.OpenUI("GuildMain");
-			own.Until(() => Object.FindObjectOfType<Guild_ListCell>() != null, "the guild list");
-			Object.FindObjectOfType<Guild_ListCell>().OnClickApply();
-			own.Until(() => DataPort.user.data.gid != 0, "the guild joined");
+			JoinDawn(own);
 			own.OpenUI("WorldBoss");
 			own.Until(() => DataPort.worldBoss.userWorldBossRank != null, "today's boss");
 			Object.FindObjectOfType<WorldBossController>().OnClickHelp();
@@ -412,6 +409,96 @@ public class JobsSocialBossTests
 			Assert.Equal(hurt, float.Parse(payload["hurt"].ToString()));
 			Assert.Equal("93001", payload["fid"].ToString());
 			own.Until(() => own.Screen().Contains("FRContentBossWorldHelp(Clone)"), "the result panel");
+		}
+	}
+
+	static GameClient Wanderer()
+	{
+		GameClient client = new GameClient("127.0.0.1", GameVO.Port, "wanderer");
+		Assert.NotNull(client.Call("Main.test", null));
+		return client;
+	}
+
+	// the guild list's first guild, Dawn (its reply carries the player's gid and the guild's boss up today)
+	static void JoinDawn(MainCity own)
+	{
+		own.OpenUI("GuildMain");
+		own.Until(() => Object.FindObjectOfType<Guild_ListCell>() != null, "the guild list");
+		Object.FindObjectOfType<Guild_ListCell>().OnClickApply();
+		own.Until(() => DataPort.user.data.gid != 0, "the guild joined");
+	}
+
+	[Fact]
+	public void ClosePrivateChat_SendsCloseChat_TheConversationLeavesTheListAndItsPaneCloses()
+	{
+		using (MainCity own = new MainCity())
+		using (GameClient wanderer = Wanderer())
+		{
+			JsonData said = new JsonData();
+			said["name"] = "Wanderer,12:00,p_1001:0,2";
+			said["msg"] = "are you free for the tower?";
+			said["fid"] = "10001";
+			wanderer.Call("Chat.privateChat", said);
+			own.OpenUI("Chat");
+			Object.FindObjectOfType<ChatAll>().clickBtn(3);
+			own.Until(() => Object.FindObjectOfType<ChatPrivateIconCell>() != null, "the conversation list");
+			Object.FindObjectOfType<ChatPrivateIconCell>().OnChangedValue(true);
+			ChatPrivateController talk = Object.FindObjectOfType<ChatPrivateController>();
+			own.Until(() => talk.nameText.text == "Wanderer Lv.20", "the conversation");
+			Assert.True(talk.transform.Find("btnClose").gameObject.activeSelf);
+
+			talk.OnClickClose();
+			own.Until(() => own.LastCommand("Chat.closeChat") != null && Object.FindObjectOfType<ChatPrivateIconCell>() == null, "the conversation closed");
+			Assert.Equal("93001", own.LastCommand("Chat.closeChat")["fid"].ToString());
+			Assert.DoesNotContain(DataPort.chat.ListChatUserPrivate, c => c.channel == "93001");
+			Assert.False(talk.transform.Find("ChatPrivatePanel").gameObject.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void GuildBossReminder_HiddenWithoutAGuild_InTheGuildItAsksCheckRemindAndGoesToTheGuildsBoss()
+	{
+		using (MainCity own = new MainCity())
+		{
+			own.OpenUI("Chat");
+			Assert.False(Object.FindObjectOfType<ChatAll>().transform.Find("guildBossButton").gameObject.activeSelf);
+			MainController.CloseUI("Chat");
+			own.Frames(5);
+
+			JoinDawn(own);
+			own.OpenUI("Chat");
+			ChatAll chat = Object.FindObjectOfType<ChatAll>();
+			Assert.True(chat.transform.Find("guildBossButton").gameObject.activeSelf);
+			chat.OnClickGuildBoss();
+			own.Until(() => Object.FindObjectOfType<TipDialog>() != null && own.Screen().Contains("txtContent \"Player15011\""), "the question");
+			Assert.NotNull(own.LastCommand("GuildBoss.checkRemind"));
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			own.Until(() => Object.FindObjectOfType<GuildBossController>() != null, "the guild's boss");
+			Assert.Null(Object.FindObjectOfType<ChatAll>());
+		}
+	}
+
+	[Fact]
+	public void WorldBossChatLink_AGuildMatesInviteComesAsALink_ItAsksAcceptCheckAndOpensTheReadyScreenForThatPlayer()
+	{
+		using (MainCity own = new MainCity())
+		using (GameClient wanderer = Wanderer())
+		{
+			JoinDawn(own);
+			own.OpenUI("Chat");
+			Object.FindObjectOfType<ChatAll>().clickBtn(2);
+			own.Frames(5);
+			JsonData invite = new JsonData();
+			invite["type"] = 0;
+			wanderer.Call("WorldBoss.invite_once", invite);
+			own.Until(() => own.Screen().Contains("textCell(Clone) \"come and help me beat the world boss!\""), "the link in the guild channel");
+			ChatBubble link = Object.FindObjectsOfType<ChatBubble>().First(b => b.transform.Find("txtName") != null && b.transform.Find("txtName").GetComponent<Text>().text.StartsWith("Wanderer"));
+			link.OnClickJump();
+			own.Until(() => Object.FindObjectOfType<WorldBossReadyFight>() != null, "the ready screen");
+			Assert.Equal("93001", own.LastCommand("WorldBoss.accept_check")["fid"].ToString());
+			// the helper's place shows for another player's boss
+			own.Until(() => own.Screen().Contains("cellParent(Clone)"), "the day's bonus heroes");
+			Assert.Equal(1f, Object.FindObjectOfType<WorldBossReadyFight>().transform.Find("items").localScale.x);
 		}
 	}
 }
