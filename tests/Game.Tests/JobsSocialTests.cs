@@ -336,7 +336,7 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 		WorldBossHelp help = BossHelp(2);
 		city.Until(() => Panel<WorldBossInviteCell>() != null, "the invitations");
 		Assert.Equal("Wanderer50027", Text(Panel<WorldBossInviteCell>(), "txtInfo"));
-		Assert.Equal(1, (int)city.LastCommand("WorldBoss.closeReds")["type"]);
+		city.Until(() => city.LastCommand("WorldBoss.closeReds") != null && (int)city.LastCommand("WorldBoss.closeReds")["type"] == 1, "the invitations seen");
 		Panel<WorldBossInvite>().OnClickClear();
 		city.Until(() => city.LastCommand("WorldBoss.clear_invite") != null && Panel<WorldBossInviteCell>() == null, "the list cleared");
 		Assert.Empty(DataPort.worldBoss.queueNotSortInviteLog);
@@ -345,7 +345,7 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 		help.OnClickTab(3);
 		city.Until(() => Panel<WorldBossHelpRecordCell>() != null, "the help records");
 		Assert.Equal("Wanderer50026", Text(Panel<WorldBossHelpRecordCell>(), "txtInfo"));
-		Assert.Equal(2, (int)city.LastCommand("WorldBoss.closeReds")["type"]);
+		city.Until(() => (int)city.LastCommand("WorldBoss.closeReds")["type"] == 2, "the records seen");
 		Panel<WorldBossHelpRecord>().OnClickClear();
 		city.Until(() => city.LastCommand("WorldBoss.clear_worldboss") != null && Panel<WorldBossHelpRecordCell>() == null, "the records cleared");
 		Assert.Empty(DataPort.worldBoss.queueNotSortLog);
