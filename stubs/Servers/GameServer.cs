@@ -181,7 +181,7 @@ namespace Servers
                             continue;
                         JsonData reply = name == "Main.test" ? PlayerOf(args) : AnswerFor(args, name);
                         session.Identify(args, name, reply, players);
-                        if (name.StartsWith("Chat.") || name == "Guild.onlineNum")
+                        if (name.StartsWith("Chat.") || name == "Guild.onlineNum" || name == "WorldBoss.invite_once")
                             chat.Handle(session, name, args, reply);
                         session.Follow(name, reply);
                         session.Send(args["sig"].ToString(), reply);
@@ -352,7 +352,7 @@ namespace Servers
             return name;
         }
 
-        private JsonData Answer(string name)
+        internal JsonData Answer(string name)
         {
             JsonData reply;
             if (replies.Keys.Contains(name))
