@@ -321,3 +321,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (13033, '#级开启宝
 INSERT INTO base_language ("id", "ch", "language") VALUES (13034, '英雄进阶后开启该宝石孔', 'This slot opens at a higher rune tier');
 INSERT INTO base_language ("id", "ch", "language") VALUES (32008, '请先放入英雄魂石', 'Put hero shards in first');
 INSERT INTO base_language ("id", "ch", "language") VALUES (20, '召唤', 'Summon');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13004, '战力', 'Fight power');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13005, '#阶', 'Tier #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13006, '#阶加成', 'Tier # bonus');

@@ -20,8 +20,8 @@ public class JobsGearTests
 
 	/// <summary>
 	/// Fields of the player1 account's stored player (Main.test.accounts "10001" in gameserver.json: three rubies,
-	/// 50 gold, boots refined full at rank 2 and two lucky papers, a Wolf wearing all six runes), loaded into the
-	/// game's stores as that player's Main.test would load them.
+	/// 50 gold, boots refined full at rank 2 and two lucky papers, a Wolf wearing all six runes, a Bear), loaded
+	/// into the game's stores as that player's Main.test would load them.
 	/// </summary>
 	static void Player1(params string[] fields)
 	{
@@ -349,6 +349,28 @@ public class JobsGearTests
 			city.Frames(10);
 			Assert.Contains("txtNum \"5\"", city.Screen());
 			Assert.False(summon.gameObject.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void FightTier_Player1sHeroesPassTheFirstTier_ClaimingIt()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Player1("user_pet");
+			city.OpenUI("HeroPet");
+			HeroPetController heroes = Object.FindObjectOfType<HeroPetController>();
+			heroes.OnBeforeShowN();
+			city.Frames(2);
+			Assert.Equal("Fight power 835/500", Text(heroes, "fightLvProgress"));
+			Assert.True(heroes.transform.Find("updateFightPower").gameObject.activeSelf);
+
+			heroes.OnClickUpdateFight();
+			city.Until(() => city.LastCommand("Fight.UpdateHeroFight") != null, "Fight.UpdateHeroFight");
+			Assert.Equal("835", (string)city.LastCommand("Fight.UpdateHeroFight")["fight"]);
+			city.Until(() => Text(heroes, "fightLvProgress") == "Fight power 835/5,000", "the second tier's bar");
+			Assert.Equal("Tier 1", Text(heroes, "fightLv"));
+			Assert.Equal("HP+100", Text(heroes, "fightTipPro"));
 		}
 	}
 }
