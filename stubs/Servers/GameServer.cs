@@ -251,14 +251,14 @@ namespace Servers
 
         /// <summary>
         /// The stored player of that account: Main.test, with the fields "Main.test.accounts" keeps for
-        /// that openid (another player's uid, name, level...) in place of its own.
+        /// that account's name, or else for its openid (another player's uid, name, level...), in place of its own.
         /// </summary>
         private JsonData Stored(string openid)
         {
             JsonData accounts = Answer("Main.test.accounts");
             string name;
             lock (storedAccounts)
-                if (openid != null && storedAccounts.TryGetValue(openid, out name))
+                if (openid != null && storedAccounts.TryGetValue(openid, out name) && accounts.Keys.Contains(name))
                     openid = name;
             if (openid != null && accounts.Keys.Contains(openid))
                 return Overlay(Answer("Main.test"), accounts[openid]);
