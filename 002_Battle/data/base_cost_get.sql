@@ -10,3 +10,5 @@ INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (2, 1, 2, 
 INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (3, 1, 3, 1000, 120);
 INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (4, 4, 1, 20, 0);
 INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (5, 4, 2, 40, 0);
+INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (74001, 2, 1, 20, 1);
+INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (74002, 2, 2, 40, 1);

@@ -301,3 +301,17 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (25008, '购买', 'Buy
 INSERT INTO base_language ("id", "ch", "language") VALUES (25009, '钻石不足，是否前往充值？', 'Not enough spar; recharge?');
 INSERT INTO base_language ("id", "ch", "language") VALUES (25010, '充值', 'Recharge');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31020, '花费#钻石立即完成本段出游？', 'Spend # spar to finish this stage of the outing now?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31021, '刷新太频繁，请稍后再试', 'Refreshing too often, try again shortly');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31022, 'VIP#可购买#次抢夺', 'VIP # can buy # raids');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31023, '是否前往提升VIP？', 'Raise your VIP level?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31025, '花费#钻石购买#次抢夺？', 'Spend # spar for # more raids?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31026, '今日剩余购买次数：', 'Buys left today: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31028, '#抢夺了你的女仆', '# raided your maid');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31044, '该女仆已被抢夺', 'This maid has been raided already');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31045, '该女仆正在被抢夺', 'This maid is being raided');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31047, '我的战力', 'My power');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31048, '玩家', 'Player');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31049, '对方不在了，无法战斗', 'That player is gone: no fight');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31050, '抢夺女仆', 'Maid raid');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31051, '加载中……', 'Loading...');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31052, '暂无抢夺记录', 'No raids yet');

@@ -7,8 +7,10 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// Ladder purchases and sweeps, the maid's outings and raids, the guild war's fights and likes.
-/// The ladder's jobs play the account player1 (openid 10001), whose ladder the game server keeps in
-/// "Main.test.replies" (no challenges left today) and whose player is VIP 1 ("Main.test.accounts").
+/// The ladder's and the maid raids' jobs play the stored accounts (openids 10001-10003), whose replies the
+/// game server keeps in "Main.test.replies" (player1: no ladder challenges left, rivals' maids, a raid
+/// log) and whose players in "Main.test.accounts" (player1: VIP 4, three raids, its role in the maid's
+/// line-up; player3: its raids used).
 /// </summary>
 [Collection("engine")]
 public class JobsWarTests
@@ -23,11 +25,12 @@ public class JobsWarTests
 		return Player.Find("UIViewManager/TipDialog/txtContent").GetComponent<Text>().text;
 	}
 
-	/// <summary>The main city as player1: its calls carry its openid, and its player is VIP 1 as its Main.test gives it.</summary>
+	/// <summary>The main city as player1: its calls carry its openid, and its player is as its Main.test gives it.</summary>
 	static void AsPlayer1()
 	{
 		UserVO.openid = "10001";
-		DataPort.user.GetUser().vip = 1;
+		DataPort.user.GetUser().vip = 4;
+		DataPort.pet.GetUserPetPID(DataPort.user.data.roleId).positionMaid = 1;
 	}
 
 	/// <summary>The maid screen's outings tab, once the server's answer to the maid screen (Maid.RefreshAll) is in.</summary>
@@ -121,13 +124,15 @@ public class JobsWarTests
 			// player2's maid: out on stage 2 of 6, two stages' rewards waiting, stage 3 ending 40 s after the join
 			UserVO.openid = "10002";
 			OutingsTab(city);
-			Assert.Contains("txt_travel \"Outing stage: 2/6\"", city.Screen());
+			city.Until(() => city.Screen().Contains("txt_travel \"Outing stage: 2/6\""), "the outing under way");
 			Assert.Null(city.LastCommand("Maid.OneTimeAward"));
 			// the tab looks once a second; at the stage's end, whether or not its look fell on that second, as when a value it shows changes
 			city.Until(() => Singleton.Instance.curServerTime == 1700000040, "the stage's end");
 			Panel<PanelMaidOut>().updataUI();
 			city.Until(() => DataPort.maid.GetDataAllTravel().Count == 3, "the stage's reward");
 			Assert.NotNull(city.LastCommand("Maid.OneTimeAward"));
+			// past the stage's end: a look within its second claims it again
+			city.Until(() => Singleton.Instance.curServerTime > 1700000041, "the stage's end gone by");
 
 			Panel<PanelMaidOut>().onClickGet();
 			city.Until(() => Panel<Maid.MaidTipOutGet>() != null && city.Screen().Contains("txt_gold \"300\""), "the rewards tip");
@@ -137,6 +142,102 @@ public class JobsWarTests
 			Assert.NotNull(city.LastCommand("Maid.GetAward"));
 			Assert.Empty(DataPort.maid.GetDataAllTravel());
 			Assert.Equal(5300, DataPort.user.GetUser().gold);
+		}
+	}
+
+	[Fact]
+	public void MaidRaidTargets_TheTabShowsOtherPlayersMaidsOut_ARefreshRightAfterAnotherIsRefused()
+	{
+		using (MainCity city = new MainCity())
+		{
+			AsPlayer1();
+			OutingsTab(city);
+			city.Until(() => city.Screen().Contains("txt_name \"Duelist\""), "the rivals' maids");
+			Assert.Equal(1, (int)city.LastCommand("Maid.RefreshMaid")["type"]);
+			Assert.Contains("txt_snatch \"Raids left: 3/3\"", city.Screen());
+
+			Panel<PanelMaidOut>().onClickRefresh();
+			city.Until(() => (int)city.LastCommand("Maid.RefreshMaid")["type"] == 0, "the refresh");
+			string sent = city.LastCommand("Maid.RefreshMaid")["sig"].ToString();
+			Panel<PanelMaidOut>().onClickRefresh();
+			city.Frames(5);
+
+			Assert.Contains("txtContent \"Refreshing too often, try again shortly\"", city.Screen());
+			Assert.Equal(sent, city.LastCommand("Maid.RefreshMaid")["sig"].ToString());
+			Assert.Equal(2, Object.FindObjectsOfType<MaidOutModel>().Length);
+		}
+	}
+
+	[Fact]
+	public void MaidRaid_APreviewOfTheRivalThenTheRaidsFightToItsEnd_NotOnAMaidBeingRaided()
+	{
+		using (MainCity city = new MainCity())
+		{
+			AsPlayer1();
+			OutingsTab(city);
+			city.Until(() => city.Screen().Contains("txt_name \"Duelist\""), "the rivals' maids");
+			MaidOutModel[] rivals = Object.FindObjectsOfType<MaidOutModel>().OrderBy(m => m.transform.parent.name).ToArray();
+			rivals[1].onClickModule();
+			city.Frames(5);
+			Assert.Contains("txtContent \"This maid is being raided\"", city.Screen());
+			Assert.Null(city.LastCommand("Maid.SnatchMaid"));
+
+			rivals[0].onClickModule();
+			city.Until(() => city.Screen().Contains("txt_name \"Player：Challenger\""), "the raid's preview");
+			Assert.Equal(20002, (int)city.LastCommand("Maid.SnatchMaid")["ouid"]);
+			Panel<Maid.MaidTipKill>().onClickFight();
+			city.FightNow();
+			city.Until(() => GameInfo.isStartFight, "the fight");
+			Assert.Equal(20002, (int)city.LastCommand("Maid.MaidFightStart")["ouid"]);
+			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
+
+			float end = Time.time + 200;
+			while (city.LastCommand("Maid.MaidFightEnd") == null && Time.time < end)
+				city.Frames(1);
+			Assert.Equal("20002", city.LastCommand("Maid.MaidFightEnd")["ouid"].ToString());
+			Assert.Equal("3", city.LastCommand("Maid.MaidFightEnd")["num"].ToString());
+			city.Until(() => city.Screen().Contains("FightResult"), "the result");
+		}
+	}
+
+	[Fact]
+	public void MaidRaidsBuy_WithTheRaidsUsedThePlusBuysOneForTheDaysPrice()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// player3: VIP 4, its three raids used, none bought yet
+			UserVO.openid = "10003";
+			DataPort.user.GetUser().vip = 4;
+			DataPort.user.GetUser().headoffNum = 3;
+			OutingsTab(city);
+			city.Until(() => city.Screen().Contains("txt_snatch \"Raids left: 0/3\""), "the raids used");
+
+			Panel<PanelMaidOut>().onClickAdd();
+			city.Frames(5);
+			Assert.Equal("Spend 20 spar for 1 more raids?\nBuys left today: 2/2", Tip());
+			Panel<TipDialog>().OnClickEnter();
+			city.Until(() => city.Screen().Contains("txt_snatch \"Raids left: 1/3\""), "the raid bought");
+
+			Assert.NotNull(city.LastCommand("Maid.BuyHeadOff"));
+			Assert.Equal(1, DataPort.user.data.buyHeadoff);
+			Assert.Equal(180, DataPort.user.data.spar);
+		}
+	}
+
+	[Fact]
+	public void MaidRaidLog_ListsWhoRaidedTheMaidAndWhatWasTaken()
+	{
+		using (MainCity city = new MainCity())
+		{
+			AsPlayer1();
+			OutingsTab(city);
+			Panel<PanelMaidOut>().onClickLog();
+			city.Until(() => city.Screen().Contains("txt_gold \"-200\""), "the raid log");
+
+			Assert.NotNull(city.LastCommand("Maid.SnatchLog"));
+			Assert.Contains("txt_name \"Duelist raided your maid(", city.Screen());
+			Assert.Contains("txt_gift \"-2\"", city.Screen());
+			Assert.Single(DataPort.maid.GetDataAllLog());
 		}
 	}
 }
