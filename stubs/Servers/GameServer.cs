@@ -210,6 +210,19 @@ namespace Servers
                 newAccounts.Add(openid);
         }
 
+        // account server uid -> the stored account ("Main.test.accounts") that account's login plays
+        private readonly Dictionary<string, string> storedAccounts = new Dictionary<string, string>();
+
+        /// <summary>
+        /// An account of the account server whose login (openid: its uid there) plays the stored account
+        /// of that name in "Main.test.accounts" (e.g. wanderer); a name not stored plays Main.test.
+        /// </summary>
+        public void StoredAccount(string openid, string name)
+        {
+            lock (storedAccounts)
+                storedAccounts[openid] = name;
+        }
+
         // accounts whose role was made here: their player starts as "Main.test.newRole" stores it
         private readonly HashSet<string> newRoles = new HashSet<string>();
 
@@ -237,12 +250,26 @@ namespace Servers
         }
 
         /// <summary>
+        /// What "Main.test.accounts" and "Main.test.replies" key that account by: the name of its settings
+        /// account where they store one of that name (e.g. wanderer), else its openid.
+        /// </summary>
+        private string AccountKey(string openid)
+        {
+            string name;
+            lock (storedAccounts)
+                if (openid == null || !storedAccounts.TryGetValue(openid, out name))
+                    return openid;
+            return Answer("Main.test.accounts").Keys.Contains(name) || Answer("Main.test.replies").Keys.Contains(name) ? name : openid;
+        }
+
+        /// <summary>
         /// The stored player of that account: Main.test, with the fields "Main.test.accounts" keeps for
         /// that openid (another player's uid, name, level...) in place of its own.
         /// </summary>
         private JsonData Stored(string openid)
         {
             JsonData accounts = Answer("Main.test.accounts");
+            openid = AccountKey(openid);
             if (openid != null && accounts.Keys.Contains(openid))
                 return Overlay(Answer("Main.test"), accounts[openid]);
             return Answer("Main.test");
@@ -255,10 +282,10 @@ namespace Servers
         private JsonData AnswerFor(JsonData args, string name)
         {
             JsonData own = Answer("Main.test.replies");
-            string openid = args.Keys.Contains("openid") && args["openid"] != null ? args["openid"].ToString() : null;
+            string openid = AccountKey(args.Keys.Contains("openid") && args["openid"] != null ? args["openid"].ToString() : null);
             if (openid != null && own.Keys.Contains(openid) && own[openid].Keys.Contains(name))
                 return own[openid][name];
-            return Answer(name);
+            return Answer(StoredName(name, args));
         }
 
         private static JsonData Overlay(JsonData reply, JsonData start)
@@ -320,6 +347,19 @@ namespace Servers
             JsonData args;
             lock (Received)
                 return lastArgs.TryGetValue(name, out args) ? args : null;
+        }
+
+        /// <summary>
+        /// A reply stored for one value of an argument ("Cmd?arg=value", e.g. "Achieve.getAwards?id=3")
+        /// goes before the one stored for the command.
+        /// </summary>
+        private string StoredName(string name, JsonData args)
+        {
+            if (args.IsObject)
+                foreach (string key in args.Keys)
+                    if (args[key] != null && replies.Keys.Contains(name + "?" + key + "=" + args[key].ToString()))
+                        return name + "?" + key + "=" + args[key].ToString();
+            return name;
         }
 
         private JsonData Answer(string name)

@@ -7,10 +7,10 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// Ladder purchases and sweeps, the maid's outings and raids, the guild war's fights and likes.
-/// The ladder's and the maid raids' jobs play the stored accounts (openids 10001-10003), whose replies the
-/// game server keeps in "Main.test.replies" (player1: no ladder challenges left, rivals' maids, a raid
-/// log) and whose players in "Main.test.accounts" (player1: VIP 4, three raids, its role in the maid's
-/// line-up; player3: its raids used).
+/// The ladder's and the maid raids' jobs play stored accounts, whose replies the game server keeps in
+/// "Main.test.replies" (arena: no ladder challenges left; raider: rivals' maids, a raid
+/// log) and whose players in "Main.test.accounts" (arena: VIP 1; raider: VIP 4, three raids, its role
+/// in the maid's line-up; looter: its raids used).
 /// </summary>
 [Collection("engine")]
 public class JobsWarTests
@@ -25,10 +25,17 @@ public class JobsWarTests
 		return Player.Find("UIViewManager/TipDialog/txtContent").GetComponent<Text>().text;
 	}
 
-	/// <summary>The main city as player1: its calls carry its openid, and its player is as its Main.test gives it.</summary>
-	static void AsPlayer1()
+	/// <summary>The main city as the account arena: its calls carry its name, and its player is VIP 1 as its Main.test gives it.</summary>
+	static void AsArena()
 	{
-		UserVO.openid = "10001";
+		UserVO.openid = "arena";
+		DataPort.user.GetUser().vip = 1;
+	}
+
+	/// <summary>The main city as the account raider, whose player is as its Main.test gives it.</summary>
+	static void AsRaider()
+	{
+		UserVO.openid = "raider";
 		DataPort.user.GetUser().vip = 4;
 		DataPort.pet.GetUserPetPID(DataPort.user.data.roleId).positionMaid = 1;
 	}
@@ -49,7 +56,7 @@ public class JobsWarTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			AsPlayer1();
+			AsArena();
 			city.OpenUI("Ladder");
 			Assert.Contains("myLastChallengeTimes \"0/10\"", city.Screen());
 
@@ -71,7 +78,7 @@ public class JobsWarTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			AsPlayer1();
+			AsArena();
 			city.OpenUI("Ladder");
 			LadderPlayerChallenge novice = Object.FindObjectsOfType<LadderPlayerChallenge>().Single(c => c.Vo != null && c.Vo.isLowChallenge);
 			novice.sweep();
@@ -150,7 +157,7 @@ public class JobsWarTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			AsPlayer1();
+			AsRaider();
 			OutingsTab(city);
 			city.Until(() => city.Screen().Contains("txt_name \"Duelist\""), "the rivals' maids");
 			Assert.Equal(1, (int)city.LastCommand("Maid.RefreshMaid")["type"]);
@@ -173,7 +180,7 @@ public class JobsWarTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			AsPlayer1();
+			AsRaider();
 			OutingsTab(city);
 			city.Until(() => city.Screen().Contains("txt_name \"Duelist\""), "the rivals' maids");
 			MaidOutModel[] rivals = Object.FindObjectsOfType<MaidOutModel>().OrderBy(m => m.transform.parent.name).ToArray();
@@ -205,8 +212,8 @@ public class JobsWarTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			// player3: VIP 4, its three raids used, none bought yet
-			UserVO.openid = "10003";
+			// looter: VIP 4, its three raids used, none bought yet
+			UserVO.openid = "looter";
 			DataPort.user.GetUser().vip = 4;
 			DataPort.user.GetUser().headoffNum = 3;
 			OutingsTab(city);
@@ -229,7 +236,7 @@ public class JobsWarTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			AsPlayer1();
+			AsRaider();
 			OutingsTab(city);
 			Panel<PanelMaidOut>().onClickLog();
 			city.Until(() => city.Screen().Contains("txt_gold \"-200\""), "the raid log");
