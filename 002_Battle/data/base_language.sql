@@ -443,3 +443,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (31049, '对方不在�
 INSERT INTO base_language ("id", "ch", "language") VALUES (31050, '抢夺女仆', 'Maid raid');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31051, '加载中……', 'Loading...');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31052, '暂无抢夺记录', 'No raids yet');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23222, '战斗结束', 'The war is over ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23231, '积分', 'Score');

@@ -247,4 +247,32 @@ public class JobsWarTests
 			Assert.Single(DataPort.maid.GetDataAllLog());
 		}
 	}
+
+	[Fact]
+	public void GuildWarRanking_TheOverWarsResultListsTheMembersScores_ItsRankingButtonTheGuildsRanks()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// veteran: its guild's war is over (GuildFight.open in "Main.test.replies": the result phase)
+			UserVO.openid = "veteran";
+			DataPort.user.GetUser().vip = 4;
+			city.OpenUI("GuildMain");
+			city.Until(() => Object.FindObjectsOfType<Guild_ListCell>().Length == 2, "the guild list");
+			System.Array.Find(Object.FindObjectsOfType<Guild_ListCell>(), c => c.transform.Find("txt_name").GetComponent<Text>().text == "Dawn").OnClickApply();
+			city.Until(() => city.Screen().Contains("txtContent \"You joined the guild\""), "joining Dawn");
+			city.OpenUI("GuildMain");
+			Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
+			city.Frames(10);
+			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs3").onClick();
+			city.Until(() => city.Screen().Contains("txtName \"Challenger\"\n            txtFightNum \"6/3/0\""), "the war's result");
+			Assert.Equal(3, DataPort.guildFight.statusType);
+
+			Panel<GuildFightUI.GuildFightPanelEnd>().onClickRank();
+			city.Until(() => city.Screen().Contains("txtWin \"5\""), "the ranking");
+
+			Assert.NotNull(city.LastCommand("GuildFight.ranking"));
+			Assert.Contains("txtRank \"1\"\n", city.Screen());
+			Assert.Equal(3, Object.FindObjectsOfType<GuildFightUI.GuildFightRankCell>().Length);
+		}
+	}
 }
