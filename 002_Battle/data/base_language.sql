@@ -445,3 +445,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (31051, '加载中…�
 INSERT INTO base_language ("id", "ch", "language") VALUES (31052, '暂无抢夺记录', 'No raids yet');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23222, '战斗结束', 'The war is over ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23231, '积分', 'Score');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23232, '不能给自己点赞', 'You cannot like yourself');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23233, '今日点赞次数已用完', 'No likes left today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23234, '点赞成功', 'Liked');

@@ -248,23 +248,31 @@ public class JobsWarTests
 		}
 	}
 
+	/// <summary>
+	/// As the account veteran (VIP 4), whose guild's war is over (its GuildFight.open in "Main.test.replies":
+	/// the result phase): Dawn joined from the guild list, its activities' war board.
+	/// </summary>
+	static void WarResult(MainCity city)
+	{
+		UserVO.openid = "veteran";
+		DataPort.user.GetUser().vip = 4;
+		city.OpenUI("GuildMain");
+		city.Until(() => Object.FindObjectsOfType<Guild_ListCell>().Length == 2, "the guild list");
+		System.Array.Find(Object.FindObjectsOfType<Guild_ListCell>(), c => c.transform.Find("txt_name").GetComponent<Text>().text == "Dawn").OnClickApply();
+		city.Until(() => city.Screen().Contains("txtContent \"You joined the guild\""), "joining Dawn");
+		city.OpenUI("GuildMain");
+		Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
+		city.Frames(10);
+		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs3").onClick();
+		city.Until(() => city.Screen().Contains("txtName \"Challenger\"\n            txtFightNum \"6/3/0\""), "the war's result");
+	}
+
 	[Fact]
 	public void GuildWarRanking_TheOverWarsResultListsTheMembersScores_ItsRankingButtonTheGuildsRanks()
 	{
 		using (MainCity city = new MainCity())
 		{
-			// veteran: its guild's war is over (GuildFight.open in "Main.test.replies": the result phase)
-			UserVO.openid = "veteran";
-			DataPort.user.GetUser().vip = 4;
-			city.OpenUI("GuildMain");
-			city.Until(() => Object.FindObjectsOfType<Guild_ListCell>().Length == 2, "the guild list");
-			System.Array.Find(Object.FindObjectsOfType<Guild_ListCell>(), c => c.transform.Find("txt_name").GetComponent<Text>().text == "Dawn").OnClickApply();
-			city.Until(() => city.Screen().Contains("txtContent \"You joined the guild\""), "joining Dawn");
-			city.OpenUI("GuildMain");
-			Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
-			city.Frames(10);
-			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs3").onClick();
-			city.Until(() => city.Screen().Contains("txtName \"Challenger\"\n            txtFightNum \"6/3/0\""), "the war's result");
+			WarResult(city);
 			Assert.Equal(3, DataPort.guildFight.statusType);
 
 			Panel<GuildFightUI.GuildFightPanelEnd>().onClickRank();
@@ -273,6 +281,29 @@ public class JobsWarTests
 			Assert.NotNull(city.LastCommand("GuildFight.ranking"));
 			Assert.Contains("txtRank \"1\"\n", city.Screen());
 			Assert.Equal(3, Object.FindObjectsOfType<GuildFightUI.GuildFightRankCell>().Length);
+		}
+	}
+
+	[Fact]
+	public void GuildWarLike_AMembersLikeButtonSendsTheLike_NotOnThePlayersOwnRow()
+	{
+		using (MainCity city = new MainCity())
+		{
+			WarResult(city);
+			Assert.Contains("txtGoodTip \"Likes left 3/3\"", city.Screen());
+			GuildFightUI.GuildFightMenberShowCell[] rows = Object.FindObjectsOfType<GuildFightUI.GuildFightMenberShowCell>()
+				.Where(r => r.transform.parent.name == "tabViewBlue").OrderBy(r => r.transform.GetSiblingIndex()).ToArray();
+			rows[0].onClickGood();
+			city.Frames(5);
+			Assert.Contains("txtContent \"You cannot like yourself\"", city.Screen());
+			Assert.Null(city.LastCommand("GuildFight.thumbs"));
+
+			string opened = city.LastCommand("GuildFight.open")["sig"].ToString();
+			rows[1].onClickGood();
+			city.Until(() => city.Screen().Contains("txtContent \"Liked\""), "the like");
+
+			Assert.Equal(20001, (int)city.LastCommand("GuildFight.thumbs")["eid"]);
+			city.Until(() => city.LastCommand("GuildFight.open")["sig"].ToString() != opened, "the board asked again");
 		}
 	}
 }
