@@ -448,3 +448,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23231, '积分', 'Sco
 INSERT INTO base_language ("id", "ch", "language") VALUES (23232, '不能给自己点赞', 'You cannot like yourself');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23233, '今日点赞次数已用完', 'No likes left today');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23234, '点赞成功', 'Liked');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23225, '还没有人为你点赞', 'Nobody has liked you yet');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23226, '为你点赞的成员', 'Members who liked you');

@@ -306,4 +306,19 @@ public class JobsWarTests
 			city.Until(() => city.LastCommand("GuildFight.open")["sig"].ToString() != opened, "the board asked again");
 		}
 	}
+
+	[Fact]
+	public void GuildWarLikesReceived_TheMyLikesButtonListsWhoLikedThePlayer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			WarResult(city);
+			Panel<GuildFightUI.GuildFightPanelEnd>().onClickMyGood();
+			city.Until(() => Panel<GuildFightGood>() != null && city.Screen().Contains("txtNum \"x2\""), "the likes received");
+
+			Assert.NotNull(city.LastCommand("GuildFight.getThumb"));
+			Assert.Contains("txtTip \"Members who liked you\"", city.Screen());
+			Assert.Equal("Knight", Panel<GuildFightUI.GuidlFightGoodCell>().transform.Find("txtName").GetComponent<Text>().text);
+		}
+	}
 }
