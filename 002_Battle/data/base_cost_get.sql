@@ -14,3 +14,5 @@ INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (72001, 5,
 INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (72002, 5, 2, 50, 0);
 INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (78001, 3, 1, 100, 10);
 INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (78002, 3, 2, 200, 10);
+INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (74001, 2, 1, 20, 1);
+INSERT INTO base_cost_get ("id", "type", "num", "cost", "get") VALUES (74002, 2, 2, 40, 1);

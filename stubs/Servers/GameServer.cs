@@ -250,16 +250,26 @@ namespace Servers
         }
 
         /// <summary>
+        /// What "Main.test.accounts" and "Main.test.replies" key that account by: the name of its settings
+        /// account where they store one of that name (e.g. wanderer), else its openid.
+        /// </summary>
+        private string AccountKey(string openid)
+        {
+            string name;
+            lock (storedAccounts)
+                if (openid == null || !storedAccounts.TryGetValue(openid, out name))
+                    return openid;
+            return Answer("Main.test.accounts").Keys.Contains(name) || Answer("Main.test.replies").Keys.Contains(name) ? name : openid;
+        }
+
+        /// <summary>
         /// The stored player of that account: Main.test, with the fields "Main.test.accounts" keeps for
         /// that account's name, or else for its openid (another player's uid, name, level...), in place of its own.
         /// </summary>
         private JsonData Stored(string openid)
         {
             JsonData accounts = Answer("Main.test.accounts");
-            string name;
-            lock (storedAccounts)
-                if (openid != null && storedAccounts.TryGetValue(openid, out name) && accounts.Keys.Contains(name))
-                    openid = name;
+            openid = AccountKey(openid);
             if (openid != null && accounts.Keys.Contains(openid))
                 return Overlay(Answer("Main.test"), accounts[openid]);
             return Answer("Main.test");
@@ -272,7 +282,7 @@ namespace Servers
         private JsonData AnswerFor(JsonData args, string name)
         {
             JsonData own = Answer("Main.test.replies");
-            string openid = args.Keys.Contains("openid") && args["openid"] != null ? args["openid"].ToString() : null;
+            string openid = AccountKey(args.Keys.Contains("openid") && args["openid"] != null ? args["openid"].ToString() : null);
             if (openid != null && own.Keys.Contains(openid) && own[openid].Keys.Contains(name))
                 return own[openid][name];
             return Answer(StoredName(name, args));
