@@ -19,13 +19,13 @@ public class JobsGearTests
 	}
 
 	/// <summary>
-	/// Fields of the player1 account's stored player (Main.test.accounts "10001" in gameserver.json: three rubies,
+	/// Fields of the player1 account's stored player (Main.test.accounts "player1" in gameserver.json: three rubies,
 	/// 50 gold, boots refined full at rank 2 and two lucky papers, a Wolf wearing all six runes, a Bear), loaded
 	/// into the game's stores as that player's Main.test would load them.
 	/// </summary>
 	static void Player1(params string[] fields)
 	{
-		JsonData player1 = JsonMapper.ToObject(System.IO.File.ReadAllText(Servers.GameServer.DefaultDataFile))["Main.test.accounts"]["10001"];
+		JsonData player1 = JsonMapper.ToObject(System.IO.File.ReadAllText(Servers.GameServer.DefaultDataFile))["Main.test.accounts"]["player1"];
 		foreach (string field in fields)
 		{
 			if (field == "user") DataPort.user.Load(player1[field]);
