@@ -301,3 +301,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (11016, '主线任务'
 INSERT INTO base_language ("id", "ch", "language") VALUES (11007, '支线任务', 'Side missions');
 INSERT INTO base_language ("id", "ch", "language") VALUES (11009, '进度：', 'Progress: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12114, '花费#钻石购买#技能点？今日剩余#/#次', 'Spend # spar for # skill points? Buys left today: #/#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (28007, '宝箱雨正在进行中', 'A chest rain is already falling');
+INSERT INTO base_language ("id", "ch", "language") VALUES (28008, 'VIP#开启宝箱雨', 'Chest rains open at VIP #');

@@ -240,4 +240,25 @@ public class JobsDrawTests
 			Assert.Equal(1, DataPort.user.data.buySkillTime);
 		}
 	}
+
+	[Fact]
+	public void GulfChestRain_AsWandererAtVip2_TheOfferShowsItsPrice_TheBuySendsChestRain()
+	{
+		using (WandererCity city = new WandererCity())
+		{
+			city.Type("call MainController MainController.OnClickOpenUI CopyActivPanel", "wait 2",
+				"call MainController/m_ContainerTop/CopyActivPanel/Objs6 Cell_ActivGulf.onClick");
+			city.Until(() => GulfTreasure.instance != null, "the treasure bay");
+			city.Type("wait 1");
+			GulfTreasure.instance.OnClickBigChest();
+			city.Type("wait 0.5");
+			Assert.NotNull(GameObject.Find("MainController/m_ContainerFarm/GulfTreasure/TipBuyChest"));
+			Assert.Contains("txtTipNeedSpar \"100\"", Player.Dump());
+
+			GulfTreasure.instance.OnClickBuyBigChest();
+			city.Until(() => city.host.game.Last("Chest.Rain") != null, "Chest.Rain");
+			city.Until(() => GameObject.Find("MainController/m_ContainerFarm/GulfTreasure/TipBuyChest") == null, "the offer closed");
+			Assert.Equal(4900, DataPort.user.data.spar);
+		}
+	}
 }
