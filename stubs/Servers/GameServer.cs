@@ -215,7 +215,7 @@ namespace Servers
 
         /// <summary>
         /// An account of the account server whose login (openid: its uid there) plays the stored account
-        /// of that name in "Main.test.accounts" (e.g. wanderer); a name not stored plays Main.test.
+        /// of that name in "Main.test.accounts" (e.g. wanderer), where none is stored under its uid.
         /// </summary>
         public void StoredAccount(string openid, string name)
         {
@@ -258,7 +258,7 @@ namespace Servers
             JsonData accounts = Answer("Main.test.accounts");
             string name;
             lock (storedAccounts)
-                if (openid != null && storedAccounts.TryGetValue(openid, out name))
+                if (openid != null && !accounts.Keys.Contains(openid) && storedAccounts.TryGetValue(openid, out name))
                     openid = name;
             if (openid != null && accounts.Keys.Contains(openid))
                 return Overlay(Answer("Main.test"), accounts[openid]);
