@@ -453,3 +453,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23233, '今日点赞�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23234, '点赞成功', 'Liked');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23225, '还没有人为你点赞', 'Nobody has liked you yet');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23226, '为你点赞的成员', 'Members who liked you');
+INSERT INTO base_language ("id", "ch", "language") VALUES (28007, '宝箱雨正在进行中', 'A chest rain is already falling');
+INSERT INTO base_language ("id", "ch", "language") VALUES (28008, 'VIP#开启宝箱雨', 'Chest rains open at VIP #');
