@@ -316,3 +316,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (27033, '等级：', '
 INSERT INTO base_language ("id", "ch", "language") VALUES (42001, '#:00-#:00', '#:00-#:00');
 INSERT INTO base_language ("id", "ch", "language") VALUES (42003, '花费#钻石补领#点体力？', 'Spend # spar to claim # stamina?');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12042, '钻石不足', 'Not enough spar');
+INSERT INTO base_language ("id", "ch", "language") VALUES (170, '今日购买次数已用完', 'No more attempts to buy today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (171, '花费#钻石购买一次挑战次数？（今日还可购买#次）', 'Buy an attempt for # spar? (# left to buy today)');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43025, '挑战次数不足', 'No attempts left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43046, '扫荡券恢复#', 'Next sweep ticket #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43047, '扫荡券已满', 'Sweep tickets full');
+INSERT INTO base_language ("id", "ch", "language") VALUES (43057, '花费#钻石购买#张扫荡券？', 'Buy sweep tickets for # spar (# of them)?');

@@ -64,6 +64,14 @@ public class UIView : MonoBehaviour, ICacheObj
         get { return endTransition != null; }
     }
 
+    /// <summary>
+    /// A change is queued behind the running one (a view shown again while it hides).
+    /// </summary>
+    public bool hasPending
+    {
+        get { return pending.Count > 0; }
+    }
+
     void Awake()
     {
         UIViewManager.Register(this);

@@ -18,6 +18,11 @@ public class UIViewDestroyer : MonoBehaviour
 
     void OnHidden()
     {
+        // shown again while it hid (a dialog opened from the one closing): it stays for that
+        if (view.hasPending)
+        {
+            return;
+        }
         Destroy(gameObject);
     }
 

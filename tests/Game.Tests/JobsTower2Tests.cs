@@ -216,4 +216,70 @@ public class JobsTower2Tests
 			city.Until(() => city.Screen().Contains("txt_actionS \"81/100\""), "the point shown");
 		}
 	}
+
+	static void OpenStage(MainCity city, int id)
+	{
+		city.OpenChapter1();
+		city.Until(() => Object.FindObjectsOfType<Cell_CopyInfoItem>().Any(c => c.baseCopyData() != null && c.baseCopyData().id == id), "chapter 1's stage list");
+		Object.FindObjectsOfType<Cell_CopyInfoItem>().First(c => c.baseCopyData() != null && c.baseCopyData().id == id).OnClickOpen();
+		city.Until(() => Panel_ReadyFight.single != null, "the stage screen");
+		city.Frames(10);
+	}
+
+	[Fact]
+	public void StageAttempts_NoneLeftToBuyAtVip0_AtVip1OneIsBoughtForItsPrice()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// stage 1012: no attempts left today
+			OpenStage(city, 1012);
+			Panel_ReadyFight.single.ClickAddChallenge();
+			city.Until(() => city.Screen().Contains("txtContent \"Buy an attempt for 20 spar? (0 left to buy today)\""), "the price");
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.Screen().Contains("txtContent \"No more attempts to buy today\""), "the refusal");
+
+			city.Until(() => Object.FindObjectOfType<TipDialog>() == null, "the dialog closed");
+			// VIP 1, as the stored account 10003 has it: one purchase a day
+			DataPort.user.data.vip = 1;
+			Panel_ReadyFight.single.ClickGoFight();
+			city.FightNow();
+			city.Until(() => city.Screen().Contains("txtContent \"Buy an attempt for 20 spar? (1 left to buy today)\""), "the offer");
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("Copy.AddChallengeNum") != null && DataPort.copy.GetSection(1012).num == 5, "the attempts bought");
+			Assert.Equal(1012, (int)city.LastCommand("Copy.AddChallengeNum")["cid"]);
+			Assert.Null(city.LastCommand("Copy.goFight"));
+			Assert.Equal(180, DataPort.user.data.spar);
+		}
+	}
+
+	[Fact]
+	public void SweepTickets_TheDueTicketIsAsked_MoreAreRefusedWithoutTheSpar_ThenBought()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// the stored account 10003's tickets: VIP 1 (one regained at a time), none held, the next due now
+			DataPort.user.data.vip = 1;
+			DataPort.raids.Load(JsonMapper.ToObject("{\"id\":1,\"uid\":10001,\"raidsNum\":0,\"recoveryET\":" + Singleton.Instance.curServerTime + ",\"addRaidsNum\":0,\"todayLogin\":1700000000}"));
+			MainController.OpenUI("Raids", null, DataPort.copy.GetSection(1011));
+			Raids panel = Object.FindObjectOfType<Raids>();
+			city.Until(() => city.LastCommand("Raids.RecoveryRaids") != null && DataPort.raids.userRaids.raidsNum == 1, "the ticket regained");
+			city.Until(() => Text(panel, "m_CountDownText").StartsWith("Next sweep ticket (30:"), "the next ticket's countdown");
+
+			// two sweeps with one ticket, 10 spar
+			DataPort.user.data.spar = 10;
+			panel.SendMessage("ClickButtons", "!AddButton");
+			city.Until(() => city.Screen().Contains("txtContent \"Buy sweep tickets for 20 spar (5 of them)?\""), "the offer");
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough diamonds\""), "the recharge prompt");
+			Object.FindObjectOfType<TipDialog>().OnClickCancel();
+			Assert.Null(city.LastCommand("Raids.AddRaidsNum"));
+
+			DataPort.user.data.spar = 200;
+			panel.SendMessage("ClickButtons", "!AddButton");
+			city.Until(() => city.Screen().Contains("txtContent \"Buy sweep tickets for 20 spar (5 of them)?\""), "the offer again");
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("Raids.AddRaidsNum") != null && DataPort.raids.userRaids.raidsNum == 6, "the tickets bought");
+			Assert.Equal(180, DataPort.user.data.spar);
+		}
+	}
 }
