@@ -189,6 +189,9 @@ public class SocketController : MonoBehaviour
         { "user_social", j => DataPort.social.Load(j) },
         { "user_star_box", j => DataPort.starBox.Load(j) },
         { "user_maid", j => DataPort.maid.Load(j) },
+        // the outing's finished stages waiting to be collected (the whole list), the raids on the maid
+        { "user_maidTravel", j => DataPort.maid.LoadTravel(j) },
+        { "user_maidSnatchLog", j => DataPort.maid.LoadLog(j) },
         { "user_monster_copy", j => DataPort.monsterC.LoadUserCopy(j) },
         { "user_monster", j => DataPort.monsterC.LoadMonster(j) },
         { "user_monster_info", j => DataPort.monsterC.LoadUserInfo(j) },
@@ -210,20 +213,46 @@ public class SocketController : MonoBehaviour
         // the player's own worship record, or (an array) the guild's top members to worship
         { "user_guild_manito", j => { if (j.IsArray) DataPort.manito.LoadManitoList(j); else DataPort.manito.LoadManitoUser(j); } },
         { "user_chest", j => DataPort.chest.LoadUserChest(j) },
-        { "user_activitySnatch", j => DataPort.activitySnatch.Load(j) },
+        { "user_activity_snatch", j => DataPort.activitySnatch.Load(j) },
+        { "user_achieve", j => DataPort.achieve.Load(j) },
         { "user_plan", j => DataPort.activity.LoadUserPlan(j) },
+        // the timed event shop's goods (before the player's purchases, which link to them) and the purchases
+        { "base_planShop", j => DataPort.activityYY.planShop.LoadShopBase(j) },
+        { "user_planShop", j => DataPort.activityYY.planShop.LoadActivityShop(j) },
+        // the treasure bowl: the player's tier, the latest throw of anyone
+        { "user_planTreasure", j => DataPort.activityYY.planTreasure.Load(j) },
+        { "user_planTreasureLog", j => DataPort.activityYY.planTreasureLog.Load(j) },
+        // the egg game: its eggs and exchange (one plan's), when the free eggs come back, the player's day and feathers
+        { "base_plan_egg", j => DataPort.activityYY.gameEgg.LoadBaseData(j) },
+        { "eggRefreshTime", j => DataPort.activityYY.gameEgg.LoadRefreshTime(j) },
+        { "user_plan_egg", j => DataPort.activityYY.gameEgg.LoadUserData(j) },
+        { "user_plan_egg_item", j => DataPort.activityYY.gameEgg.LoadUserEggItem(j) },
+        // the lucky turntable: the player's sections, bets and free spins
+        { "user_plan_betting", j => DataPort.planBetting.Load(j) },
+        // the treasure snatch: the player's snatch counts, the rounds' fill, the draws of everyone and the player's own
+        { "user_snatch", j => DataPort.activityYY.planSnatch.LoadUserSnatch(j) },
+        { "user_plan_snatch", j => DataPort.activityYY.planSnatch.Load(j) },
+        { "user_planSnatchLog", j => DataPort.activityYY.planSnatchLog.Load(j) },
+        { "user_planSnatchLogMy", j => DataPort.activityYY.planSnatchLog.LoadMy(j) },
         { "user_seven", j => DataPort.seven.Load(j) },
         { "user_sevenGamesShop", j => DataPort.seven.LoadShop(j) },
         { "base_charge", j => DataPort.charge.Load(j) },
         { "firstcharge", j => DataPort.firstCharge = new PortFirstChargeAward(j.ToString()) },
         { "base_activity", j => DataPort.activity.LoadBaseList(j) },
         { "newActivDays", j => DataPort.activity.setNewActivDays(int.Parse(j.ToString())) },
+        // whether the month sign-in (SignMthPanel) runs now
+        { "inSignActivity", j => DataPort.activity.inSignActivity = (bool)j },
         { "user_chargeCard", j => DataPort.chargeCard.Load(j) },
         { "user_box", j => DataPort.box.Load(j) },
+        // the draw-points shop: its goods on offer, and what the player bought there
+        { "user_box_points_shop", j => DataPort.box.LoadPointsShopTW(j) },
+        { "user_box_points", j => DataPort.box.LoadPointsTW(j) },
         { "user_noticeAct", j => DataPort.noticeAct.LoadNoticeActUser(j) },
         { "base_noticeAct", j => DataPort.noticeAct.LoadNoticeActList(j) },
         { "base_notice", j => DataPort.notice.Load(j) },
         { "getWay", j => DataPort.getWay.Load(j) },
+        // the red flags the server keeps for the player (RedType names as keys)
+        { "redStatus", j => DataPort.redMessage.Load(j) },
     };
 
     private static void SetServerTime(int time)

@@ -179,7 +179,7 @@ namespace Servers
                         }
                         if (!args.IsObject || !args.Keys.Contains("sig"))
                             continue;
-                        JsonData reply = name == "Main.test" ? PlayerOf(args) : Answer(name);
+                        JsonData reply = name == "Main.test" ? PlayerOf(args) : AnswerFor(args, name);
                         session.Identify(args, name, reply, players);
                         if (name.StartsWith("Chat.") || name == "Guild.onlineNum")
                             chat.Handle(session, name, args, reply);
@@ -208,6 +208,19 @@ namespace Servers
         {
             lock (newAccounts)
                 newAccounts.Add(openid);
+        }
+
+        // account server uid -> the stored account ("Main.test.accounts") that account's login plays
+        private readonly Dictionary<string, string> storedAccounts = new Dictionary<string, string>();
+
+        /// <summary>
+        /// An account of the account server whose login (openid: its uid there) plays the stored account
+        /// of that name in "Main.test.accounts" (e.g. wanderer); a name not stored plays Main.test.
+        /// </summary>
+        public void StoredAccount(string openid, string name)
+        {
+            lock (storedAccounts)
+                storedAccounts[openid] = name;
         }
 
         // accounts whose role was made here: their player starts as "Main.test.newRole" stores it
@@ -243,9 +256,27 @@ namespace Servers
         private JsonData Stored(string openid)
         {
             JsonData accounts = Answer("Main.test.accounts");
+            string name;
+            lock (storedAccounts)
+                // a settings account stored under its name (wanderer), else under its openid (10001)
+                if (openid != null && storedAccounts.TryGetValue(openid, out name) && accounts.Keys.Contains(name))
+                    openid = name;
             if (openid != null && accounts.Keys.Contains(openid))
                 return Overlay(Answer("Main.test"), accounts[openid]);
             return Answer("Main.test");
+        }
+
+        /// <summary>
+        /// The reply stored for that command; for an account whose player is in another state (a ladder with
+        /// no attempts left...), the one "Main.test.replies" keeps for its openid, where it keeps one.
+        /// </summary>
+        private JsonData AnswerFor(JsonData args, string name)
+        {
+            JsonData own = Answer("Main.test.replies");
+            string openid = args.Keys.Contains("openid") && args["openid"] != null ? args["openid"].ToString() : null;
+            if (openid != null && own.Keys.Contains(openid) && own[openid].Keys.Contains(name))
+                return own[openid][name];
+            return Answer(StoredName(name, args));
         }
 
         private static JsonData Overlay(JsonData reply, JsonData start)
@@ -307,6 +338,19 @@ namespace Servers
             JsonData args;
             lock (Received)
                 return lastArgs.TryGetValue(name, out args) ? args : null;
+        }
+
+        /// <summary>
+        /// A reply stored for one value of an argument ("Cmd?arg=value", e.g. "Achieve.getAwards?id=3")
+        /// goes before the one stored for the command.
+        /// </summary>
+        private string StoredName(string name, JsonData args)
+        {
+            if (args.IsObject)
+                foreach (string key in args.Keys)
+                    if (args[key] != null && replies.Keys.Contains(name + "?" + key + "=" + args[key].ToString()))
+                        return name + "?" + key + "=" + args[key].ToString();
+            return name;
         }
 
         private JsonData Answer(string name)

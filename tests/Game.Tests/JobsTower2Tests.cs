@@ -19,7 +19,7 @@ public class JobsTower2Tests
 	}
 
 	/// <summary>
-	/// What the stored account 10001 (player1's) holds beyond the stored player: the Sun disk's and the
+	/// What the stored account 10004 (player4's) holds beyond the stored player: the Sun disk's and the
 	/// Moon blade's eight stars lit, two Sun shards and one Moon shard, 150 soul and 100 stored.
 	/// </summary>
 	static void AllStarsLit()
@@ -116,10 +116,12 @@ public class JobsTower2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			// the clock of the stored account 10001: twenty seconds before the tower's weekly award (Tower.Open's awardTime)
-			Singleton.Instance.curServerTime = 1700299980;
+			// the clock of the stored account 10004: twenty seconds before the tower's weekly award (Tower.Open's awardTime)
 			city.OpenUI("TowerPanel");
 			TowerPanel panel = Object.FindObjectOfType<TowerPanel>();
+			city.Until(() => city.LastCommand("Tower.Open") != null && Text(panel, "txt_time") != "", "the tower's countdown");
+			Singleton.Instance.curServerTime = 1700299980;
+			city.Frames(70);
 			Assert.StartsWith("Weekly award in 00", Text(panel, "txt_time"));
 			Assert.Null(city.LastCommand("Tower.ResetAward"));
 
@@ -133,7 +135,7 @@ public class JobsTower2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			// the stored account 10001's tower: the Wolf and the Owl fell (one revive left for the Wolf), the Red fox used up
+			// the stored account 10004's tower: the Wolf and the Owl fell (one revive left for the Wolf), the Red fox used up
 			User_pet wolf = DataPort.pet.GetUserPetPID(9501), owl = DataPort.pet.GetUserPetPID(9502);
 			wolf.blood = 0;
 			wolf.revival = 1;
@@ -210,7 +212,7 @@ public class JobsTower2Tests
 		using (MainCity city = new MainCity())
 		{
 			Assert.Null(city.LastCommand("Action.Renew"));
-			// the last point 365 s ago, as the stored account 10001 has it (Base_init.renewActionTime 360, checked 10 s late)
+			// the last point 365 s ago, as the stored account 10004 has it (Base_init.renewActionTime 360, checked 10 s late)
 			DataPort.user.data.actionTime = Singleton.Instance.curServerTime - 365;
 			city.Until(() => city.LastCommand("Action.Renew") != null, "Action.Renew");
 			city.Until(() => city.Screen().Contains("txt_actionS \"81/100\""), "the point shown");
