@@ -181,7 +181,7 @@ public class JobsTower2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			// both of the day's windows missed, as the stored account 10002 has them (Main.test's 22:13)
+			// both of the day's windows missed, as the stored account 10005 has them (Main.test's 22:13)
 			DataPort.actionGet.userActivityAction.Load("1,1", DataPort.user.data.actGetTime);
 			DataPort.user.data.spar = 10;
 			MainController.OpenUI("TipBuyAction");
