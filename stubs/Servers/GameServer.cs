@@ -181,7 +181,7 @@ namespace Servers
                             continue;
                         JsonData reply = name == "Main.test" ? PlayerOf(args) : AnswerFor(args, name);
                         session.Identify(args, name, reply, players);
-                        if (name.StartsWith("Chat.") || name == "Guild.onlineNum")
+                        if (name.StartsWith("Chat.") || name == "Guild.onlineNum" || name == "WorldBoss.invite_once")
                             chat.Handle(session, name, args, reply);
                         session.Follow(name, reply);
                         session.Send(args["sig"].ToString(), reply);
@@ -251,14 +251,13 @@ namespace Servers
 
         /// <summary>
         /// The stored player of that account: Main.test, with the fields "Main.test.accounts" keeps for
-        /// that openid (another player's uid, name, level...) in place of its own.
+        /// that account's name, or else for its openid (another player's uid, name, level...), in place of its own.
         /// </summary>
         private JsonData Stored(string openid)
         {
             JsonData accounts = Answer("Main.test.accounts");
             string name;
             lock (storedAccounts)
-                // a settings account stored under its name (wanderer), else under its openid (10001)
                 if (openid != null && storedAccounts.TryGetValue(openid, out name) && accounts.Keys.Contains(name))
                     openid = name;
             if (openid != null && accounts.Keys.Contains(openid))
@@ -353,7 +352,7 @@ namespace Servers
             return name;
         }
 
-        private JsonData Answer(string name)
+        internal JsonData Answer(string name)
         {
             JsonData reply;
             if (replies.Keys.Contains(name))
