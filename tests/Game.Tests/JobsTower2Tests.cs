@@ -19,7 +19,7 @@ public class JobsTower2Tests
 	}
 
 	/// <summary>
-	/// What the stored account 10004 (player4's) holds beyond the stored player: the Sun disk's and the
+	/// What the stored account player4 (player4's) holds beyond the stored player: the Sun disk's and the
 	/// Moon blade's eight stars lit, two Sun shards and one Moon shard, 150 soul and 100 stored.
 	/// </summary>
 	static void AllStarsLit()
@@ -116,7 +116,7 @@ public class JobsTower2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			// the clock of the stored account 10004: twenty seconds before the tower's weekly award (Tower.Open's awardTime)
+			// the clock of the stored account player4: twenty seconds before the tower's weekly award (Tower.Open's awardTime)
 			city.OpenUI("TowerPanel");
 			TowerPanel panel = Object.FindObjectOfType<TowerPanel>();
 			city.Until(() => city.LastCommand("Tower.Open") != null && Text(panel, "txt_time") != "", "the tower's countdown");
@@ -135,7 +135,7 @@ public class JobsTower2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			// the stored account 10004's tower: the Wolf and the Owl fell (one revive left for the Wolf), the Red fox used up
+			// the stored account player4's tower: the Wolf and the Owl fell (one revive left for the Wolf), the Red fox used up
 			User_pet wolf = DataPort.pet.GetUserPetPID(9501), owl = DataPort.pet.GetUserPetPID(9502);
 			wolf.blood = 0;
 			wolf.revival = 1;
@@ -181,7 +181,7 @@ public class JobsTower2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			// both of the day's windows missed, as the stored account 10005 has them (Main.test's 22:13)
+			// both of the day's windows missed, as the stored account player5 has them (Main.test's 22:13)
 			DataPort.actionGet.userActivityAction.Load("1,1", DataPort.user.data.actGetTime);
 			DataPort.user.data.spar = 10;
 			MainController.OpenUI("TipBuyAction");
@@ -212,7 +212,7 @@ public class JobsTower2Tests
 		using (MainCity city = new MainCity())
 		{
 			Assert.Null(city.LastCommand("Action.Renew"));
-			// the last point 365 s ago, as the stored account 10004 has it (Base_init.renewActionTime 360, checked 10 s late)
+			// the last point 365 s ago, as the stored account player4 has it (Base_init.renewActionTime 360, checked 10 s late)
 			DataPort.user.data.actionTime = Singleton.Instance.curServerTime - 365;
 			city.Until(() => city.LastCommand("Action.Renew") != null, "Action.Renew");
 			city.Until(() => city.Screen().Contains("txt_actionS \"81/100\""), "the point shown");
@@ -241,7 +241,7 @@ public class JobsTower2Tests
 			city.Until(() => city.Screen().Contains("txtContent \"No more attempts to buy today\""), "the refusal");
 
 			city.Until(() => Object.FindObjectOfType<TipDialog>() == null, "the dialog closed");
-			// VIP 1, as the stored account 10003 has it: one purchase a day
+			// VIP 1, as the stored account player3 has it: one purchase a day
 			DataPort.user.data.vip = 1;
 			Panel_ReadyFight.single.ClickGoFight();
 			city.FightNow();
@@ -259,7 +259,7 @@ public class JobsTower2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			// the stored account 10003's tickets: VIP 1 (one regained at a time), none held, the next due now
+			// the stored account player3's tickets: VIP 1 (one regained at a time), none held, the next due now
 			DataPort.user.data.vip = 1;
 			DataPort.raids.Load(JsonMapper.ToObject("{\"id\":1,\"uid\":10001,\"raidsNum\":0,\"recoveryET\":" + Singleton.Instance.curServerTime + ",\"addRaidsNum\":0,\"todayLogin\":1700000000}"));
 			MainController.OpenUI("Raids", null, DataPort.copy.GetSection(1011));
