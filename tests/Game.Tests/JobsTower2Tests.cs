@@ -19,7 +19,7 @@ public class JobsTower2Tests
 	}
 
 	/// <summary>
-	/// What the stored account 10001 (player1's) holds beyond the stored player: the Sun disk's and the
+	/// What the stored account player4 (player4's) holds beyond the stored player: the Sun disk's and the
 	/// Moon blade's eight stars lit, two Sun shards and one Moon shard, 150 soul and 100 stored.
 	/// </summary>
 	static void AllStarsLit()
@@ -116,10 +116,12 @@ public class JobsTower2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			// the clock of the stored account 10001: twenty seconds before the tower's weekly award (Tower.Open's awardTime)
-			Singleton.Instance.curServerTime = 1700299980;
+			// the clock of the stored account player4: twenty seconds before the tower's weekly award (Tower.Open's awardTime)
 			city.OpenUI("TowerPanel");
 			TowerPanel panel = Object.FindObjectOfType<TowerPanel>();
+			city.Until(() => city.LastCommand("Tower.Open") != null && Text(panel, "txt_time") != "", "the tower's countdown");
+			Singleton.Instance.curServerTime = 1700299980;
+			city.Frames(70);
 			Assert.StartsWith("Weekly award in 00", Text(panel, "txt_time"));
 			Assert.Null(city.LastCommand("Tower.ResetAward"));
 
@@ -133,7 +135,7 @@ public class JobsTower2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			// the stored account 10001's tower: the Wolf and the Owl fell (one revive left for the Wolf), the Red fox used up
+			// the stored account player4's tower: the Wolf and the Owl fell (one revive left for the Wolf), the Red fox used up
 			User_pet wolf = DataPort.pet.GetUserPetPID(9501), owl = DataPort.pet.GetUserPetPID(9502);
 			wolf.blood = 0;
 			wolf.revival = 1;
@@ -179,7 +181,7 @@ public class JobsTower2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			// both of the day's windows missed, as the stored account 10002 has them (Main.test's 22:13)
+			// both of the day's windows missed, as the stored account player5 has them (Main.test's 22:13)
 			DataPort.actionGet.userActivityAction.Load("1,1", DataPort.user.data.actGetTime);
 			DataPort.user.data.spar = 10;
 			MainController.OpenUI("TipBuyAction");
@@ -210,10 +212,76 @@ public class JobsTower2Tests
 		using (MainCity city = new MainCity())
 		{
 			Assert.Null(city.LastCommand("Action.Renew"));
-			// the last point 365 s ago, as the stored account 10001 has it (Base_init.renewActionTime 360, checked 10 s late)
+			// the last point 365 s ago, as the stored account player4 has it (Base_init.renewActionTime 360, checked 10 s late)
 			DataPort.user.data.actionTime = Singleton.Instance.curServerTime - 365;
 			city.Until(() => city.LastCommand("Action.Renew") != null, "Action.Renew");
 			city.Until(() => city.Screen().Contains("txt_actionS \"81/100\""), "the point shown");
+		}
+	}
+
+	static void OpenStage(MainCity city, int id)
+	{
+		city.OpenChapter1();
+		city.Until(() => Object.FindObjectsOfType<Cell_CopyInfoItem>().Any(c => c.baseCopyData() != null && c.baseCopyData().id == id), "chapter 1's stage list");
+		Object.FindObjectsOfType<Cell_CopyInfoItem>().First(c => c.baseCopyData() != null && c.baseCopyData().id == id).OnClickOpen();
+		city.Until(() => Panel_ReadyFight.single != null, "the stage screen");
+		city.Frames(10);
+	}
+
+	[Fact]
+	public void StageAttempts_NoneLeftToBuyAtVip0_AtVip1OneIsBoughtForItsPrice()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// stage 1012: no attempts left today
+			OpenStage(city, 1012);
+			Panel_ReadyFight.single.ClickAddChallenge();
+			city.Until(() => city.Screen().Contains("txtContent \"Buy an attempt for 20 spar? (0 left to buy today)\""), "the price");
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.Screen().Contains("txtContent \"No more attempts to buy today\""), "the refusal");
+
+			city.Until(() => Object.FindObjectOfType<TipDialog>() == null, "the dialog closed");
+			// VIP 1, as the stored account player3 has it: one purchase a day
+			DataPort.user.data.vip = 1;
+			Panel_ReadyFight.single.ClickGoFight();
+			city.FightNow();
+			city.Until(() => city.Screen().Contains("txtContent \"Buy an attempt for 20 spar? (1 left to buy today)\""), "the offer");
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("Copy.AddChallengeNum") != null && DataPort.copy.GetSection(1012).num == 5, "the attempts bought");
+			Assert.Equal(1012, (int)city.LastCommand("Copy.AddChallengeNum")["cid"]);
+			Assert.Null(city.LastCommand("Copy.goFight"));
+			Assert.Equal(180, DataPort.user.data.spar);
+		}
+	}
+
+	[Fact]
+	public void SweepTickets_TheDueTicketIsAsked_MoreAreRefusedWithoutTheSpar_ThenBought()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// the stored account player3's tickets: VIP 1 (one regained at a time), none held, the next due now
+			DataPort.user.data.vip = 1;
+			DataPort.raids.Load(JsonMapper.ToObject("{\"id\":1,\"uid\":10001,\"raidsNum\":0,\"recoveryET\":" + Singleton.Instance.curServerTime + ",\"addRaidsNum\":0,\"todayLogin\":1700000000}"));
+			MainController.OpenUI("Raids", null, DataPort.copy.GetSection(1011));
+			Raids panel = Object.FindObjectOfType<Raids>();
+			city.Until(() => city.LastCommand("Raids.RecoveryRaids") != null && DataPort.raids.userRaids.raidsNum == 1, "the ticket regained");
+			city.Until(() => Text(panel, "m_CountDownText").StartsWith("Next sweep ticket (30:"), "the next ticket's countdown");
+
+			// two sweeps with one ticket, 10 spar
+			DataPort.user.data.spar = 10;
+			panel.SendMessage("ClickButtons", "!AddButton");
+			city.Until(() => city.Screen().Contains("txtContent \"Buy sweep tickets for 20 spar (5 of them)?\""), "the offer");
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough diamonds\""), "the recharge prompt");
+			Object.FindObjectOfType<TipDialog>().OnClickCancel();
+			Assert.Null(city.LastCommand("Raids.AddRaidsNum"));
+
+			DataPort.user.data.spar = 200;
+			panel.SendMessage("ClickButtons", "!AddButton");
+			city.Until(() => city.Screen().Contains("txtContent \"Buy sweep tickets for 20 spar (5 of them)?\""), "the offer again");
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("Raids.AddRaidsNum") != null && DataPort.raids.userRaids.raidsNum == 6, "the tickets bought");
+			Assert.Equal(180, DataPort.user.data.spar);
 		}
 	}
 }
