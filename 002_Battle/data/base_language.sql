@@ -461,3 +461,8 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23225, '还没有人�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23226, '为你点赞的成员', 'Members who liked you');
 INSERT INTO base_language ("id", "ch", "language") VALUES (28007, '宝箱雨正在进行中', 'A chest rain is already falling');
 INSERT INTO base_language ("id", "ch", "language") VALUES (28008, 'VIP#开启宝箱雨', 'Chest rains open at VIP #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (24001, '剩余次数:#', 'Attempts left: #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (24002, '野猪大作战', 'Boar battle');
+INSERT INTO base_language ("id", "ch", "language") VALUES (24004, '#级开启', 'Opens at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (24005, '次数不足', 'No attempts left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (24006, '体力不足', 'Not enough stamina');
