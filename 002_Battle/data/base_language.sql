@@ -466,3 +466,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (24002, '野猪大作�
 INSERT INTO base_language ("id", "ch", "language") VALUES (24004, '#级开启', 'Opens at level #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (24005, '次数不足', 'No attempts left');
 INSERT INTO base_language ("id", "ch", "language") VALUES (24006, '体力不足', 'Not enough stamina');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29006, '刷新(#金币)', 'Refresh (# gold)');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29011, '击败#个守卫开启宝箱', 'Beat # guards to open the chest');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29015, '还有格子未完成，确定刷新吗？', 'Some tiles are not finished. Refresh anyway?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29016, '刷新', 'Refresh');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29017, '取消', 'Cancel');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29025, '正在挖掘中', 'Still digging');

@@ -15,7 +15,7 @@ public class User_copyActivity_dig : User_copyBase<Base_copyActivity_dig>
 	public string[] awardArr = new string[0];
 	public string[] fightArr = new string[0];
 
-	public User_copyActivity_dig(JsonData json) : base("base_copyActivity_dig")
+	public User_copyActivity_dig(JsonData json) : base("base_copyActivityDig")
 	{
 		setData(json);
 	}

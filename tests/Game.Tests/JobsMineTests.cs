@@ -4,7 +4,8 @@ using Xunit;
 
 /// <summary>
 /// The boar stages and the gem mine of the activity stages: a three-star boar stage is swept from its list,
-/// the rewards shown in the bag tip and the attempts left taken from the reply.
+/// the rewards shown in the bag tip and the attempts left taken from the reply; the gem mine's board comes
+/// from the server and a refresh, asked first while tiles are unfinished, deals a new one.
 /// </summary>
 [Collection("engine")]
 public class JobsMineTests
@@ -27,6 +28,33 @@ public class JobsMineTests
 			Assert.Contains("txtNum \"300\"", screen);
 			Assert.Single(Object.FindObjectOfType<TipInBag>().GetComponentsInChildren<CommonCell>());
 			Assert.Contains("2", Panel_CopyActivList_boar.single.transform.Find("txt_num").GetComponent<LanguageLabel>().text);
+		}
+	}
+
+	/// <summary>
+	/// As the account miner (level 25, past the mine's level 20).
+	/// </summary>
+	[Fact]
+	public void GemMine_OpensItsBoardFromTheServer_ARefreshAsksFirstThenDealsANewBoard()
+	{
+		using (MainCity city = new MainCity())
+		{
+			UserVO.openid = "miner";
+			DataPort.user.GetUser().lv = 25;
+			city.OpenUI("CopyActivPanel");
+			Object.FindObjectsOfType<Cell_ActivDig>().Single().onClick();
+			city.Until(() => Panel_CopyActiv_dig.single != null && Panel_CopyActiv_dig.single.listCopy.Count == 16, "the mine's board");
+			Panel_CopyActiv_dig panel = Panel_CopyActiv_dig.single;
+			Assert.Contains("txt_title \"Ruby mine\"", city.Screen());
+			Assert.Equal(2, panel.listCopy.Count(c => c.transform.Find("txt1").gameObject.activeSelf));
+			panel.OnClickRefresh();
+			city.Until(() => city.Screen().Contains("txtContent \"Some tiles are not finished. Refresh anyway?\""), "the refresh question");
+			Assert.Null(city.LastCommand("CopyActivityDig.RefreshCopyActivity"));
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("CopyActivityDig.RefreshCopyActivity") != null, "CopyActivityDig.RefreshCopyActivity");
+			Assert.Equal(79001, (int)city.LastCommand("CopyActivityDig.RefreshCopyActivity")["copyID"]);
+			city.Until(() => panel.listCopy.All(c => c.transform.Find("noDigBG").gameObject.activeSelf), "the new board");
+			city.Until(() => city.Screen().Contains("txtNum \"150\""), "the unclaimed rewards");
 		}
 	}
 }
