@@ -461,3 +461,12 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23225, '还没有人�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23226, '为你点赞的成员', 'Members who liked you');
 INSERT INTO base_language ("id", "ch", "language") VALUES (28007, '宝箱雨正在进行中', 'A chest rain is already falling');
 INSERT INTO base_language ("id", "ch", "language") VALUES (28008, 'VIP#开启宝箱雨', 'Chest rains open at VIP #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (106, '战力：', 'Power: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23229, '你还没有设置队伍', 'You have no team set');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23230, '你的队伍已全部阵亡', 'All your teams are beaten');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23236, '未设置队伍', 'No team set');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23237, '队伍#', 'Team #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23239, '已阵亡', 'Beaten');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23244, '该队伍已全部阵亡', 'That team is already beaten');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23245, '该队伍正在战斗中', 'That team is in a fight');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23246, '你的队伍正在战斗中', 'Your team is in a fight');
