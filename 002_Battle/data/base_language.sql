@@ -472,3 +472,12 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (29015, '还有格子�
 INSERT INTO base_language ("id", "ch", "language") VALUES (29016, '刷新', 'Refresh');
 INSERT INTO base_language ("id", "ch", "language") VALUES (29017, '取消', 'Cancel');
 INSERT INTO base_language ("id", "ch", "language") VALUES (29025, '正在挖掘中', 'Still digging');
+INSERT INTO base_language ("id", "ch", "language") VALUES (106, '战力：', 'Power: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23229, '你还没有设置队伍', 'You have no team set');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23230, '你的队伍已全部阵亡', 'All your teams are beaten');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23236, '未设置队伍', 'No team set');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23237, '队伍#', 'Team #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23239, '已阵亡', 'Beaten');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23244, '该队伍已全部阵亡', 'That team is already beaten');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23245, '该队伍正在战斗中', 'That team is in a fight');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23246, '你的队伍正在战斗中', 'Your team is in a fight');
