@@ -1,84 +1,12 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>The draws beside the hero draw: equipment, ten at once, the friendship draw, the draw-points shop.</summary>
 [Collection("engine")]
 public class JobsDrawTests
 {
-	/// <summary>
-	/// The program in its main city as the stored account wanderer (VIP 2, 5000 spar): the start's Host, the cover, the
-	/// typed account login (the settings' wanderer/secret3, which the game server plays as Main.test.accounts' wanderer),
-	/// the zone and the download, as start/runs/draw-ten.txt types them.
-	/// </summary>
-	sealed class WandererCity : IDisposable
-	{
-		readonly string[] saved = { Environment.GetEnvironmentVariable("GAME_SETTINGS"), Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") };
-		public readonly Host host = new Host();
-
-		public WandererCity()
-		{
-			Player.Reset();
-			Fresh();
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-			host.Start();
-			com.pelsalio.starutil.StarUtil.Reload();
-			Singleton.CreatBg();
-			SceneManager.LoadScene(SceneTable.Register());
-			Until(() => Player.Dump().Contains("Account.Init"), "the login screen");
-			Type("type UIViewManager/Account.Login/inputsLogin/0 wanderer",
-				"type UIViewManager/Account.Login/inputsLogin/1 secret3",
-				"call Cover Cover.OnClickAccountLogin UIViewManager/Account.Login/togIsAgree");
-			Until(() => Player.Dump().Contains("Account.Start"), "the server list");
-			Type("call Cover Cover.OnClickEnterCurrentZone");
-			Until(() => UnityEngine.Object.FindObjectOfType<TipDialog>() != null, "the download prompt");
-			Type("call CanvasFront/TipDialog(Clone) TipDialog.OnClickEnter");
-			Until(() => MainController.instance != null && DataPort.user.data != null, "the main city");
-			Type("wait 0.5");
-		}
-
-		static void Fresh()
-		{
-			GameStatics.Restore();
-			AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
-		}
-
-		public void Type(params string[] lines)
-		{
-			foreach (string line in lines)
-				Commands.Run(line, Frame);
-		}
-
-		static void Frame()
-		{
-			Player.Frame();
-			Clips.Step();
-		}
-
-		public void Until(Func<bool> done, string what)
-		{
-			DateTime end = DateTime.UtcNow.AddSeconds(30);
-			while (!done())
-			{
-				Assert.True(DateTime.UtcNow < end, "never reached " + what + "\n" + Player.Dump() + string.Join("\n", Player.Errors));
-				Frame();
-				System.Threading.Thread.Sleep(1);
-			}
-		}
-
-		public void Dispose()
-		{
-			Player.Reset();
-			Fresh();
-			host.Dispose();
-			Environment.SetEnvironmentVariable("GAME_SETTINGS", saved[0]);
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", saved[1]);
-			com.pelsalio.starutil.StarUtil.Reload();
-		}
-	}
-
 	[Fact]
 	public void DrawEquip_TenWithoutTheSparOffersTheStore_OnePieceIsRevealedAndTheSparSpent()
 	{
@@ -106,7 +34,7 @@ public class JobsDrawTests
 	[Fact]
 	public void DrawTen_AsWanderer_TenHeroesShownTogether_TenPiecesInTheirSlots()
 	{
-		using (WandererCity city = new WandererCity())
+		using (MainCity city = new MainCity("wanderer"))
 		{
 			Assert.Equal(2, DataPort.user.data.vip);
 			city.Type("call MainController MainController.OnClickOpenUI ChouCardV2", "wait 2");
@@ -130,7 +58,7 @@ public class JobsDrawTests
 			CommonCell last = GameObject.Find("UIController/ChouCardAnimEff(Clone)/cellparent (9)").GetComponentInChildren<CommonCell>();
 			Assert.NotNull(last);
 			Assert.Equal(680, DataPort.user.data.spar);
-			Assert.NotNull(city.host.game.Last("Box.getTenEquipBox"));
+			Assert.NotNull(city.LastCommand("Box.getTenEquipBox"));
 		}
 	}
 
@@ -221,7 +149,7 @@ public class JobsDrawTests
 	[Fact]
 	public void SkillPoints_AsWandererAtVip2_TheDialogOffersABuy_ItsBuySendsSkillBuyNum()
 	{
-		using (WandererCity city = new WandererCity())
+		using (MainCity city = new MainCity("wanderer"))
 		{
 			city.Type("call MainController MainController.OnClickOpenUI HeroPet", "wait 2",
 				"call MainController/m_ContainerNormal/HeroPet HeroPetController.OnBeforeShowN", "wait 1",
@@ -234,7 +162,7 @@ public class JobsDrawTests
 			Assert.Contains("buttonBuy", Player.Dump());
 
 			UnityEngine.Object.FindObjectOfType<TipBuySkillDialog>().OnClickBuySkillNum();
-			city.Until(() => city.host.game.Last("Skill.BuyNum") != null, "Skill.BuyNum");
+			city.Until(() => city.LastCommand("Skill.BuyNum") != null, "Skill.BuyNum");
 			city.Until(() => DataPort.user.data.skillCount == 10, "the skill points bought");
 			Assert.Equal(4900, DataPort.user.data.spar);
 			Assert.Equal(1, DataPort.user.data.buySkillTime);
@@ -244,7 +172,7 @@ public class JobsDrawTests
 	[Fact]
 	public void GulfChestRain_AsWandererAtVip2_TheOfferShowsItsPrice_TheBuySendsChestRain()
 	{
-		using (WandererCity city = new WandererCity())
+		using (MainCity city = new MainCity("wanderer"))
 		{
 			city.Type("call MainController MainController.OnClickOpenUI CopyActivPanel", "wait 2",
 				"call MainController/m_ContainerTop/CopyActivPanel/Objs6 Cell_ActivGulf.onClick");
@@ -256,7 +184,7 @@ public class JobsDrawTests
 			Assert.Contains("txtTipNeedSpar \"100\"", Player.Dump());
 
 			GulfTreasure.instance.OnClickBuyBigChest();
-			city.Until(() => city.host.game.Last("Chest.Rain") != null, "Chest.Rain");
+			city.Until(() => city.LastCommand("Chest.Rain") != null, "Chest.Rain");
 			city.Until(() => GameObject.Find("MainController/m_ContainerFarm/GulfTreasure/TipBuyChest") == null, "the offer closed");
 			Assert.Equal(4900, DataPort.user.data.spar);
 		}

@@ -53,76 +53,6 @@ public class JobsGuild2Tests
 		return Panel<GuildBossController>();
 	}
 
-	/// <summary>
-	/// The main city as the settings account patron, which the game server plays as Main.test.accounts' patron (the
-	/// stored player at VIP 2): the start's Host and scene table, the typed account login, the zone and the download.
-	/// </summary>
-	sealed class PatronCity : System.IDisposable
-	{
-		readonly string[] saved = { System.Environment.GetEnvironmentVariable("GAME_SETTINGS"), System.Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") };
-		readonly Host host = new Host();
-
-		public PatronCity()
-		{
-			Player.Reset();
-			GameStatics.Restore();
-			AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
-			System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-			host.Start();
-			com.pelsalio.starutil.StarUtil.Reload();
-			Singleton.CreatBg();
-			UnityEngine.SceneManagement.SceneManager.LoadScene(SceneTable.Register());
-			Until(() => Player.Dump().Contains("Account.Init"), "the login screen");
-			Type("type UIViewManager/Account.Login/inputsLogin/0 patron", "type UIViewManager/Account.Login/inputsLogin/1 secret4",
-				"call Cover Cover.OnClickAccountLogin UIViewManager/Account.Login/togIsAgree");
-			Until(() => Player.Dump().Contains("Account.Start"), "the server list");
-			Type("call Cover Cover.OnClickEnterCurrentZone");
-			Until(() => Object.FindObjectOfType<TipDialog>() != null, "the download prompt");
-			Type("call CanvasFront/TipDialog(Clone) TipDialog.OnClickEnter");
-			Until(() => MainController.instance != null && DataPort.user.data != null, "the main city");
-			Type("wait 0.5");
-		}
-
-		public void Type(params string[] lines)
-		{
-			foreach (string line in lines)
-				Commands.Run(line, Frame);
-		}
-
-		static void Frame()
-		{
-			Player.Frame();
-			Clips.Step();
-		}
-
-		public void Until(System.Func<bool> done, string what)
-		{
-			System.DateTime end = System.DateTime.UtcNow.AddSeconds(30);
-			while (!done())
-			{
-				Assert.True(System.DateTime.UtcNow < end, "never reached " + what + "\n" + Player.Dump() + string.Join("\n", Player.Errors));
-				Frame();
-				System.Threading.Thread.Sleep(1);
-			}
-		}
-
-		public JsonData LastCommand(string name)
-		{
-			return host.game.Last(name);
-		}
-
-		public void Dispose()
-		{
-			Player.Reset();
-			GameStatics.Restore();
-			AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
-			host.Dispose();
-			System.Environment.SetEnvironmentVariable("GAME_SETTINGS", saved[0]);
-			System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", saved[1]);
-			com.pelsalio.starutil.StarUtil.Reload();
-		}
-	}
-
 	[Fact]
 	public void GuildSign_SigningInGivesGoldAndCountsOneMore_ASecondSignInIsRefused()
 	{
@@ -398,7 +328,7 @@ public class JobsGuild2Tests
 	[Fact]
 	public void GuildDiceBuy_AtVip2AGuessIsBoughtForSpar()
 	{
-		using (PatronCity city = new PatronCity())
+		using (MainCity city = new MainCity("patron"))
 		{
 			string guess = "MainController/m_ContainerNormal/GuildMain/m_contTop/GameGuess";
 			city.Type("call MainController MainController.OnClickOpenUI GuildMain", "wait 2",

@@ -18,7 +18,8 @@ public sealed class MainCity : IDisposable
 	readonly Host host;
 	readonly Action<JsonData> onConnectGame;
 
-	public MainCity()
+	/// <param name="account">a stored account (Main.test.accounts in gameserver.json) the join plays, as its login would; none: Main.test</param>
+	public MainCity(string account = null)
 	{
 		Player.Reset();
 		savedSettings = Environment.GetEnvironmentVariable("GAME_SETTINGS");
@@ -32,6 +33,8 @@ public sealed class MainCity : IDisposable
 
 		GameVO.IP = "127.0.0.1";
 		GameVO.Port = host.game.Port;
+		if (account != null)
+			UserVO.openid = account;
 		MethodInfo onConnect = typeof(Cover).GetMethod("OnConnectGameServer", BindingFlags.Instance | BindingFlags.NonPublic);
 		// the cover's own handler, which it removes once connected, as when the cover connects
 		onConnectGame = (Action<JsonData>)Delegate.CreateDelegate(typeof(Action<JsonData>), Cover.instance, onConnect);
@@ -94,6 +97,13 @@ public sealed class MainCity : IDisposable
 	{
 		Until(() => UnityEngine.Object.FindObjectOfType<TipDialog>() != null, "the formation dialog");
 		UnityEngine.Object.FindObjectOfType<TipDialog>().OnClickCancel();
+	}
+
+	/// <summary>Typed commands, as the start takes them.</summary>
+	public void Type(params string[] lines)
+	{
+		foreach (string line in lines)
+			Commands.Run(line, () => Frames(1));
 	}
 
 	public void Frames(int n)
