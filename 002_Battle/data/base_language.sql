@@ -472,6 +472,16 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (29015, '还有格子�
 INSERT INTO base_language ("id", "ch", "language") VALUES (29016, '刷新', 'Refresh');
 INSERT INTO base_language ("id", "ch", "language") VALUES (29017, '取消', 'Cancel');
 INSERT INTO base_language ("id", "ch", "language") VALUES (29025, '正在挖掘中', 'Still digging');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29005, '已开启', 'Open');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29012, '击败守卫数量不足，无法开启宝箱', 'Not enough guards beaten to open the chest');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29013, '宝箱已开启', 'The chest is already opened');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29014, '金币不足', 'Not enough gold');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29019, '宝石矿区', 'Gem mines');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29020, '等级不足，无法进入该矿区', 'Your level is too low for this mine');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29021, '切换矿区后当前矿区的进度将清空，确定切换吗？', 'Switching clears the progress of the current mine. Switch?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29022, '切换', 'Switch');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29023, '取消', 'Cancel');
+INSERT INTO base_language ("id", "ch", "language") VALUES (29024, '#级开启', 'Opens at level #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (106, '战力：', 'Power: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23229, '你还没有设置队伍', 'You have no team set');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23230, '你的队伍已全部阵亡', 'All your teams are beaten');

@@ -93,6 +93,8 @@ namespace Servers
         {
             public NetworkStream stream;
             public JsonData player;
+            // the commands this link has sent, in order
+            public readonly List<string> sent = new List<string>();
 
             public JsonData user
             {
@@ -179,7 +181,8 @@ namespace Servers
                         }
                         if (!args.IsObject || !args.Keys.Contains("sig"))
                             continue;
-                        JsonData reply = name == "Main.test" ? PlayerOf(args) : AnswerFor(args, name);
+                        JsonData reply = name == "Main.test" ? PlayerOf(args) : AnswerFor(args, name, session);
+                        session.sent.Add(name);
                         session.Identify(args, name, reply, players);
                         if (name.StartsWith("Chat.") || name == "Guild.onlineNum" || name == "WorldBoss.invite_once")
                             chat.Handle(session, name, args, reply);
@@ -279,13 +282,26 @@ namespace Servers
         /// The reply stored for that command; for an account whose player is in another state (a ladder with
         /// no attempts left...), the one "Main.test.replies" keeps for its openid, where it keeps one.
         /// </summary>
-        private JsonData AnswerFor(JsonData args, string name)
+        private JsonData AnswerFor(JsonData args, string name, Session session)
         {
             JsonData own = Answer("Main.test.replies");
             string openid = AccountKey(args.Keys.Contains("openid") && args["openid"] != null ? args["openid"].ToString() : null);
             if (openid != null && own.Keys.Contains(openid) && own[openid].Keys.Contains(name))
                 return own[openid][name];
-            return Answer(StoredName(name, args));
+            return Answer(AfterName(name, session) ?? StoredName(name, args));
+        }
+
+        /// <summary>
+        /// A reply stored for a command once this link has sent another ("Cmd>Earlier", e.g. the gem mine's
+        /// board once the player has switched mines) goes before the others stored for the command; the
+        /// latest such earlier command counts.
+        /// </summary>
+        private string AfterName(string name, Session session)
+        {
+            for (int i = session.sent.Count - 1; i >= 0; i--)
+                if (replies.Keys.Contains(name + ">" + session.sent[i]))
+                    return name + ">" + session.sent[i];
+            return null;
         }
 
         private static JsonData Overlay(JsonData reply, JsonData start)

@@ -1,0 +1,44 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The gem mine past its board: switching to another mine from the mine list (asked first, then the
+/// server deals the new mine's board), the chest the beaten guards open, and a guard's fight.
+/// </summary>
+[Collection("engine")]
+public class JobsMine2Tests
+{
+	static void OpenMine(MainCity city)
+	{
+		city.OpenUI("CopyActivPanel");
+		Object.FindObjectsOfType<Cell_ActivDig>().Single().onClick();
+		city.Until(() => Panel_CopyActiv_dig.single != null && Panel_CopyActiv_dig.single.listCopy.Count == 16, "the mine's board");
+	}
+
+	/// <summary>
+	/// As the account miner (level 25, 5,000 gold, digging the Ruby mine).
+	/// </summary>
+	[Fact]
+	public void GemMineSwitch_ToTheSapphireMine_AsksFirstThenOpensItsNewBoard()
+	{
+		using (MainCity city = new MainCity("miner"))
+		{
+			OpenMine(city);
+			Panel_CopyActiv_dig.single.OnClickChange();
+			city.Until(() => Object.FindObjectsOfType<Cell_CopyActivInfoItem_dig>().Count(c => c.name == "cellRes(Clone)") == 5, "the mine list");
+			Cell_CopyActivInfoItem_dig sapphire = Object.FindObjectsOfType<Cell_CopyActivInfoItem_dig>()
+				.Single(c => c.name == "cellRes(Clone)" && c.transform.Find("txt_title").GetComponent<Text>().text == "Sapphire mine");
+			sapphire.OnClickOpen();
+			city.Until(() => city.Screen().Contains("txtContent \"Switching clears the progress of the current mine. Switch?\""), "the switch question");
+			Assert.Null(city.LastCommand("CopyActivityDig.ChangeCopyActivity"));
+			Object.FindObjectOfType<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("CopyActivityDig.ChangeCopyActivity") != null, "CopyActivityDig.ChangeCopyActivity");
+			Assert.Equal(79002, (int)city.LastCommand("CopyActivityDig.ChangeCopyActivity")["copyID"]);
+			city.Until(() => city.Screen().Contains("txt_title \"Sapphire mine\"") && Object.FindObjectOfType<Panel_CopyActivList_dig>() == null, "the Sapphire mine's board");
+			Assert.Contains("txt_times \"0/15\"", city.Screen());
+			Assert.Equal(4600, DataPort.user.data.gold);
+		}
+	}
+}
