@@ -41,4 +41,25 @@ public class JobsMine2Tests
 			Assert.Equal(4600, DataPort.user.data.gold);
 		}
 	}
+
+	/// <summary>
+	/// As the account prospector, who has beaten the 15 guards and not opened the chest.
+	/// </summary>
+	[Fact]
+	public void GemMineChest_AfterFifteenGuards_OpensShowsItsPrizeAndStaysOpened()
+	{
+		using (MainCity city = new MainCity("prospector"))
+		{
+			OpenMine(city);
+			Button prize = Panel_CopyActiv_dig.single.transform.Find("btn_prize").GetComponent<Button>();
+			Assert.True(prize.interactable);
+			Panel_CopyActiv_dig.single.OnClickBoxPrize();
+			city.Until(() => city.LastCommand("CopyActivityDig.GetBoxPrize") != null, "CopyActivityDig.GetBoxPrize");
+			Assert.Equal(79001, (int)city.LastCommand("CopyActivityDig.GetBoxPrize")["copyID"]);
+			city.Until(() => city.Screen().Contains("txtName \"Gold x1000\""), "the chest's prize");
+			Assert.False(prize.interactable);
+			Assert.Equal(1, DataPort.copyDig.userVo.isBox);
+			Assert.Equal(6000, DataPort.user.data.gold);
+		}
+	}
 }
