@@ -286,9 +286,13 @@ namespace Servers
         {
             JsonData own = Answer("Main.test.replies");
             string openid = AccountKey(args.Keys.Contains("openid") && args["openid"] != null ? args["openid"].ToString() : null);
-            if (openid != null && own.Keys.Contains(openid) && own[openid].Keys.Contains(name))
-                return own[openid][name];
-            return Answer(AfterName(name, session) ?? StoredName(name, args));
+            if (openid != null && own.Keys.Contains(openid))
+            {
+                string after = AfterName(name, session, own[openid]);
+                if (after != null || own[openid].Keys.Contains(name))
+                    return own[openid][after ?? name];
+            }
+            return Answer(AfterName(name, session, replies) ?? StoredName(name, args));
         }
 
         /// <summary>
@@ -296,10 +300,10 @@ namespace Servers
         /// board once the player has switched mines) goes before the others stored for the command; the
         /// latest such earlier command counts.
         /// </summary>
-        private string AfterName(string name, Session session)
+        private static string AfterName(string name, Session session, JsonData stored)
         {
             for (int i = session.sent.Count - 1; i >= 0; i--)
-                if (replies.Keys.Contains(name + ">" + session.sent[i]))
+                if (stored.Keys.Contains(name + ">" + session.sent[i]))
                     return name + ">" + session.sent[i];
             return null;
         }

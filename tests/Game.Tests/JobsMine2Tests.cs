@@ -62,4 +62,36 @@ public class JobsMine2Tests
 			Assert.Equal(6000, DataPort.user.data.gold);
 		}
 	}
+
+	/// <summary>
+	/// As the account prospector, whose board holds a dug tile (5) with a mine guard on it.
+	/// </summary>
+	[Fact]
+	public void GemMineGuard_TheGuardsFightOnAutoToAWin_EndFight_ThenBackToTheMineWithItsRewardToClaim()
+	{
+		using (MainCity city = new MainCity("prospector"))
+		{
+			OpenMine(city);
+			Panel_CopyActiv_dig.single.listCopy[5].onClickDig();
+			city.Until(() => GameInfo.isStartFight, "the guard's fight");
+			Assert.Null(city.LastCommand("CopyActivityDig.goFight"));
+			Assert.True(GameInfo.fightSType.isMine);
+			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
+
+			float end = Time.time + 200;
+			while (city.LastCommand("CopyActivityDig.endFight") == null && Time.time < end)
+				city.Frames(1);
+			Assert.Equal(79001, (int)city.LastCommand("CopyActivityDig.endFight")["copyID"]);
+			Assert.Equal(5, (int)city.LastCommand("CopyActivityDig.endFight")["index"]);
+			Assert.Equal(1, (int)city.LastCommand("CopyActivityDig.endFight")["isWin"]);
+			city.Until(() => city.Screen().Contains("FRTipWin") && city.Screen().Contains("txt \"挖矿\""), "the result and its mine button");
+
+			Object.FindObjectOfType<FRBtnCommon>().OnClick(ResultBtnState.Mine);
+			city.Until(() => MainController.instance != null && !GameInfo.isLoadFight && Panel_CopyActiv_dig.single != null
+				&& Panel_CopyActiv_dig.single.listCopy != null && Panel_CopyActiv_dig.single.listCopy.Count == 16, "the mine");
+			Transform guard = Panel_CopyActiv_dig.single.listCopy[5].transform;
+			city.Until(() => guard.Find("txt1").gameObject.activeSelf, "the guard's reward");
+			Assert.Equal("Claim", guard.Find("txt1").GetComponent<Text>().text);
+		}
+	}
 }
