@@ -6,7 +6,8 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// Jobs of jobs-2.md left after session 4: the social notices' stamina rows (a gift received, a gift
-/// waiting for a return), as the account returner, whose friends' data holds both.
+/// waiting for a return) and a friend request from a friend, as the account returner, whose friends' data
+/// holds all three.
 /// </summary>
 [Collection("engine")]
 public class JobsMission2Tests
@@ -22,28 +23,50 @@ public class JobsMission2Tests
 			.Select(i => i.transform.Find("txt_fight").GetComponent<Text>().text).ToArray();
 	}
 
+	// the friends screen's notices tab with the server's lists
+	static void Notices(MainCity city)
+	{
+		city.OpenUI("Social");
+		city.Until(() => DataPort.social.isInitData && Panel<SocialFD>() != null, "the friends' data");
+		city.Frames(2);
+		Panel<SocialFD>().display(3);
+		city.Frames(2);
+	}
+
 	[Fact]
-	public void SocialNotices_CollectingAGiftAndReturningOneSendEachRowsId_AndEmptyTheList()
+	public void SocialNotices_CollectingAGiftAndReturningOneSendEachRowsId_AndTakeThemOffTheList()
 	{
 		using (MainCity city = new MainCity("returner"))
 		{
-			city.OpenUI("Social");
-			city.Until(() => DataPort.social.isInitData && Panel<SocialFD>() != null, "the friends' data");
-			city.Frames(2);
-			Panel<SocialFD>().display(3);
-			city.Frames(2);
-			Assert.Equal(new[] { "34035", "Sent you stamina x3" }, Rows().OrderBy(r => r));
+			Notices(city);
+			Assert.Equal(new[] { "340169000", "34035", "Sent you stamina x3" }, Rows().OrderBy(r => r));
 
 			Object.FindObjectsOfType<Social_Notice_Item>().First(i => i.SocialNoticeDataI.usan != null).OnClickGetAction();
-			city.Until(() => Rows().Length == 1, "the gift's row to go");
+			city.Until(() => Rows().Length == 2, "the gift's row to go");
 			Assert.Equal("83001", (string)city.LastCommand("Social.getAction")["ids"]);
 			Assert.Contains("pageFooter \"Collected today: 2/10\"", city.Screen());
 
-			Panel<Social_Notice_Item>().OnClickSendAction();
+			Object.FindObjectsOfType<Social_Notice_Item>().First(i => i.SocialNoticeDataI.usaa != null).OnClickSendAction();
 			city.Until(() => city.Screen().Contains("txtContent \"34021\""), "the return's tip");
 			Assert.Equal("10002", (string)city.LastCommand("Social.sendAction")["fids"]);
-			Assert.Empty(Rows());
-			Assert.Contains("txtNoticeRecord \"\"", city.Screen());
+			Assert.Equal(new[] { "340169000" }, Rows());
+		}
+	}
+
+	[Fact]
+	public void FriendRequest_FromAFriendAlready_StaysListedLast_AndTheFriendIsNotAddedTwice()
+	{
+		using (MainCity city = new MainCity("returner"))
+		{
+			Notices(city);
+			Social_Notice_Item request = Object.FindObjectsOfType<Social_Notice_Item>().First(i => i.SocialNoticeDataI.usfa != null);
+			int sortId = request.SocialNoticeDataI.usfa.sortId;
+			request.MakeFriendAgree();
+			city.Until(() => city.LastCommand("Social.agreeFriend") != null, "the agreement to be sent");
+			city.Until(() => DataPort.social.MakeFriend_Notice[0].sortId == sortId + 1, "the request to move to the end");
+			Assert.Equal("83003", (string)city.LastCommand("Social.agreeFriend")["id"]);
+			Assert.Equal(3, Rows().Length);
+			Assert.Equal(new[] { "Rival" }, DataPort.social.Friends.Select(f => f.name));
 		}
 	}
 }
