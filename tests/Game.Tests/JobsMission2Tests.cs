@@ -69,4 +69,18 @@ public class JobsMission2Tests
 			Assert.Equal(new[] { "Rival" }, DataPort.social.Friends.Select(f => f.name));
 		}
 	}
+
+	[Fact]
+	public void GiveAll_SendsToTheFriendsNotGivenToAndTheGiftsWaitingForAReturn_AndTheReturnedRowGoes()
+	{
+		using (MainCity city = new MainCity("returner"))
+		{
+			Notices(city);
+			Panel<Social_Notice>().OnClickAllGive();
+			city.Until(() => Rows().Length == 2, "the returned gift's row to go");
+			Assert.Equal("10002,10002", (string)city.LastCommand("Social.sendAction")["fids"]);
+			Assert.Equal(new[] { "340169000", "Sent you stamina x3" }, Rows().OrderBy(r => r));
+			Assert.Equal("10002", DataPort.social.uSocial.sendids);
+		}
+	}
 }
