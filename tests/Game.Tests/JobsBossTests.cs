@@ -1,0 +1,47 @@
+using LitJson;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// The world boss's own fight, as the account hunter: the stored player with one of today's three fights
+/// used ("Main.test.replies" keeps its WorldBoss.init), its server clock at 3:58, two minutes before the
+/// world boss's 4:00 refresh window (base_balance WorldBoss "4.0,30").
+/// </summary>
+[Collection("engine")]
+public class JobsBossTests
+{
+	[Fact]
+	public void WorldBossFight_OwnFight_AcceptsSelf_TheDamageReachesTheServer_TheResultShowsTheRank()
+	{
+		using (MainCity city = new MainCity("hunter"))
+		{
+			city.OpenUI("WorldBoss");
+			city.Until(() => city.Screen().Contains("txtFight \"500242/3\""), "two fights left");
+			Object.FindObjectOfType<WorldBossController>().OnClickFight();
+			city.Until(() => Object.FindObjectOfType<WorldBossReadyFight>() != null && city.Screen().Contains("cellParent(Clone)"), "the ready screen");
+			city.Frames(10);
+			Object.FindObjectOfType<WorldBossReadyFight>().OnClickFight();
+			city.Until(() => GameInfo.isStartFight, "the boss fight");
+			Assert.NotNull(city.LastCommand("WorldBoss.accept_self"));
+			Assert.True(GameInfo.fightSType.isBossWorld);
+			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
+
+			float end = Time.time + 120;
+			float hurt = 0;
+			while (city.LastCommand("WorldBoss.endfight") == null && Time.time < end)
+			{
+				city.Frames(1);
+				if (FightTypeBoss.isValid)
+					hurt = FightTypeBoss.I.point;
+			}
+			JsonData payload = city.LastCommand("WorldBoss.endfight");
+			Assert.True(hurt > 0);
+			Assert.Equal(hurt, float.Parse(payload["hurt"].ToString()));
+			Assert.Equal(DataPort.user.data.uid, (int)payload["fid"]);
+			// the result panel, filled from the reply: the player's rank and total damage as the server keeps them
+			city.Until(() => city.Screen().Contains("txtRank \"Rank: 2\""), "the result panel");
+			Assert.Contains("FRContentBossGuild(Clone)", city.Screen());
+		}
+	}
+}
