@@ -44,4 +44,30 @@ public class JobsBossTests
 			Assert.Contains("FRContentBossGuild(Clone)", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void WorldBossRefreshWindow_PastFourOClock_TheOwnFightIsRefused()
+	{
+		using (MainCity city = new MainCity("hunter"))
+		{
+			city.OpenUI("WorldBoss");
+			city.Until(() => city.Screen().Contains("txtFight \"500242/3\""), "two fights left");
+			Object.FindObjectOfType<WorldBossController>().OnClickFight();
+			city.Until(() => Object.FindObjectOfType<WorldBossReadyFight>() != null && city.Screen().Contains("cellParent(Clone)"), "the ready screen");
+			city.Frames(10);
+			Assert.True(Singleton.Instance.curServerTime < FourOClock);
+
+			// the player waits on the ready screen until the server clock passes 4:00
+			float end = Time.time + 180;
+			while (Singleton.Instance.curServerTime < FourOClock + 5 && Time.time < end)
+				city.Frames(1);
+			Object.FindObjectOfType<WorldBossReadyFight>().OnClickFight();
+			city.Frames(5);
+			Assert.Contains("txtContent \"Refreshing now; come back after the refresh\"", city.Screen());
+			Assert.Null(city.LastCommand("WorldBoss.accept_self"));
+		}
+	}
+
+	/// <summary>4:00 on hunter's day (its dayZero 1700006400 and 4 hours).</summary>
+	const int FourOClock = 1700006400 + 4 * 3600;
 }
