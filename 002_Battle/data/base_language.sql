@@ -482,3 +482,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23244, '该队伍已�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23245, '该队伍正在战斗中', 'That team is in a fight');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23246, '你的队伍正在战斗中', 'Your team is in a fight');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23058, '数据刷新中，请稍后再来', 'Refreshing now; come back after the refresh');
+INSERT INTO base_language ("id", "ch", "language") VALUES (178, '友情:#', 'Friendship: #');

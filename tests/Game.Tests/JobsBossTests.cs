@@ -1,10 +1,11 @@
+using System.Linq;
 using LitJson;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The world boss's own fight, as the account hunter: the stored player with one of today's three fights
+/// A hard stage's friend assist (the stored player), and the world boss's own fight, as the account hunter: the stored player with one of today's three fights
 /// used ("Main.test.replies" keeps its WorldBoss.init), its server clock at 3:58, two minutes before the
 /// world boss's 4:00 refresh window (base_balance WorldBoss "4.0,30").
 /// </summary>
@@ -70,4 +71,33 @@ public class JobsBossTests
 
 	/// <summary>4:00 on hunter's day (its dayZero 1700006400 and 4 hours).</summary>
 	const int FourOClock = 1700006400 + 4 * 3600;
+
+	[Fact]
+	public void StageAssist_AHardStagesFightButton_AsksForAssistants_TheListShowsThemAndOneIsChosen()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenChapter1();
+			city.Until(() => Object.FindObjectsOfType<Cell_CopyInfoItem>().Any(c => c.baseCopyData() != null && c.baseCopyData().id == 1011), "chapter 1's stages");
+			Player.Find("UIViewManager/Panel_CopyList").GetComponent<Panel_CopyList>().OnClickHard();
+			city.Until(() => Object.FindObjectsOfType<Cell_CopyInfoItem>().Any(c => c.baseCopyData() != null && c.baseCopyData().id == 81001), "the hard stage");
+			Object.FindObjectsOfType<Cell_CopyInfoItem>().First(c => c.baseCopyData() != null && c.baseCopyData().id == 81001).OnClickOpen();
+			city.Until(() => Object.FindObjectOfType<Panel_ReadyFight>() != null, "the stage screen");
+			city.Frames(5);
+			Object.FindObjectOfType<Panel_ReadyFight>().ClickGoFight();
+			city.FightNow();
+			city.Until(() => Object.FindObjectsOfType<Cell_CopyFriend>().Length == 2, "the assist list");
+			Assert.NotNull(city.LastCommand("Social.assistInfo"));
+			Assert.Null(city.LastCommand("Copy.goFight"));
+			Assert.Contains("txt_friend \"Friendship: 12\"", city.Screen());
+
+			Cell_CopyFriend[] cells = Object.FindObjectsOfType<Cell_CopyFriend>();
+			Cell_CopyFriend rival = cells.First(c => c.Vo.name == "Rival"), wanderer = cells.First(c => c.Vo.name == "Wanderer");
+			Assert.True(rival.Vo.isSelect && rival.Vo.isFriend);
+			wanderer.onClickSelect();
+			city.Frames(2);
+			Assert.True(wanderer.Vo.isSelect);
+			Assert.False(rival.Vo.isSelect);
+		}
+	}
 }
