@@ -5,7 +5,8 @@ run=$1
 root=$(cd "$(dirname "$0")/../.." && pwd)
 out=$(mktemp)
 dotnet build "$root/start" -v:q -clp:ErrorsOnly >/dev/null || exit 1
-dotnet run --no-build --project "$root/start" < "$run" > "$out" 2>&1
+# in UTC, the zone the runs were written in (the world boss refresh window reads the time of day)
+TZ=UTC dotnet run --no-build --project "$root/start" < "$run" > "$out" 2>&1
 # the screens: the lines after a "> screen" echo, up to the next command's echo
 screens=$(awk '/^> /{on = ($0 == "> screen")} !/^> / && on' "$out")
 echo "$screens" | awk 'BEGIN{RS="\n"} {print}' | tail -40
