@@ -412,6 +412,12 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (10022, '灵魂已找�
 INSERT INTO base_language ("id", "ch", "language") VALUES (10023, '储存的灵魂：#/#', 'Stored soul: #/#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10024, '每#分钟恢复#点灵魂', 'Every # minutes: # soul');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10025, '每#分钟恢复#点灵魂，VIP#可恢复#点（当前#点）', 'Every # minutes # soul; VIP # gets # (now #)');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10027, '主角属性：', 'Main role: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10028, '英雄属性：', 'Heroes: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10029, '幸运值：#', 'Luck: #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10030, '成功率：#%', 'Success rate: #%');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10031, '请先升级当前星点', 'Upgrade the current star first');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10032, '升星失败，幸运值+#', 'The star failed; luck +#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10033, '材料不足', 'Not enough materials');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10034, '已达最高阶', 'Top tier reached');
 INSERT INTO base_language ("id", "ch", "language") VALUES (27015, '距离周奖励：', 'Weekly award in ');

@@ -29,4 +29,22 @@ public class JobsAuditTests
 			Assert.False(receive.interactable);
 		}
 	}
+
+	[Fact]
+	public void ArtifactStar_TheNextStarIsLit_AndTheDiskMovesToTheStarAfterIt()
+	{
+		using (MainCity city = new MainCity("drifter"))
+		{
+			city.OpenUI("SuperEquip");
+			Object.FindObjectOfType<SuperEquipController>().OnClickSelectTab(2);
+			city.Frames(5);
+			SuperEquipDisk disk = Object.FindObjectOfType<SuperEquipDisk>();
+			Assert.Contains("txt_succeed \"Success rate: 60%\"", city.Screen());
+			disk.OnClickBtnUpgrade();
+			city.Until(() => city.Screen().Contains("txt_succeed \"Success rate: 50%\""), "the second star");
+			Assert.Equal(1, (int)city.LastCommand("Artifact.artifact_star_lvup")["aid"]);
+			Assert.Equal(1, DataPort.artifact.queueNotSort.Single(a => a.aid == 1).sort);
+			Assert.Contains("txt_num \"<color=#ff0000ff>0</color>/1\"", city.Screen());
+		}
+	}
 }
