@@ -47,4 +47,21 @@ public class JobsAuditTests
 			Assert.Contains("txt_num \"<color=#ff0000ff>0</color>/1\"", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void MailClaimAll_TakesEveryNewMailsPrize_ThenTheButtonGreys()
+	{
+		using (MainCity city = new MainCity("drifter"))
+		{
+			city.OpenUI("Mail");
+			Button all = Object.FindObjectOfType<Mail.Script.Mail>().transform.Find("Btn_OneKeyGet").GetComponent<Button>();
+			Assert.True(all.interactable);
+			all.onClick.Invoke();
+			city.Until(() => city.Screen().Contains("txtName \"Spar x20\""), "the reward tip");
+			Assert.Equal("2,1", city.LastCommand("Mail.oneKeyGet")["ids"].ToString());
+			Assert.Contains("txtName \"Gold x500\"", city.Screen());
+			Assert.All(DataPort.mail.user_mail, m => Assert.Equal(2, m.status));
+			Assert.False(all.interactable);
+		}
+	}
 }
