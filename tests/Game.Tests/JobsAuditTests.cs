@@ -64,4 +64,23 @@ public class JobsAuditTests
 			Assert.False(all.interactable);
 		}
 	}
+
+	[Fact]
+	public void MailDelete_ATakenMailIsDeleted_AndLeavesTheList()
+	{
+		using (MainCity city = new MainCity("drifter"))
+		{
+			city.OpenUI("Mail");
+			Mail.Script.MailItem taken = Object.FindObjectsOfType<Mail.Script.MailItem>().Single(m => m.UserMail.id == 3);
+			taken.DisplayDetail();
+			city.Frames(2);
+			Button del = Object.FindObjectOfType<Mail.Script.MailDetail>().transform.Find("Btn_Del").GetComponent<Button>();
+			Assert.True(del.interactable);
+			del.onClick.Invoke();
+			city.Until(() => city.LastCommand("Mail.delete") != null && !taken, "the mail deleted");
+			Assert.Equal(3, (int)city.LastCommand("Mail.delete")["id"]);
+			Assert.Equal(3, DataPort.mail.user_mail.Single(m => m.id == 3).status);
+			Assert.Equal(2, Object.FindObjectsOfType<Mail.Script.MailItem>().Count(m => m.name.StartsWith("new Mail Item")));
+		}
+	}
 }
