@@ -45,6 +45,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (40013, '首充奖励�
 INSERT INTO base_language ("id", "ch", "language") VALUES (41005, '再充值#钻石升级', '# spar more to the next level');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23102, '公会名称长度为3-20个字符', 'A guild name takes 3 to 20 characters');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23104, '公会创建成功', 'Guild created');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23106, '请输入公会ID', 'Enter a guild ID');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23107, '成员', 'Members');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23098, '申请', 'Apply');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23108, '等级要求:', 'Level from ');
@@ -112,6 +113,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (48079, '刷新时间'
 INSERT INTO base_language ("id", "ch", "language") VALUES (48081, '本次转动消耗#钻石', 'This spin costs # spar');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48082, '未选择分区，转动后随机选择', 'No section picked: one will be picked at random');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48083, '未选择分区，将随机选择一个分区', 'No section picked: one will be picked at random for the free spin');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23095, '公会ID：', 'Guild ID: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23096, ' 等级', ' Lv.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23097, '已申请', 'Applied');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23112, '等级不足，无法申请', 'Your level is too low for this guild');

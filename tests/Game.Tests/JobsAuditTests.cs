@@ -83,4 +83,23 @@ public class JobsAuditTests
 			Assert.Equal(2, Object.FindObjectsOfType<Mail.Script.MailItem>().Count(m => m.name.StartsWith("new Mail Item")));
 		}
 	}
+
+	[Fact]
+	public void GuildSearch_ByItsId_OpensTheFoundGuildsCard()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("GuildMain");
+			Guild_List list = Object.FindObjectOfType<Guild_List>();
+			list.transform.Find("txtID").GetComponent<InputField>().text = "301";
+			list.OnClickSearch();
+			city.Until(() => Object.FindObjectOfType<Guild_ApplyInfo>() != null, "the guild's card");
+			city.Frames(2);
+			Assert.Equal(301, (int)city.LastCommand("Guild.search")["id"]);
+			string screen = city.Screen();
+			Assert.Contains("txtName \"Dawn  Lv.2\"", screen);
+			Assert.Contains("txtID \"Guild ID: 301\"", screen);
+			Assert.True(Object.FindObjectOfType<Guild_ApplyInfo>().transform.Find("btnApply").GetComponent<Button>().interactable);
+		}
+	}
 }
