@@ -55,6 +55,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (43004, '需要星数�
 INSERT INTO base_language ("id", "ch", "language") VALUES (43005, '活动副本', 'Event stages');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43015, '宝箱奖励', 'Chest reward');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43024, '今日挑战次数已用完', 'No attempts left on this stage today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34011, '今天已给所有好友赠送过体力', 'Every friend has had your stamina today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34012, '你还没有好友', 'You have no friends yet');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34013, '体力已赠送给好友', 'Stamina sent to your friends');
 INSERT INTO base_language ("id", "ch", "language") VALUES (34031, '今日领取:', 'Collected today: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (34032, '没有可领取的体力', 'No stamina to collect');
 INSERT INTO base_language ("id", "ch", "language") VALUES (34034, '赠送体力x', 'Sent you stamina x');

@@ -102,4 +102,20 @@ public class JobsAuditTests
 			Assert.True(Object.FindObjectOfType<Guild_ApplyInfo>().transform.Find("btnApply").GetComponent<Button>().interactable);
 		}
 	}
+
+	[Fact]
+	public void SocialStaminaAll_SendsToTheFriendsNotSentTo_ThenTheirButtonsGrey()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Social");
+			Social_MyFriends friends = Object.FindObjectOfType<Social_MyFriends>();
+			Button rival = friends.GetComponentsInChildren<Button>().Single(b => b.name == "btn_action");
+			Assert.True(rival.interactable);
+			friends.oneKeySendAction();
+			city.Until(() => city.Screen().Contains("txtContent \"Stamina sent to your friends\""), "tip 34013");
+			Assert.Equal("10002", city.LastCommand("Social.sendAction")["fids"].ToString());
+			Assert.False(friends.GetComponentsInChildren<Button>().Single(b => b.name == "btn_action").interactable);
+		}
+	}
 }
