@@ -23,6 +23,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (16011, '原价：', '
 INSERT INTO base_language ("id", "ch", "language") VALUES (16012, '现价：', 'Now ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (16014, '已达购买上限', 'You have bought the most allowed');
 INSERT INTO base_language ("id", "ch", "language") VALUES (16015, '是否花费#钻石购买#？', 'Spend # spar on #?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34035, '赠送了你体力，等你回赠', 'Gave you stamina: give some back');
 INSERT INTO base_language ("id", "ch", "language") VALUES (34067, '活动剩余：', 'Event ends in ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15, '已领取', 'Claimed');
 INSERT INTO base_language ("id", "ch", "language") VALUES (198, '#钻石', '# spar');

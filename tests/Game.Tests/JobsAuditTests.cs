@@ -118,4 +118,20 @@ public class JobsAuditTests
 			Assert.False(friends.GetComponentsInChildren<Button>().Single(b => b.name == "btn_action").interactable);
 		}
 	}
+
+	[Fact]
+	public void SocialGiveAll_FromTheNotices_GivesBackTheWaitingGift_AndItsNoticeGoes()
+	{
+		using (MainCity city = new MainCity("drifter"))
+		{
+			city.OpenUI("Social");
+			Object.FindObjectOfType<SocialFD>().display(3);
+			city.Frames(5);
+			Assert.Contains("txt_name \"Nomad\"", city.Screen());
+			Object.FindObjectOfType<Social_Notice>().OnClickAllGive();
+			city.Until(() => !city.Screen().Contains("txt_name \"Nomad\""), "Nomad's notice gone");
+			Assert.Equal("10002,85002", city.LastCommand("Social.sendAction")["fids"].ToString());
+			Assert.Contains("txt_notice_amount \"2\"", city.Screen());
+		}
+	}
 }
