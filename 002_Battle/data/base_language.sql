@@ -493,3 +493,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23239, '已阵亡', '
 INSERT INTO base_language ("id", "ch", "language") VALUES (23244, '该队伍已全部阵亡', 'That team is already beaten');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23245, '该队伍正在战斗中', 'That team is in a fight');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23246, '你的队伍正在战斗中', 'Your team is in a fight');
+INSERT INTO base_language ("id", "ch", "language") VALUES (50036, '第#名', 'Rank #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (50037, '第#-#名', 'Ranks #-#');

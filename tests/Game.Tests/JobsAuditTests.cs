@@ -134,4 +134,22 @@ public class JobsAuditTests
 			Assert.Contains("txt_notice_amount \"2\"", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void WorldBossPrizes_ListEachRankBracketWithItsAwards()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("WorldBoss");
+			Object.FindObjectOfType<WorldBossController>().OnClickPrize();
+			city.Until(() => city.Screen().Contains("txtName \"Ranks 4-10\""), "the prize table");
+			city.Frames(10);
+			WorldBossPrizeCell[] brackets = Object.FindObjectsOfType<WorldBossPrizeCell>().Where(c => c.name == "prefabCell(Clone)").ToArray();
+			Assert.Equal(3, brackets.Length);
+			string screen = city.Screen();
+			Assert.Contains("txtName \"Rank 1\"", screen);
+			Assert.Contains("txtName \"Ranks 2-3\"", screen);
+			Assert.Contains("txtNum \"5,000\"", screen);
+		}
+	}
 }
