@@ -152,4 +152,17 @@ public class JobsAuditTests
 			Assert.Contains("txtNum \"5,000\"", screen);
 		}
 	}
+
+	[Fact]
+	public void VipRecharge_ClosesTheVipPanelAndOpensTheRechargeOffers()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("VIP");
+			Object.FindObjectOfType<VipController>().ClickCharge();
+			city.Until(() => city.Screen().Contains("title \"US$4.99\""), "the recharge offers");
+			city.Frames(5);
+			Assert.Null(Object.FindObjectOfType<VipController>());
+		}
+	}
 }
