@@ -23,6 +23,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (16011, '原价：', '
 INSERT INTO base_language ("id", "ch", "language") VALUES (16012, '现价：', 'Now ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (16014, '已达购买上限', 'You have bought the most allowed');
 INSERT INTO base_language ("id", "ch", "language") VALUES (16015, '是否花费#钻石购买#？', 'Spend # spar on #?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34035, '赠送了你体力，等你回赠', 'Gave you stamina: give some back');
 INSERT INTO base_language ("id", "ch", "language") VALUES (34067, '活动剩余：', 'Event ends in ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15, '已领取', 'Claimed');
 INSERT INTO base_language ("id", "ch", "language") VALUES (198, '#钻石', '# spar');
@@ -45,6 +46,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (40013, '首充奖励�
 INSERT INTO base_language ("id", "ch", "language") VALUES (41005, '再充值#钻石升级', '# spar more to the next level');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23102, '公会名称长度为3-20个字符', 'A guild name takes 3 to 20 characters');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23104, '公会创建成功', 'Guild created');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23106, '请输入公会ID', 'Enter a guild ID');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23107, '成员', 'Members');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23098, '申请', 'Apply');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23108, '等级要求:', 'Level from ');
@@ -54,6 +56,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (43004, '需要星数�
 INSERT INTO base_language ("id", "ch", "language") VALUES (43005, '活动副本', 'Event stages');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43015, '宝箱奖励', 'Chest reward');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43024, '今日挑战次数已用完', 'No attempts left on this stage today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34011, '今天已给所有好友赠送过体力', 'Every friend has had your stamina today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34012, '你还没有好友', 'You have no friends yet');
+INSERT INTO base_language ("id", "ch", "language") VALUES (34013, '体力已赠送给好友', 'Stamina sent to your friends');
 INSERT INTO base_language ("id", "ch", "language") VALUES (34031, '今日领取:', 'Collected today: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (34032, '没有可领取的体力', 'No stamina to collect');
 INSERT INTO base_language ("id", "ch", "language") VALUES (34034, '赠送体力x', 'Sent you stamina x');
@@ -112,6 +117,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (48079, '刷新时间'
 INSERT INTO base_language ("id", "ch", "language") VALUES (48081, '本次转动消耗#钻石', 'This spin costs # spar');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48082, '未选择分区，转动后随机选择', 'No section picked: one will be picked at random');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48083, '未选择分区，将随机选择一个分区', 'No section picked: one will be picked at random for the free spin');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23095, '公会ID：', 'Guild ID: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23096, ' 等级', ' Lv.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23097, '已申请', 'Applied');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23112, '等级不足，无法申请', 'Your level is too low for this guild');
@@ -412,6 +418,12 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (10022, '灵魂已找�
 INSERT INTO base_language ("id", "ch", "language") VALUES (10023, '储存的灵魂：#/#', 'Stored soul: #/#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10024, '每#分钟恢复#点灵魂', 'Every # minutes: # soul');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10025, '每#分钟恢复#点灵魂，VIP#可恢复#点（当前#点）', 'Every # minutes # soul; VIP # gets # (now #)');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10027, '主角属性：', 'Main role: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10028, '英雄属性：', 'Heroes: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10029, '幸运值：#', 'Luck: #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10030, '成功率：#%', 'Success rate: #%');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10031, '请先升级当前星点', 'Upgrade the current star first');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10032, '升星失败，幸运值+#', 'The star failed; luck +#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10033, '材料不足', 'Not enough materials');
 INSERT INTO base_language ("id", "ch", "language") VALUES (10034, '已达最高阶', 'Top tier reached');
 INSERT INTO base_language ("id", "ch", "language") VALUES (27015, '距离周奖励：', 'Weekly award in ');
@@ -493,3 +505,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23245, '该队伍正�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23246, '你的队伍正在战斗中', 'Your team is in a fight');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23058, '数据刷新中，请稍后再来', 'Refreshing now; come back after the refresh');
 INSERT INTO base_language ("id", "ch", "language") VALUES (178, '友情:#', 'Friendship: #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (50036, '第#名', 'Rank #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (50037, '第#-#名', 'Ranks #-#');
