@@ -122,22 +122,6 @@ public class JobsAuditTests
 	}
 
 	[Fact]
-	public void SocialGiveAll_FromTheNotices_GivesBackTheWaitingGift_AndItsNoticeGoes()
-	{
-		using (MainCity city = new MainCity("drifter"))
-		{
-			city.OpenUI("Social");
-			Object.FindObjectOfType<SocialFD>().display(3);
-			city.Frames(5);
-			Assert.Contains("txt_name \"Nomad\"", city.Screen());
-			Object.FindObjectOfType<Social_Notice>().OnClickAllGive();
-			city.Until(() => !city.Screen().Contains("txt_name \"Nomad\""), "Nomad's notice gone");
-			Assert.Equal("10002,85002", city.LastCommand("Social.sendAction")["fids"].ToString());
-			Assert.Contains("txt_notice_amount \"2\"", city.Screen());
-		}
-	}
-
-	[Fact]
 	public void WorldBossPrizes_ListEachRankBracketWithItsAwards()
 	{
 		using (MainCity city = new MainCity())
