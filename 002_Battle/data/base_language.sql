@@ -481,3 +481,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23239, '已阵亡', '
 INSERT INTO base_language ("id", "ch", "language") VALUES (23244, '该队伍已全部阵亡', 'That team is already beaten');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23245, '该队伍正在战斗中', 'That team is in a fight');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23246, '你的队伍正在战斗中', 'Your team is in a fight');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23223, '你的队伍上一场战斗已超时，战斗将被解除', 'Your team''s last fight ran out of time: it is released');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23224, '你的队伍有一场未完成的战斗，是否继续？', 'Your team has an unfinished fight. Go on with it?');

@@ -283,9 +283,13 @@ namespace Servers
         {
             JsonData own = Answer("Main.test.replies");
             string openid = AccountKey(args.Keys.Contains("openid") && args["openid"] != null ? args["openid"].ToString() : null);
-            if (openid != null && own.Keys.Contains(openid) && own[openid].Keys.Contains(name))
-                return own[openid][name];
-            return Answer(StoredName(name, args));
+            if (openid != null && own.Keys.Contains(openid))
+            {
+                string stored = StoredName(name, args, own[openid]);
+                if (own[openid].Keys.Contains(stored))
+                    return own[openid][stored];
+            }
+            return Answer(StoredName(name, args, replies));
         }
 
         private static JsonData Overlay(JsonData reply, JsonData start)
@@ -351,13 +355,13 @@ namespace Servers
 
         /// <summary>
         /// A reply stored for one value of an argument ("Cmd?arg=value", e.g. "Achieve.getAwards?id=3")
-        /// goes before the one stored for the command.
+        /// goes before the one stored for the command, in the replies and in an account's own.
         /// </summary>
-        private string StoredName(string name, JsonData args)
+        private string StoredName(string name, JsonData args, JsonData store)
         {
             if (args.IsObject)
                 foreach (string key in args.Keys)
-                    if (args[key] != null && replies.Keys.Contains(name + "?" + key + "=" + args[key].ToString()))
+                    if (args[key] != null && store.Keys.Contains(name + "?" + key + "=" + args[key].ToString()))
                         return name + "?" + key + "=" + args[key].ToString();
             return name;
         }
