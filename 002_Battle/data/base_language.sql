@@ -483,3 +483,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23245, '该队伍正�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23246, '你的队伍正在战斗中', 'Your team is in a fight');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23223, '你的队伍上一场战斗已超时，战斗将被解除', 'Your team''s last fight ran out of time: it is released');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23224, '你的队伍有一场未完成的战斗，是否继续？', 'Your team has an unfinished fight. Go on with it?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23133, '该长老已多日未上线，不能转让会长', 'That elder has been away for days: the guild can''t be handed over');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23134, '确定将会长转让给该长老吗？', 'Hand the guild over to this elder?');

@@ -17,12 +17,19 @@ public class JobsWar3Tests
 		return Object.FindObjectOfType<T>();
 	}
 
-	// this test's own reply of the account to a command, in place of the stored one (another server state than gameserver.json's); gives the stored one
+	// this test's own reply (of the account, or else of every player) to a command, in place of the stored one (another server state than
+	// gameserver.json's); gives the stored one
 	static string Reply(MainCity city, string account, string name, string json)
 	{
 		System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
 		Host host = (Host)typeof(MainCity).GetField("host", hidden).GetValue(city);
 		JsonData replies = (JsonData)typeof(Servers.GameServer).GetField("replies", hidden).GetValue(host.game);
+		if (account == null)
+		{
+			string all = replies[name].ToJson();
+			replies[name] = JsonMapper.ToObject(json);
+			return all;
+		}
 		JsonData own = replies["Main.test.replies"][account];
 		string stored = own[name].ToJson();
 		own[name] = JsonMapper.ToObject(json);
@@ -81,6 +88,45 @@ public class JobsWar3Tests
 			city.Until(() => GameInfo.isStartFight, "the resumed fight");
 			Assert.True(GameInfo.fightSType.isGuild);
 			Assert.Equal(80001, (int)city.LastCommand("GuildFight.ask")["id"]);
+		}
+	}
+
+	// the member row of that name on the member list
+	static Guild_MemberCell Row(string name)
+	{
+		return System.Array.Find(Object.FindObjectsOfType<Guild_MemberCell>(), c => c.transform.Find("txt_name").GetComponent<Text>().text.StartsWith(name));
+	}
+
+	static string Label(string name, string button)
+	{
+		return Row(name).transform.Find(button).GetComponent<Text>().text;
+	}
+
+	[Fact]
+	public void GuildHandOver_TheLeaderHandsTheGuildToAnElderOnlineToday_NotToOneAwayForDays()
+	{
+		using (MainCity city = new MainCity())
+		{
+			// the guild's members as the server has them: Cinder an elder too, last online three days before
+			Reply(city, null, "Guild.guildMember", "{\"user_guild_member\": [{\"id\": 2, \"gid\": 303, \"uid\": 20011, \"name\": \"Brook\", \"lv\": 15, \"duty\": 1, \"devote\": 120, \"todayDevote\": 10, \"timeLogin\": 1700000000, \"exitTime\": 0, \"signTime\": 0, \"signAward\": \"\"}, "
+				+ "{\"id\": 3, \"gid\": 303, \"uid\": 20012, \"name\": \"Cinder\", \"lv\": 9, \"duty\": 1, \"devote\": 40, \"todayDevote\": 0, \"timeLogin\": 1699740000, \"exitTime\": 0, \"signTime\": 0, \"signAward\": \"\"}]}");
+			Jobs2aTests.MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
+			city.Until(() => Row("Cinder") != null, "the member list");
+			Assert.Equal("Hand over", Label("Cinder", "txtLeft"));
+			Row("Cinder").OnClickLeft();
+			city.Until(() => city.Screen().Contains("txtContent \"That elder has been away for days: the guild can't be handed over\""), "the refusal");
+			Assert.Null(city.LastCommand("Guild.manageGuild"));
+
+			Row("Brook").OnClickLeft();
+			city.Until(() => city.Screen().Contains("txtContent \"Hand the guild over to this elder?\""), "the question");
+			Panel<TipDialog>().OnClickEnter();
+			city.Until(() => Label("Player", "txtRight") == "Leave", "the player an elder");
+			JsonData handOver = city.LastCommand("Guild.manageGuild");
+			Assert.Equal(0, (int)handOver["type"]);
+			Assert.Equal(20011, (int)handOver["fid"]);
+			Assert.Equal(2, DataPort.guild.GetDataAllUserMember().Find(m => m.uid == 20011).duty);
+			Assert.False(Row("Brook").transform.Find("btnLeft").gameObject.activeSelf);
 		}
 	}
 }
