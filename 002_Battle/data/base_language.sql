@@ -481,3 +481,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23239, '已阵亡', '
 INSERT INTO base_language ("id", "ch", "language") VALUES (23244, '该队伍已全部阵亡', 'That team is already beaten');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23245, '该队伍正在战斗中', 'That team is in a fight');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23246, '你的队伍正在战斗中', 'Your team is in a fight');
+INSERT INTO base_language ("id", "ch", "language") VALUES (68, '完成任务[#]后开启', 'Opens after the mission [#]');
+INSERT INTO base_language ("id", "ch", "language") VALUES (69, '完成主线任务[#]后开启', 'Opens after the main mission [#]');
+INSERT INTO base_language ("id", "ch", "language") VALUES (70, '#级开启', 'Opens at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (71, '#级', 'Lv #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (72, '#级开启', 'Lv # opens');
+INSERT INTO base_language ("id", "ch", "language") VALUES (24007, 'VIP#或#级可扫荡', 'Sweeping needs VIP # or level #');

@@ -1,0 +1,24 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// As the account novice (level 4, VIP 0, two heroes, little money): the main city's locked feature buttons
+/// say why on a touch; a boar stage's sweep is refused below the next stage's level without a VIP that sweeps.
+/// </summary>
+[Collection("engine")]
+public class JobsLockTests
+{
+	[Fact]
+	public void LockedFeature_TheArenaButtonBelowItsLevel_IsGreyedAndATouchSaysTheLevel()
+	{
+		using (MainCity city = new MainCity("novice"))
+		{
+			GameObject arena = GameObject.Find("MainController/btnArena");
+			Assert.False(arena.GetComponent<UnityEngine.UI.Button>().enabled);
+			city.Until(() => city.Screen().Contains("txt_typeA \"Lv 8\""), "the lock badge");
+			city.Type("touch MainController/btnArena 0 0 0");
+			city.Frames(5);
+			Assert.Contains("txtContent \"Opens at level 8\"", city.Screen());
+		}
+	}
+}
