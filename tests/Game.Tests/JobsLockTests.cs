@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +20,22 @@ public class JobsLockTests
 			city.Type("touch MainController/btnArena 0 0 0");
 			city.Frames(5);
 			Assert.Contains("txtContent \"Opens at level 8\"", city.Screen());
+		}
+	}
+
+	[Fact]
+	public void BoarSweep_BelowTheNextStagesLevelWithoutASweepingVip_IsRefusedWithBoth()
+	{
+		using (MainCity city = new MainCity("novice"))
+		{
+			city.OpenUI("CopyActivList_boar");
+			Cell_CopyActivInfoItem_boar cell = Object.FindObjectsOfType<Cell_CopyActivInfoItem_boar>()
+				.Single(c => c.name == "cellRes(Clone)" && c.transform.Find("title").GetComponent<LanguageLabel>().text == "Boar meadow");
+			Assert.True(cell.transform.Find("btn_clean").gameObject.activeSelf);
+			cell.OnClickClean();
+			city.Frames(5);
+			Assert.Contains("txtContent \"Sweeping needs VIP 4 or level 6\"", city.Screen());
+			Assert.Null(city.LastCommand("CopyActivity.sweep_boar"));
 		}
 	}
 }
