@@ -132,6 +132,10 @@ public class SocketController : MonoBehaviour
                     updateType[key.Substring("user_".Length)] = 1;
             }
         }
+        // and what the stores marked changed for the pets as they loaded (a pet's own data "pet<pid>", its skills, the maid...)
+        foreach (KeyValuePair<string, int> key in DataPort.pet.UpdateKeyWord)
+            updateType[key.Key] = key.Value;
+        DataPort.pet.KeyWordClear();
         // what the pets take from these stores (outfits, gear, titles, mounts, ...) is worked out again
         if (updateType.Count > 0)
         {

@@ -34,12 +34,29 @@ namespace TowerUI
             {
                 listRide.Add(new TowerRideVO(rides[i]));
             }
+            // a pet healed or revived, a mount revived: the server's reply changes it in its store, and the team shows it again
+            DataPort.pet.onValueChanged += PetChanged;
+            DataPort.ride.onValueChanged += RideChanged;
+        }
+
+        void PetChanged(User_pet pet)
+        {
+            TowerPetVO vo = listPet.Find(p => p.pvo == pet);
+            if (vo != null && onPetValueChanged != null) onPetValueChanged(vo);
+        }
+
+        void RideChanged(User_ride ride)
+        {
+            TowerRideVO vo = listRide.Find(r => r.pvo == ride);
+            if (vo != null && onRideValueChanged != null) onRideValueChanged(vo);
         }
 
         public void remove()
         {
             onPetValueChanged = null;
             onRideValueChanged = null;
+            DataPort.pet.onValueChanged -= PetChanged;
+            DataPort.ride.onValueChanged -= RideChanged;
             if (instance == this)
             {
                 instance = null;
