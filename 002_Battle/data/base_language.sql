@@ -511,3 +511,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23223, '你的队伍�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23224, '你的队伍有一场未完成的战斗，是否继续？', 'Your team has an unfinished fight. Go on with it?');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23133, '该长老已多日未上线，不能转让会长', 'That elder has been away for days: the guild can''t be handed over');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23134, '确定将会长转让给该长老吗？', 'Hand the guild over to this elder?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (68, '完成任务[#]后开启', 'Opens after the mission [#]');
+INSERT INTO base_language ("id", "ch", "language") VALUES (69, '完成主线任务[#]后开启', 'Opens after the main mission [#]');
+INSERT INTO base_language ("id", "ch", "language") VALUES (70, '#级开启', 'Opens at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (71, '#级', 'Lv #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (72, '#级开启', 'Lv # opens');
+INSERT INTO base_language ("id", "ch", "language") VALUES (24007, 'VIP#或#级可扫荡', 'Sweeping needs VIP # or level #');
