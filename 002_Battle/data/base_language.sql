@@ -58,6 +58,8 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (34031, '今日领取:
 INSERT INTO base_language ("id", "ch", "language") VALUES (34032, '没有可领取的体力', 'No stamina to collect');
 INSERT INTO base_language ("id", "ch", "language") VALUES (34034, '赠送体力x', 'Sent you stamina x');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38027, '未绑定', 'Not bound');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38041, '原密码需#位以上', 'The old password must be # characters or longer');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38042, '新密码需#位以上', 'The new password must be # characters or longer');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38044, '修改成功', 'Successfully changed!');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38061, '请输入手机号码', 'Enter your phone number');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38062, '已绑定', 'Bound');
@@ -66,6 +68,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (38064, '请输入4位
 INSERT INTO base_language ("id", "ch", "language") VALUES (38065, '邮箱已绑定', 'This e-mail is bound');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38066, '请输入邮箱', 'Enter your e-mail');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38068, '账号长度需4位以上', 'Username must be 4 characters or longer');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38086, '两次输入的新密码不一致', 'The new passwords do not match');
 INSERT INTO base_language ("id", "ch", "language") VALUES (46005, '主角不能下阵', 'Your own role stays in the line-up');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48003, '剩余时间：', 'Time left: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48005, '活动截止：#', 'Ends in #');
