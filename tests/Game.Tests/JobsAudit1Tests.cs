@@ -53,4 +53,33 @@ public class JobsAudit1Tests
 			city.Until(() => signedIn, "the login with the new password");
 		}
 	}
+
+	[Fact]
+	public void SevenDayBargain_ConfirmedBuyGoesToTheServer_TheLimitThenRefusesASecond()
+	{
+		using (MainCity city = new MainCity("rookie2"))
+		{
+			city.OpenUI("ActivityCrazy");
+			city.Until(() => city.Screen().Contains("txtTitle \"Log in once\""), "day 1's tasks");
+			Panel<ActivityCrazyController>().OnClickSelectTab(3);
+			city.Frames(5);
+			ActivityCrazyPanelT bargain = Panel<ActivityCrazyPanelT>();
+			bargain.OnClickBuy();
+			city.Frames(2);
+			Assert.Contains("txtContent \"Spend 300 spar on Exp bottle pack?\"", city.Screen());
+			Assert.Null(city.LastCommand("SevenAct.getAward"));
+
+			Panel<TipDialog>().OnClickEnter();
+			city.Until(() => city.Screen().Contains("txtName \"Exp bottle x10\""), "the reward tip");
+			Assert.Equal(9104, (int)city.LastCommand("SevenAct.getAward")["id"]);
+			Assert.Equal(0, (int)city.LastCommand("SevenAct.getAward")["index"]);
+			Assert.Equal(700, DataPort.user.data.spar);
+			Assert.Contains("txtRight \"<color=red>Left to buy: 0/1</color>\"", city.Screen());
+
+			city.Frames(200);
+			bargain.OnClickBuy();
+			city.Frames(2);
+			Assert.Contains("txtContent \"You have bought the most allowed\"", city.Screen());
+		}
+	}
 }
