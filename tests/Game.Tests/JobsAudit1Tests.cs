@@ -1,5 +1,8 @@
 using System.Linq;
+using LitJson;
+using Servers;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -80,6 +83,31 @@ public class JobsAudit1Tests
 			bargain.OnClickBuy();
 			city.Frames(2);
 			Assert.Contains("txtContent \"You have bought the most allowed\"", city.Screen());
+		}
+	}
+
+	[Fact]
+	public void ChatAddFriend_AStrangersMenuOffersIt_TheRequestGoesToTheServer()
+	{
+		using (MainCity city = new MainCity())
+		using (GameClient wanderer = new GameClient("127.0.0.1", GameVO.Port, "wanderer"))
+		{
+			Assert.NotNull(wanderer.Call("Main.test", null));
+			city.OpenUI("Chat");
+			JsonData said = new JsonData();
+			said["name"] = "Wanderer,12:00,93001,p_1001:0,2,Wanderer";
+			said["msg"] = "anyone for the tower?";
+			wanderer.Call("Chat.worldChat", said);
+			city.Until(() => Object.FindObjectsOfType<ChatBubble>().Any(b => b.transform.Find("txtName").GetComponent<Text>().text == "Wanderer"), "the other player's bubble");
+			GameObject head = Object.FindObjectsOfType<ChatBubble>().First(b => b.transform.Find("txtName").GetComponent<Text>().text == "Wanderer").transform.Find("headIcon/CommonCell(Clone)").gameObject;
+			head.GetComponent<CommonCell>().OnPointerClick(new PointerEventData(EventSystem.current) { pointerPress = head });
+			city.Until(() => Panel<TipMenuController>() != null, "the player menu");
+			Assert.Contains("BtnAddFriend [Button]", city.Screen());
+
+			Panel<TipMenuController>().OnClickAddFriend();
+			city.Until(() => city.Screen().Contains("txtContent \"Friend request sent\""), "the sent tip");
+			Assert.Equal("93001", city.LastCommand("Social.applyFriend")["fid"].ToString());
+			Assert.Null(Panel<TipMenuController>());
 		}
 	}
 }
