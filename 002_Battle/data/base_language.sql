@@ -34,6 +34,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (15013, '#级开放聊
 INSERT INTO base_language ("id", "ch", "language") VALUES (15014, '请输入聊天内容', 'Please enter a message');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15015, '发言过于频繁', 'You are sending too often');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15016, '在线人数：', 'Online: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15027, '商店暂无喇叭出售', 'No horns on sale');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15028, '购买成功', 'Bought');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15029, '没有喇叭', 'You have no horn');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15020, '选择一个私聊对象', 'Choose a conversation');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15021, '还没有私聊，去加好友吧', 'No private chats yet: add a friend');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15022, ' 等级', ' Lv.');

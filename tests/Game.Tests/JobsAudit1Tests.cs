@@ -110,4 +110,32 @@ public class JobsAudit1Tests
 			Assert.Null(Panel<TipMenuController>());
 		}
 	}
+
+	[Fact]
+	public void ChatHorn_NoHornRefused_ABoughtHornCarriesTheMessageToTheMarquee()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Chat");
+			ChatAll chat = Panel<ChatAll>();
+			chat.onClickWorldTalk();
+			ChatWorldTalk horn = Panel<ChatWorldTalk>();
+			horn.info.text = "who is up for the guild boss?";
+			horn.Send();
+			city.Frames(2);
+			Assert.Contains("txtContent \"You have no horn\"", city.Screen());
+			Assert.Null(city.LastCommand("Chat.worldChat"));
+
+			horn.Buy();
+			city.Until(() => Panel<TipBuy>() != null, "the buy dialog");
+			Panel<TipBuy>().OnEnter();
+			city.Until(() => horn.count.text == "1", "the horn in the bag");
+			Assert.Equal(86001, (int)city.LastCommand("Item.BuyItem")["iid"]);
+			Assert.Equal(150, DataPort.user.data.spar);
+
+			horn.Send();
+			city.Until(() => city.Screen().Contains("txtContent \"<color=#ffff3a>who is up for the guild boss?</color>\""), "the horn on the marquee");
+			Assert.Equal(1, (int)city.LastCommand("Chat.worldChat")["isWorldTalk"]);
+		}
+	}
 }
