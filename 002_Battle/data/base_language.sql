@@ -488,3 +488,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23239, '已阵亡', '
 INSERT INTO base_language ("id", "ch", "language") VALUES (23244, '该队伍已全部阵亡', 'That team is already beaten');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23245, '该队伍正在战斗中', 'That team is in a fight');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23246, '你的队伍正在战斗中', 'Your team is in a fight');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44001, '退出战斗将视为失败，确定退出吗？', 'Leaving the fight counts as a defeat. Leave?');

@@ -138,4 +138,28 @@ public class JobsAudit1Tests
 			Assert.Equal(1, (int)city.LastCommand("Chat.worldChat")["isWorldTalk"]);
 		}
 	}
+
+	[Fact]
+	public void FightLeave_PausedTheExitAsksFirst_ConfirmedTheStageEndsLostWithTheDefeatPanel()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Panel_ReadyFight.showPanel(1011, MainController.ContainerNormal);
+			city.Frames(10);
+			Panel<Panel_ReadyFight>().ClickGoFight();
+			city.FightNow();
+			city.Until(() => GameInfo.isStartFight, "the fight");
+			FightEntrance fight = Camera.main.GetComponent<FightEntrance>();
+			fight.OnClickPause();
+			Assert.True(FightPause.isPause);
+			fight.OnClickExit();
+			city.Until(() => city.Screen().Contains("txtContent \"Leaving the fight counts as a defeat. Leave?\""), "the leave question");
+			Assert.False(GameInfo.isFightEnd);
+
+			Panel<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("Copy.endFight") != null, "the stage's end at the server");
+			Assert.Equal("0", city.LastCommand("Copy.endFight")["win"].ToString());
+			city.Until(() => city.Screen().Contains("FRTipLost(Clone)"), "the defeat panel");
+		}
+	}
 }
