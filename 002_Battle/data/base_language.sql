@@ -489,3 +489,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23244, '该队伍已�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23245, '该队伍正在战斗中', 'That team is in a fight');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23246, '你的队伍正在战斗中', 'Your team is in a fight');
 INSERT INTO base_language ("id", "ch", "language") VALUES (44001, '退出战斗将视为失败，确定退出吗？', 'Leaving the fight counts as a defeat. Leave?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44028, '新手引导中，无法前往获取武将', 'Finish the tutorial before getting heroes');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44029, '新手引导中，无法前往提升装备', 'Finish the tutorial before improving gear');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44030, '新手引导中，无法前往提升英雄', 'Finish the tutorial before levelling heroes');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44031, '新手引导中，无法前往商城', 'Finish the tutorial before going to the shop');
