@@ -184,4 +184,30 @@ public class JobsAudit1Tests
 			Assert.Null(Panel<FightEntrance>());
 		}
 	}
+
+	[Fact]
+	public void FormationMount_TheOwnedMountsAreListed_OnePutOnTheArenasLineGoesToTheServer()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Ladder");
+			Panel<LadderController>().OnClickSetFormation();
+			city.Until(() => Panel<Formation>() != null, "the arena's line-up");
+			city.Frames(10);
+			Formation formation = Panel<Formation>();
+			formation.OnClickRide();
+			city.Frames(5);
+			FormationRideCell wolf = Object.FindObjectsOfType<FormationRideCell>().First(c => c.transform.Find("txt_name").GetComponent<Text>().text == "Grey wolf");
+			Assert.True(wolf.transform.Find("btnUpRide").gameObject.activeSelf);
+
+			wolf.OnClickUpRide();
+			city.Until(() => city.LastCommand("Formation.SetRideFormation") != null, "the mount at the server");
+			Assert.Equal("101", city.LastCommand("Formation.SetRideFormation")["rid"].ToString());
+			Assert.Equal("equipLadder", city.LastCommand("Formation.SetRideFormation")["keystr"].ToString());
+			city.Until(() => DataPort.ride.GetUserRides(true).First(r => r.rid == 101).equipLadder, "the reply's mount");
+			city.Frames(5);
+			wolf = Object.FindObjectsOfType<FormationRideCell>().First(c => c.transform.Find("txt_name").GetComponent<Text>().text == "Grey wolf");
+			Assert.True(wolf.transform.Find("btnDownRide").gameObject.activeSelf);
+		}
+	}
 }
