@@ -210,4 +210,26 @@ public class JobsAudit1Tests
 			Assert.True(wolf.transform.Find("btnDownRide").gameObject.activeSelf);
 		}
 	}
+
+	[Fact]
+	public void DressBuy_TheOutfitsDetailBuysItForSpar_TheRowIsThenOwned()
+	{
+		using (MainCity city = new MainCity("rookie2"))
+		{
+			city.OpenUI("DressUp");
+			Panel<DressUpController>().ChangePage(1);
+			city.Frames(5);
+			DressSuitListCell armour = Object.FindObjectsOfType<DressSuitListCell>().First(c => c.transform.Find("txtName") != null && c.transform.Find("txtName").GetComponent<Text>().text == "Gold armour");
+			armour.OnClickOneKeyEquip();
+			city.Frames(2);
+			Panel<DressDetailController>().OnClickBuyDress();
+			city.Until(() => Panel<TipBuy>() != null, "the buy dialog");
+			Panel<TipBuy>().OnEnter();
+			city.Until(() => DataPort.dress.IsContainDressId(302), "the armour owned");
+			Assert.Equal(9301, (int)city.LastCommand("Item.BuyItem")["iid"]);
+			Assert.Equal(200, DataPort.user.data.spar);
+			city.Frames(5);
+			Assert.Null(Panel<DressDetailController>());
+		}
+	}
 }
