@@ -277,14 +277,14 @@ namespace Servers
 
         /// <summary>
         /// The reply stored for that command; for an account whose player is in another state (a ladder with
-        /// no attempts left...), the one "Main.test.replies" keeps for its openid, where it keeps one.
+        /// no attempts left...), the one "Main.test.replies" keeps for its openid (or for one value of an argument), where it keeps one.
         /// </summary>
         private JsonData AnswerFor(JsonData args, string name)
         {
             JsonData own = Answer("Main.test.replies");
             string openid = AccountKey(args.Keys.Contains("openid") && args["openid"] != null ? args["openid"].ToString() : null);
-            if (openid != null && own.Keys.Contains(openid) && own[openid].Keys.Contains(name))
-                return own[openid][name];
+            if (openid != null && own.Keys.Contains(openid) && own[openid].Keys.Contains(StoredName(name, args, own[openid])))
+                return own[openid][StoredName(name, args, own[openid])];
             return Answer(StoredName(name, args));
         }
 
@@ -351,13 +351,14 @@ namespace Servers
 
         /// <summary>
         /// A reply stored for one value of an argument ("Cmd?arg=value", e.g. "Achieve.getAwards?id=3")
-        /// goes before the one stored for the command.
+        /// goes before the one stored for the command (in the replies given, else the file's).
         /// </summary>
-        private string StoredName(string name, JsonData args)
+        private string StoredName(string name, JsonData args, JsonData stored = null)
         {
+            stored = stored ?? replies;
             if (args.IsObject)
                 foreach (string key in args.Keys)
-                    if (args[key] != null && replies.Keys.Contains(name + "?" + key + "=" + args[key].ToString()))
+                    if (args[key] != null && stored.Keys.Contains(name + "?" + key + "=" + args[key].ToString()))
                         return name + "?" + key + "=" + args[key].ToString();
             return name;
         }

@@ -232,4 +232,20 @@ public class JobsAudit1Tests
 			Assert.Null(Panel<DressDetailController>());
 		}
 	}
+
+	[Fact]
+	public void ShopTimedRestock_WhenTheRestockTimePassesTheShopAsksForTheNewStockItself()
+	{
+		using (MainCity city = new MainCity("rookie2"))
+		{
+			city.OpenUI("Exchange");
+			Panel<Exchange>().ListChoose("silver");
+			city.Until(() => city.Screen().Contains("itemName \"Gold box\""), "the silver stock");
+			Assert.Equal("0", city.LastCommand("Exchange.GetInitData")["refresh"].ToString());
+
+			city.Until(() => city.Screen().Contains("itemName \"Exp bottle\""), "the restocked silver shop");
+			Assert.Equal("2", city.LastCommand("Exchange.GetInitData")["refresh"].ToString());
+			Assert.Contains("txtContent \"The shop has restocked\"", city.Screen());
+		}
+	}
 }
