@@ -57,7 +57,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (43004, '需要星数�
 INSERT INTO base_language ("id", "ch", "language") VALUES (43005, '活动副本', 'Event stages');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43015, '宝箱奖励', 'Chest reward');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43024, '今日挑战次数已用完', 'No attempts left on this stage today');
-INSERT INTO base_language ("id", "ch", "language") VALUES (34027, '好友申请已发送', 'Friend request sent');
 INSERT INTO base_language ("id", "ch", "language") VALUES (34031, '今日领取:', 'Collected today: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (34032, '没有可领取的体力', 'No stamina to collect');
 INSERT INTO base_language ("id", "ch", "language") VALUES (34034, '赠送体力x', 'Sent you stamina x');
