@@ -248,4 +248,20 @@ public class JobsAudit1Tests
 			Assert.Contains("txtContent \"The shop has restocked\"", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void EventListModes_TheMonsterCardsEntryOpensTheCollection_TheLadderEntryTheArena()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("CopyActivPanel");
+			Panel<Cell_ActivMonster>().onClick();
+			city.Until(() => Panel<MonsterCardMain>() != null, "the card collection");
+			Assert.NotNull(city.LastCommand("Monster.open"));
+
+			city.OpenUI("CopyActivPanel");
+			Panel<Cell_ActivLadder>().onClick();
+			city.Until(() => Panel<LadderController>() != null, "the arena");
+		}
+	}
 }
