@@ -35,6 +35,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (15013, '#级开放聊
 INSERT INTO base_language ("id", "ch", "language") VALUES (15014, '请输入聊天内容', 'Please enter a message');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15015, '发言过于频繁', 'You are sending too often');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15016, '在线人数：', 'Online: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15027, '商店暂无喇叭出售', 'No horns on sale');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15028, '购买成功', 'Bought');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15029, '没有喇叭', 'You have no horn');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15020, '选择一个私聊对象', 'Choose a conversation');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15021, '还没有私聊，去加好友吧', 'No private chats yet: add a friend');
 INSERT INTO base_language ("id", "ch", "language") VALUES (15022, ' 等级', ' Lv.');
@@ -63,6 +66,8 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (34031, '今日领取:
 INSERT INTO base_language ("id", "ch", "language") VALUES (34032, '没有可领取的体力', 'No stamina to collect');
 INSERT INTO base_language ("id", "ch", "language") VALUES (34034, '赠送体力x', 'Sent you stamina x');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38027, '未绑定', 'Not bound');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38041, '原密码需#位以上', 'The old password must be # characters or longer');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38042, '新密码需#位以上', 'The new password must be # characters or longer');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38044, '修改成功', 'Successfully changed!');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38061, '请输入手机号码', 'Enter your phone number');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38062, '已绑定', 'Bound');
@@ -71,6 +76,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (38064, '请输入4位
 INSERT INTO base_language ("id", "ch", "language") VALUES (38065, '邮箱已绑定', 'This e-mail is bound');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38066, '请输入邮箱', 'Enter your e-mail');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38068, '账号长度需4位以上', 'Username must be 4 characters or longer');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38086, '两次输入的新密码不一致', 'The new passwords do not match');
 INSERT INTO base_language ("id", "ch", "language") VALUES (46005, '主角不能下阵', 'Your own role stays in the line-up');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48003, '剩余时间：', 'Time left: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48005, '活动截止：#', 'Ends in #');
@@ -517,3 +523,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (70, '#级开启', 'Op
 INSERT INTO base_language ("id", "ch", "language") VALUES (71, '#级', 'Lv #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (72, '#级开启', 'Lv # opens');
 INSERT INTO base_language ("id", "ch", "language") VALUES (24007, 'VIP#或#级可扫荡', 'Sweeping needs VIP # or level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44001, '退出战斗将视为失败，确定退出吗？', 'Leaving the fight counts as a defeat. Leave?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44028, '新手引导中，无法前往获取武将', 'Finish the tutorial before getting heroes');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44029, '新手引导中，无法前往提升装备', 'Finish the tutorial before improving gear');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44030, '新手引导中，无法前往提升英雄', 'Finish the tutorial before levelling heroes');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44031, '新手引导中，无法前往商城', 'Finish the tutorial before going to the shop');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22002, '商店已刷新，请重新选择商品', 'The shop has restocked: choose again');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22003, '商店已刷新', 'The shop has restocked');
