@@ -39,7 +39,7 @@ public class JobsMission2Tests
 		using (MainCity city = new MainCity("returner"))
 		{
 			Notices(city);
-			Assert.Equal(new[] { "340169000", "34035", "Sent you stamina x3" }, Rows().OrderBy(r => r));
+			Assert.Equal(new[] { "340169000", "Gave you stamina: give some back", "Sent you stamina x3" }, Rows().OrderBy(r => r));
 
 			Object.FindObjectsOfType<Social_Notice_Item>().First(i => i.SocialNoticeDataI.usan != null).OnClickGetAction();
 			city.Until(() => Rows().Length == 2, "the gift's row to go");
