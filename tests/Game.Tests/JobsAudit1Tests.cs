@@ -257,7 +257,7 @@ public class JobsAudit1Tests
 			city.OpenUI("CopyActivPanel");
 			Panel<Cell_ActivMonster>().onClick();
 			city.Until(() => Panel<MonsterCardMain>() != null, "the card collection");
-			Assert.NotNull(city.LastCommand("Monster.open"));
+			city.Until(() => city.LastCommand("Monster.open") != null, "Monster.open");
 
 			city.OpenUI("CopyActivPanel");
 			Panel<Cell_ActivLadder>().onClick();
