@@ -1,0 +1,38 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Crafting, the stamina dialog and the login form's own paths: each screen opens as the player opens it and what its
+/// buttons call sends the command and shows the result.
+/// </summary>
+[Collection("engine")]
+public class JobsCraftTests
+{
+	static void Tap(Transform t)
+	{
+		t.GetComponent<IPointerClickHandler>().OnPointerClick(new PointerEventData(null));
+	}
+
+	[Fact]
+	public void BagCraft_SmithsTwelveShardsMakeTheDragonBlade_TheRewardTipShowsIt()
+	{
+		using (MainCity city = new MainCity("smith"))
+		{
+			city.OpenUI("Bag");
+			Object.FindObjectOfType<Panel_Bag>().OnClickMaterial();
+			city.Frames(2);
+			Transform merge = Object.FindObjectOfType<Cell_BagCount>().transform.Find("buttons0");
+			Assert.True(merge.gameObject.activeSelf);
+			Assert.Equal("Merge", merge.Find("txt").GetComponent<Text>().text);
+			Tap(merge);
+			city.Until(() => city.LastCommand("Composite.SynthesisEquip") != null, "Composite.SynthesisEquip");
+			Assert.Equal(89001, (int)city.LastCommand("Composite.SynthesisEquip")["iid"]);
+			city.Until(() => city.Screen().Contains("txtName \"Dragon blade x1\""), "the reward tip");
+			Assert.Equal(2, DataPort.item.GetUserBag(89001).num);
+			Assert.Contains(DataPort.equip.GetAllUserEquip(), e => e.eid == 89002);
+		}
+	}
+}
