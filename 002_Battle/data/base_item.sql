@@ -13,6 +13,7 @@ CREATE TABLE base_item (
 );
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (1, 0, 'Gold', 1, 2, '', 999, 'Gold', '', 'item_1', 0);
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (2, 0, 'Spar', 1, 2, '', 999, 'Spar', '', 'item_2', 0);
+INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (5, 0, 'Stamina', 1, 2, '', 999, 'Stamina', '', 'item_5', 0);
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (10, 0, 'Gift', 1, 2, '', 999, 'Gifts for the maid', '', 'item_10', 0);
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (2001, 0, 'Exp bottle', 5, 2, '{"pexp":100}', 999, 'Exp bottle', '', 'item_2001', 0);
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (2101, 0, 'Refine dust', 6, 2, '{"type":0,"exp":10,"multiple":1}', 999, 'Refine dust', '', 'item_2101', 0);

@@ -35,4 +35,27 @@ public class JobsCraftTests
 			Assert.Contains(DataPort.equip.GetAllUserEquip(), e => e.eid == 89002);
 		}
 	}
+
+	[Fact]
+	public void StaminaDialog_TheMonsterCardTopBarAsksThePriceAndBuys_ThenOffersVip()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("MonsterCard");
+			Object.FindObjectOfType<MonsterCardTop>().ClickAddAction();
+			city.Frames(5);
+			Transform dialog = Player.Find("UIViewManager/TipDialog").transform;
+			Assert.Equal("Spend 50 spar for 120 stamina? (VIP 0: 1 buys left today)", dialog.Find("txtContent").GetComponent<Text>().text);
+			dialog.GetComponent<TipDialog>().OnClickEnter();
+			city.Until(() => city.Screen().Contains("txtName \"Stamina x120\""), "the stamina purchase's reward tip");
+			Assert.NotNull(city.LastCommand("Main.addAction"));
+			Assert.Equal(1, DataPort.user.data.numAddAction);
+			Assert.Equal(200, DataPort.user.data.action);
+
+			Object.FindObjectOfType<MonsterCardTop>().ClickAddAction();
+			city.Frames(5);
+			Assert.Equal("42004", Player.Find("UIViewManager/TipDialog/txtContent").GetComponent<Text>().text);
+			Assert.Contains("\"Raise VIP\"", city.Screen());
+		}
+	}
 }
