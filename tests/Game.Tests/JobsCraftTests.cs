@@ -58,4 +58,54 @@ public class JobsCraftTests
 			Assert.Contains("\"Raise VIP\"", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void LoginForm_ShortNameThenShortPassword_RefusedBeforeTheAccountServer()
+	{
+		string persistent = System.Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+		Player.Reset();
+		GameStatics.Restore();
+		AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
+		// a new user's machine: no saved login
+		System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+		Host host = new Host();
+		try
+		{
+			host.Start();
+			com.pelsalio.starutil.StarUtil.Reload();
+			Singleton.CreatBg();
+			UnityEngine.SceneManagement.SceneManager.LoadScene(SceneTable.Register());
+			for (int i = 0; i < 2000 && !Player.Dump().Contains("Account.Init"); i++)
+			{
+				Player.Frame();
+				Clips.Step();
+			}
+
+			const string form = "UIViewManager/Account.Login";
+			Commands.Run("type " + form + "/inputsLogin/0 pla", Player.Frame);
+			Commands.Run("type " + form + "/inputsLogin/1 secret1", Player.Frame);
+			Commands.Run("call Cover Cover.OnClickAccountLogin " + form + "/togIsAgree", Player.Frame);
+			Player.Frame();
+			Assert.Contains("txtContent \"" + LanguageCoverData.GetCover(49) + "\"", Player.Dump());
+
+			Commands.Run("wait 3", Player.Frame);
+			Commands.Run("type " + form + "/inputsLogin/0 player1", Player.Frame);
+			Commands.Run("type " + form + "/inputsLogin/1 secre", Player.Frame);
+			Commands.Run("call Cover Cover.OnClickAccountLogin " + form + "/togIsAgree", Player.Frame);
+			Player.Frame();
+			Assert.Contains("txtContent \"" + LanguageCoverData.GetCover(50) + "\"", Player.Dump());
+			Assert.NotEqual(LanguageCoverData.GetCover(49), LanguageCoverData.GetCover(50));
+			lock (host.game.Received)
+				Assert.Empty(host.game.Received);
+		}
+		finally
+		{
+			Player.Reset();
+			GameStatics.Restore();
+			AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
+			host.Dispose();
+			System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", persistent);
+			com.pelsalio.starutil.StarUtil.Reload();
+		}
+	}
 }
