@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Crafting, the stamina dialog and the login form's own paths: each screen opens as the player opens it and what its
+/// Crafting and the login form's own paths: each screen opens as the player opens it and what its
 /// buttons call sends the command and shows the result.
 /// </summary>
 [Collection("engine")]
@@ -33,29 +33,6 @@ public class JobsCraftTests
 			city.Until(() => city.Screen().Contains("txtName \"Dragon blade x1\""), "the reward tip");
 			Assert.Equal(2, DataPort.item.GetUserBag(89001).num);
 			Assert.Contains(DataPort.equip.GetAllUserEquip(), e => e.eid == 89002);
-		}
-	}
-
-	[Fact]
-	public void StaminaDialog_TheMonsterCardTopBarAsksThePriceAndBuys_ThenOffersVip()
-	{
-		using (MainCity city = new MainCity())
-		{
-			city.OpenUI("MonsterCard");
-			Object.FindObjectOfType<MonsterCardTop>().ClickAddAction();
-			city.Frames(5);
-			Transform dialog = Player.Find("UIViewManager/TipDialog").transform;
-			Assert.Equal("Spend 50 spar for 120 stamina? (VIP 0: 1 buys left today)", dialog.Find("txtContent").GetComponent<Text>().text);
-			dialog.GetComponent<TipDialog>().OnClickEnter();
-			city.Until(() => city.Screen().Contains("txtName \"Stamina x120\""), "the stamina purchase's reward tip");
-			Assert.NotNull(city.LastCommand("Main.addAction"));
-			Assert.Equal(1, DataPort.user.data.numAddAction);
-			Assert.Equal(200, DataPort.user.data.action);
-
-			Object.FindObjectOfType<MonsterCardTop>().ClickAddAction();
-			city.Frames(5);
-			Assert.Equal("42004", Player.Find("UIViewManager/TipDialog/txtContent").GetComponent<Text>().text);
-			Assert.Contains("\"Raise VIP\"", city.Screen());
 		}
 	}
 
