@@ -13,6 +13,7 @@ CREATE TABLE base_item (
 );
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (1, 0, 'Gold', 1, 2, '', 999, 'Gold', '', 'item_1', 0);
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (2, 0, 'Spar', 1, 2, '', 999, 'Spar', '', 'item_2', 0);
+INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (5, 0, 'Stamina', 1, 2, '', 999, 'Stamina', '', 'item_5', 0);
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (10, 0, 'Gift', 1, 2, '', 999, 'Gifts for the maid', '', 'item_10', 0);
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (2001, 0, 'Exp bottle', 5, 2, '{"pexp":100}', 999, 'Exp bottle', '', 'item_2001', 0);
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (2101, 0, 'Refine dust', 6, 2, '{"type":0,"exp":10,"multiple":1}', 999, 'Refine dust', '', 'item_2101', 0);
@@ -31,3 +32,4 @@ INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "m
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (77001, 0, 'Sun shard', 5, 3, '', 999, 'Raises the Sun disk to its next tier', '', 'item_77001', 0);
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (77002, 0, 'Moon shard', 5, 3, '', 999, 'Raises the Moon blade to its next tier', '', 'item_77002', 0);
 INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (1043, 0, 'Horn', 1, 2, '', 999, 'Sends a message to the whole world', '', 'item_1043', 0);
+INSERT INTO base_item ("id", "career", "name", "type", "quality", "property", "maxInBag", "info", "source", "urlPic", "reviveCost") VALUES (89001, 0, 'Dragon blade shard', 3, 5, '{"num":10,"equipID":"89002","per":10}', 999, 'Ten shards make a Dragon blade', '', 'item_89001', 0);
