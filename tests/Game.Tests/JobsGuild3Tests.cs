@@ -36,4 +36,18 @@ public class JobsGuild3Tests
 			Assert.Contains("txt_member \"Members 3/20\"", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void GuildList_TheTenthRowFetchesTheNextPage()
+	{
+		using (MainCity city = new MainCity("elder"))
+		{
+			city.OpenUI("GuildMain");
+			city.Until(() => city.Screen().Contains("txt_name \"Band 12\""), "the second page");
+
+			Assert.Equal(12, Object.FindObjectsOfType<Guild_ListCell>().Length);
+			Assert.Equal("87001,87002,87003,87004,87005,87006,87007,87008,87009,87010",
+				city.LastCommand("Guild.open")["idstr"].ToString());
+		}
+	}
 }
