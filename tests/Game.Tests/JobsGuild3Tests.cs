@@ -50,4 +50,31 @@ public class JobsGuild3Tests
 				city.LastCommand("Guild.open")["idstr"].ToString());
 		}
 	}
+
+	// the member list's row whose name text starts with that name
+	static Guild_MemberCell Row(string name)
+	{
+		return System.Array.Find(Object.FindObjectsOfType<Guild_MemberCell>(),
+			c => System.Array.Exists(c.GetComponentsInChildren<Text>(), t => t.text.StartsWith(name + " ")));
+	}
+
+	[Fact]
+	public void GuildMembers_TappingAMemberShowsHisCard_YourOwnRowNothing()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Jobs2aTests.MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
+			city.Until(() => city.Screen().Contains("txt_name \"Brook   Lv.15\""), "the member list");
+
+			Row("Player").OnClickFriend();
+			city.Frames(5);
+			Assert.Null(city.LastCommand("Chat.GetChatPlayerData"));
+
+			Row("Brook").OnClickFriend();
+			city.Until(() => city.Screen().Contains("txtName \"Brook\""), "Brook's card");
+			Assert.Contains("txtFight \"2000\"", city.Screen());
+			Assert.Equal("20011", city.LastCommand("Chat.GetChatPlayerData")["ouid"].ToString());
+		}
+	}
 }
