@@ -530,3 +530,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (44030, '新手引导�
 INSERT INTO base_language ("id", "ch", "language") VALUES (44031, '新手引导中，无法前往商城', 'Finish the tutorial before going to the shop');
 INSERT INTO base_language ("id", "ch", "language") VALUES (22002, '商店已刷新，请重新选择商品', 'The shop has restocked: choose again');
 INSERT INTO base_language ("id", "ch", "language") VALUES (22003, '商店已刷新', 'The shop has restocked');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23028, '不能给自己送花', 'You cannot send flowers to yourself');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23029, '好友申请已发送', 'Friend request sent');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23030, '不能添加自己为好友', 'You cannot add yourself as a friend');

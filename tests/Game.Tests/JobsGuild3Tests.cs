@@ -77,4 +77,38 @@ public class JobsGuild3Tests
 			Assert.Equal("20011", city.LastCommand("Chat.GetChatPlayerData")["ouid"].ToString());
 		}
 	}
+
+	[Fact]
+	public void GuildWorship_BefriendingAndFlowersForATopMember_NotForYourself()
+	{
+		using (MainCity city = new MainCity("elder"))
+		{
+			Jobs2aTests.MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
+			city.Frames(10);
+			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs2").onClick();
+			city.Until(() => city.Screen().Contains("txt_times \"Worships left: 1/1\""), "the worship panel");
+			ManitoRole_controller[] roles = Object.FindObjectsOfType<ManitoRole_controller>();
+
+			// elder is first among the top members
+			System.Array.Find(roles, r => r.name == "role0").OnClickInfo();
+			city.Frames(2);
+			Panel<ManitoInfo_controller>().OnClickAdd();
+			city.Until(() => city.Screen().Contains("txtContent \"You cannot add yourself as a friend\""), "the refusal");
+			Assert.Null(city.LastCommand("Social.applyFriend"));
+
+			System.Array.Find(roles, r => r.name == "role1").OnClickInfo();
+			city.Frames(2);
+			Panel<ManitoInfo_controller>().OnClickAdd();
+			city.Until(() => city.Screen().Contains("txtContent \"Friend request sent\""), "the request");
+			Assert.Equal("20011", city.LastCommand("Social.applyFriend")["fid"].ToString());
+
+			Panel<ManitoInfo_controller>().OnClickGive();
+			city.Until(() => Panel<SocialSendFlowerController>() != null, "the send-flower screen");
+			city.Frames(2);
+			Assert.Contains("txtName \"Brook\"", city.Screen());
+			Assert.Contains("txtFlower \"7\"", city.Screen());
+			Assert.Equal("20011", city.LastCommand("Social.userInfo")["fid"].ToString());
+		}
+	}
 }
