@@ -1,0 +1,114 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Jobs of jobs-2.md left after session 4 (guild join requests refused or taken all at once, the guild
+/// list's pages, a member's profile, the Manito panel's friend and flower buttons): each from the main
+/// city as the player goes, asserting what shows and what reached the server.
+/// </summary>
+[Collection("engine")]
+public class JobsGuild3Tests
+{
+	static T Panel<T>() where T : Object
+	{
+		return Object.FindObjectOfType<T>();
+	}
+
+	[Fact]
+	public void GuildMembers_RefusingEveryRequestEmptiesTheRequestsTab()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Jobs2aTests.MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
+			city.Until(() => city.Screen().Contains("txt_member \"Members 3/20\""), "the member list");
+			Panel<Guild_Member>().OnClickApply();
+			city.Until(() => city.Screen().Contains("txt_name \"Dale   Lv.14\""), "the join request");
+
+			Panel<Guild_Member>().OnClickOneKeyNo();
+			city.Until(() => !city.Screen().Contains("Dale"), "the refused request gone");
+
+			Assert.Equal(0, (int)city.LastCommand("Guild.Audit")["type"]);
+			Assert.False(city.LastCommand("Guild.Audit").Keys.Contains("fid"));
+			Panel<Guild_Member>().OnClickManage();
+			city.Frames(2);
+			Assert.Contains("txt_member \"Members 3/20\"", city.Screen());
+		}
+	}
+
+	[Fact]
+	public void GuildList_TheTenthRowFetchesTheNextPage()
+	{
+		using (MainCity city = new MainCity("elder"))
+		{
+			city.OpenUI("GuildMain");
+			city.Until(() => city.Screen().Contains("txt_name \"Band 12\""), "the second page");
+
+			Assert.Equal(12, Object.FindObjectsOfType<Guild_ListCell>().Length);
+			Assert.Equal("87001,87002,87003,87004,87005,87006,87007,87008,87009,87010",
+				city.LastCommand("Guild.open")["idstr"].ToString());
+		}
+	}
+
+	// the member list's row whose name text starts with that name
+	static Guild_MemberCell Row(string name)
+	{
+		return System.Array.Find(Object.FindObjectsOfType<Guild_MemberCell>(),
+			c => System.Array.Exists(c.GetComponentsInChildren<Text>(), t => t.text.StartsWith(name + " ")));
+	}
+
+	[Fact]
+	public void GuildMembers_TappingAMemberShowsHisCard_YourOwnRowNothing()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Jobs2aTests.MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
+			city.Until(() => city.Screen().Contains("txt_name \"Brook   Lv.15\""), "the member list");
+
+			Row("Player").OnClickFriend();
+			city.Frames(5);
+			Assert.Null(city.LastCommand("Chat.GetChatPlayerData"));
+
+			Row("Brook").OnClickFriend();
+			city.Until(() => city.Screen().Contains("txtName \"Brook\""), "Brook's card");
+			Assert.Contains("txtFight \"2000\"", city.Screen());
+			Assert.Equal("20011", city.LastCommand("Chat.GetChatPlayerData")["ouid"].ToString());
+		}
+	}
+
+	[Fact]
+	public void GuildWorship_BefriendingAndFlowersForATopMember_NotForYourself()
+	{
+		using (MainCity city = new MainCity("elder"))
+		{
+			Jobs2aTests.MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
+			city.Frames(10);
+			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs2").onClick();
+			city.Until(() => city.Screen().Contains("txt_times \"Worships left: 1/1\""), "the worship panel");
+			ManitoRole_controller[] roles = Object.FindObjectsOfType<ManitoRole_controller>();
+
+			// elder is first among the top members
+			System.Array.Find(roles, r => r.name == "role0").OnClickInfo();
+			city.Frames(2);
+			Panel<ManitoInfo_controller>().OnClickAdd();
+			city.Until(() => city.Screen().Contains("txtContent \"You cannot add yourself as a friend\""), "the refusal");
+			Assert.Null(city.LastCommand("Social.applyFriend"));
+
+			System.Array.Find(roles, r => r.name == "role1").OnClickInfo();
+			city.Frames(2);
+			Panel<ManitoInfo_controller>().OnClickAdd();
+			city.Until(() => city.Screen().Contains("txtContent \"Friend request sent\""), "the request");
+			Assert.Equal("20011", city.LastCommand("Social.applyFriend")["fid"].ToString());
+
+			Panel<ManitoInfo_controller>().OnClickGive();
+			city.Until(() => Panel<SocialSendFlowerController>() != null, "the send-flower screen");
+			city.Frames(2);
+			Assert.Contains("txtName \"Brook\"", city.Screen());
+			Assert.Contains("txtFlower \"7\"", city.Screen());
+			Assert.Equal("20011", city.LastCommand("Social.userInfo")["fid"].ToString());
+		}
+	}
+}
