@@ -260,6 +260,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (31061, '经验x#', 'E
 INSERT INTO base_language ("id", "ch", "language") VALUES (31062, '消耗礼物#', 'Costs # gifts');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31063, '礼物不足', 'Not enough gifts');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31064, 'VIP#开启', 'Opens at VIP #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31065, '女仆已解锁', 'Maid unlocked');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31066, '主角攻击+', 'Hero attack +');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43018, '本章节暂无该类关卡', 'This chapter has no such stages yet');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26026, '拥有：', 'Owned: ');

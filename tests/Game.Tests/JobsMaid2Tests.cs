@@ -1,0 +1,39 @@
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Jobs of jobs-2.md K and L that no run covered yet: the maid's unlock, revenge, defence formation and
+/// views, and the monster cards' info panel and stamina sync; each from the main city as its button opens it.
+/// </summary>
+[Collection("engine")]
+public class JobsMaid2Tests
+{
+	[Fact]
+	public void MaidUnlock_GiftsShortRefused_SparUnlockOpensTheMaid()
+	{
+		// keeper's one maid, Bella, is still locked (level 0)
+		using (MainCity city = new MainCity("keeper"))
+		{
+			city.OpenUI("MaidLive2D");
+			city.Until(() => PanelMaid.instance != null && PanelMaid.instance.currVo != null, "the maid's page");
+			Assert.Contains("txt_name \"Bella\"", city.Screen());
+			Maid.MaidUnLockBtns unlock = PanelMaid.instance.GetComponentInChildren<Maid.MaidUnLockBtns>();
+			Assert.True(unlock.gameObject.activeInHierarchy);
+
+			unlock.onClickUnLock(false);
+			city.Frames(2);
+			Assert.Contains("txtContent \"Not enough gifts\"", city.Screen());
+			Assert.Null(city.LastCommand("Maid.AddGoodWill"));
+
+			unlock.onClickUnLock(true);
+			city.Until(() => city.Screen().Contains("txtContent \"Maid unlocked\""), "the unlock");
+			Assert.Equal(88001, (int)city.LastCommand("Maid.AddGoodWill")["mid"]);
+			Assert.Equal(1, (int)city.LastCommand("Maid.AddGoodWill")["type"]);
+			Assert.Contains("txt_lv \"L1/10\"", city.Screen());
+			Assert.Equal(1, PanelMaid.instance.currVo.lv);
+		}
+	}
+}
