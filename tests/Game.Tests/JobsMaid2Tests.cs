@@ -36,4 +36,33 @@ public class JobsMaid2Tests
 			Assert.Equal(1, PanelMaid.instance.currVo.lv);
 		}
 	}
+
+	[Fact]
+	public void MaidRevenge_NoRaidsLeftRefused_TheLogsRaiderIsPreviewed()
+	{
+		// keeper (VIP 4: 3 raids a day) was raided by Challenger
+		using (MainCity city = new MainCity("keeper"))
+		{
+			city.OpenUI("MaidLive2D");
+			city.Until(() => PanelMaid.instance != null && PanelMaid.instance.currVo != null, "the maid's page");
+			MaidMain.instance.OnClickMaidOut();
+			city.Frames(2);
+			Object.FindObjectOfType<PanelMaidOut>().onClickLog();
+			city.Until(() => Object.FindObjectOfType<Maid.CellMaidLogRes>() != null, "the raid log");
+			Maid.CellMaidLogRes cell = Object.FindObjectOfType<Maid.CellMaidLogRes>();
+			Assert.Contains("txt_name \"Challenger raided your maid(", city.Screen());
+
+			// the day's raids used up, as a "user" reply would tell
+			DataPort.user.data.headoffNum = 3;
+			cell.OnClickKill();
+			city.Frames(2);
+			Assert.Contains("txtContent \"No raids left\"", city.Screen());
+			Assert.Null(city.LastCommand("Maid.SnatchMaid"));
+
+			DataPort.user.data.headoffNum = 0;
+			cell.OnClickKill();
+			city.Until(() => city.Screen().Contains("txt_name \"Player：Challenger\""), "the raid's preview");
+			Assert.Equal(20002, (int)city.LastCommand("Maid.SnatchMaid")["ouid"]);
+		}
+	}
 }
