@@ -78,6 +78,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (38066, '请输入邮�
 INSERT INTO base_language ("id", "ch", "language") VALUES (38068, '账号长度需4位以上', 'Username must be 4 characters or longer');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38086, '两次输入的新密码不一致', 'The new passwords do not match');
 INSERT INTO base_language ("id", "ch", "language") VALUES (46005, '主角不能下阵', 'Your own role stays in the line-up');
+INSERT INTO base_language ("id", "ch", "language") VALUES (46009, '女仆防守阵容', 'Maid defence line-up');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48003, '剩余时间：', 'Time left: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48005, '活动截止：#', 'Ends in #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (16, 'VIP', 'VIP');

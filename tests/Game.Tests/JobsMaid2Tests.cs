@@ -65,4 +65,29 @@ public class JobsMaid2Tests
 			Assert.Equal(20002, (int)city.LastCommand("Maid.SnatchMaid")["ouid"]);
 		}
 	}
+
+	[Fact]
+	public void MaidDefence_WolfIsPutIntoTheMaidsLineAndSaved()
+	{
+		using (MainCity city = new MainCity("keeper"))
+		{
+			city.OpenUI("MaidLive2D");
+			city.Until(() => PanelMaid.instance != null && PanelMaid.instance.currVo != null, "the maid's page");
+			MaidMain.instance.OnClickMaidOut();
+			city.Frames(2);
+			PanelMaidOut outing = Object.FindObjectOfType<PanelMaidOut>();
+			outing.onClickFormat();
+			city.Until(() => city.Screen().Contains("txt_name \"Wolf\""), "the formation's hero list");
+			Assert.Contains("titleName \"Maid defence line-up\"", city.Screen());
+
+			FormationHeroPetCell wolf = Object.FindObjectsOfType<FormationHeroPetCell>().First(c => c.GetComponentsInChildren<Text>().Any(t => t.text == "Wolf"));
+			wolf.OnClickFomation();
+			Object.FindObjectOfType<Formation>().OnClickSave();
+			city.Until(() => city.LastCommand("Formation.SetFormation") != null, "Formation.SetFormation");
+			Assert.Equal("positionMaid", (string)city.LastCommand("Formation.SetFormation")["keystr"]);
+			Assert.Equal(9501, (int)city.LastCommand("Formation.SetFormation")["1"]["pid"]);
+			city.Until(() => Object.FindObjectOfType<Formation>() == null, "the formation's close");
+			Assert.Equal(1, DataPort.pet.GetUserPetPID(9501).positionMaid);
+		}
+	}
 }
