@@ -257,6 +257,15 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (31012, '没有可出�
 INSERT INTO base_language ("id", "ch", "language") VALUES (31013, '已满级', 'Max level');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31031, 'L#开启', 'At L#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31033, '下一级：', 'Next level: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31035, '天赋', 'Talent');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31036, '金币天赋等级：', 'Gold talent level: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31037, '礼物天赋等级：', 'Gift talent level: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31038, '宝箱天赋等级：', 'Chest talent level: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31039, '出游金币加成', 'Outing gold bonus');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31040, '出游礼物加成', 'Outing gift bonus');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31041, '出游宝箱加成', 'Outing chest bonus');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31042, '解锁：', 'Reached with ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31043, '已达最高', 'Highest reached');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31061, '经验x#', 'Exp x#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31062, '消耗礼物#', 'Costs # gifts');
 INSERT INTO base_language ("id", "ch", "language") VALUES (31063, '礼物不足', 'Not enough gifts');
@@ -454,6 +463,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (50043, '積分不足'
 INSERT INTO base_language ("id", "ch", "language") VALUES (22016, '碎片', ' fragments');
 INSERT INTO base_language ("id", "ch", "language") VALUES (50040, '積分商店', 'Draw points shop');
 INSERT INTO base_language ("id", "ch", "language") VALUES (22034, '#後刷新', 'Refreshes in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31027, '尚未获得该女仆', 'You do not have this maid yet');
 INSERT INTO base_language ("id", "ch", "language") VALUES (11016, '主线任务', 'Main missions');
 INSERT INTO base_language ("id", "ch", "language") VALUES (11007, '支线任务', 'Side missions');
 INSERT INTO base_language ("id", "ch", "language") VALUES (11009, '进度：', 'Progress: ');

@@ -17,4 +17,5 @@ CREATE TABLE base_maid (
   "resName" TEXT
 );
 INSERT INTO base_maid ("id", "name", "preid", "nextid", "max", "openGift", "giftNum", "spar", "highSpar", "conSpar", "exp", "talk1", "pic1", "talk2", "pic2", "resName") VALUES (1, 'Alice', 0, 0, 10, 5, 5, 100, 50, 20, 10, '', '', '', '', 'maid_1');
-INSERT INTO base_maid ("id", "name", "preid", "nextid", "max", "openGift", "giftNum", "spar", "highSpar", "conSpar", "exp", "talk1", "pic1", "talk2", "pic2", "resName") VALUES (88001, 'Bella', 0, 0, 10, 5, 5, 100, 50, 20, 10, '', '', '', '', 'maid_1');
+INSERT INTO base_maid ("id", "name", "preid", "nextid", "max", "openGift", "giftNum", "spar", "highSpar", "conSpar", "exp", "talk1", "pic1", "talk2", "pic2", "resName") VALUES (88001, 'Bella', 0, 88002, 10, 5, 5, 100, 50, 20, 10, '', '', '', '', 'maid_1');
+INSERT INTO base_maid ("id", "name", "preid", "nextid", "max", "openGift", "giftNum", "spar", "highSpar", "conSpar", "exp", "talk1", "pic1", "talk2", "pic2", "resName") VALUES (88002, 'Cara', 88001, 0, 10, 5, 5, 100, 50, 20, 10, '', '', '', '', 'maid_1');

@@ -90,4 +90,31 @@ public class JobsMaid2Tests
 			Assert.Equal(1, DataPort.pet.GetUserPetPID(9501).positionMaid);
 		}
 	}
+
+	[Fact]
+	public void MaidViews_TalentTipBonusesAndHeadList()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("MaidLive2D");
+			city.Until(() => PanelMaid.instance != null && PanelMaid.instance.currVo != null, "the maid's page");
+			Maid.CellMaidProperty property = PanelMaid.instance.GetComponentInChildren<Maid.CellMaidProperty>();
+
+			property.onClickGold();
+			city.Frames(2);
+			Assert.Contains("title \"Talent\"", city.Screen());
+			Assert.Contains("（Reached with Alice Lv.2）", city.Screen());
+
+			property.onClickProperty();
+			city.Until(() => Object.FindObjectOfType<Maid.MaidTipProperty>() != null, "the bonuses");
+			city.Frames(2);
+			Assert.Contains("languageLabel1 \"10\"", city.Screen());
+			Assert.Contains("Hero attack +20", city.Screen());
+
+			PanelMaid.instance.onClickListBtn();
+			city.Frames(2);
+			Assert.Single(Object.FindObjectsOfType<Maid.CellHeadRes>(), c => c.gameObject.activeInHierarchy && c.name != "cellParent");
+			Assert.Contains("txt_lv \"L1\"", city.Screen());
+		}
+	}
 }
