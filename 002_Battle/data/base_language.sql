@@ -530,3 +530,14 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (44030, '新手引导�
 INSERT INTO base_language ("id", "ch", "language") VALUES (44031, '新手引导中，无法前往商城', 'Finish the tutorial before going to the shop');
 INSERT INTO base_language ("id", "ch", "language") VALUES (22002, '商店已刷新，请重新选择商品', 'The shop has restocked: choose again');
 INSERT INTO base_language ("id", "ch", "language") VALUES (22003, '商店已刷新', 'The shop has restocked');
+INSERT INTO base_language ("id", "ch", "language") VALUES (188, '祝福加成#%，下一级#%', 'Wish bonus #%, next level #%');
+INSERT INTO base_language ("id", "ch", "language") VALUES (190, '今日还可祈福#/#次，是否祈福？', '# of # wishes left today. Make a wish?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (191, '今日祈福次数已用完', 'No wishes left today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10035, '#小时', '# h');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10037, '祈福中', 'Wishing');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10038, '祈福', 'Wish');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10041, '正在祈福中', 'A wish is under way');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10042, '祝福等级#', 'Wish level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10046, '#/#', '#/#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10047, '剩余#', 'Ends in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10054, '领取', 'Collect');

@@ -201,6 +201,9 @@ public class SocketController : MonoBehaviour
         { "user_monster_info", j => DataPort.monsterC.LoadUserInfo(j) },
         { "user_ladder", j => DataPort.ladder.Load(j) },
         { "user_artifact", j => DataPort.artifact.Load(j) },
+        // the player's artifact wishes (level, count made today, free tries) and its wishes made (each wish row's end time, collected)
+        { "user_artifact_wish", j => DataPort.artifact.LoadUserArtifactWish(j) },
+        { "user_artifact_wish_log", j => DataPort.artifact.LoadUserArtifactWishLog(j) },
         { "user_gem", j => DataPort.gem.Load(j) },
         { "user_rune", j => DataPort.rune.Load(j) },
         { "user_fetters", j => DataPort.fetter.Load(j) },
