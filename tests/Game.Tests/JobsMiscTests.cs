@@ -6,22 +6,50 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs of jobs-2/jobs-3 that no run had reached: the artifact wish. The account pilgrim (two of its five wishes
-/// for the day made, wish beads and candles in its bag: "Main.test.accounts" and "Main.test.replies" in
-/// gameserver.json) plays the state they need.
+/// Jobs of jobs-2/jobs-3 that no run had reached: the artifact wish and its reward. The account pilgrim (two of its
+/// five wishes for the day made, an eight-hour wish on the Sun disk's first card run out and not collected, wish
+/// beads and candles in its bag: "Main.test.accounts" and "Main.test.replies" in gameserver.json) plays the state
+/// they need.
 /// </summary>
 [Collection("engine")]
 public class JobsMiscTests
 {
+	static SuperEquipWishCell[] OpenWishTab(MainCity city)
+	{
+		city.OpenUI("SuperEquip");
+		Object.FindObjectOfType<SuperEquipController>().OnClickSelectTab(4);
+		city.Frames(5);
+		return Object.FindObjectOfType<SuperEquipWishController>().GetComponentsInChildren<SuperEquipWishCell>().Where(c => c.name == "pref_cell(Clone)").ToArray();
+	}
+
+	[Fact]
+	public void ArtifactWishAward_TheRunOutWishIsCollected_AndItsCardOffersANewWish()
+	{
+		using (MainCity city = new MainCity("pilgrim"))
+		{
+			SuperEquipWishCell[] cells = OpenWishTab(city);
+			Assert.Equal("Collect", cells[0].transform.Find("txt_btnClick").GetComponent<Text>().text);
+			cells[0].OnClickBtnConfirm();
+			city.Until(() => Player.Find("UIController/canvasFront/TipEggAwards") != null, "the prize view");
+			Assert.Equal(88501, (int)city.LastCommand("Artifact.artifact_wish_award")["aid"]);
+			city.Frames(5);
+			Assert.Equal("Wish", cells[0].transform.Find("txt_btnClick").GetComponent<Text>().text);
+			Assert.Null(DataPort.artifact.GetUserArtifactWishOnWished(-1));
+			Assert.Equal(8, DataPort.item.GetUserBag(9101).num);
+		}
+	}
+
 	[Fact]
 	public void ArtifactWish_TheConfirmedWishStarts_AndItsCardShowsItUnderWay()
 	{
 		using (MainCity city = new MainCity("pilgrim"))
 		{
-			city.OpenUI("SuperEquip");
-			Object.FindObjectOfType<SuperEquipController>().OnClickSelectTab(4);
-			city.Frames(5);
-			SuperEquipWishCell[] cells = Object.FindObjectOfType<SuperEquipWishController>().GetComponentsInChildren<SuperEquipWishCell>().Where(c => c.name == "pref_cell(Clone)").ToArray();
+			SuperEquipWishCell[] cells = OpenWishTab(city);
+			cells[0].OnClickBtnConfirm();
+			city.Until(() => city.LastCommand("Artifact.artifact_wish_award") != null, "the collected wish");
+			int collected = Singleton.Instance.curServerTime;
+			// the panel sends at most one wish command in 2 s
+			city.Until(() => Singleton.Instance.curServerTime - collected >= 2, "two seconds");
 			cells[1].OnClickBtnConfirm();
 			city.Frames(5);
 			Assert.Contains("txtContent \"3 of 5 wishes left today. Make a wish?\"", city.Screen());
