@@ -6,9 +6,9 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs of jobs-2/jobs-3 that no run had reached: the artifact wish and its reward. The account pilgrim (two of its
+/// Jobs of jobs-2/jobs-3 that no run had reached: the artifact wish and its reward, a mount's look (fantasy skin). The account pilgrim (two of its
 /// five wishes for the day made, an eight-hour wish on the Sun disk's first card run out and not collected, wish
-/// beads and candles in its bag: "Main.test.accounts" and "Main.test.replies" in gameserver.json) plays the state
+/// beads and candles in its bag, two of the three looks of the wolf group 88500: "Main.test.accounts" and "Main.test.replies" in gameserver.json) plays the state
 /// they need.
 /// </summary>
 [Collection("engine")]
@@ -58,6 +58,30 @@ public class JobsMiscTests
 			Assert.Equal(88502, (int)city.LastCommand("Artifact.artifact_wish")["aid"]);
 			city.Until(() => city.Screen().Contains("txt_timeGain \"Ends in 01:59:"), "the countdown");
 			Assert.Equal(3, DataPort.artifact.userWish.wish);
+		}
+	}
+
+	[Fact]
+	public void MountFantasy_TheOtherOwnedLookIsPicked_AndTheRolePreviewsIt()
+	{
+		using (MainCity city = new MainCity("pilgrim"))
+		{
+			city.OpenUI("RideDressUp");
+			Object.FindObjectOfType<TipRideHatchComplete>().OnClickClose();
+			city.Frames(5);
+			RideGroupListCell row = Object.FindObjectsOfType<RideGroupListCell>().Single(c => c.GetComponentsInChildren<Text>().Any(t => t.text == "Ash wolf"));
+			row.GetComponent<Button>().onClick.Invoke();
+			city.Frames(5);
+			Object.FindObjectOfType<RideDetailController>().OnClickBtnFantasy();
+			city.Frames(5);
+			RideActiveCell[] looks = Object.FindObjectOfType<RideFantastyController>().GetComponentsInChildren<RideActiveCell>();
+			Assert.True(looks[0].transform.Find("right").gameObject.activeSelf);
+			looks[1].OnPointerClick(null);
+			city.Frames(5);
+			Assert.Equal(88502, RideUpController.Instance.tempFantansy[88500]);
+			Assert.True(looks[1].transform.Find("right").gameObject.activeSelf);
+			Assert.False(looks[0].transform.Find("right").gameObject.activeSelf);
+			Assert.Contains("ride_88502", city.Screen());
 		}
 	}
 }
