@@ -545,3 +545,14 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (22003, '商店已刷�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23028, '不能给自己送花', 'You cannot send flowers to yourself');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23029, '好友申请已发送', 'Friend request sent');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23030, '不能添加自己为好友', 'You cannot add yourself as a friend');
+INSERT INTO base_language ("id", "ch", "language") VALUES (188, '祝福加成#%，下一级#%', 'Wish bonus #%, next level #%');
+INSERT INTO base_language ("id", "ch", "language") VALUES (190, '今日还可祈福#/#次，是否祈福？', '# of # wishes left today. Make a wish?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (191, '今日祈福次数已用完', 'No wishes left today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10035, '#小时', '# h');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10037, '祈福中', 'Wishing');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10038, '祈福', 'Wish');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10041, '正在祈福中', 'A wish is under way');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10042, '祝福等级#', 'Wish level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10046, '#/#', '#/#');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10047, '剩余#', 'Ends in #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (10054, '领取', 'Collect');
