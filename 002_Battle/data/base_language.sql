@@ -530,3 +530,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (44030, '新手引导�
 INSERT INTO base_language ("id", "ch", "language") VALUES (44031, '新手引导中，无法前往商城', 'Finish the tutorial before going to the shop');
 INSERT INTO base_language ("id", "ch", "language") VALUES (22002, '商店已刷新，请重新选择商品', 'The shop has restocked: choose again');
 INSERT INTO base_language ("id", "ch", "language") VALUES (22003, '商店已刷新', 'The shop has restocked');
+INSERT INTO base_language ("id", "ch", "language") VALUES (87500, '没有更高战力的装备', 'No gear with more fight power');

@@ -1,0 +1,38 @@
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Hero jobs from the main city: the best gear worn with one key, a hero decomposed, the gear screens opened
+/// from the role's gear, the gem dungeon, the god stones bought, the fetters. Each panel opens as its
+/// main-city button opens it; what its buttons call sends the command and shows the result.
+/// </summary>
+[Collection("engine")]
+public class JobsHero2Tests
+{
+	static string Text(Component panel, string path)
+	{
+		return panel.transform.Find(path).GetComponent<Text>().text;
+	}
+
+	[Fact]
+	public void OneKeyEquip_TheSwordGoesOnTheEmptyHand_ThenNothingBetterIsLeft()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Hero");
+			HeroController hero = Object.FindObjectOfType<HeroController>();
+			hero.OnOneKeyEquipClick();
+			city.Until(() => city.LastCommand("Equip.equip") != null, "Equip.equip");
+			Assert.Equal(1, (int)city.LastCommand("Equip.equip")["position"]);
+			Assert.Equal("4,1,5,3", (string)city.LastCommand("Equip.equip")["eids"]);
+			city.Until(() => Text(hero, "equipsTrans1/CommonCell(Clone)/txtLv") == "L1", "the sword worn");
+			Assert.Equal(1, DataPort.equip.GetUserEquipList(1).Count(e => e.id == 1));
+
+			hero.OnOneKeyEquipClick();
+			city.Until(() => city.Screen().Contains("txtContent \"No gear with more fight power\""), "the tip");
+		}
+	}
+}
