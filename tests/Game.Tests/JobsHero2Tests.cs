@@ -35,4 +35,26 @@ public class JobsHero2Tests
 			city.Until(() => city.Screen().Contains("txtContent \"No gear with more fight power\""), "the tip");
 		}
 	}
+
+	[Fact]
+	public void DecomposeHero_TheWolfGoesBackToLevel1_The500GoldShow()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Hero");
+			HeroController hero = Object.FindObjectOfType<HeroController>();
+			hero.transform.Find("tbView").GetChild(0).Find("card").GetComponent<HeroCard>().OnPointerClick(null);
+			city.Until(() => HeroUpgrade.instance != null, "the hero's panel");
+			HeroPropertyController panel = Object.FindObjectOfType<HeroPropertyController>();
+			Assert.Equal("Wolf", Text(panel, "txtName"));
+			panel.OnClickHeroReset();
+			city.Until(() => Object.FindObjectOfType<TipForgeDecomposeConfirmController>() != null, "the question");
+			Object.FindObjectOfType<TipForgeDecomposeConfirmController>().OnClickConfirm();
+			city.Until(() => city.LastCommand("Composite.Decomposite") != null, "Composite.Decomposite");
+			Assert.Equal("p_9501:1", (string)city.LastCommand("Composite.Decomposite")["sub"]);
+			city.Until(() => Text(panel, "txtlv") == "L1", "the Wolf at L1");
+			city.Until(() => city.Screen().Contains("txtName \"Gold x500\""), "the awards");
+			Assert.Equal(5500, DataPort.user.data.gold);
+		}
+	}
 }
