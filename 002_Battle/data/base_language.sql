@@ -531,3 +531,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (44031, '新手引导�
 INSERT INTO base_language ("id", "ch", "language") VALUES (22002, '商店已刷新，请重新选择商品', 'The shop has restocked: choose again');
 INSERT INTO base_language ("id", "ch", "language") VALUES (22003, '商店已刷新', 'The shop has restocked');
 INSERT INTO base_language ("id", "ch", "language") VALUES (87500, '没有更高战力的装备', 'No gear with more fight power');
+INSERT INTO base_language ("id", "ch", "language") VALUES (174, '功能未开启', 'This feature is not open yet');
+INSERT INTO base_language ("id", "ch", "language") VALUES (175, '请先选择装备', 'Choose a piece of gear first');

@@ -57,4 +57,35 @@ public class JobsHero2Tests
 			Assert.Equal(5500, DataPort.user.data.gold);
 		}
 	}
+
+	[Fact]
+	public void RoleGearScreens_WithNoGearTheGemButtonIsRefused_WornGearOpensTheGemView()
+	{
+		using (MainCity city = new MainCity("collector"))
+		{
+			MainController.instance.OnClickFloorBtn(MainController.instance.transform.Find("tabBtns2").GetComponent<Button>());
+			city.Until(() => Object.FindObjectOfType<HeroUpgrade_MainRole>() != null, "the main role's panel");
+			city.Frames(10);
+			Object.FindObjectOfType<HeroUpgrade_MainRole>().SwitchPage(1);
+			city.Frames(2);
+			HeroEquipController.instance.OnClickOpenStone();
+			city.Until(() => city.Screen().Contains("txtContent \"Choose a piece of gear first\""), "the tip");
+			city.Frames(10);
+			Assert.Null(Object.FindObjectOfType<EquipStoneController>());
+		}
+		using (MainCity city = new MainCity())
+		{
+			MainController.instance.OnClickFloorBtn(MainController.instance.transform.Find("tabBtns2").GetComponent<Button>());
+			city.Until(() => Object.FindObjectOfType<HeroUpgrade_MainRole>() != null, "the main role's panel");
+			city.Frames(10);
+			Object.FindObjectOfType<HeroUpgrade_MainRole>().SwitchPage(1);
+			city.Frames(2);
+			HeroEquipController.instance.OnClickOpenStone();
+			city.Until(() => Object.FindObjectOfType<EquipStoneController>() != null, "the gem view");
+			city.Frames(10);
+			EquipStoneController stones = Object.FindObjectOfType<EquipStoneController>();
+			Assert.Equal("UIController/canvasMain/EquipsStone", stones.transform.parent.parent.name + "/" + stones.transform.parent.name + "/" + stones.name);
+			Assert.Equal("L30", Text(stones, "equipsTrans0/CommonCell(Clone)/txtLv"));
+		}
+	}
 }
