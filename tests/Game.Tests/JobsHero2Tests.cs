@@ -88,4 +88,26 @@ public class JobsHero2Tests
 			Assert.Equal("L30", Text(stones, "equipsTrans0/CommonCell(Clone)/txtLv"));
 		}
 	}
+
+	[Fact]
+	public void GotoGems_AtLevel25TheWolfsGodPageOpensTheGemMine()
+	{
+		using (MainCity city = new MainCity("collector"))
+		{
+			city.OpenUI("HeroPet");
+			HeroPetController pets = Object.FindObjectOfType<HeroPetController>();
+			pets.OnBeforeShowN();
+			city.Frames(10);
+			pets.transform.Find("tbView").GetChild(0).GetComponent<HeroPetCard>().OnClickCard();
+			city.Until(() => Object.FindObjectOfType<HeroPetProperty>() != null, "the Wolf's detail");
+			city.Frames(10);
+			Object.FindObjectOfType<HeroPetProperty>().SelectTab(3);
+			city.Until(() => Object.FindObjectOfType<HeroPetGodController>() != null, "the god page");
+			city.Frames(10);
+			Object.FindObjectOfType<HeroPetGodController>().OnClickGotoGems();
+			city.Until(() => city.Screen().Contains("txt_title \"Ruby mine\""), "the gem mine");
+			Assert.Contains("CopyActiv_dig", city.Screen());
+			Assert.NotNull(city.LastCommand("CopyActivityDig.initCopyActivity"));
+		}
+	}
 }
