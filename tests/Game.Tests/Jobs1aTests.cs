@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static MainCity;
 
 /// <summary>
 /// More jobs of jobs-1.md from the main city: each panel opens as its main-city button opens it,
@@ -10,11 +11,6 @@ using Xunit;
 [Collection("engine")]
 public class Jobs1aTests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	static void Type(Component panel, string input, string text)
 	{
 		panel.transform.Find(input).GetComponent<InputField>().text = text;

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static MainCity;
 
 /// <summary>
 /// The jobs of jobs-2.md from the main city: each panel opens through MainController.OpenUI, shows
@@ -10,11 +11,6 @@ using Xunit;
 [Collection("engine")]
 public class Jobs2Tests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	// what the button's listener does when the player presses it
 	static void Press(Component panel, string button)
 	{

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static MainCity;
 
 /// <summary>
 /// More jobs of jobs-2.md from the main city (guild membership, science, boss, war, dice, manito,
@@ -10,11 +11,6 @@ using Xunit;
 [Collection("engine")]
 public class Jobs2aTests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	// the guild the player makes from the guild list, whose main panel then opens
 	internal static void MakeGuild(MainCity city)
 	{

@@ -5,6 +5,7 @@ using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static MainCity;
 
 /// <summary>
 /// More jobs of jobs-2.md from the main city: each panel opens as its main-city button opens it,
@@ -13,11 +14,6 @@ using Xunit;
 [Collection("engine")]
 public class Jobs2bTests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	[Fact]
 	public void Bag_TheItemsTabShowsTheItemsHeld()
 	{

@@ -3,15 +3,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static MainCity;
 
 [Collection("engine")]
 public class Jobs4Tests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	[Fact]
 	public void LadderRecords_TheRecordsButtonListsThePastLadderFights()
 	{

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static MainCity;
 
 /// <summary>
 /// Jobs of jobs-1.md that no run covered yet (session 5 audit): each from the main city as its button
@@ -13,11 +14,6 @@ using Xunit;
 [Collection("engine")]
 public class JobsAudit1Tests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	static void Type(Component panel, string input, string text)
 	{
 		panel.transform.Find(input).GetComponent<InputField>().text = text;

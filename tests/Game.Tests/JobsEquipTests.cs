@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static MainCity;
 
 /// <summary>
 /// Equipment, the new-server window's other tabs and artifact activation from the main city: each
@@ -11,11 +12,6 @@ using Xunit;
 [Collection("engine")]
 public class JobsEquipTests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	static string Text(Component panel, string path)
 	{
 		return panel.transform.Find(path).GetComponent<Text>().text;

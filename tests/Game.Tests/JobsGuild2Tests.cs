@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
 using Xunit;
+using static MainCity;
 
 /// <summary>
 /// Guild jobs of jobs-2.md past joining (sign-in and its chests, the notice, ranks, settings, icon, logs,
@@ -11,11 +12,6 @@ using Xunit;
 [Collection("engine")]
 public class JobsGuild2Tests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	// the guild's information view, from the hub of the guild the player makes, once it has the sign-in data
 	static GuildInformation Information(MainCity city)
 	{

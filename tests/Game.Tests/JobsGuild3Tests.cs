@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static MainCity;
 
 /// <summary>
 /// Jobs of jobs-2.md left after session 4 (guild join requests refused or taken all at once, the guild
@@ -10,11 +11,6 @@ using Xunit;
 [Collection("engine")]
 public class JobsGuild3Tests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	[Fact]
 	public void GuildMembers_RefusingEveryRequestEmptiesTheRequestsTab()
 	{

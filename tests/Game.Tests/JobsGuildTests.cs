@@ -1,6 +1,7 @@
 using UnityEngine;
 using LitJson;
 using Xunit;
+using static MainCity;
 
 /// <summary>
 /// Jobs of jobs-2.md that go on from panels already open: the maid's outing, the guild boss fight, the
@@ -10,11 +11,6 @@ using Xunit;
 [Collection("engine")]
 public class JobsGuildTests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	// the guild the player makes from the guild list, then its activities' cell (Objs0..3: dice, boss, worship, war)
 	static void GuildActivity(MainCity city, string cell)
 	{

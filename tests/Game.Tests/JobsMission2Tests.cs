@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using static MainCity;
 
 /// <summary>
 /// Jobs of jobs-2.md left after session 4: the social notices' stamina rows (a gift received, a gift
@@ -12,11 +13,6 @@ using Object = UnityEngine.Object;
 [Collection("engine")]
 public class JobsMission2Tests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	static string[] Rows()
 	{
 		return Object.FindObjectsOfType<Social_Notice_Item>().Where(i => i.gameObject.activeInHierarchy)

@@ -7,6 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using static MainCity;
 
 /// <summary>
 /// The friends screen and the world boss's help in one main city: each test opens its panel as its
@@ -31,11 +32,6 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 	public JobsSocialTests(City shared)
 	{
 		city = shared.city;
-	}
-
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
 	}
 
 	static string Text(Component c, string child)

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using static MainCity;
 
 /// <summary>
 /// The guild war's fighting phase, as the account warlord, whose GuildFight.open, startFight and endFight
@@ -13,11 +14,6 @@ using Object = UnityEngine.Object;
 [Collection("engine")]
 public class JobsWar2Tests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	/// <summary>The enemy team's row on the war board's fighting panel.</summary>
 	static GuildFightUI.GuildFightMenberCell EnemyRow(string name)
 	{

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using static MainCity;
 
 /// <summary>
 /// The guild war's locked fight, as the account captain, whose GuildFight.open reply "Main.test.replies" keeps (the
@@ -12,11 +13,6 @@ using Object = UnityEngine.Object;
 [Collection("engine")]
 public class JobsWar3Tests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	// this test's own reply (of the account, or else of every player) to a command, in place of the stored one (another server state than
 	// gameserver.json's); gives the stored one
 	static string Reply(MainCity city, string account, string name, string json)

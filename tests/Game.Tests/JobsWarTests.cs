@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using static MainCity;
 
 /// <summary>
 /// Ladder purchases and sweeps, the maid's outings and raids, the guild war's fights and likes.
@@ -15,11 +16,6 @@ using Object = UnityEngine.Object;
 [Collection("engine")]
 public class JobsWarTests
 {
-	static T Panel<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
-	}
-
 	static string Tip()
 	{
 		return Player.Find("UIViewManager/TipDialog/txtContent").GetComponent<Text>().text;

@@ -14,6 +14,12 @@ using Xunit;
 /// </summary>
 public sealed class MainCity : IDisposable
 {
+	/// <summary>The one object of that type in the scenes (a panel, its controller), or null.</summary>
+	public static T Panel<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
 	readonly string savedSettings;
 	readonly Host host;
 	readonly Action<JsonData> onConnectGame;
