@@ -12,11 +12,6 @@ using static MainCity;
 [Collection("engine")]
 public class JobsEquipTests
 {
-	static string Text(Component panel, string path)
-	{
-		return panel.transform.Find(path).GetComponent<Text>().text;
-	}
-
 	[Fact]
 	public void ArtifactActivation_AStarNotLitYetSendsNothing_ALitStarIsActivated()
 	{

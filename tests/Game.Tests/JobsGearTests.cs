@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static MainCity;
 
 /// <summary>
 /// Gear jobs from the main city: gems merged and upgraded, gear levelled, refine ranks broken through,
@@ -40,11 +41,6 @@ public class JobsGearTests
 	static void Gold(int gold)
 	{
 		DataPort.user.Load(JsonMapper.ToObject("{\"gold\":" + gold + "}"));
-	}
-
-	static string Text(Component panel, string path)
-	{
-		return panel.transform.Find(path).GetComponent<Text>().text;
 	}
 
 	[Fact]

@@ -3,6 +3,7 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static MainCity;
 
 /// <summary>
 /// Hero jobs from the main city: the best gear worn with one key, a hero decomposed, the gear screens opened
@@ -12,11 +13,6 @@ using Xunit;
 [Collection("engine")]
 public class JobsHero2Tests
 {
-	static string Text(Component panel, string path)
-	{
-		return panel.transform.Find(path).GetComponent<Text>().text;
-	}
-
 	[Fact]
 	public void OneKeyEquip_TheSwordGoesOnTheEmptyHand_ThenNothingBetterIsLeft()
 	{

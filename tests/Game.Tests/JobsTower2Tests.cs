@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static MainCity;
 
 /// <summary>
 /// Artifact tiers and soul, tower revives, stamina, extra attempts, boar and mine stages, buy-backs and
@@ -13,11 +14,6 @@ using Xunit;
 [Collection("engine")]
 public class JobsTower2Tests
 {
-	static string Text(Component panel, string path)
-	{
-		return panel.transform.Find(path).GetComponent<Text>().text;
-	}
-
 	/// <summary>
 	/// What the stored account player4 (player4's) holds beyond the stored player: the Sun disk's and the
 	/// Moon blade's eight stars lit, two Sun shards and one Moon shard, 150 soul and 100 stored.

@@ -20,6 +20,12 @@ public sealed class MainCity : IDisposable
 		return UnityEngine.Object.FindObjectOfType<T>();
 	}
 
+	/// <summary>The text of the label at that path under the panel.</summary>
+	public static string Text(Component panel, string path)
+	{
+		return panel.transform.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+	}
+
 	readonly string savedSettings;
 	readonly Host host;
 	readonly Action<JsonData> onConnectGame;
