@@ -158,7 +158,8 @@ public class Jobs2aTests
 
 			city.Until(() => city.Screen().Contains("txtFightNum \"Season 2 battle 3\""), "the war board");
 			Assert.NotNull(city.LastCommand("GuildFight.open"));
-			Assert.Contains("txtReadyTime \"Getting ready00:", city.Screen());
+			// the ready clock shows on the panel's next one-second tick
+			city.Until(() => city.Screen().Contains("txtReadyTime \"Getting ready00:"), "the ready clock");
 			Assert.Equal("Dusk", Panel<GuildFightList>().transform.Find("topCellEnemy/txtName").GetComponent<Text>().text);
 		}
 	}
