@@ -560,3 +560,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (87500, '没有更高�
 INSERT INTO base_language ("id", "ch", "language") VALUES (174, '功能未开启', 'This feature is not open yet');
 INSERT INTO base_language ("id", "ch", "language") VALUES (175, '请先选择装备', 'Choose a piece of gear first');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13036, '#级开启宝石矿', 'The gem mine opens at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23181, '已达到最高等级', 'This research is at its top level');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23182, '力量不足', 'Not enough strength');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23272, '公会等级#级可研究', 'Needs guild level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23273, '下一级:#', 'Next level: #');

@@ -1,0 +1,37 @@
+using UnityEngine;
+using Xunit;
+using static MainCity;
+
+/// <summary>
+/// Jobs of jobs-2.md left open (the personal science, ...): each as its button calls it, ending in what
+/// the player sees and what reached the game server.
+/// </summary>
+[Collection("engine")]
+public class JobsScienceTests
+{
+	[Fact]
+	public void PersonalScience_LevellingOneSendsItsSort_OneBeyondTheStrengthIsRefused()
+	{
+		using (MainCity city = new MainCity("scholar"))
+		{
+			Jobs2aTests.MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildScienceList");
+			city.Until(() => Panel<GuildScienceLibraryController>() != null, "the guild science view");
+			Panel<GuildScienceLibraryController>().SwitchPage(1);
+			city.Until(() => Object.FindObjectsOfType<GuildSciencePersonalCell>().Length == 2, "the personal sciences");
+			GuildSciencePersonalCell[] cells = Object.FindObjectsOfType<GuildSciencePersonalCell>();
+			GuildSciencePersonalCell vigour = System.Array.Find(cells, c => c.Data.sort == 0);
+			GuildSciencePersonalCell valour = System.Array.Find(cells, c => c.Data.sort == 1);
+
+			valour.OnClickBtn();
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough strength\""), "the refusal");
+			Assert.Null(city.LastCommand("Guild.updatePlv"));
+
+			vigour.OnClickBtn();
+			city.Until(() => city.Screen().Contains("txt_prop \"Heroes' health HP:+100\""), "Vigour at level 1");
+			Assert.Equal(0, (int)city.LastCommand("Guild.updatePlv")["index"]);
+			Assert.Equal(50, DataPort.user.GetUser().strength);
+			Assert.Contains("txt_strength \"50\"", city.Screen());
+		}
+	}
+}
