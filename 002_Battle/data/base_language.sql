@@ -204,6 +204,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (28005, '活动剩余�
 INSERT INTO base_language ("id", "ch", "language") VALUES (28009, '今日可开宝箱:', 'Chests left today: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (28013, '等级:', 'Lv.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (36004, '暂无排行', 'No ranking for this round');
+INSERT INTO base_language ("id", "ch", "language") VALUES (36005, '战力:', 'Power ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (36006, '等级:', 'Lv.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (36007, '积分:', 'Points ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43032, '寻找海湾中的宝藏', 'Hunt the bay for treasure');

@@ -3,7 +3,7 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Jobs of jobs-2.md left open (the personal science, ...): each as its button calls it, ending in what
+/// Jobs of jobs-2.md left open (the personal science, the arena's ranking): each as its button calls it, ending in what
 /// the player sees and what reached the game server.
 /// </summary>
 [Collection("engine")]
@@ -32,6 +32,22 @@ public class JobsScienceTests
 			Assert.Equal(0, (int)city.LastCommand("Guild.updatePlv")["index"]);
 			Assert.Equal(50, DataPort.user.GetUser().strength);
 			Assert.Contains("txt_strength \"50\"", city.Screen());
+		}
+	}
+
+	[Fact]
+	public void LadderRanking_TheLaddersRankingButtonOpensTheArenaTab()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Ladder");
+			city.Until(() => city.Screen().Contains("myRanking \"120\""), "the ladder's rank");
+			Panel<LadderController>().OnClickBtnRankList();
+			city.Until(() => city.Screen().Contains("txtName \"Champion\""), "the arena ranking");
+
+			Assert.Equal("Pk", (string)city.LastCommand("Ranking.getRanking")["type"]);
+			Assert.Contains("txtFight \"Power 7000\"", city.Screen());
+			Assert.Contains("txtRank \"120\"", city.Screen());
 		}
 	}
 }
