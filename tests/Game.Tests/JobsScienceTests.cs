@@ -10,7 +10,7 @@ using static MainCity;
 public class JobsScienceTests
 {
 	[Fact]
-	public void PersonalScience_LevellingOneSendsItsSort_OneBeyondTheStrengthIsRefused()
+	public void PersonalScience_LevellingOneSendsItsSort_OneBeyondTheStrengthIsRefused_OneBeyondTheGuildLevelWaits()
 	{
 		using (MainCity city = new MainCity("scholar"))
 		{
@@ -18,7 +18,7 @@ public class JobsScienceTests
 			Panel<GuildMain>().OnClickFloorBtn("GuildScienceList");
 			city.Until(() => Panel<GuildScienceLibraryController>() != null, "the guild science view");
 			Panel<GuildScienceLibraryController>().SwitchPage(1);
-			city.Until(() => Object.FindObjectsOfType<GuildSciencePersonalCell>().Length == 2, "the personal sciences");
+			city.Until(() => Object.FindObjectsOfType<GuildSciencePersonalCell>().Length == 3, "the personal sciences");
 			GuildSciencePersonalCell[] cells = Object.FindObjectsOfType<GuildSciencePersonalCell>();
 			GuildSciencePersonalCell vigour = System.Array.Find(cells, c => c.Data.sort == 0);
 			GuildSciencePersonalCell valour = System.Array.Find(cells, c => c.Data.sort == 1);
@@ -26,6 +26,7 @@ public class JobsScienceTests
 			valour.OnClickBtn();
 			city.Until(() => city.Screen().Contains("txtContent \"Not enough strength\""), "the refusal");
 			Assert.Null(city.LastCommand("Guild.updatePlv"));
+			Assert.Contains("txt_info \"Needs guild level 5\"", city.Screen());
 
 			vigour.OnClickBtn();
 			city.Until(() => city.Screen().Contains("txt_prop \"Heroes' health HP:+100\""), "Vigour at level 1");
