@@ -16,6 +16,8 @@ namespace Spine.Unity
 		}
 	}
 
+	// As in spine-unity, the skeleton draws through the object's MeshRenderer, with its atlas's material (here blank).
+	[RequireComponent(typeof(MeshRenderer))]
 	public class SkeletonRenderer : MonoBehaviour
 	{
 		public SkeletonDataAsset skeletonDataAsset;
@@ -42,6 +44,9 @@ namespace Spine.Unity
 				return;
 			SkeletonData data = skeletonDataAsset != null ? skeletonDataAsset.GetSkeletonData(false) : new SkeletonData();
 			skeleton = new Skeleton(data);
+			MeshRenderer meshRenderer = GetComponent<MeshRenderer>();
+			if (meshRenderer.sharedMaterial == null)
+				meshRenderer.sharedMaterial = new Material((Shader)null);
 			if (!string.IsNullOrEmpty(initialSkinName) && initialSkinName != "default")
 				skeleton.SetSkin(initialSkinName);
 		}
