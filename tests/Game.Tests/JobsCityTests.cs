@@ -1,0 +1,28 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The main city's travel and navigation of jobs-2.md Q (and the marquee and chat marks of S and T): the farm and
+/// back, the side menu, the coming feature's trailer, the Facebook page.
+/// </summary>
+[Collection("engine")]
+public class JobsCityTests
+{
+	[Fact]
+	public void CityFarmTravel_TheCityLandmarkInTheFarm_LeavesItForTheTown()
+	{
+		using (MainCity city = new MainCity())
+		{
+			MainController.instance.OnClickEnterFarm();
+			city.Until(() => FarmScene.instance != null && UIViewManager.FindPanel("Farm.Menu") != null, "the farm");
+			city.Frames(10);
+			MainController.instance.onClickCity();
+			city.Until(() => GameObject.Find("scene_1") != null && MainController.instance != null, "the town");
+			city.Frames(10);
+			Assert.Null(FarmScene.instance);
+			Assert.Contains("ncpName \"[Elder Mo]\"", city.Screen());
+			Assert.Contains("MainTop", city.Screen());
+		}
+	}
+}
