@@ -25,4 +25,21 @@ public class JobsCityTests
 			Assert.Contains("MainTop", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void SideMenu_TheDressUpButton_HidesTheMenuAndOpensTheWardrobe()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("Menu");
+			Panel_Menu menu = MainCity.Panel<Panel_Menu>();
+			Assert.Contains("btnDressUp [Button]", city.Screen());
+			menu.OnClickBtn("DressUp");
+			city.Until(() => MainCity.Panel<DressUpController>() != null, "the wardrobe");
+			city.Frames(10);
+			// hidden, the menu's view goes (UIViewDestroyer)
+			Assert.True(menu == null);
+			Assert.Equal(ViewState.Show, UIViewManager.FindPanel("DressUp").viewState);
+		}
+	}
 }
