@@ -42,4 +42,24 @@ public class JobsCityTests
 			Assert.Equal(ViewState.Show, UIViewManager.FindPanel("DressUp").viewState);
 		}
 	}
+
+	[Fact]
+	public void FeatureTrailer_ATouch_ShowsTheNextLevelsFeaturesAndTheChosenOnesInfo()
+	{
+		using (MainCity city = new MainCity())
+		{
+			MainFuncTrailer trailer = MainCity.Panel<MainFuncTrailer>();
+			Assert.Equal("Sky arena", MainCity.Text(trailer, "txt_name"));
+			Assert.Equal("Opens at level 15", MainCity.Text(trailer, "txt_lv"));
+			trailer.onClick();
+			city.Until(() => MainCity.Panel<TipFuncTrailer>() != null, "the coming features");
+			city.Frames(5);
+			TipFuncTrailer tip = MainCity.Panel<TipFuncTrailer>();
+			TipFuncTrailerCell[] cells = tip.GetComponentsInChildren<TipFuncTrailerCell>();
+			Assert.Equal(new[] { "Sky arena", "Dragon nest" }, cells.Select(c => MainCity.Text(c, "txt_name")));
+			cells[1].OnClick();
+			Assert.Equal("Raid the dragon's nest for its eggs", MainCity.Text(tip, "txt_info"));
+			Assert.Equal("Dragon nest", MainCity.Text(tip, "txt_name"));
+		}
+	}
 }
