@@ -9,3 +9,4 @@ CREATE TABLE base_note (
   "date_e" TEXT,
   "isSwitch" INTEGER
 );
+INSERT INTO base_note ("id", "title", "content", "breakTime", "time_s", "time_e", "date_s", "date_e", "isSwitch") VALUES (92001, '[Notice]', 'Double drops in the campaign until midnight!', 60, 0, 86400, '2020-01-01', '2099-12-31', 1);

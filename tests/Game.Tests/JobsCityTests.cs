@@ -62,4 +62,21 @@ public class JobsCityTests
 			Assert.Equal("Dragon nest", MainCity.Text(tip, "txt_name"));
 		}
 	}
+
+	[Fact]
+	public void Marquee_ScrollsTheScheduledNotice_AndItsRepeatGoesToTheSystemChannel()
+	{
+		using (MainCity city = new MainCity())
+		{
+			const string notice = "[Notice] Double drops in the campaign until midnight!";
+			Transform text = Note.NoteInstance.transform.Find("main/txtMain");
+			city.Until(() => text.GetComponent<UnityEngine.UI.Text>().text == notice, "the notice");
+			float x = text.GetComponent<RectTransform>().anchoredPosition.x;
+			city.Frames(5);
+			Assert.True(text.GetComponent<RectTransform>().anchoredPosition.x < x);
+			// the repeat, due within the notice's breakTime (60 s)
+			city.Until(() => DataPort.chat.sysChat != null && DataPort.chat.sysChat.Count > 0, "the repeat");
+			Assert.Equal(notice, DataPort.chat.sysChat.Single().msg);
+		}
+	}
 }
