@@ -79,4 +79,34 @@ public class JobsCityTests
 			Assert.Equal(notice, DataPort.chat.sysChat.Single().msg);
 		}
 	}
+
+	[Fact]
+	public void MarkPrivateChatsRead_ClosingTheChatTellsTheServer_WhichListsItReadWhenOpenedAgain()
+	{
+		using (MainCity city = new MainCity())
+		using (Servers.GameClient wanderer = new Servers.GameClient("127.0.0.1", GameVO.Port, "wanderer"))
+		{
+			wanderer.Call("Main.test", null);
+			wanderer.Call("Chat.privateChat", LitJson.JsonMapper.ToObject("{\"name\":\"Wanderer,12:00,p_1001:0,2\",\"msg\":\"are you free for the tower?\",\"fid\":\"10001\"}"));
+			city.OpenUI("Chat");
+			MainCity.Panel<ChatAll>().clickBtn(3);
+			city.Until(() => MainCity.Panel<ChatPrivateIconCell>() != null, "the conversation list");
+			ChatPrivateIconCell cell = MainCity.Panel<ChatPrivateIconCell>();
+			Assert.True(cell.transform.Find("redTip").gameObject.activeSelf);
+			cell.OnChangedValue(true);
+			city.Frames(5);
+			Assert.Null(city.LastCommand("Chat.refushStatue"));
+
+			MainCity.Panel<ChatAll>().OnClickBack();
+			city.Until(() => city.LastCommand("Chat.refushStatue") != null, "the conversations read");
+			Assert.Equal("93001", city.LastCommand("Chat.refushStatue")["fid"].ToString());
+			city.Until(() => MainCity.Panel<ChatAll>() == null, "the chat closed");
+			city.OpenUI("Chat");
+			MainCity.Panel<ChatAll>().clickBtn(3);
+			city.Until(() => MainCity.Panel<ChatPrivateIconCell>() != null, "the conversation list again");
+			cell = MainCity.Panel<ChatPrivateIconCell>();
+			Assert.Equal("Wanderer", MainCity.Text(cell, "nameText"));
+			Assert.False(cell.transform.Find("redTip").gameObject.activeSelf);
+		}
+	}
 }
