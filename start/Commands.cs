@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The typed commands: screen; call &lt;path&gt; &lt;Component.Method&gt; [arg]; type &lt;path&gt; &lt;text&gt;;
+/// The typed commands: screen (and the pages the browser was asked to open); call &lt;path&gt; &lt;Component.Method&gt; [arg]; type &lt;path&gt; &lt;text&gt;;
 /// touch &lt;path&gt; &lt;dx&gt; &lt;dy&gt; &lt;seconds&gt; (a finger on that object, at the screen's centre or, on an object of
 /// the world with a collider, where the main camera shows it: down, moved by dx, dy pixels
 /// evenly over the seconds as frames run, lifted; 0 0 0 is a tap, 0 0 1 a one-second hold, 300 0 0.05 a
@@ -28,6 +28,9 @@ static class Commands
 		{
 			case "screen":
 				Console.Write(Player.Dump());
+				// what the system's browser was asked to open (Application.OpenURL)
+				foreach (string url in Player.OpenedURLs)
+					Console.WriteLine("browser: " + url);
 				return true;
 			case "wait":
 				float seconds;

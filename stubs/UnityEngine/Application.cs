@@ -40,7 +40,8 @@ namespace UnityEngine
 				if (!mb.m_Destroyed) Engine.Message(mb, "OnApplicationQuit");
 		}
 
-		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+		// there is no browser here: the page is kept as the one it was asked to open
+		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); Player.OpenedURLs.Add(url); }
 
 		// nothing is drawn: there is no picture to save
 		public static void CaptureScreenshot(string filename) { Debug.Log("CaptureScreenshot: " + filename); }

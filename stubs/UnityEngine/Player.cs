@@ -16,6 +16,8 @@ namespace UnityEngine
 		public static readonly HashSet<string> Unassigned = new HashSet<string>();
 		// errors and exceptions logged since the last Reset
 		public static readonly List<string> Errors = new List<string>();
+		// the pages Application.OpenURL handed to the system's browser since the last Reset
+		public static readonly List<string> OpenedURLs = new List<string>();
 		// pace frames to the wall clock (one fixed step of real time a frame)
 		public static bool RealTime;
 		public static bool QuitRequested { get { return Application.s_Quit; } }
@@ -81,6 +83,7 @@ namespace UnityEngine
 			Application.s_Quit = false;
 			Application.s_Persistent = null;
 			lock (Errors) Errors.Clear();
+			OpenedURLs.Clear();
 		}
 
 		/// <summary>The mouse from the next frame on: at that screen point, its left button held or not.</summary>

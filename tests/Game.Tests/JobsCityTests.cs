@@ -109,4 +109,15 @@ public class JobsCityTests
 			Assert.False(cell.transform.Find("redTip").gameObject.activeSelf);
 		}
 	}
+
+	[Fact]
+	public void FacebookPage_TheButtonShowsForTheServersPage_AndHandsItToTheBrowser()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Assert.True(GameObject.Find("MainController/facebookBtn").activeSelf);
+			MainController.instance.OnClickFacebook();
+			Assert.Equal(new[] { "https://www.facebook.com/example.rpg.page" }, Player.OpenedURLs);
+		}
+	}
 }
