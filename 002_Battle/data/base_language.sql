@@ -451,6 +451,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (27035, '花费#钻石
 INSERT INTO base_language ("id", "ch", "language") VALUES (27033, '等级：', 'Level: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (42001, '#:00-#:00', '#:00-#:00');
 INSERT INTO base_language ("id", "ch", "language") VALUES (42003, '花费#钻石补领#点体力？', 'Spend # spar to claim # stamina?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (42010, '花费#钻石购买#点体力？（VIP#今日还可购买#次）', 'Spend # spar for # stamina? (VIP #: # buys left today)');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12042, '钻石不足', 'Not enough spar');
 INSERT INTO base_language ("id", "ch", "language") VALUES (170, '今日购买次数已用完', 'No more attempts to buy today');
 INSERT INTO base_language ("id", "ch", "language") VALUES (171, '花费#钻石购买一次挑战次数？（今日还可购买#次）', 'Buy an attempt for # spar? (# left to buy today)');

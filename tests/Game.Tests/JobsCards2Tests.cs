@@ -76,8 +76,8 @@ public class JobsCards2Tests
 
 			Object.FindObjectOfType<FRBtnCommon>().OnClick(ResultBtnState.Monster);
 			city.Until(() => MainController.instance != null && !GameInfo.isLoadFight && Object.FindObjectOfType<MonsterCardMain>() != null, "the collection");
-			city.Frames(10);
-			Assert.Contains("txt_title2 \"Green Woods Collection\"", city.Screen());
+			// the collection's Monster.open answers after the top bar's Monster.regain, which goes first on the link
+			city.Until(() => city.Screen().Contains("txt_title2 \"Green Woods Collection\""), "the collection's chapter");
 		}
 	}
 
