@@ -346,6 +346,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (30, '挑战', 'Fight'
 INSERT INTO base_language ("id", "ch", "language") VALUES (26038, '扫荡', 'Sweep');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26039, '激活?组可扫荡', 'Sweep opens at ? groups');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26045, '挑战次数不足', 'No attempts left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26052, '激活#组', '# groups active');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26053, '#普通关卡可扫荡', 'Sweep the normal stage of #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11040, '怪物图鉴', 'Monster cards');
+INSERT INTO base_language ("id", "ch", "language") VALUES (36, '功能未开启', 'Not open yet');
 INSERT INTO base_language ("id", "ch", "language") VALUES (184, '等级#/#', 'Lv.#/#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30053, '#后孵化', 'Hatches in #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13014, '没有可以穿戴的符文', 'No runes to wear');

@@ -33,4 +33,42 @@ public class JobsMonsterTests
 			Assert.Contains("\"Raise VIP\"", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void MonsterCards_GroupBonusesAfterActivating_TheCardList_HillWolfsInfo_ItsMonsterStageWayTurnsTheCollectionToGreyHills()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("MonsterCard");
+			MonsterCardMain main = Object.FindObjectOfType<MonsterCardMain>();
+			Object.FindObjectsOfType<MonsterCard.MonsterCard_Cell>().First(c => c.getVo() != null && c.getVo().dataVoCurr.id == 9601).onClickLvUp();
+			city.Until(() => city.LastCommand("Monster.upGroup") != null && DataPort.monsterC.GetCopyBuyChapter(1).getActivBaseGroup().Count == 1, "the group activated");
+
+			main.onClickProperty();
+			city.Frames(5);
+			MonsterGroupPro bonuses = Object.FindObjectOfType<MonsterGroupPro>();
+			Assert.Equal("10", MainCity.Text(bonuses, "languageLabel2"));
+			Assert.Contains("txt_Right \"<color=#A95612>Sweep the normal stage of Green Woods</color>\\n\"", city.Screen());
+			bonuses.onClickClose();
+
+			main.onClickCard();
+			city.Frames(5);
+			MonsterCard.MonsterCardListCellChild hillWolf = Object.FindObjectsOfType<MonsterCard.MonsterCardListCellChild>().First(c => MainCity.Text(c, "txt_name") == "Hill Wolf");
+			Assert.Equal("0", MainCity.Text(hillWolf, "txt_num"));
+			hillWolf.onClick();
+			city.Frames(5);
+			MonsterInfo info = Object.FindObjectOfType<MonsterInfo>();
+			Assert.Equal("Found in: Grey Hills", MainCity.Text(info, "txt_way"));
+
+			info.onClickGetWay();
+			city.Frames(5);
+			GetWayTo.GetWayCellTo way = Object.FindObjectsOfType<GetWayTo.GetWayCellTo>().First(c => c.VO.gotoType == GetWayTo.GoToType.Monster);
+			Assert.Equal(3, Object.FindObjectsOfType<GetWayTo.GetWayCellTo>().Length);
+			way.onClickTo();
+			city.Frames(5);
+			Assert.Equal(2, main.CurrChapter);
+			Assert.Contains("txt_title2 \"Grey Hills Collection\"", city.Screen());
+			Assert.Contains("\"Chapter changed\"", city.Screen());
+		}
+	}
 }
