@@ -71,4 +71,26 @@ public class JobsMonsterTests
 			Assert.Contains("\"Chapter changed\"", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void MonsterCards_TheTopBarAsksForTheRegainAtMostEvery90Seconds_ThenShowsTheCopyBackAndTheTimeToTheNext()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("MonsterCard");
+			MonsterCardTop top = Object.FindObjectOfType<MonsterCardTop>();
+			city.Until(() => MainCity.Text(top, "txt_cardP") == "1/5(00:00)", "the copies, their regain time passed");
+			Assert.NotNull(city.LastCommand("Monster.regain"));
+
+			float start = Time.time;
+			while (Time.time < start + 60)
+				city.Frames(1);
+			Assert.Equal("1/5(00:00)", MainCity.Text(top, "txt_cardP"));
+			Assert.Equal(1, DataPort.monsterC.userInfo.copyNum);
+
+			city.Until(() => MainCity.Text(top, "txt_cardP").StartsWith("2/5<color=#9dff55>(2"), "the copy regained");
+			Assert.True(Time.time - start > 60 && Time.time - start < 95);
+			Assert.Equal(1700001800, DataPort.monsterC.userInfo.ET);
+		}
+	}
 }
