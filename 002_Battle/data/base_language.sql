@@ -346,6 +346,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (30, '挑战', 'Fight'
 INSERT INTO base_language ("id", "ch", "language") VALUES (26038, '扫荡', 'Sweep');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26039, '激活?组可扫荡', 'Sweep opens at ? groups');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26045, '挑战次数不足', 'No attempts left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26052, '激活#组', '# groups active');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26053, '#普通关卡可扫荡', 'Sweep the normal stage of #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11040, '怪物图鉴', 'Monster cards');
+INSERT INTO base_language ("id", "ch", "language") VALUES (36, '功能未开启', 'Not open yet');
 INSERT INTO base_language ("id", "ch", "language") VALUES (184, '等级#/#', 'Lv.#/#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30053, '#后孵化', 'Hatches in #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13014, '没有可以穿戴的符文', 'No runes to wear');
@@ -451,6 +455,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (27035, '花费#钻石
 INSERT INTO base_language ("id", "ch", "language") VALUES (27033, '等级：', 'Level: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (42001, '#:00-#:00', '#:00-#:00');
 INSERT INTO base_language ("id", "ch", "language") VALUES (42003, '花费#钻石补领#点体力？', 'Spend # spar to claim # stamina?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (42010, '花费#钻石购买#点体力？（VIP#今日还可购买#次）', 'Spend # spar for # stamina? (VIP #: # buys left today)');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12042, '钻石不足', 'Not enough spar');
 INSERT INTO base_language ("id", "ch", "language") VALUES (170, '今日购买次数已用完', 'No more attempts to buy today');
 INSERT INTO base_language ("id", "ch", "language") VALUES (171, '花费#钻石购买一次挑战次数？（今日还可购买#次）', 'Buy an attempt for # spar? (# left to buy today)');
