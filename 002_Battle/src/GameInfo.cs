@@ -306,6 +306,9 @@ public static class GameInfo
 
     public static void CloseBattleScene(bool isOrder = true)
     {
+        // 没有加载战斗（如封面上切换账号时的登出）就没有要关的
+        if (!isLoadFight)
+            return;
         if (onFightEnd != null)
             onFightEnd();
         if (FightTypeBoss.isValid)

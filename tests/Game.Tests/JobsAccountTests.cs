@@ -1,0 +1,99 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The login form's saved accounts and the codes the account server sends to an account's e-mail or phone:
+/// each form is filled and its buttons called as the player does; what the account server answered shows.
+/// </summary>
+[Collection("engine")]
+public class JobsAccountTests
+{
+	/// <summary>The cover scene of a new user's machine (no saved login) up to its login screen, on the start's Host.</summary>
+	sealed class CoverScreen : IDisposable
+	{
+		public readonly Host host = new Host();
+		readonly string persistent = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+
+		public CoverScreen()
+		{
+			Player.Reset();
+			GameStatics.Restore();
+			AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+			host.Start();
+			com.pelsalio.starutil.StarUtil.Reload();
+			Singleton.CreatBg();
+			UnityEngine.SceneManagement.SceneManager.LoadScene(SceneTable.Register());
+			Until(() => Player.Dump().Contains("Account.Init"), "the login screen");
+		}
+
+		public void Type(params string[] lines)
+		{
+			foreach (string line in lines)
+				Commands.Run(line, Frame);
+		}
+
+		static void Frame()
+		{
+			Player.Frame();
+			Clips.Step();
+		}
+
+		public void Until(Func<bool> done, string what)
+		{
+			DateTime end = DateTime.UtcNow.AddSeconds(30);
+			while (!done())
+			{
+				Assert.True(DateTime.UtcNow < end, "never reached " + what + "\n" + Player.Dump() + string.Join("\n", Player.Errors));
+				Frame();
+				System.Threading.Thread.Sleep(1);
+			}
+		}
+
+		public void Dispose()
+		{
+			Player.Reset();
+			GameStatics.Restore();
+			AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
+			host.Dispose();
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", persistent);
+			com.pelsalio.starutil.StarUtil.Reload();
+		}
+	}
+
+	const string Login = "UIViewManager/Account.Login";
+
+	[Fact]
+	public void SavedAccounts_PickTheOlderAndDeleteIt_TheFormAndDropdownGoToTheOneLeft()
+	{
+		using (CoverScreen cover = new CoverScreen())
+		{
+			foreach (string[] account in new[] { new[] { "player1", "secret1" }, new[] { "player2", "secret2" } })
+			{
+				cover.Type("type " + Login + "/inputsLogin/0 " + account[0], "type " + Login + "/inputsLogin/1 " + account[1],
+					"call Cover Cover.OnClickAccountLogin " + Login + "/togIsAgree");
+				cover.Until(() => Player.Dump().Contains("Account.Start"), "the server list of " + account[0]);
+				// switching account from the server list: the logout, with no fight to close, and the login form again
+				cover.Type("call Cover Cover.ChangeAccount", "wait 1", "call Cover Cover.OnClickToConnectWorld", "wait 1");
+				Assert.DoesNotContain("Account.Start", Player.Dump());
+			}
+			Dropdown dropdown = Player.Find(Login + "/dropDownAccount").GetComponent<Dropdown>();
+			Assert.Equal(new[] { "player2", "player1" }, dropdown.options.Select(o => o.text));
+
+			cover.Type("call " + Login + "/dropDownAccount Dropdown.set_value 1", "call Cover Cover.onDropDownChanged");
+			Assert.Equal("secret1", Player.Find(Login + "/inputsLogin/1").GetComponent<InputField>().text);
+			cover.Type("call Cover Cover.removeAccount " + Login + "/dropDownAccount/m_CaptionText", "wait 0.5");
+			Assert.Contains("txtContent \"" + LanguageCoverData.GetCover(48, new[] { "player1" }) + "\"", Player.Dump());
+			cover.Type("call CanvasFront/TipDialog(Clone) TipDialog.OnClickEnter", "wait 0.5");
+
+			Assert.Equal(new[] { "player2" }, dropdown.options.Select(o => o.text));
+			Assert.Equal(new[] { "player2" }, SDK.Instance.getHistory().Keys);
+			Assert.Contains("0 [InputField \"player2\"]", Player.Dump());
+			Assert.Contains("1 [InputField \"secret2\"]", Player.Dump());
+			Assert.Empty(Player.Errors);
+		}
+	}
+}
