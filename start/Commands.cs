@@ -12,7 +12,9 @@ using Object = UnityEngine.Object;
 /// evenly over the seconds as frames run, lifted; 0 0 0 is a tap, 0 0 1 a one-second hold, 300 0 0.05 a
 /// swipe right); click &lt;path&gt; [&lt;dx&gt; &lt;dy&gt;] (the mouse pressed and released where the main camera shows that
 /// object, moved by dx, dy pixels); client &lt;account&gt; &lt;Command&gt; [json] (another player's client on the game server
-/// sends that command as that account, and its reply is printed); wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy; a part name[i] is the i-th
+/// sends that command as that account, and its reply is printed); code &lt;path&gt; &lt;address&gt; (types into that input field
+/// the last verification code the account server sent to that e-mail address or phone number, as its owner reads it);
+/// wait &lt;seconds&gt;; quit. A path is a GameObject's path in the hierarchy; a part name[i] is the i-th
 /// (from 0) child of that name. A word in double quotes may hold spaces; a line starting with # is a comment.
 /// </summary>
 static class Commands
@@ -55,16 +57,40 @@ static class Commands
 			case "client":
 				Client(rest);
 				return true;
+			case "code":
+				Code(rest);
+				return true;
 			case "quit":
 				return false;
 			default:
-				Console.WriteLine("? commands: screen | call <path> <Component.Method> [arg] | type <path> <text> | touch <path> <dx> <dy> <seconds> | click <path> [<dx> <dy>] | client <account> <Command> [json] | wait <seconds> | quit");
+				Console.WriteLine("? commands: screen | call <path> <Component.Method> [arg] | type <path> <text> | touch <path> <dx> <dy> <seconds> | click <path> [<dx> <dy>] | client <account> <Command> [json] | code <path> <address> | wait <seconds> | quit");
 				return true;
 		}
 	}
 
 	/// <summary>The game server's port, for the other players' clients.</summary>
 	public static int GamePort;
+
+	/// <summary>The account server, whose outbox holds the codes it sent.</summary>
+	public static Servers.AccountServer Account;
+
+	/// <summary>The player reads the code sent to their e-mail or phone and types it into the input field.</summary>
+	static void Code(string rest)
+	{
+		string[] words = Words(rest, 2);
+		if (words.Length < 2)
+		{
+			Console.WriteLine("? code <path> <address>");
+			return;
+		}
+		string code = Account == null ? null : Account.LastCode(words[1]);
+		if (code == null)
+		{
+			Console.WriteLine("? no code sent to " + words[1]);
+			return;
+		}
+		TypeText("\"" + words[0] + "\" " + code);
+	}
 
 	static readonly System.Collections.Generic.Dictionary<string, Servers.GameClient> clients = new System.Collections.Generic.Dictionary<string, Servers.GameClient>();
 

@@ -72,11 +72,13 @@ sealed class Host : IDisposable
 		if (existing != null)
 			foreach (JsonNode a in existing)
 				// an account named as a stored player (Main.test.accounts, e.g. wanderer) plays that player
-				game.StoredAccount(account.Add((string)a["username"], (string)a["password"]), (string)a["username"]);
+				game.StoredAccount(account.Add((string)a["username"], (string)a["password"], (string)a["email"], (string)a["mobile"]), (string)a["username"]);
 		// an account made through the register form has no role on the game server yet
 		account.Registered += game.NewAccount;
 
 		assets = Directory.CreateTempSubdirectory("assets-").FullName;
+		// the e-mails and text messages the account server sends (its verification codes)
+		account.Outbox = Path.Combine(assets, "outbox.txt");
 		string requestUrl = AssetServer.Layout(assets, Path.Combine(root, "002_Battle", "data"), PlatformName(), AssetServer.DefaultPrefabTable);
 
 		meta["SJSH_WorldIP"] = "127.0.0.1";

@@ -20,6 +20,7 @@ static class Program
 		{
 			host.Start();
 			Commands.GamePort = host.game.Port;
+			Commands.Account = host.account;
 			Console.WriteLine("start: game server 127.0.0.1:" + host.game.Port + ", account server " + host.account.Url + ", assets " + host.assets);
 			Console.WriteLine("start: settings " + host.settings + ", persistent data " + Application.persistentDataPath);
 

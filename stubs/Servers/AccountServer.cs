@@ -1,6 +1,9 @@
 // Stand-in for the game's account server (ENUser.* over HTTP, as the SDK class calls it).
+// Verification codes (ENUser.token/token2/token3) are "delivered" by appending a line "<address>\t<code>" to the
+// outbox file (Outbox; the start's is outbox.txt in its asset folder), where a run (the start's `code` command) or a test reads them.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -13,7 +16,10 @@ namespace Servers
     /// HTTP on 127.0.0.1: GET ?api=ENUser.&lt;op&gt;&amp;... answers JSON. register/register1/register2 make an
     /// account, login checks its password; both hand back uid and sessionkey. A failure answers
     /// {"err":..., "code":...} with the codes SDK.Code2Msg turns into text (1003 no such user,
-    /// 1004 wrong password, 1009 name taken, 1001/1002 name/password missing). Accounts live in memory.
+    /// 1004 wrong password, 1009 name taken, 1001/1002 name/password missing, 1015 wrong code,
+    /// 1016/1017 no e-mail/phone bound). Accounts live in memory. token sends a 4-digit code to the
+    /// account's e-mail, token3 to its phone, token2 to a phone number; the code is kept per account
+    /// (per number for token2) until resetPass, boundMobile, unBoundMobile or register2 takes it.
     /// </summary>
     public class AccountServer : IDisposable
     {
@@ -28,11 +34,32 @@ namespace Servers
         }
 
         private readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+        // the last code sent for each account name (token, token3) or phone number (token2)
+        private readonly Dictionary<string, string> codes = new Dictionary<string, string>();
+        private readonly Random random = new Random();
         private readonly HttpListener listener = new HttpListener();
         private int nextUid = 10001;
         private int visitor;
 
         public int Port { get; private set; }
+
+        /// <summary>The file each code sent is written to, a line "&lt;e-mail or phone&gt;\t&lt;code&gt;" (none: not kept).</summary>
+        public string Outbox { get; set; }
+
+        /// <summary>The last code the outbox holds for that e-mail address or phone number, or null: what its owner reads.</summary>
+        public string LastCode(string address)
+        {
+            if (Outbox == null || !File.Exists(Outbox))
+                return null;
+            string code = null;
+            foreach (string line in File.ReadAllLines(Outbox))
+            {
+                string[] parts = line.Split('\t');
+                if (parts.Length == 2 && parts[0] == address)
+                    code = parts[1];
+            }
+            return code;
+        }
 
         /// <summary>Raised with the uid of each account made through the register form (ENUser.register).</summary>
         public event Action<string> Registered;
@@ -118,10 +145,40 @@ namespace Servers
         }
 
         /// <summary>Makes an account that is there from the start (the settings file's accounts); answers its uid.</summary>
-        public string Add(string username, string password)
+        public string Add(string username, string password, string email = null, string mobile = null)
         {
             lock (accounts)
-                return Create(username, password).uid.ToString();
+            {
+                Account a = Create(username, password);
+                a.email = email;
+                if (mobile != null)
+                {
+                    a.mobile = mobile;
+                    accounts[mobile] = a;
+                }
+                return a.uid.ToString();
+            }
+        }
+
+        // a new 4-digit code for that key, delivered to the address
+        private JsonData SendCode(string key, string address)
+        {
+            string code = random.Next(0, 10000).ToString("D4");
+            codes[key] = code;
+            if (Outbox != null)
+                File.AppendAllText(Outbox, address + "\t" + code + "\n");
+            return Ok();
+        }
+
+        // whether the code is the one last sent for that key; a used code is dropped
+        private bool TakeCode(string key, string token, bool use)
+        {
+            string code;
+            if (string.IsNullOrEmpty(token) || !codes.TryGetValue(key, out code) || code != token)
+                return false;
+            if (use)
+                codes.Remove(key);
+            return true;
         }
 
         private Account Create(string username, string password)
@@ -168,6 +225,7 @@ namespace Servers
                     string mobile = q["mobile"];
                     if (string.IsNullOrEmpty(mobile)) return Error(1001, "mobile");
                     if (accounts.ContainsKey(mobile)) return Error(1009, "mobile taken");
+                    if (!TakeCode(mobile, q["token"], true)) return Error(1015, "wrong code");
                     a = Create(mobile, password);
                     a.mobile = mobile;
                     return Session(a);
@@ -196,6 +254,52 @@ namespace Servers
                     if (username == null || !accounts.TryGetValue(username, out a)) return Error(1003, "no such user");
                     if (a.password != password) return Error(1004, "wrong password");
                     a.email = q["email"];
+                    return Ok();
+                case "ENUser.token":
+                    if (username == null || !accounts.TryGetValue(username, out a)) return Error(1003, "no such user");
+                    if (string.IsNullOrEmpty(a.email)) return Error(1016, "no email bound");
+                    return SendCode(a.username, a.email);
+                case "ENUser.token3":
+                    if (username == null || !accounts.TryGetValue(username, out a)) return Error(1003, "no such user");
+                    if (string.IsNullOrEmpty(a.mobile)) return Error(1017, "no mobile bound");
+                    return SendCode(a.username, a.mobile);
+                case "ENUser.token2":
+                    mobile = q["mobile"];
+                    if (string.IsNullOrEmpty(mobile)) return Error(1001, "mobile");
+                    return SendCode(mobile, mobile);
+                case "ENUser.checkToken":
+                    if (username == null || !accounts.TryGetValue(username, out a)) return Error(1003, "no such user");
+                    return TakeCode(a.username, q["token"], false) ? Ok() : Error(1015, "wrong code");
+                case "ENUser.checkToken2":
+                    return TakeCode(q["mobile"] ?? string.Empty, q["token"], false) ? Ok() : Error(1015, "wrong code");
+                case "ENUser.checkMobile":
+                    mobile = q["mobile"];
+                    if (string.IsNullOrEmpty(mobile)) return Error(1001, "mobile");
+                    return accounts.ContainsKey(mobile) ? Error(1009, "mobile taken") : Ok();
+                case "ENUser.resetPass":
+                    if (username == null || !accounts.TryGetValue(username, out a)) return Error(1003, "no such user");
+                    if (string.IsNullOrEmpty(password)) return Error(1002, "password");
+                    if (!TakeCode(a.username, q["token"], true)) return Error(1015, "wrong code");
+                    a.password = password;
+                    return Ok();
+                case "ENUser.boundMobile":
+                    if (username == null || !accounts.TryGetValue(username, out a)) return Error(1003, "no such user");
+                    if (a.password != password) return Error(1004, "wrong password");
+                    mobile = q["mobile"];
+                    if (string.IsNullOrEmpty(mobile)) return Error(1001, "mobile");
+                    if (accounts.ContainsKey(mobile)) return Error(1009, "mobile taken");
+                    if (!TakeCode(mobile, q["token"], true)) return Error(1015, "wrong code");
+                    if (a.mobile != null) accounts.Remove(a.mobile);
+                    a.mobile = mobile;
+                    // the bound number logs in as the account too
+                    accounts[mobile] = a;
+                    return Ok();
+                case "ENUser.unBoundMobile":
+                    mobile = q["mobile"];
+                    if (string.IsNullOrEmpty(mobile) || !accounts.TryGetValue(mobile, out a) || a.mobile != mobile) return Error(1017, "no mobile bound");
+                    if (!TakeCode(mobile, q["token"], true) && !TakeCode(a.username, q["token"], true)) return Error(1015, "wrong code");
+                    accounts.Remove(mobile);
+                    a.mobile = null;
                     return Ok();
                 case "Client.err":
                     return Ok();

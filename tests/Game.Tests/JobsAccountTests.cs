@@ -96,4 +96,31 @@ public class JobsAccountTests
 			Assert.Empty(Player.Errors);
 		}
 	}
+
+	const string Forget = "Cover/ForgetPwd/inputsForgetPwd";
+
+	[Fact]
+	public void ForgottenPassword_TheCodeSentToTheEmailResetsIt_AWrongCodeDoesNot()
+	{
+		using (CoverScreen cover = new CoverScreen())
+		{
+			cover.Type("type " + Forget + "/0 guardian",
+				"call Cover Cover.OnClickSendVarificationCode Cover/ForgetPwd/btnSendCode/txtSendCode");
+			cover.Until(() => Player.Dump().Contains("txtContent \"" + LanguageCoverData.GetCover(60) + "\""), "the code sent tip");
+			string code = cover.host.account.LastCode("guardian@example.com");
+			Assert.Matches("^[0-9]{4}$", code);
+			Assert.False(Player.Find("Cover/ForgetPwd/btnSendCode").GetComponent<Button>().interactable);
+
+			string wrong = ((int.Parse(code) + 1) % 10000).ToString("D4");
+			cover.Type("type " + Forget + "/1 " + wrong, "type " + Forget + "/2 newsecret10", "type " + Forget + "/3 newsecret10",
+				"call Cover Cover.OnClickSubmitResetPwd");
+			cover.Until(() => Player.Dump().Contains("txtContent \"" + LanguageCoverData.GetCover(150) + "\""), "the wrong code tip");
+
+			cover.Type("wait 3", "type " + Forget + "/1 " + code, "call Cover Cover.OnClickSubmitResetPwd");
+			cover.Until(() => Player.Dump().Contains("txtContent \"" + LanguageCoverData.GetCover(66) + "\""), "the changed tip");
+			Assert.Equal("newsecret10", Player.Find(Login + "/inputsLogin/1").GetComponent<InputField>().text);
+			cover.Type("call Cover Cover.OnClickAccountLogin " + Login + "/togIsAgree");
+			cover.Until(() => Player.Dump().Contains("Account.Start"), "the server list");
+		}
+	}
 }
