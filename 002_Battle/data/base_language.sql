@@ -76,6 +76,11 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (38064, '请输入4位
 INSERT INTO base_language ("id", "ch", "language") VALUES (38065, '邮箱已绑定', 'This e-mail is bound');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38066, '请输入邮箱', 'Enter your e-mail');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38068, '账号长度需4位以上', 'Username must be 4 characters or longer');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38033, '发送验证码', 'Send code');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38076, '验证码已发送，请查看绑定的邮箱', 'Code sent. Please check your linked e-mail.');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38077, '验证码已发送，请查看绑定的手机', 'Code sent. Please check your linked phone.');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38080, '验证码正确', 'Code verified');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38088, '秒', 's');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38086, '两次输入的新密码不一致', 'The new passwords do not match');
 INSERT INTO base_language ("id", "ch", "language") VALUES (46005, '主角不能下阵', 'Your own role stays in the line-up');
 INSERT INTO base_language ("id", "ch", "language") VALUES (46009, '女仆防守阵容', 'Maid defence line-up');

@@ -123,4 +123,36 @@ public class JobsAccountTests
 			cover.Until(() => Player.Dump().Contains("Account.Start"), "the server list");
 		}
 	}
+
+	/// <summary>The last code the account server's outbox (beside the run's settings file) holds for that address.</summary>
+	static string CodeSentTo(string address)
+	{
+		string outbox = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Environment.GetEnvironmentVariable("GAME_SETTINGS")), "outbox.txt");
+		return System.IO.File.ReadAllLines(outbox).Select(l => l.Split('\t')).Last(p => p[0] == address)[1];
+	}
+
+	static void Type(Component panel, string path, string text)
+	{
+		panel.transform.Find(path).GetComponent<InputField>().text = text;
+	}
+
+	[Fact]
+	public void AccountSettings_CodeToTheEmail_CountsDownAndChecksWithTheAccountServer()
+	{
+		using (MainCity city = new MainCity("guardian"))
+		{
+			city.OpenUI("Options");
+			Account panel = MainCity.Panel<Account>();
+			Text title = panel.transform.Find("btnSendCode/txtSendCode").GetComponent<Text>();
+			Type(panel, "inputsForgetPwd0", "guardian");
+			panel.OnClickSendVarificationCode(title);
+			city.Until(() => city.Screen().Contains("txtContent \"Code sent. Please check your linked e-mail.\""), "the code sent tip");
+			Assert.False(title.transform.parent.GetComponent<Button>().interactable);
+			city.Until(() => title.text == "60 s", "the countdown");
+
+			Type(panel, "inputsForgetPwd1", CodeSentTo("guardian@example.com"));
+			panel.OnInputCheckForgetPwdCode();
+			city.Until(() => MainCity.Text(panel, "forgetPwdReminders1") == "Code verified", "the code checked");
+		}
+	}
 }
