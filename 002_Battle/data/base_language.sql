@@ -69,6 +69,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (38027, '未绑定', '
 INSERT INTO base_language ("id", "ch", "language") VALUES (38041, '原密码需#位以上', 'The old password must be # characters or longer');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38042, '新密码需#位以上', 'The new password must be # characters or longer');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38044, '修改成功', 'Successfully changed!');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38060, '手机已绑定', 'This phone is bound');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38061, '请输入手机号码', 'Enter your phone number');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38062, '已绑定', 'Bound');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38063, '账号已绑定', 'This account is bound');
@@ -76,11 +77,16 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (38064, '请输入4位
 INSERT INTO base_language ("id", "ch", "language") VALUES (38065, '邮箱已绑定', 'This e-mail is bound');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38066, '请输入邮箱', 'Enter your e-mail');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38068, '账号长度需4位以上', 'Username must be 4 characters or longer');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38070, '手机号码不正确', 'Incorrect phone number');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38071, '请输入4位验证码', 'Enter the 4-digit code');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38072, '绑定成功', 'Phone bound!');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38033, '发送验证码', 'Send code');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38076, '验证码已发送，请查看绑定的邮箱', 'Code sent. Please check your linked e-mail.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38077, '验证码已发送，请查看绑定的手机', 'Code sent. Please check your linked phone.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38080, '验证码正确', 'Code verified');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38082, '请输入正确的手机号码', 'Enter a correct phone number');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38088, '秒', 's');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38089, '验证码已发送，请查看手机', 'Code sent. Please check your phone.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38086, '两次输入的新密码不一致', 'The new passwords do not match');
 INSERT INTO base_language ("id", "ch", "language") VALUES (46005, '主角不能下阵', 'Your own role stays in the line-up');
 INSERT INTO base_language ("id", "ch", "language") VALUES (46009, '女仆防守阵容', 'Maid defence line-up');

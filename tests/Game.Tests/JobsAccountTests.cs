@@ -155,4 +155,27 @@ public class JobsAccountTests
 			city.Until(() => MainCity.Text(panel, "forgetPwdReminders1") == "Code verified", "the code checked");
 		}
 	}
+
+	[Fact]
+	public void AccountSettings_BindPhoneWithTheCodeSentToIt_ShownBoundAndSavedAsALogin()
+	{
+		using (MainCity city = new MainCity("guardian"))
+		{
+			// the login form with "remember" ticked saved guardian's login
+			PlayerPrefs.SetString(GamePrefs.GameAccount.ToString(), "guardian");
+			PlayerPrefs.SetString(GamePrefs.GamePassword.ToString(), "secret10");
+			city.OpenUI("Options");
+			Account panel = MainCity.Panel<Account>();
+			Type(panel, "inputsRegister20", "13800138000");
+			panel.OnClickSendVarificationCode2(panel.transform.Find("btnSendCode/txtSendCode").GetComponent<Text>());
+			city.Until(() => city.Screen().Contains("txtContent \"Code sent. Please check your phone.\""), "the code sent tip");
+
+			Type(panel, "inputsRegister21", CodeSentTo("13800138000"));
+			panel.OnClickAccountRegister2(panel.transform.Find("togIsAgree").GetComponent<Toggle>());
+			city.Until(() => city.Screen().Contains("txtContent \"Phone bound!\""), "the bound tip");
+			Assert.Equal("<color=red>This phone is bound</color>", MainCity.Text(panel, "register2Reminders0"));
+			Assert.False(panel.transform.Find("inputsRegister20").GetComponent<InputField>().enabled);
+			Assert.Equal("secret10", SDK.Instance.getHistory()["13800138000"]);
+		}
+	}
 }
