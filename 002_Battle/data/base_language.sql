@@ -69,6 +69,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (38027, '未绑定', '
 INSERT INTO base_language ("id", "ch", "language") VALUES (38041, '原密码需#位以上', 'The old password must be # characters or longer');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38042, '新密码需#位以上', 'The new password must be # characters or longer');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38044, '修改成功', 'Successfully changed!');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38060, '手机已绑定', 'This phone is bound');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38061, '请输入手机号码', 'Enter your phone number');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38062, '已绑定', 'Bound');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38063, '账号已绑定', 'This account is bound');
@@ -76,6 +77,16 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (38064, '请输入4位
 INSERT INTO base_language ("id", "ch", "language") VALUES (38065, '邮箱已绑定', 'This e-mail is bound');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38066, '请输入邮箱', 'Enter your e-mail');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38068, '账号长度需4位以上', 'Username must be 4 characters or longer');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38070, '手机号码不正确', 'Incorrect phone number');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38071, '请输入4位验证码', 'Enter the 4-digit code');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38072, '绑定成功', 'Phone bound!');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38033, '发送验证码', 'Send code');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38076, '验证码已发送，请查看绑定的邮箱', 'Code sent. Please check your linked e-mail.');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38077, '验证码已发送，请查看绑定的手机', 'Code sent. Please check your linked phone.');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38080, '验证码正确', 'Code verified');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38082, '请输入正确的手机号码', 'Enter a correct phone number');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38088, '秒', 's');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38089, '验证码已发送，请查看手机', 'Code sent. Please check your phone.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38086, '两次输入的新密码不一致', 'The new passwords do not match');
 INSERT INTO base_language ("id", "ch", "language") VALUES (46005, '主角不能下阵', 'Your own role stays in the line-up');
 INSERT INTO base_language ("id", "ch", "language") VALUES (46009, '女仆防守阵容', 'Maid defence line-up');
@@ -347,6 +358,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (30, '挑战', 'Fight'
 INSERT INTO base_language ("id", "ch", "language") VALUES (26038, '扫荡', 'Sweep');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26039, '激活?组可扫荡', 'Sweep opens at ? groups');
 INSERT INTO base_language ("id", "ch", "language") VALUES (26045, '挑战次数不足', 'No attempts left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26052, '激活#组', '# groups active');
+INSERT INTO base_language ("id", "ch", "language") VALUES (26053, '#普通关卡可扫荡', 'Sweep the normal stage of #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11040, '怪物图鉴', 'Monster cards');
+INSERT INTO base_language ("id", "ch", "language") VALUES (36, '功能未开启', 'Not open yet');
 INSERT INTO base_language ("id", "ch", "language") VALUES (184, '等级#/#', 'Lv.#/#');
 INSERT INTO base_language ("id", "ch", "language") VALUES (30053, '#后孵化', 'Hatches in #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13014, '没有可以穿戴的符文', 'No runes to wear');
@@ -452,6 +467,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (27035, '花费#钻石
 INSERT INTO base_language ("id", "ch", "language") VALUES (27033, '等级：', 'Level: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (42001, '#:00-#:00', '#:00-#:00');
 INSERT INTO base_language ("id", "ch", "language") VALUES (42003, '花费#钻石补领#点体力？', 'Spend # spar to claim # stamina?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (42010, '花费#钻石购买#点体力？（VIP#今日还可购买#次）', 'Spend # spar for # stamina? (VIP #: # buys left today)');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12042, '钻石不足', 'Not enough spar');
 INSERT INTO base_language ("id", "ch", "language") VALUES (170, '今日购买次数已用完', 'No more attempts to buy today');
 INSERT INTO base_language ("id", "ch", "language") VALUES (171, '花费#钻石购买一次挑战次数？（今日还可购买#次）', 'Buy an attempt for # spar? (# left to buy today)');
@@ -561,6 +577,8 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (87500, '没有更高�
 INSERT INTO base_language ("id", "ch", "language") VALUES (174, '功能未开启', 'This feature is not open yet');
 INSERT INTO base_language ("id", "ch", "language") VALUES (175, '请先选择装备', 'Choose a piece of gear first');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13036, '#级开启宝石矿', 'The gem mine opens at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (82, '#级开启', 'Opens at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (15034, '系统', 'System');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23181, '已达到最高等级', 'This research is at its top level');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23182, '力量不足', 'Not enough strength');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23272, '公会等级#级可研究', 'Needs guild level #');
