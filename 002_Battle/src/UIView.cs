@@ -148,13 +148,15 @@ public class UIView : MonoBehaviour, ICacheObj
                 ForControllers(c => c.ViewAfterHide());
                 Call("OnAfterLeave");
                 gameObject.SetActive(false);
-                stateTransform[(int)next].callAfterEnterState.Invoke();
                 // A view that UICache keeps leaves its parent once hidden.
                 UICache.CloseObj(this);
+                // A listener may show the view again (the next title tip): the hidden state's
+                // listeners then see it shown.
                 if (HideEvent != null)
                 {
                     HideEvent(name);
                 }
+                stateTransform[(int)next].callAfterEnterState.Invoke();
             }
             if (done != null) done();
             RunPending();

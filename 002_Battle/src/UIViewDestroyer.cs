@@ -18,8 +18,8 @@ public class UIViewDestroyer : MonoBehaviour
 
     void OnHidden()
     {
-        // shown again while it hid (a dialog opened from the one closing): it stays for that
-        if (view.hasPending)
+        // shown again while it hid (a dialog opened from the one closing), or as it hid: it stays for that
+        if (view.hasPending || view.gameObject.activeSelf)
         {
             return;
         }
