@@ -25,3 +25,4 @@ INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "inf
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (17, 'ratioRideProperty', '', '1', 'float', '');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (9401, 'equipLvMax', '', '60', 'int', 'highest gear level');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (75001, 'equipMasterData', '', '5,10,5,2', 'int,int,int,int', 'equipment master: strengthen tiers, gear levels a tier, refine tiers, refine ranks a tier');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (95001, 'rankListRefreshTime', '', '79200', 'int', 'new-server rankings: the time of day they are settled, in seconds');

@@ -560,3 +560,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (87500, '没有更高�
 INSERT INTO base_language ("id", "ch", "language") VALUES (174, '功能未开启', 'This feature is not open yet');
 INSERT INTO base_language ("id", "ch", "language") VALUES (175, '请先选择装备', 'Choose a piece of gear first');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13036, '#级开启宝石矿', 'The gem mine opens at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48089, '排行榜每日#结算', 'Rankings settle daily at #');

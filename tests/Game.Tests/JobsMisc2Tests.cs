@@ -4,7 +4,7 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// Jobs of jobs-1 and jobs-3 left open before: the title-obtained tip (as the account ranger, who holds two
-/// titles it has not yet seen).
+/// titles it has not yet seen); the new-server rankings' prize table.
 /// </summary>
 [Collection("engine")]
 public class JobsMisc2Tests
@@ -18,6 +18,21 @@ public class JobsMisc2Tests
 			Object.FindObjectOfType<TitleReceiveController>().OnClickClose();
 			city.Until(() => city.Screen().Contains("text_title \"Treasure king\""), "the next title's tip");
 			Assert.Equal(2, DataPort.title.user_title_manager.ListUserTitleData.FindAll(t => t.isGet == 0).Count);
+		}
+	}
+
+	[Fact]
+	public void RankAwards_ThePrizeTable_ListsEachRankingsPrizesAndTheSettlingTime()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("RankListAwardInfo");
+			RankListAwardInfoController panel = MainCity.Panel<RankListAwardInfoController>();
+			Assert.Equal("Rankings settle daily at 22:00:00", MainCity.Text(panel, "txt_time"));
+			// a row per ranking, each with a prize row per rank of base_newrank_award
+			RankListAwardInfoCell[] rows = panel.transform.Find("tableView").GetComponentsInChildren<RankListAwardInfoCell>();
+			Assert.Equal(new[] { "战力排行", "等级排行", "竞技场排行" }, System.Array.ConvertAll(rows, r => MainCity.Text(r, "txt_title")));
+			Assert.Equal(new[] { 2, 2, 1 }, System.Array.ConvertAll(rows, r => r.transform.Find("container").childCount));
 		}
 	}
 }
