@@ -561,3 +561,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (174, '功能未开启
 INSERT INTO base_language ("id", "ch", "language") VALUES (175, '请先选择装备', 'Choose a piece of gear first');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13036, '#级开启宝石矿', 'The gem mine opens at level #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (48089, '排行榜每日#结算', 'Rankings settle daily at #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12001, '碎片', 'Shards');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12002, '获取', 'Get more');

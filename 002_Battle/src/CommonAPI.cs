@@ -40,18 +40,28 @@ public static class CommonAPI
     }
 
     /// <summary>
-    /// The best unworn equip of the list (sorted best first), when it beats the one worn at position.
+    /// The gear the player can craft for that type (its compose names the shards or gear it is made of)
+    /// that beats the one worn at position, strongest first (at level 1); null when none does or the
+    /// player owns it already (list: the player's gear of that career and type).
     /// </summary>
     public static Base_equip GetRecommonBaseEquip(List<User_equip> list, int career, int type, int position)
     {
         if (list == null) return null;
-        User_equip best = list.Find(d => d.position == 0 && d.BaseEquip.career == career && d.BaseEquip.type == type);
-        if (best == null) return null;
         User_equip worn = list.Find(d => d.position == position && d.BaseEquip.type == type);
-        if (worn == null || best.SortOrder > worn.SortOrder)
+        int wornPower = worn == null ? 0 : worn.SortOrder;
+        Base_equip best = null;
+        int bestPower = wornPower;
+        foreach (Base_equip be in DataPort.equip.ListBaseEquip)
         {
-            return best.BaseEquip;
+            if (be.career != career || be.type != type || string.IsNullOrEmpty(be.compose)) continue;
+            if (list.Exists(d => d.BaseEquip.id == be.id)) continue;
+            int power = (int)Formula.Formula_equipProperty(new Property(be), 1).FightPower;
+            if (power > bestPower)
+            {
+                best = be;
+                bestPower = power;
+            }
         }
-        return null;
+        return best;
     }
 }
