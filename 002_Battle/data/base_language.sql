@@ -583,3 +583,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23181, '已达到最�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23182, '力量不足', 'Not enough strength');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23272, '公会等级#级可研究', 'Needs guild level #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23273, '下一级:#', 'Next level: #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (48089, '排行榜每日#结算', 'Rankings settle daily at #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12001, '碎片', 'Shards');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12002, '获取', 'Get more');
