@@ -11,65 +11,12 @@ using Xunit;
 [Collection("engine")]
 public class JobsAccountTests
 {
-	/// <summary>The cover scene of a new user's machine (no saved login) up to its login screen, on the start's Host.</summary>
-	sealed class CoverScreen : IDisposable
-	{
-		public readonly Host host = new Host();
-		readonly string persistent = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-
-		public CoverScreen()
-		{
-			Player.Reset();
-			GameStatics.Restore();
-			AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-			host.Start();
-			com.pelsalio.starutil.StarUtil.Reload();
-			Singleton.CreatBg();
-			UnityEngine.SceneManagement.SceneManager.LoadScene(SceneTable.Register());
-			Until(() => Player.Dump().Contains("Account.Init"), "the login screen");
-		}
-
-		public void Type(params string[] lines)
-		{
-			foreach (string line in lines)
-				Commands.Run(line, Frame);
-		}
-
-		static void Frame()
-		{
-			Player.Frame();
-			Clips.Step();
-		}
-
-		public void Until(Func<bool> done, string what)
-		{
-			DateTime end = DateTime.UtcNow.AddSeconds(30);
-			while (!done())
-			{
-				Assert.True(DateTime.UtcNow < end, "never reached " + what + "\n" + Player.Dump() + string.Join("\n", Player.Errors));
-				Frame();
-				System.Threading.Thread.Sleep(1);
-			}
-		}
-
-		public void Dispose()
-		{
-			Player.Reset();
-			GameStatics.Restore();
-			AssetBundles.AssetBundleManager.ResetAssetBundleManagerInfo();
-			host.Dispose();
-			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", persistent);
-			com.pelsalio.starutil.StarUtil.Reload();
-		}
-	}
-
 	const string Login = "UIViewManager/Account.Login";
 
 	[Fact]
 	public void SavedAccounts_PickTheOlderAndDeleteIt_TheFormAndDropdownGoToTheOneLeft()
 	{
-		using (CoverScreen cover = new CoverScreen())
+		using (StartTests.Run cover = new StartTests.Run())
 		{
 			foreach (string[] account in new[] { new[] { "player1", "secret1" }, new[] { "player2", "secret2" } })
 			{
@@ -102,7 +49,7 @@ public class JobsAccountTests
 	[Fact]
 	public void ForgottenPassword_TheCodeSentToTheEmailResetsIt_AWrongCodeDoesNot()
 	{
-		using (CoverScreen cover = new CoverScreen())
+		using (StartTests.Run cover = new StartTests.Run())
 		{
 			cover.Type("type " + Forget + "/0 guardian",
 				"call Cover Cover.OnClickSendVarificationCode Cover/ForgetPwd/btnSendCode/txtSendCode");

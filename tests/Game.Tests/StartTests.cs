@@ -12,7 +12,7 @@ using Xunit;
 [Collection("engine")]
 public class StartTests
 {
-	sealed class Run : IDisposable
+	internal sealed class Run : IDisposable
 	{
 		static readonly string[] variables = { "GAME_SETTINGS", "UNITY_PERSISTENT_DATA_PATH" };
 		readonly string[] saved = new string[variables.Length];
