@@ -6,7 +6,7 @@ CREATE TABLE base_game_data (
   "dataFormat" TEXT,
   "info" TEXT
 );
-INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (1, 'skillLvData', '', '1,1', 'int,int', 'skill level of enemies (roleType 0) and of others');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (1, 'skillLvData', '', '1,3', 'int,int', 'skill level of enemies (roleType 0) and of others: the highest level of the role''s and of the heroes'' skills');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (2, 'ratioSkillBuffDuration', '', '1,0', 'float,float', '');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (3, 'skillBuffAtLeastTime', '', '1', 'float', '');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (4, 'ratioSkillCD', '', '0.02,0.5', 'float,float', '');
@@ -25,3 +25,4 @@ INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "inf
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (17, 'ratioRideProperty', '', '1', 'float', '');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (9401, 'equipLvMax', '', '60', 'int', 'highest gear level');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (75001, 'equipMasterData', '', '5,10,5,2', 'int,int,int,int', 'equipment master: strengthen tiers, gear levels a tier, refine tiers, refine ranks a tier');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (90001, 'skillReset', '', '500,2', 'int,int', 'spar a skill point reset costs; VIP level that buys role skill points');

@@ -560,3 +560,17 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (87500, '没有更高�
 INSERT INTO base_language ("id", "ch", "language") VALUES (174, '功能未开启', 'This feature is not open yet');
 INSERT INTO base_language ("id", "ch", "language") VALUES (175, '请先选择装备', 'Choose a piece of gear first');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13036, '#级开启宝石矿', 'The gem mine opens at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (182, '冷却时间：#秒', 'Cooldown: # s');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13021, '#开启', 'Opens at #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13022, '英雄等级不足，无法继续升级技能', 'The hero''s level is too low to raise this skill');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13023, '技能点不足', 'No skill points left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12032, '等级#', 'Level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12033, '可学习', 'Can be learned');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12034, '#级开启', 'Opens at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12035, '技能已达最高等级', 'This skill is at its highest level');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12036, '技能点不足', 'No skill points left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12037, '主角#级才能学习', 'Needs role level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12038, '技能点：<color=#*>*</color>', 'Skill points: <color=#*>*</color>');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12039, '技能点不足', 'No skill points left');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12040, '重置技能点', 'Reset skill points');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12041, '是否花费#钻石重置全部技能点？', 'Spend # spar to reset all skill points?');

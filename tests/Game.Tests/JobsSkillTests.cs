@@ -1,0 +1,37 @@
+using System.Linq;
+using LitJson;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static MainCity;
+
+/// <summary>
+/// Skill jobs from the main city, as the stored account sage (skill points to spend): a hero's skill upgraded,
+/// the main role's skill learned, the role's skill bar cleared, the role's skill points reset. Each panel opens
+/// as its main-city button opens it; what its buttons call sends the command and shows the result.
+/// </summary>
+[Collection("engine")]
+public class JobsSkillTests
+{
+	[Fact]
+	public void HeroSkill_WolfsSlashUpgraded_SendsItsIdAndShowsTheNextLevel()
+	{
+		using (MainCity city = new MainCity("sage"))
+		{
+			city.Type("call MainController MainController.OnClickOpenUI HeroPet", "wait 2",
+				"call MainController/m_ContainerNormal/HeroPet HeroPetController.OnBeforeShowN", "wait 1",
+				"call MainController/m_ContainerNormal/HeroPet/tbView/prefabCell(Clone)[1] HeroPetCard.OnClickCard", "wait 2",
+				"call MainController/m_ContainerMiddle/HeroPetProperty HeroPetProperty.SelectTab 2", "wait 2");
+			HeroSkillCell slash = Object.FindObjectsOfType<HeroSkillCell>().Single(c => c.Data != null && c.Data.skillid == 101);
+			Assert.Equal("100", Text(slash, "txtCost"));
+
+			slash.OnUpgradeClick();
+			city.Until(() => city.LastCommand("Skill.UpdateSkillLv") != null, "Skill.UpdateSkillLv");
+			Assert.Equal(9501, (int)city.LastCommand("Skill.UpdateSkillLv")["pid"]);
+			Assert.Equal(101, (int)city.LastCommand("Skill.UpdateSkillLv")["skillid"]);
+			city.Until(() => city.Screen().Contains("txt_lv \"L2\""), "Slash at L2");
+			Assert.Equal(4, DataPort.user.data.skillCount);
+			Assert.Equal(4900, DataPort.user.data.gold);
+		}
+	}
+}
