@@ -34,4 +34,23 @@ public class JobsSkillTests
 			Assert.Equal(4900, DataPort.user.data.gold);
 		}
 	}
+
+	[Fact]
+	public void RoleSkill_WhirlLearned_SendsItsSortAndSpendsAPoint()
+	{
+		using (MainCity city = new MainCity("sage"))
+		{
+			city.Type("call MainController MainController.OnClickFloorBtn MainController/tabBtns2", "wait 3",
+				"call MainController/m_ContainerNormal/HeroUpgradeMainRole HeroUpgrade_MainRole.SwitchPage 2", "wait 2");
+			HeroSkillCell_MainRole whirl = Object.FindObjectsOfType<HeroSkillCell_MainRole>().Single(c => c.Data != null && c.Data.skillid == 102);
+			Assert.Equal("<color=#8b4f20>Can be learned</color>", Text(whirl, "txtName"));
+
+			whirl.OnUpgradeClick();
+			city.Until(() => city.LastCommand("Skill.UnlockRoleSkill") != null, "Skill.UnlockRoleSkill");
+			Assert.Equal(2, (int)city.LastCommand("Skill.UnlockRoleSkill")["sort"]);
+			city.Until(() => Text(whirl, "txtName") == "Level 1", "Whirl at level 1");
+			Assert.Equal(2, DataPort.user.data.skillNum);
+			Assert.Contains("txtSkillLeastInfo \"Skill points: <color=#00ff00ff>2</color>\"", city.Screen());
+		}
+	}
 }
