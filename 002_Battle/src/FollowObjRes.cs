@@ -29,14 +29,13 @@ public class FollowObjRes : MonoBehaviour, IPointerClickHandler, IBeginDragHandl
     }
 
     /// <summary>
-    /// Puts the piece on target; isRemove: takes it off target instead.
+    /// Puts the piece on target; isRemove: takes it off target instead (the slot's curRes still names
+    /// it, as the screens destroy it through curRes next).
     /// </summary>
     public void SetTarget(FollowObjTarget target, bool isRemove = false)
     {
         if (isRemove)
         {
-            if (target != null && target.curRes == this)
-                target.curRes = null;
             if (curTarget == target)
                 curTarget = null;
             return;
@@ -61,7 +60,10 @@ public class FollowObjRes : MonoBehaviour, IPointerClickHandler, IBeginDragHandl
         if (setting != null && setting.onRemoveRes != null)
             setting.onRemoveRes(this);
         if (curTarget != null)
+        {
+            curTarget.curRes = null;
             SetTarget(curTarget, true);
+        }
         Destroy(gameObject);
     }
 

@@ -53,4 +53,32 @@ public class JobsSkillTests
 			Assert.Contains("txtSkillLeastInfo \"Skill points: <color=#00ff00ff>2</color>\"", city.Screen());
 		}
 	}
+
+	[Fact]
+	public void RoleSkillBar_WhirlDraggedOnTheBar_ThenTheBarCleared()
+	{
+		using (MainCity city = new MainCity("sage"))
+		{
+			const string page = "MainController/m_ContainerNormal/HeroUpgradeMainRole/prefHeroSkillController";
+			city.Type("call MainController MainController.OnClickFloorBtn MainController/tabBtns2", "wait 3",
+				"call MainController/m_ContainerNormal/HeroUpgradeMainRole HeroUpgrade_MainRole.SwitchPage 2", "wait 2",
+				"call " + page + "/normalSkillCellTrans1/prefabCell(Clone) HeroSkillCell_MainRole.OnUpgradeClick", "wait 2",
+				"touch " + page + "/normalSkillCellTrans1/prefabCell(Clone)/followDrag 10 0 0.2");
+			city.Until(() => city.LastCommand("Skill.ChangeSkill") != null, "Skill.ChangeSkill");
+			Assert.Equal(102, (int)city.LastCommand("Skill.ChangeSkill")["3"]["skillid"]);
+			city.Until(() => DataPort.user.Role.Skills.Single(s => s.skillid == 102).equip == 3, "Whirl on the third slot");
+			FollowObjTarget[] bar = Enumerable.Range(0, 3).Select(i => GameObject.Find(page + "/transEquipedSkill" + i).GetComponent<FollowObjTarget>()).ToArray();
+			Assert.Equal(102, bar[2].curRes.GetComponent<HeroSkillIcon>().UserSkill.skillid);
+			Assert.Equal(101, bar[0].curRes.GetComponent<HeroSkillIcon>().UserSkill.skillid);
+
+			HeroSkillControllerMainRole.Instance.OnClickResetEquipedSkill();
+			city.Until(() => city.LastCommand("Skill.ChangeSkill").Keys.Contains("1"), "the bar cleared");
+			JsonData clear = city.LastCommand("Skill.ChangeSkill");
+			Assert.Equal(1, (int)clear["1"]["remove"]);
+			Assert.Equal(1, (int)clear["3"]["remove"]);
+			Assert.False(clear.Keys.Contains("2"));
+			city.Until(() => bar.All(t => t.curRes == null), "the bar's slots empty");
+			Assert.All(DataPort.user.Role.Skills, s => Assert.Equal(0, s.equip));
+		}
+	}
 }
