@@ -81,4 +81,23 @@ public class JobsSkillTests
 			Assert.All(DataPort.user.Role.Skills, s => Assert.Equal(0, s.equip));
 		}
 	}
+
+	[Fact]
+	public void RoleSkillReset_TheDialogAsksItsPrice_ItsOkSendsSkillResetSkillNum()
+	{
+		using (MainCity city = new MainCity("sage"))
+		{
+			city.Type("call MainController MainController.OnClickFloorBtn MainController/tabBtns2", "wait 3",
+				"call MainController/m_ContainerNormal/HeroUpgradeMainRole HeroUpgrade_MainRole.SwitchPage 2", "wait 2");
+			HeroSkillControllerMainRole.Instance.OnClickResetSkillPoint();
+			city.Until(() => Panel<TipDialog>() != null && city.Screen().Contains("txtContent \"Spend 500 spar to reset all skill points?\""), "the reset dialog");
+
+			Panel<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("Skill.ResetSkillNum") != null, "Skill.ResetSkillNum");
+			city.Until(() => DataPort.user.data.skillNum == 4, "the points back");
+			Assert.Equal(500, DataPort.user.data.spar);
+			Assert.All(DataPort.user.Role.Skills, s => Assert.Equal(0, s.lv));
+			city.Until(() => city.Screen().Contains("txtSkillLeastInfo \"Skill points: <color=#00ff00ff>4</color>\""), "the page's points");
+		}
+	}
 }
