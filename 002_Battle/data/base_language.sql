@@ -574,3 +574,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (12038, '技能点：<
 INSERT INTO base_language ("id", "ch", "language") VALUES (12039, '技能点不足', 'No skill points left');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12040, '重置技能点', 'Reset skill points');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12041, '是否花费#钻石重置全部技能点？', 'Spend # spar to reset all skill points?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13060, '购买神石：', 'God stones to buy: ');

@@ -13,3 +13,4 @@ INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow
 INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow") VALUES (1011, 9, 30, 'spar', 'i_1011', 0, 0);
 INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow") VALUES (9702, 3, 900, 'spar', 'r_9702:1', 0, 0);
 INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow") VALUES (86001, 9, 50, 'spar', 'i_1043', 0, 1);
+INSERT INTO base_shop ("id", "type", "price", "payType", "award", "hot", "isShow") VALUES (90001, 9, 60, 'spar', 'i_90001', 0, 0);

@@ -100,4 +100,29 @@ public class JobsSkillTests
 			city.Until(() => city.Screen().Contains("txtSkillLeastInfo \"Skill points: <color=#00ff00ff>4</color>\""), "the page's points");
 		}
 	}
+
+	[Fact]
+	public void GodStones_TheMissingThreeBought_SendsTheShopRowAndCount()
+	{
+		using (MainCity city = new MainCity("sage"))
+		{
+			const string god = "MainController/m_ContainerMiddle/HeroPetProperty/parentObj/heroPetGodControllerObj(Clone)";
+			city.Type("call MainController MainController.OnClickOpenUI HeroPet", "wait 2",
+				"call MainController/m_ContainerNormal/HeroPet HeroPetController.OnBeforeShowN", "wait 1",
+				"call MainController/m_ContainerNormal/HeroPet/tbView/prefabCell(Clone)[1] HeroPetCard.OnClickCard", "wait 2",
+				"call MainController/m_ContainerMiddle/HeroPetProperty HeroPetProperty.SelectTab 3", "wait 2",
+				"call " + god + " HeroPetGodController.OnClickUpLvGrade");
+			city.Until(() => Panel<RaidsTip>() != null && city.Screen().Contains("txt_spar \"x180\""), "the buy prompt");
+			Assert.Null(city.LastCommand("God.UpdateLv"));
+
+			Panel<RaidsTip>().onClickBuy();
+			city.Until(() => city.LastCommand("Item.BuyItem") != null, "Item.BuyItem");
+			JsonData buy = city.LastCommand("Item.BuyItem");
+			Assert.Equal(90001, (int)buy["iid"]);
+			Assert.Equal(3, (int)buy["num"]);
+			Assert.Equal(2, (int)buy["tableType"]);
+			city.Until(() => city.Screen().Contains("UpGradeObjNeedItemNum \"5/5\""), "the stones owned");
+			Assert.Equal(820, DataPort.user.data.spar);
+		}
+	}
 }
