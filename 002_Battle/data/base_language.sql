@@ -575,3 +575,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (12039, '技能点不�
 INSERT INTO base_language ("id", "ch", "language") VALUES (12040, '重置技能点', 'Reset skill points');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12041, '是否花费#钻石重置全部技能点？', 'Spend # spar to reset all skill points?');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13060, '购买神石：', 'God stones to buy: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13039, '（下一级 ', '(next level: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13040, '下一级需要：#', 'Next level needs: #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13041, '克制：', 'Counter: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (47007, '铜', 'Bronze');
+INSERT INTO base_language ("id", "ch", "language") VALUES (47008, '银', 'Silver');
+INSERT INTO base_language ("id", "ch", "language") VALUES (47022, '金', 'Gold');
+INSERT INTO base_language ("id", "ch", "language") VALUES (47023, '星', 'star');

@@ -125,4 +125,26 @@ public class JobsSkillTests
 			Assert.Equal(820, DataPort.user.data.spar);
 		}
 	}
+
+	[Fact]
+	public void HeroFetters_WolfsTab_ShowsItsBondWithItsHeroesThenItsCounter()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.Type("call MainController MainController.OnClickOpenUI HeroPet", "wait 2",
+				"call MainController/m_ContainerNormal/HeroPet HeroPetController.OnBeforeShowN", "wait 1",
+				"call MainController/m_ContainerNormal/HeroPet/tbView/prefabCell(Clone)[1] HeroPetCard.OnClickCard", "wait 2",
+				"call MainController/m_ContainerMiddle/HeroPetProperty HeroPetProperty.SelectTab 4", "wait 2");
+			HeroPetFetterCell[] cells = Object.FindObjectsOfType<HeroPetFetterCell>().Where(c => c.name == "prefabCell(Clone)").ToArray();
+			Assert.Equal(2, cells.Length);
+			HeroPetFetterCell bond = cells.Single(c => Text(c, "txtName") == "Pack of the wilds Lv.0");
+			Assert.Equal("Next level needs: Bronze 1 star", Text(bond, "txtNextNeed"));
+			Assert.Equal(3, bond.GetComponentsInChildren<CommonCell>().Length);
+			HeroPetFetterCell counter = cells.Single(c => c != bond);
+			Assert.Equal("Counter: Wolf over owl", Text(counter, "txtName"));
+			Assert.Equal("Deals 10% more damage to Owl", Text(counter, "txtInfo"));
+			HeroPetFetterController tab = Panel<HeroPetFetterController>();
+			Assert.Equal(new[] { 1, 90001 }, tab.dataList.Select(d => d.fetterId).ToArray());
+		}
+	}
 }
