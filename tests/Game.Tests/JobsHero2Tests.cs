@@ -7,7 +7,7 @@ using static MainCity;
 
 /// <summary>
 /// Hero jobs from the main city: the best gear worn with one key, a hero decomposed, the gear screens opened
-/// from the role's gear, the gem dungeon, the god stones bought, the fetters. Each panel opens as its
+/// from the role's gear, the gem mine from a hero's god page. Each panel opens as its
 /// main-city button opens it; what its buttons call sends the command and shows the result.
 /// </summary>
 [Collection("engine")]

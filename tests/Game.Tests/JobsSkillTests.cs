@@ -7,7 +7,8 @@ using static MainCity;
 
 /// <summary>
 /// Skill jobs from the main city, as the stored account sage (skill points to spend): a hero's skill upgraded,
-/// the main role's skill learned, the role's skill bar cleared, the role's skill points reset. Each panel opens
+/// the main role's skill learned, the role's skill bar filled and cleared, the role's skill points reset, a hero's
+/// missing god stones bought, a hero's fetters. Each panel opens
 /// as its main-city button opens it; what its buttons call sends the command and shows the result.
 /// </summary>
 [Collection("engine")]
