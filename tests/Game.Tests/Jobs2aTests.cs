@@ -24,6 +24,16 @@ public class Jobs2aTests
 		city.Until(() => Panel<GuildMain>() != null, "the guild's main panel");
 	}
 
+	/// <summary>The guild's activities, then its worship panel with the top members.</summary>
+	internal static ManitoRole_controller[] OpenWorship(MainCity city)
+	{
+		Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
+		city.Frames(10);
+		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs2").onClick();
+		city.Until(() => city.Screen().Contains("txt_times \"Worships left: 1/1\""), "the worship panel");
+		return Object.FindObjectsOfType<ManitoRole_controller>();
+	}
+
 	[Fact]
 	public void GuildMembers_AcceptingAJoinRequestMakesAMember()
 	{
@@ -122,11 +132,7 @@ public class Jobs2aTests
 		using (MainCity city = new MainCity())
 		{
 			MakeGuild(city);
-			Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
-			city.Frames(10);
-			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs2").onClick();
-			city.Until(() => city.Screen().Contains("txt_times \"Worships left: 1/1\""), "the worship panel");
-			ManitoRole_controller[] roles = Object.FindObjectsOfType<ManitoRole_controller>();
+			ManitoRole_controller[] roles = OpenWorship(city);
 			System.Array.Find(roles, r => r.name == "role0").OnClickInfo();
 			city.Frames(2);
 

@@ -178,11 +178,7 @@ public class JobsGearTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			MainController.instance.OnClickFloorBtn(MainController.instance.transform.Find("tabBtns2").GetComponent<Button>());
-			city.Until(() => Object.FindObjectOfType<HeroUpgrade_MainRole>() != null, "the main role's panel");
-			city.Frames(10);
-			Object.FindObjectOfType<HeroUpgrade_MainRole>().SwitchPage(1);
-			city.Frames(2);
+			city.OpenRoleGear();
 			HeroEquipController.instance.OnClickEquipMaster();
 			city.Until(() => Object.FindObjectOfType<EquipStrengthenController>() != null, "the master's strengthen page");
 			city.Frames(10);

@@ -80,11 +80,7 @@ public class JobsGuild3Tests
 		using (MainCity city = new MainCity("elder"))
 		{
 			Jobs2aTests.MakeGuild(city);
-			Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
-			city.Frames(10);
-			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs2").onClick();
-			city.Until(() => city.Screen().Contains("txt_times \"Worships left: 1/1\""), "the worship panel");
-			ManitoRole_controller[] roles = Object.FindObjectsOfType<ManitoRole_controller>();
+			ManitoRole_controller[] roles = Jobs2aTests.OpenWorship(city);
 
 			// elder is first among the top members
 			System.Array.Find(roles, r => r.name == "role0").OnClickInfo();

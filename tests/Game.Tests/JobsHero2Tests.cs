@@ -59,11 +59,7 @@ public class JobsHero2Tests
 	{
 		using (MainCity city = new MainCity("collector"))
 		{
-			MainController.instance.OnClickFloorBtn(MainController.instance.transform.Find("tabBtns2").GetComponent<Button>());
-			city.Until(() => Object.FindObjectOfType<HeroUpgrade_MainRole>() != null, "the main role's panel");
-			city.Frames(10);
-			Object.FindObjectOfType<HeroUpgrade_MainRole>().SwitchPage(1);
-			city.Frames(2);
+			city.OpenRoleGear();
 			HeroEquipController.instance.OnClickOpenStone();
 			city.Until(() => city.Screen().Contains("txtContent \"Choose a piece of gear first\""), "the tip");
 			city.Frames(10);
@@ -71,11 +67,7 @@ public class JobsHero2Tests
 		}
 		using (MainCity city = new MainCity())
 		{
-			MainController.instance.OnClickFloorBtn(MainController.instance.transform.Find("tabBtns2").GetComponent<Button>());
-			city.Until(() => Object.FindObjectOfType<HeroUpgrade_MainRole>() != null, "the main role's panel");
-			city.Frames(10);
-			Object.FindObjectOfType<HeroUpgrade_MainRole>().SwitchPage(1);
-			city.Frames(2);
+			city.OpenRoleGear();
 			HeroEquipController.instance.OnClickOpenStone();
 			city.Until(() => Object.FindObjectOfType<EquipStoneController>() != null, "the gem view");
 			city.Frames(10);

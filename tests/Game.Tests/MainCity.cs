@@ -76,6 +76,16 @@ public sealed class MainCity : IDisposable
 		Frames(2);
 	}
 
+	/// <summary>The main role's panel from the main city's floor button, on its gear page.</summary>
+	public void OpenRoleGear()
+	{
+		MainController.instance.OnClickFloorBtn(MainController.instance.transform.Find("tabBtns2").GetComponent<UnityEngine.UI.Button>());
+		Until(() => UnityEngine.Object.FindObjectOfType<HeroUpgrade_MainRole>() != null, "the main role's panel");
+		Frames(10);
+		UnityEngine.Object.FindObjectOfType<HeroUpgrade_MainRole>().SwitchPage(1);
+		Frames(2);
+	}
+
 	/// <summary>
 	/// What a join leaves in this process and a fresh one has not: the game's statics as they were,
 	/// the bundle system's loaded bundles, the working copy of the database.
