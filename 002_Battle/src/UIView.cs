@@ -65,12 +65,15 @@ public class UIView : MonoBehaviour, ICacheObj
     }
 
     /// <summary>
-    /// A change is queued behind the running one (a view shown again while it hides).
+    /// A show is queued behind the running change (a view shown again while it hides); a second
+    /// hide queued behind a hide does not count.
     /// </summary>
     public bool hasPending
     {
-        get { return pending.Count > 0; }
+        get { return pendingShows > 0; }
     }
+
+    private int pendingShows;
 
     void Awake()
     {
@@ -92,7 +95,18 @@ public class UIView : MonoBehaviour, ICacheObj
         {
             if (queued)
             {
-                pending.Enqueue(() => ChangeState(next, false, instant, done));
+                if (next == ViewState.Show)
+                {
+                    pendingShows++;
+                }
+                pending.Enqueue(() =>
+                {
+                    if (next == ViewState.Show)
+                    {
+                        pendingShows--;
+                    }
+                    ChangeState(next, false, instant, done);
+                });
                 return;
             }
             Finish();
