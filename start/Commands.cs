@@ -340,7 +340,8 @@ static class Commands
 		string componentName = words[1].Substring(0, dot);
 		string methodName = words[1].Substring(dot + 1);
 		string arg = words.Length > 2 ? words[2] : null;
-		Component c = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == componentName || x.GetType().FullName == componentName);
+		// a listener may also call the object itself (GameObject.SetActive: a button that shows a form)
+		object c = componentName == "GameObject" ? (object)go : go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == componentName || x.GetType().FullName == componentName);
 		if (c == null)
 		{
 			Console.WriteLine("? no " + componentName + " on " + words[0]);

@@ -61,7 +61,7 @@ namespace Servers
             return code;
         }
 
-        /// <summary>Raised with the uid of each account made through the register form (ENUser.register).</summary>
+        /// <summary>Raised with the uid of each account made through a register form (ENUser.register, register2).</summary>
         public event Action<string> Registered;
 
         /// <summary>The address the game reads as SJSH_authURL.</summary>
@@ -228,6 +228,8 @@ namespace Servers
                     if (!TakeCode(mobile, q["token"], true)) return Error(1015, "wrong code");
                     a = Create(mobile, password);
                     a.mobile = mobile;
+                    if (Registered != null)
+                        Registered(a.uid.ToString());
                     return Session(a);
                 case "ENUser.checkName":
                 case "ENUser.checkName2":
