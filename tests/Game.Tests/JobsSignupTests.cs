@@ -4,7 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Signing up on the cover with a phone number and the code the account server sends to it.
+/// Signing up on the cover with a phone number and the code the account server sends to it (jobs-1.md A4); the
+/// stamina dialog from the stage screen's top bar (L6).
 /// </summary>
 [Collection("engine")]
 public class JobsSignupTests
@@ -41,6 +42,26 @@ public class JobsSignupTests
 			cover.EnterZone();
 			cover.Until(() => Player.Dump().Contains("btnSkip"), "scene_open, the new account having no role");
 			Assert.Equal(new[] { "World.servers", "World.enterZone", "Main.test" }, cover.Received());
+		}
+	}
+
+	[Fact]
+	public void StaminaDialog_FromTheStageScreensTopBar_TheBarShowsTheStaminaBought()
+	{
+		using (MainCity city = new MainCity())
+		{
+			city.OpenUI("ReadyFight", new Vo_CellCopy(DataPort.copy.GetCopyBuyID(1011)));
+			ReadyFightTop top = MainCity.Panel<Panel_ReadyFight>().transform.Find("topBar").GetComponent<ReadyFightTop>();
+			Text stamina = top.transform.Find("txt_actionP").GetComponent<Text>();
+			Assert.Equal("80/100", stamina.text);
+
+			top.ClickAddAction();
+			city.Frames(5);
+			Transform dialog = Player.Find("UIViewManager/TipDialog").transform;
+			Assert.Equal("Spend 50 spar for 120 stamina? (VIP 0: 1 buys left today)", dialog.Find("txtContent").GetComponent<Text>().text);
+			dialog.GetComponent<TipDialog>().OnClickEnter();
+			city.Until(() => stamina.text == "200/100", "the stamina bought on the stage screen's top bar");
+			Assert.NotNull(city.LastCommand("Main.addAction"));
 		}
 	}
 }
