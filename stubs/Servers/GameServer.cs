@@ -46,9 +46,11 @@ namespace Servers
             replies = JsonMapper.ToObject(File.ReadAllText(dataFile));
             Port = port;
             chat = new ChatRelay(this);
+            town = new TownRelay(this);
         }
 
         private readonly ChatRelay chat;
+        private readonly TownRelay town;
 
         public void Start()
         {
@@ -186,6 +188,8 @@ namespace Servers
                         session.Identify(args, name, reply, players);
                         if (name.StartsWith("Chat.") || name == "Guild.onlineNum" || name == "WorldBoss.invite_once")
                             chat.Handle(session, name, args, reply);
+                        if (name.StartsWith("W."))
+                            town.Handle(session, name, args);
                         session.Follow(name, reply);
                         session.Send(args["sig"].ToString(), reply);
                     }
@@ -195,6 +199,7 @@ namespace Servers
                 }
                 finally
                 {
+                    town.Closed(session);
                     lock (sessions)
                         sessions.Remove(session);
                 }

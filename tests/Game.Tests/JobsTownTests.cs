@@ -1,12 +1,17 @@
 using System;
+using System.Linq;
 using DORVILIO.Walk;
+using DORVILIO.Walk.Net;
+using LitJson;
+using Servers;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// Town walking (jobs-1.md R) and missions (jobs-2.md M) from the main city: the role walks where the
 /// player clicks (the start's click command: the mouse pressed where the town camera shows the object),
-/// and the missions' screens send their commands to the game server.
+/// the missions' screens send their commands to the game server, and another player's client (the stored
+/// account "wanderer") walks in the same town through the game server.
 /// </summary>
 [Collection("engine")]
 public class JobsTownTests : IDisposable
@@ -45,6 +50,35 @@ public class JobsTownTests : IDisposable
 		Transform talkPoint = GameObject.Find("scene_1/npc_9201/talkTarget").transform;
 		Assert.True(Vector3.Distance(role.transform.position, talkPoint.position) < 0.1f);
 		Assert.NotNull(city.LastCommand("W.B"));
+	}
+
+	[Fact]
+	public void OtherPlayers_AnotherPlayerEnteringTheTownStandsThere_ItsMoveWalksIt_ItsLeavingTakesItAway()
+	{
+		// the player walks (its move goes to the server)
+		Commands.Run("click scene_1/walk -200 -60", () => city.Frames(1));
+		city.Until(() => city.LastCommand("W.B") != null, "the player's move");
+		using (GameClient wanderer = new GameClient("127.0.0.1", GameVO.Port, "wanderer"))
+		{
+			wanderer.Call("Main.test", null);
+			wanderer.Call("W.E", JsonMapper.ToObject("{\"town\":1,\"tosig\":\"SE\",\"x\":-4.0,\"y\":0.0,\"z\":2.0,\"dir\":1,\"pet\":\"10011\",\"ride\":\"\",\"dress\":\"\"}"));
+			city.Until(() => UnityEngine.Object.FindObjectOfType<RemoteRoleCtrl>() != null, "the other player's avatar");
+			RemoteRoleCtrl other = UnityEngine.Object.FindObjectOfType<RemoteRoleCtrl>();
+			Assert.Equal("role_1001_1", other.name);
+			Assert.Same(RemoteRoleManager.remoteRoleCreater.transform, other.transform.parent);
+			Assert.Equal(new Vector3(-4f, 0f, 2f), other.transform.position);
+			// the newcomer was told who stands in the town: the player
+			lock (wanderer.Pushes)
+				Assert.Contains(wanderer.Pushes, p => p.Key == "SR" && p.Value["d"].ToString().StartsWith("B@") && p.Value["d"].ToString().Contains("\"uid\":10001"));
+
+			wanderer.Call("W.B", JsonMapper.ToObject("{\"x\":4.0,\"y\":0.0,\"z\":2.0,\"vx\":3.0,\"dir\":1}"));
+			city.Until(() => other.transform.position.x > -4f, "the avatar walking");
+			Assert.True(other.dust.gameObject.activeSelf);
+			city.Until(() => other.transform.position == new Vector3(4f, 0f, 2f), "the avatar at the new spot");
+
+			wanderer.Call("W.L", null);
+			city.Until(() => UnityEngine.Object.FindObjectOfType<RemoteRoleCtrl>() == null, "the avatar gone");
+		}
 	}
 
 	NpcTalkV2 TalkToTheEnd(string npcName)

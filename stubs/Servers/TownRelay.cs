@@ -1,0 +1,151 @@
+// Stand-in for the game server's walk rooms: keeps which connected player is in which town and passes each one's moves on to the others there.
+using System.Collections.Generic;
+using LitJson;
+
+namespace Servers
+{
+    /// <summary>
+    /// The walk commands, on top of their stored replies. W.E {town, tosig, x..dir, pet, ride, dress} puts the
+    /// player in that town's room (out of the one it was in): the others there get what it wears under the
+    /// tosig signal ({uid, dress, ride}) and its record as an "SR" move ({d: "B@" + record}), and it gets the
+    /// records of the others, '^'-joined. W.B {x..dir, pet, ride, dress} changes the player's record and passes
+    /// it on as a move; W.A {d} passes the record on with that action as its cmd. W.L, or the player's link
+    /// closing, takes it out of the room: the others get "SL" {uid} (its link gone: "SN" {uid}).
+    /// A record is the JSON object WalkData.FromMSG reads: uid, town, x, y, z, vx, vy, vz, dir, pet, ride, dress.
+    /// </summary>
+    internal sealed class TownRelay
+    {
+        private static readonly string[] Fields = { "x", "y", "z", "vx", "vy", "vz", "dir", "pet", "ride", "dress" };
+
+        private sealed class Walker
+        {
+            public GameServer.Session link;
+            public string town;
+            public JsonData record;
+        }
+
+        private readonly GameServer server;
+        // uid -> that player's place and record
+        private readonly Dictionary<string, Walker> walkers = new Dictionary<string, Walker>();
+
+        public TownRelay(GameServer server)
+        {
+            this.server = server;
+        }
+
+        public void Handle(GameServer.Session from, string name, JsonData args)
+        {
+            string uid = from.Uid;
+            if (uid == null)
+                return;
+            lock (walkers)
+            {
+                Walker me;
+                walkers.TryGetValue(uid, out me);
+                switch (name)
+                {
+                    case "W.E":
+                        {
+                            if (!args.Keys.Contains("town"))
+                                break;
+                            if (me != null)
+                                Leave(from, "SL");
+                            me = new Walker { link = from, town = args["town"].ToString(), record = new JsonData() };
+                            me.record["uid"] = from.user["uid"];
+                            me.record["town"] = int.Parse(me.town);
+                            Take(me.record, args);
+                            walkers[uid] = me;
+                            JsonData wears = new JsonData();
+                            wears["uid"] = from.user["uid"];
+                            wears["dress"] = Text(args, "dress");
+                            wears["ride"] = Text(args, "ride");
+                            string tosig = Text(args, "tosig");
+                            List<string> theirs = new List<string>();
+                            foreach (GameServer.Session s in Others(from, me.town))
+                            {
+                                if (tosig != "")
+                                    s.Send(tosig, wears);
+                                s.Send("SR", Moves(me.record.ToJson()));
+                                theirs.Add(walkers[s.Uid].record.ToJson());
+                            }
+                            if (theirs.Count > 0)
+                                from.Send("SR", Moves(string.Join("^", theirs)));
+                            break;
+                        }
+                    case "W.B":
+                        if (me == null)
+                            break;
+                        Take(me.record, args);
+                        foreach (GameServer.Session s in Others(from, me.town))
+                            s.Send("SR", Moves(me.record.ToJson()));
+                        break;
+                    case "W.A":
+                        {
+                            if (me == null || Text(args, "d") == "")
+                                break;
+                            JsonData act = JsonMapper.ToObject(me.record.ToJson());
+                            act["cmd"] = Text(args, "d");
+                            foreach (GameServer.Session s in Others(from, me.town))
+                                s.Send("SR", Moves(act.ToJson()));
+                            break;
+                        }
+                    case "W.L":
+                        Leave(from, "SL");
+                        break;
+                }
+            }
+        }
+
+        /// <summary>The player's link is gone: out of its room.</summary>
+        public void Closed(GameServer.Session from)
+        {
+            if (from.Uid == null)
+                return;
+            lock (walkers)
+            {
+                Walker me;
+                // not when the player has entered again on a newer link
+                if (walkers.TryGetValue(from.Uid, out me) && me.link == from)
+                    Leave(from, "SN");
+            }
+        }
+
+        private void Leave(GameServer.Session from, string signal)
+        {
+            Walker me;
+            if (!walkers.TryGetValue(from.Uid, out me))
+                return;
+            walkers.Remove(from.Uid);
+            JsonData gone = new JsonData();
+            gone["uid"] = from.user["uid"];
+            foreach (GameServer.Session s in Others(from, me.town))
+                s.Send(signal, gone);
+        }
+
+        /// <summary>The other connected players in that town's room.</summary>
+        private List<GameServer.Session> Others(GameServer.Session from, string town)
+        {
+            Walker w;
+            return server.Players().FindAll(s => s != from && s.Uid != from.Uid && walkers.TryGetValue(s.Uid, out w) && w.town == town);
+        }
+
+        private static JsonData Moves(string records)
+        {
+            JsonData d = new JsonData();
+            d["d"] = "B@" + records;
+            return d;
+        }
+
+        private static void Take(JsonData record, JsonData args)
+        {
+            foreach (string key in Fields)
+                if (args.Keys.Contains(key) && args[key] != null)
+                    record[key] = args[key];
+        }
+
+        private static string Text(JsonData data, string key)
+        {
+            return data != null && data.IsObject && data.Keys.Contains(key) && data[key] != null ? data[key].ToString() : "";
+        }
+    }
+}
