@@ -213,6 +213,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23271, '被点赞奖�
 INSERT INTO base_language ("id", "ch", "language") VALUES (28004, '成为VIP可加快开箱', 'VIP opens chests faster');
 INSERT INTO base_language ("id", "ch", "language") VALUES (28005, '活动剩余时间', 'Event ends in');
 INSERT INTO base_language ("id", "ch", "language") VALUES (28009, '今日可开宝箱:', 'Chests left today: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (28006, '开启了宝箱雨', ' started a chest rain!');
+INSERT INTO base_language ("id", "ch", "language") VALUES (28010, '今日开箱次数已用完', 'No chest opens left today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (28011, '宝箱已被他人开启', 'Someone else is opening this chest');
 INSERT INTO base_language ("id", "ch", "language") VALUES (28013, '等级:', 'Lv.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (36004, '暂无排行', 'No ranking for this round');
 INSERT INTO base_language ("id", "ch", "language") VALUES (36005, '战力:', 'Power ');

@@ -2,7 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// One treasure chest in the gulf town, from the walk server's '|' separated fields:
-/// id | cid (chest kind) | status (0 closed, 1 being fought for, 2 opened) | fightid | x | y.
+/// id | cid (chest kind) | status (0 closed, 1 being fought for, 2 opened) | fightid | place,
+/// the place a point on the town's ground as GulfTreasureChestContorller.RandomChestPosition
+/// writes one: "x,y,z".
 /// </summary>
 public class User_chest_common
 {
@@ -26,7 +28,15 @@ public class User_chest_common
 			status = int.Parse(data[2]);
 		if (data.Length > 3)
 			fightid = int.Parse(data[3]);
-		if (data.Length > 5)
-			zone = new Vector3(float.Parse(data[4]), float.Parse(data[5]), 0f);
+		if (data.Length > 4)
+		{
+			string[] xyz = data[4].Split(',');
+			zone = new Vector3(Float(xyz[0]), Float(xyz[1]), Float(xyz[2]));
+		}
+	}
+
+	static float Float(string s)
+	{
+		return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 	}
 }

@@ -188,8 +188,8 @@ namespace Servers
                         session.Identify(args, name, reply, players);
                         if (name.StartsWith("Chat.") || name == "Guild.onlineNum" || name == "WorldBoss.invite_once")
                             chat.Handle(session, name, args, reply);
-                        if (name.StartsWith("W."))
-                            town.Handle(session, name, args);
+                        if (name.StartsWith("W.") || name.StartsWith("Chest."))
+                            town.Handle(session, name, args, reply);
                         session.Follow(name, reply);
                         session.Send(args["sig"].ToString(), reply);
                     }

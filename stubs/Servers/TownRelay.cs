@@ -1,4 +1,4 @@
-// Stand-in for the game server's walk rooms: keeps which connected player is in which town and passes each one's moves on to the others there.
+// Stand-in for the game server's walk rooms: keeps which connected player is in which town and passes each one's moves on to the others there; keeps the chests a chest rain drops in a town.
 using System.Collections.Generic;
 using LitJson;
 
@@ -12,10 +12,27 @@ namespace Servers
     /// it on as a move; W.A {d} passes the record on with that action as its cmd. W.L, or the player's link
     /// closing, takes it out of the room: the others get "SL" {uid} (its link gone: "SN" {uid}).
     /// A record is the JSON object WalkData.FromMSG reads: uid, town, x, y, z, vx, vy, vz, dir, pet, ride, dress.
+    /// Chest.Rain (bought by a player in a town) drops the chests stored as "Chest.Rain.chests" (User_chest_common's
+    /// records: id|cid|status|fightid|x,y,z) in that town: every player there gets them ({d: "D@" + records,
+    /// '^'-joined}) and the buyer's name ({d: "R3@" + name}); a player entering the town later gets the town's chests.
+    /// Chest.LockBox {id}: a closed chest of the player's town is locked to it (ok 1; the players there get its record
+    /// with status 1); one locked by another player, opened or not there: ok 0. Chest.OpenBox {id}, on the chest the
+    /// player locked: opened (status 2, passed on the same way; the stored reply holds what was in it), else {}.
     /// </summary>
     internal sealed class TownRelay
     {
         private static readonly string[] Fields = { "x", "y", "z", "vx", "vy", "vz", "dir", "pet", "ride", "dress" };
+
+        private sealed class Chest
+        {
+            public string[] fields;
+            public string locker;
+
+            public string Record()
+            {
+                return string.Join("|", fields);
+            }
+        }
 
         private sealed class Walker
         {
@@ -27,13 +44,15 @@ namespace Servers
         private readonly GameServer server;
         // uid -> that player's place and record
         private readonly Dictionary<string, Walker> walkers = new Dictionary<string, Walker>();
+        // town -> chest id -> the chests dropped there
+        private readonly Dictionary<string, Dictionary<string, Chest>> chests = new Dictionary<string, Dictionary<string, Chest>>();
 
         public TownRelay(GameServer server)
         {
             this.server = server;
         }
 
-        public void Handle(GameServer.Session from, string name, JsonData args)
+        public void Handle(GameServer.Session from, string name, JsonData args, JsonData reply)
         {
             string uid = from.Uid;
             if (uid == null)
@@ -70,6 +89,9 @@ namespace Servers
                             }
                             if (theirs.Count > 0)
                                 from.Send("SR", Moves(string.Join("^", theirs)));
+                            Dictionary<string, Chest> here;
+                            if (chests.TryGetValue(me.town, out here) && here.Count > 0)
+                                from.Send("SR", Records("D@", here.Values));
                             break;
                         }
                     case "W.B":
@@ -92,6 +114,57 @@ namespace Servers
                     case "W.L":
                         Leave(from, "SL");
                         break;
+                    case "Chest.Rain":
+                        {
+                            if (me == null)
+                                break;
+                            Dictionary<string, Chest> here = new Dictionary<string, Chest>();
+                            JsonData stored = server.Answer("Chest.Rain.chests");
+                            if (stored.IsArray)
+                                foreach (JsonData record in stored)
+                                {
+                                    Chest c = new Chest { fields = record.ToString().Split('|') };
+                                    here[c.fields[0]] = c;
+                                }
+                            chests[me.town] = here;
+                            JsonData buyer = new JsonData();
+                            buyer["d"] = "R3@" + Text(from.user, "name");
+                            foreach (GameServer.Session s in InTown(me.town))
+                            {
+                                s.Send("SR", Records("D@", here.Values));
+                                s.Send("SR", buyer);
+                            }
+                            break;
+                        }
+                    case "Chest.LockBox":
+                        {
+                            Chest c = ChestOf(me, Text(args, "id"));
+                            if (c == null || c.fields[2] != "0")
+                            {
+                                reply["ok"] = 0;
+                                break;
+                            }
+                            c.fields[2] = "1";
+                            c.locker = uid;
+                            reply["ok"] = 1;
+                            foreach (GameServer.Session s in InTown(me.town))
+                                s.Send("SR", Records("D@", new[] { c }));
+                            break;
+                        }
+                    case "Chest.OpenBox":
+                        {
+                            Chest c = ChestOf(me, Text(args, "id"));
+                            if (c == null || c.locker != uid || c.fields[2] != "1")
+                            {
+                                // not a chest the player holds: nothing in it
+                                reply.Clear();
+                                break;
+                            }
+                            c.fields[2] = "2";
+                            foreach (GameServer.Session s in InTown(me.town))
+                                s.Send("SR", Records("D@", new[] { c }));
+                            break;
+                        }
                 }
             }
         }
@@ -120,6 +193,33 @@ namespace Servers
             gone["uid"] = from.user["uid"];
             foreach (GameServer.Session s in Others(from, me.town))
                 s.Send(signal, gone);
+        }
+
+        /// <summary>The chest of that id in the player's town, or null.</summary>
+        private Chest ChestOf(Walker me, string id)
+        {
+            Dictionary<string, Chest> here;
+            Chest c;
+            if (me == null || !chests.TryGetValue(me.town, out here) || !here.TryGetValue(id, out c))
+                return null;
+            return c;
+        }
+
+        /// <summary>The connected players in that town's room.</summary>
+        private List<GameServer.Session> InTown(string town)
+        {
+            Walker w;
+            return server.Players().FindAll(s => walkers.TryGetValue(s.Uid, out w) && w.town == town && w.link == s);
+        }
+
+        private static JsonData Records(string section, IEnumerable<Chest> list)
+        {
+            List<string> records = new List<string>();
+            foreach (Chest c in list)
+                records.Add(c.Record());
+            JsonData d = new JsonData();
+            d["d"] = section + string.Join("^", records);
+            return d;
         }
 
         /// <summary>The other connected players in that town's room.</summary>

@@ -11,7 +11,7 @@ using Xunit;
 /// Town walking (jobs-1.md R) and missions (jobs-2.md M) from the main city: the role walks where the
 /// player clicks (the start's click command: the mouse pressed where the town camera shows the object),
 /// the missions' screens send their commands to the game server, and another player's client (the stored
-/// account "wanderer") walks in the same town through the game server.
+/// account "wanderer") walks in the same town through the game server, and buys the treasure bay's chest rain.
 /// </summary>
 [Collection("engine")]
 public class JobsTownTests : IDisposable
@@ -78,6 +78,36 @@ public class JobsTownTests : IDisposable
 
 			wanderer.Call("W.L", null);
 			city.Until(() => UnityEngine.Object.FindObjectOfType<RemoteRoleCtrl>() == null, "the avatar gone");
+		}
+	}
+
+	[Fact]
+	public void GulfChest_AnotherPlayersRainDropsChestsInTheBay_ATapOnOneWalksThereHoldsItOpensIt_ItsAwardsShowAndItIsGone()
+	{
+		city.OpenUI("CopyActivPanel");
+		UnityEngine.Object.FindObjectOfType<Cell_ActivGulf>().onClick();
+		city.Until(() => GulfTreasure.instance != null && GulfTreasureChestContorller.instance != null && city.Screen().Contains("Chests left today: 47"), "the treasure bay");
+		Commands.Run("click scene_gulftreasure/walk -100 -40", () => city.Frames(1));
+		city.Frames(60);
+		using (GameClient wanderer = new GameClient("127.0.0.1", GameVO.Port, "wanderer"))
+		{
+			wanderer.Call("Main.test", null);
+			wanderer.Call("W.E", JsonMapper.ToObject("{\"town\":1,\"tosig\":\"SE\",\"x\":-6.0,\"y\":0.0,\"z\":0.0,\"dir\":1,\"pet\":\"10011\",\"ride\":\"\",\"dress\":\"\"}"));
+			wanderer.Call("Chest.Rain", null);
+			city.Until(() => UnityEngine.Object.FindObjectsOfType<GulfTreasureChest>().Length == 3, "the rain's chests");
+			GulfTreasureChest first = UnityEngine.Object.FindObjectsOfType<GulfTreasureChest>().Single(c => c.UserChestCommon.id == 1);
+			Assert.Equal(new Vector3(-4f, 0f, 4f), first.transform.position);
+			Assert.Contains("txtInfo \"<color=#FFF36EFF>Wanderer</color> started a chest rain!\"", city.Screen());
+
+			Commands.Run("click \"scene_gulftreasure/chests/gulfTreasureChest(Clone)[0]/chest\"", () => city.Frames(1));
+			city.Until(() => city.Screen().Contains("txtName \"Gold x300\""), "the chest's awards");
+			Assert.Equal(1, (int)city.LastCommand("Chest.LockBox")["id"]);
+			Assert.Equal(1, (int)city.LastCommand("Chest.OpenBox")["id"]);
+			Assert.Contains("Chests left today: 46", city.Screen());
+			city.Until(() => !first.gameObject.activeSelf, "the opened chest gone");
+			// the other player in the bay was told too
+			lock (wanderer.Pushes)
+				Assert.Contains(wanderer.Pushes, p => p.Key == "SR" && p.Value["d"].ToString() == "D@1|1|2|0|-4.0,0.0,4.0");
 		}
 	}
 
