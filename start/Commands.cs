@@ -7,8 +7,8 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// The typed commands: screen (and the pages the browser was asked to open); call &lt;path&gt; &lt;Component.Method&gt; [arg]; type &lt;path&gt; &lt;text&gt;;
-/// touch &lt;path&gt; &lt;dx&gt; &lt;dy&gt; &lt;seconds&gt; (a finger on that object, at the screen's centre or, on an object of
-/// the world with a collider, where the main camera shows it: down, moved by dx, dy pixels
+/// touch &lt;path&gt; &lt;dx&gt; &lt;dy&gt; &lt;seconds&gt; (a finger on that object, where the UI's camera shows it (else at the screen's
+/// centre) or, on an object of the world with a collider, where the main camera shows it: down, moved by dx, dy pixels
 /// evenly over the seconds as frames run, lifted; 0 0 0 is a tap, 0 0 1 a one-second hold, 300 0 0.05 a
 /// swipe right); click &lt;path&gt; [&lt;dx&gt; &lt;dy&gt;] (the mouse pressed and released where the main camera shows that
 /// object, moved by dx, dy pixels); client &lt;account&gt; &lt;Command&gt; [json] (another player's client on the game server
@@ -219,8 +219,8 @@ static class Commands
 	}
 
 	/// <summary>
-	/// A finger on the object, as the event system passes it to the object's pointer handlers: down at the
-	/// screen's centre, then each frame of the given seconds moved its share of (dx, dy) (a drag when it moves),
+	/// A finger on the object, as the event system passes it to the object's pointer handlers: down where the
+	/// UI's camera shows it, then each frame of the given seconds moved its share of (dx, dy) (a drag when it moves),
 	/// then up (a click when it never moved).
 	/// </summary>
 	static void Touch(string rest, Action frame)
@@ -239,7 +239,9 @@ static class Commands
 			return;
 		// an object of the world that a ray can meet: the finger goes down where the main camera shows it, for a frame at least
 		bool world = go.GetComponent<Collider>() != null && Camera.main != null;
-		Vector2 start = world ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : new Vector2(Screen.width / 2f, Screen.height / 2f);
+		// a UI object: where the UI's camera shows it (the screen's centre where there is none)
+		Camera ui = world || UIController.instance == null ? null : UIController.instance.cameraUI;
+		Vector2 start = world ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : ui != null ? (Vector2)ui.WorldToScreenPoint(go.transform.position) : new Vector2(Screen.width / 2f, Screen.height / 2f);
 		var finger = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { pointerId = 0, position = start, pressPosition = start, pointerPress = go, eligibleForClick = true };
 		Send<UnityEngine.EventSystems.IPointerDownHandler>(go, h => h.OnPointerDown(finger));
 		Player.Mouse(start, true);

@@ -161,9 +161,8 @@ public class FollowObjRes : MonoBehaviour, IPointerClickHandler, IBeginDragHandl
             return;
         }
         // Swap: the piece on the slot moves to the slot this one came from, or goes when this one
-        // is new. The handler sees both pieces on their old slots.
-        if (setting != null && setting.onReplaceRes != null)
-            setting.onReplaceRes(this, other);
+        // is new. The handler sees both pieces on their new slots (the one that goes on none), as
+        // it sends each slot's new piece.
         if (lastTarget != null)
         {
             SetTarget(target);
@@ -172,10 +171,13 @@ public class FollowObjRes : MonoBehaviour, IPointerClickHandler, IBeginDragHandl
         else
         {
             other.SetTarget(target, true);
-            Destroy(other.gameObject);
             SetTarget(target);
         }
         isNew = false;
+        if (setting != null && setting.onReplaceRes != null)
+            setting.onReplaceRes(this, other);
+        if (lastTarget == null)
+            Destroy(other.gameObject);
     }
 
     void Back()
