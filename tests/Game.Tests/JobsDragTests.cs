@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Drag jobs from the main city: a piece dragged by a finger from one slot onto another, the slots laid out apart as
-/// the prefab lays them.
+/// Drag jobs from the main city: a piece dragged by a finger onto a slot (from another slot, or from a list's cell), the
+/// slots laid out apart as the prefab lays them: the role's skill bar, the Hero view's line-up.
 /// </summary>
 [Collection("engine")]
 public class JobsDragTests
@@ -32,6 +32,28 @@ public class JobsDragTests
 			Assert.Equal(102, bar[0].curRes.GetComponent<HeroSkillIcon>().UserSkill.skillid);
 			Assert.Equal(101, bar[1].curRes.GetComponent<HeroSkillIcon>().UserSkill.skillid);
 			Assert.Null(bar[2].curRes);
+		}
+	}
+
+	[Fact]
+	public void HeroFormation_WolfsCardDraggedOntoTheSecondSlot_WolfStandsThere_TheRoleStaysPut()
+	{
+		using (MainCity city = new MainCity())
+		{
+			const string hero = "MainController/m_ContainerNormal/Hero";
+			city.Type("call MainController MainController.OnClickOpenUI Hero", "wait 3",
+				"touch " + hero + "/followTargets0/prefabModel(Clone) 250 -150 0.2", "wait 0.5");
+			Assert.Contains("txtContent \"主角上阵位置固定\"", city.Screen());
+			Assert.Null(city.LastCommand("Pet.SetFormation"));
+
+			city.Type("touch " + hero + "/tbView/prefabCell(Clone)[0] 0 150 0.2");
+			city.Until(() => city.LastCommand("Pet.SetFormation") != null, "Pet.SetFormation");
+			Assert.Equal(9501, (int)city.LastCommand("Pet.SetFormation")["2"]["pid"]);
+			city.Until(() => DataPort.pet.GetAllUserPet().Single(p => p.pid == 9501).position == 2, "Wolf on the second slot");
+			FollowObjTarget[] slots = Enumerable.Range(0, 3).Select(i => GameObject.Find(hero + "/followTargets" + i).GetComponent<FollowObjTarget>()).ToArray();
+			Assert.Equal(1001, slots[0].curRes.GetComponent<HeroModel>().Data.pid);
+			Assert.Equal(9501, slots[1].curRes.GetComponent<HeroModel>().Data.pid);
+			Assert.Null(slots[2].curRes);
 		}
 	}
 }
