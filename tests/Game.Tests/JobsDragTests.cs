@@ -56,4 +56,24 @@ public class JobsDragTests
 			Assert.Null(slots[2].curRes);
 		}
 	}
+
+	[Fact]
+	public void HeroFormation_WolfDraggedOntoOwlsSlot_TheTwoSwapSlots()
+	{
+		using (MainCity city = new MainCity("tactician"))
+		{
+			const string hero = "MainController/m_ContainerNormal/Hero";
+			city.Type("call MainController MainController.OnClickOpenUI Hero", "wait 3",
+				"touch " + hero + "/followTargets1/prefabModel(Clone) 250 0 0.2");
+			city.Until(() => city.LastCommand("Pet.SetFormation") != null, "Pet.SetFormation");
+			JsonData sent = city.LastCommand("Pet.SetFormation");
+			Assert.Equal(9501, (int)sent["3"]["pid"]);
+			Assert.Equal(9502, (int)sent["2"]["pid"]);
+			city.Until(() => DataPort.pet.GetAllUserPet().Single(p => p.pid == 9501).position == 3, "Wolf on the third slot");
+			Assert.Equal(2, DataPort.pet.GetAllUserPet().Single(p => p.pid == 9502).position);
+			FollowObjTarget[] slots = Enumerable.Range(0, 3).Select(i => GameObject.Find(hero + "/followTargets" + i).GetComponent<FollowObjTarget>()).ToArray();
+			Assert.Equal(9502, slots[1].curRes.GetComponent<HeroModel>().Data.pid);
+			Assert.Equal(9501, slots[2].curRes.GetComponent<HeroModel>().Data.pid);
+		}
+	}
 }
