@@ -3,3 +3,4 @@ CREATE TABLE base_cardShow (
   "pid" INTEGER
 );
 INSERT INTO base_cardShow ("id", "pid") VALUES (1, 1001);
+INSERT INTO base_cardShow ("id", "pid") VALUES (99500, 1002);
