@@ -34,6 +34,19 @@ public class Jobs2aTests
 		return Object.FindObjectsOfType<ManitoRole_controller>();
 	}
 
+	/// <summary>The visitor joins Dawn (a level-two guild that takes members at once) and opens its war board.</summary>
+	internal static void WarBoard(MainCity city)
+	{
+		city.OpenUI("GuildMain");
+		city.Until(() => Object.FindObjectsOfType<Guild_ListCell>().Length == 2, "the guild list");
+		System.Array.Find(Object.FindObjectsOfType<Guild_ListCell>(), c => c.transform.Find("txt_name").GetComponent<Text>().text == "Dawn").OnClickApply();
+		city.Until(() => city.Screen().Contains("txtContent \"You joined the guild\""), "joining Dawn");
+		city.OpenUI("GuildMain");
+		Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
+		city.Frames(10);
+		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs3").onClick();
+	}
+
 	[Fact]
 	public void GuildMembers_AcceptingAJoinRequestMakesAMember()
 	{
@@ -152,15 +165,7 @@ public class Jobs2aTests
 	{
 		using (MainCity city = new MainCity())
 		{
-			// Dawn takes members at once
-			city.OpenUI("GuildMain");
-			city.Until(() => Object.FindObjectsOfType<Guild_ListCell>().Length == 2, "the guild list");
-			System.Array.Find(Object.FindObjectsOfType<Guild_ListCell>(), c => c.transform.Find("txt_name").GetComponent<Text>().text == "Dawn").OnClickApply();
-			city.Until(() => city.Screen().Contains("txtContent \"You joined the guild\""), "joining Dawn");
-			city.OpenUI("GuildMain");
-			Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
-			city.Frames(10);
-			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs3").onClick();
+			WarBoard(city);
 
 			city.Until(() => city.Screen().Contains("txtFightNum \"Season 2 battle 3\""), "the war board");
 			Assert.NotNull(city.LastCommand("GuildFight.open"));

@@ -22,14 +22,7 @@ public class JobsGuildTeamTests
 		using (MainCity city = new MainCity())
 		{
 			// in Dawn, whose war board loads the player's teams (none set yet)
-			city.OpenUI("GuildMain");
-			city.Until(() => Object.FindObjectsOfType<Guild_ListCell>().Length == 2, "the guild list");
-			System.Array.Find(Object.FindObjectsOfType<Guild_ListCell>(), c => c.transform.Find("txt_name").GetComponent<Text>().text == "Dawn").OnClickApply();
-			city.Until(() => city.Screen().Contains("txtContent \"You joined the guild\""), "joining Dawn");
-			city.OpenUI("GuildMain");
-			Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
-			city.Frames(10);
-			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs3").onClick();
+			Jobs2aTests.WarBoard(city);
 			city.Until(() => city.Screen().Contains("txtFightNum \"Season 2 battle 3\""), "the war board");
 			Panel<GuildMain>().OnClickClose();
 			city.Frames(10);

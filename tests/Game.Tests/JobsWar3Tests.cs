@@ -34,19 +34,6 @@ public class JobsWar3Tests
 		return stored;
 	}
 
-	// the war board from the guild's activities, once it has asked about the locked fight
-	static void WarBoard(MainCity city)
-	{
-		city.OpenUI("GuildMain");
-		city.Until(() => Object.FindObjectsOfType<Guild_ListCell>().Length == 2, "the guild list");
-		System.Array.Find(Object.FindObjectsOfType<Guild_ListCell>(), c => c.transform.Find("txt_name").GetComponent<Text>().text == "Dawn").OnClickApply();
-		city.Until(() => city.Screen().Contains("txtContent \"You joined the guild\""), "joining Dawn");
-		city.OpenUI("GuildMain");
-		Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
-		city.Frames(10);
-		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs3").onClick();
-	}
-
 	const string Question = "txtContent \"Your team has an unfinished fight. Go on with it?\"";
 
 	// the war board's own re-poll (GuildFight.open), once the last question has gone, and its question about the locked fight
@@ -62,7 +49,7 @@ public class JobsWar3Tests
 	{
 		using (MainCity city = new MainCity("captain"))
 		{
-			WarBoard(city);
+			Jobs2aTests.WarBoard(city);
 			city.Until(() => city.Screen().Contains(Question), "the question about the locked fight");
 			Panel<TipDialog>().OnClickCancel();
 			city.Until(() => city.LastCommand("GuildFight.ask") != null, "the release");

@@ -252,14 +252,7 @@ public class JobsWarTests
 	{
 		UserVO.openid = "veteran";
 		DataPort.user.GetUser().vip = 4;
-		city.OpenUI("GuildMain");
-		city.Until(() => Object.FindObjectsOfType<Guild_ListCell>().Length == 2, "the guild list");
-		System.Array.Find(Object.FindObjectsOfType<Guild_ListCell>(), c => c.transform.Find("txt_name").GetComponent<Text>().text == "Dawn").OnClickApply();
-		city.Until(() => city.Screen().Contains("txtContent \"You joined the guild\""), "joining Dawn");
-		city.OpenUI("GuildMain");
-		Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
-		city.Frames(10);
-		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs3").onClick();
+		Jobs2aTests.WarBoard(city);
 		city.Until(() => city.Screen().Contains("txtName \"Challenger\"\n            txtFightNum \"6/3/0\""), "the war's result");
 	}
 
