@@ -17,7 +17,8 @@ namespace Servers
     /// '^'-joined}) and the buyer's name ({d: "R3@" + name}); a player entering the town later gets the town's chests.
     /// Chest.LockBox {id}: a closed chest of the player's town is locked to it (ok 1; the players there get its record
     /// with status 1); one locked by another player, opened or not there: ok 0. Chest.OpenBox {id}, on the chest the
-    /// player locked: opened (status 2, passed on the same way; the stored reply holds what was in it), else {}.
+    /// player locked (also once it has left the town: a chest holding a fight is opened after that fight): opened
+    /// (status 2, passed on the same way; the stored reply holds what was in it), else {}.
     /// </summary>
     internal sealed class TownRelay
     {
@@ -153,15 +154,16 @@ namespace Servers
                         }
                     case "Chest.OpenBox":
                         {
-                            Chest c = ChestOf(me, Text(args, "id"));
-                            if (c == null || c.locker != uid || c.fields[2] != "1")
+                            string town;
+                            Chest c = LockedBy(uid, Text(args, "id"), out town);
+                            if (c == null || c.fields[2] != "1")
                             {
                                 // not a chest the player holds: nothing in it
                                 reply.Clear();
                                 break;
                             }
                             c.fields[2] = "2";
-                            foreach (GameServer.Session s in InTown(me.town))
+                            foreach (GameServer.Session s in InTown(town))
                                 s.Send("SR", Records("D@", new[] { c }));
                             break;
                         }
@@ -203,6 +205,22 @@ namespace Servers
             if (me == null || !chests.TryGetValue(me.town, out here) || !here.TryGetValue(id, out c))
                 return null;
             return c;
+        }
+
+        /// <summary>The chest of that id the player locked, in whichever town, or null.</summary>
+        private Chest LockedBy(string uid, string id, out string town)
+        {
+            foreach (KeyValuePair<string, Dictionary<string, Chest>> here in chests)
+            {
+                Chest c;
+                if (here.Value.TryGetValue(id, out c) && c.locker == uid)
+                {
+                    town = here.Key;
+                    return c;
+                }
+            }
+            town = null;
+            return null;
         }
 
         /// <summary>The connected players in that town's room.</summary>
