@@ -216,6 +216,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (28009, '今日可开�
 INSERT INTO base_language ("id", "ch", "language") VALUES (28006, '开启了宝箱雨', ' started a chest rain!');
 INSERT INTO base_language ("id", "ch", "language") VALUES (28010, '今日开箱次数已用完', 'No chest opens left today');
 INSERT INTO base_language ("id", "ch", "language") VALUES (28011, '宝箱已被他人开启', 'Someone else is opening this chest');
+INSERT INTO base_language ("id", "ch", "language") VALUES (28012, '宝箱守卫', 'Chest guards');
 INSERT INTO base_language ("id", "ch", "language") VALUES (28013, '等级:', 'Lv.');
 INSERT INTO base_language ("id", "ch", "language") VALUES (36004, '暂无排行', 'No ranking for this round');
 INSERT INTO base_language ("id", "ch", "language") VALUES (36005, '战力:', 'Power ');

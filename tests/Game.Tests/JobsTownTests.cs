@@ -94,7 +94,7 @@ public class JobsTownTests : IDisposable
 			wanderer.Call("Main.test", null);
 			wanderer.Call("W.E", JsonMapper.ToObject("{\"town\":1,\"tosig\":\"SE\",\"x\":-6.0,\"y\":0.0,\"z\":0.0,\"dir\":1,\"pet\":\"10011\",\"ride\":\"\",\"dress\":\"\"}"));
 			wanderer.Call("Chest.Rain", null);
-			city.Until(() => UnityEngine.Object.FindObjectsOfType<GulfTreasureChest>().Length == 3, "the rain's chests");
+			city.Until(() => UnityEngine.Object.FindObjectsOfType<GulfTreasureChest>().Length == 4, "the rain's chests");
 			GulfTreasureChest first = UnityEngine.Object.FindObjectsOfType<GulfTreasureChest>().Single(c => c.UserChestCommon.id == 1);
 			Assert.Equal(new Vector3(-4f, 0f, 4f), first.transform.position);
 			Assert.Contains("txtInfo \"<color=#FFF36EFF>Wanderer</color> started a chest rain!\"", city.Screen());
@@ -108,6 +108,44 @@ public class JobsTownTests : IDisposable
 			// the other player in the bay was told too
 			lock (wanderer.Pushes)
 				Assert.Contains(wanderer.Pushes, p => p.Key == "SR" && p.Value["d"].ToString() == "D@1|1|2|0|-4.0,0.0,4.0");
+		}
+	}
+
+	[Fact]
+	public void GulfChestFight_AChestHoldingAFightIsFoughtForInsteadOfOpened_TheWinOpensItItsAwardsShowAndTheBayPanelCountsIt()
+	{
+		city.OpenUI("CopyActivPanel");
+		UnityEngine.Object.FindObjectOfType<Cell_ActivGulf>().onClick();
+		city.Until(() => GulfTreasure.instance != null && GulfTreasureChestContorller.instance != null && city.Screen().Contains("Chests left today: 47"), "the treasure bay");
+		Commands.Run("click scene_gulftreasure/walk -100 -40", () => city.Frames(1));
+		city.Frames(60);
+		using (GameClient wanderer = new GameClient("127.0.0.1", GameVO.Port, "wanderer"))
+		{
+			wanderer.Call("Main.test", null);
+			wanderer.Call("W.E", JsonMapper.ToObject("{\"town\":1,\"tosig\":\"SE\",\"x\":-6.0,\"y\":0.0,\"z\":0.0,\"dir\":1,\"pet\":\"10011\",\"ride\":\"\",\"dress\":\"\"}"));
+			wanderer.Call("Chest.Rain", null);
+			city.Until(() => UnityEngine.Object.FindObjectsOfType<GulfTreasureChest>().Any(c => c.UserChestCommon.fightid == 96500), "the guarded chest");
+
+			Commands.Run("click \"scene_gulftreasure/chests/gulfTreasureChest(Clone)[3]/chest\"", () => city.Frames(1));
+			city.Until(() => GameInfo.isStartFight, "the chest's fight");
+			Assert.Equal(4, (int)city.LastCommand("Chest.LockBox")["id"]);
+			Assert.Null(city.LastCommand("Chest.OpenBox"));
+			Assert.True(GameInfo.fightSType.isBay);
+			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
+
+			float end = Time.time + 200;
+			while (city.LastCommand("Chest.OpenBox") == null && Time.time < end)
+				city.Frames(1);
+			Assert.Equal(4, (int)city.LastCommand("Chest.OpenBox")["id"]);
+			Assert.Equal(1, (int)city.LastCommand("Chest.OpenBox")["result"]);
+			city.Until(() => city.Screen().Contains("FRTipWin") && city.Screen().Contains("txt \"海湾\""), "the result and its bay button");
+			// the chest opened for the others in the bay too
+			lock (wanderer.Pushes)
+				Assert.Contains(wanderer.Pushes, p => p.Key == "SR" && p.Value["d"].ToString() == "D@4|3|2|96500|-4.0,0.0,8.0");
+
+			UnityEngine.Object.FindObjectOfType<FRBtnCommon>().OnClick(ResultBtnState.Bay);
+			city.Until(() => GulfTreasure.instance != null && !GameInfo.isLoadFight && city.Screen().Contains("Chests left today: 46"), "the bay's panel");
+			Assert.Contains("txt_goldS \"5,300\"", city.Screen());
 		}
 	}
 
