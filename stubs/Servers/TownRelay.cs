@@ -9,7 +9,7 @@ namespace Servers
     /// player in that town's room (out of the one it was in): the others there get what it wears under the
     /// tosig signal ({uid, dress, ride}) and its record as an "SR" move ({d: "B@" + record}), and it gets the
     /// records of the others, '^'-joined. W.B {x..dir, pet, ride, dress} changes the player's record and passes
-    /// it on as a move; W.A {d} passes the record on with that action as its cmd. W.L, or the player's link
+    /// it on as a move. W.L, or the player's link
     /// closing, takes it out of the room: the others get "SL" {uid} (its link gone: "SN" {uid}).
     /// A record is the JSON object WalkData.FromMSG reads: uid, town, x, y, z, vx, vy, vz, dir, pet, ride, dress.
     /// Chest.Rain (bought by a player in a town) drops the chests stored as "Chest.Rain.chests" (User_chest_common's
@@ -102,16 +102,6 @@ namespace Servers
                         foreach (GameServer.Session s in Others(from, me.town))
                             s.Send("SR", Moves(me.record.ToJson()));
                         break;
-                    case "W.A":
-                        {
-                            if (me == null || Text(args, "d") == "")
-                                break;
-                            JsonData act = JsonMapper.ToObject(me.record.ToJson());
-                            act["cmd"] = Text(args, "d");
-                            foreach (GameServer.Session s in Others(from, me.town))
-                                s.Send("SR", Moves(act.ToJson()));
-                            break;
-                        }
                     case "W.L":
                         Leave(from, "SL");
                         break;

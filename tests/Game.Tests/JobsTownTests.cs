@@ -56,7 +56,7 @@ public class JobsTownTests : IDisposable
 	public void OtherPlayers_AnotherPlayerEnteringTheTownStandsThere_ItsMoveWalksIt_ItsLeavingTakesItAway()
 	{
 		// the player walks (its move goes to the server)
-		Commands.Run("click scene_1/walk -200 -60", () => city.Frames(1));
+		Click("scene_1/walk -200 -60");
 		city.Until(() => city.LastCommand("W.B") != null, "the player's move");
 		using (GameClient wanderer = new GameClient("127.0.0.1", GameVO.Port, "wanderer"))
 		{
@@ -81,25 +81,32 @@ public class JobsTownTests : IDisposable
 		}
 	}
 
-	[Fact]
-	public void GulfChest_AnotherPlayersRainDropsChestsInTheBay_ATapOnOneWalksThereHoldsItOpensIt_ItsAwardsShowAndItIsGone()
+	/// <summary>The player walks into the treasure bay; wanderer comes in too and buys a chest rain there.</summary>
+	GameClient RainInTheBay()
 	{
 		city.OpenUI("CopyActivPanel");
 		UnityEngine.Object.FindObjectOfType<Cell_ActivGulf>().onClick();
 		city.Until(() => GulfTreasure.instance != null && GulfTreasureChestContorller.instance != null && city.Screen().Contains("Chests left today: 47"), "the treasure bay");
-		Commands.Run("click scene_gulftreasure/walk -100 -40", () => city.Frames(1));
+		Click("scene_gulftreasure/walk -100 -40");
 		city.Frames(60);
-		using (GameClient wanderer = new GameClient("127.0.0.1", GameVO.Port, "wanderer"))
+		GameClient wanderer = new GameClient("127.0.0.1", GameVO.Port, "wanderer");
+		wanderer.Call("Main.test", null);
+		wanderer.Call("W.E", JsonMapper.ToObject("{\"town\":1,\"tosig\":\"SE\",\"x\":-6.0,\"y\":0.0,\"z\":0.0,\"dir\":1,\"pet\":\"10011\",\"ride\":\"\",\"dress\":\"\"}"));
+		wanderer.Call("Chest.Rain", null);
+		return wanderer;
+	}
+
+	[Fact]
+	public void GulfChest_AnotherPlayersRainDropsChestsInTheBay_ATapOnOneWalksThereHoldsItOpensIt_ItsAwardsShowAndItIsGone()
+	{
+		using (GameClient wanderer = RainInTheBay())
 		{
-			wanderer.Call("Main.test", null);
-			wanderer.Call("W.E", JsonMapper.ToObject("{\"town\":1,\"tosig\":\"SE\",\"x\":-6.0,\"y\":0.0,\"z\":0.0,\"dir\":1,\"pet\":\"10011\",\"ride\":\"\",\"dress\":\"\"}"));
-			wanderer.Call("Chest.Rain", null);
 			city.Until(() => UnityEngine.Object.FindObjectsOfType<GulfTreasureChest>().Length == 4, "the rain's chests");
 			GulfTreasureChest first = UnityEngine.Object.FindObjectsOfType<GulfTreasureChest>().Single(c => c.UserChestCommon.id == 1);
 			Assert.Equal(new Vector3(-4f, 0f, 4f), first.transform.position);
 			Assert.Contains("txtInfo \"<color=#FFF36EFF>Wanderer</color> started a chest rain!\"", city.Screen());
 
-			Commands.Run("click \"scene_gulftreasure/chests/gulfTreasureChest(Clone)[0]/chest\"", () => city.Frames(1));
+			Click("\"scene_gulftreasure/chests/gulfTreasureChest(Clone)[0]/chest\"");
 			city.Until(() => city.Screen().Contains("txtName \"Gold x300\""), "the chest's awards");
 			Assert.Equal(1, (int)city.LastCommand("Chest.LockBox")["id"]);
 			Assert.Equal(1, (int)city.LastCommand("Chest.OpenBox")["id"]);
@@ -114,19 +121,11 @@ public class JobsTownTests : IDisposable
 	[Fact]
 	public void GulfChestFight_AChestHoldingAFightIsFoughtForInsteadOfOpened_TheWinOpensItItsAwardsShowAndTheBayPanelCountsIt()
 	{
-		city.OpenUI("CopyActivPanel");
-		UnityEngine.Object.FindObjectOfType<Cell_ActivGulf>().onClick();
-		city.Until(() => GulfTreasure.instance != null && GulfTreasureChestContorller.instance != null && city.Screen().Contains("Chests left today: 47"), "the treasure bay");
-		Commands.Run("click scene_gulftreasure/walk -100 -40", () => city.Frames(1));
-		city.Frames(60);
-		using (GameClient wanderer = new GameClient("127.0.0.1", GameVO.Port, "wanderer"))
+		using (GameClient wanderer = RainInTheBay())
 		{
-			wanderer.Call("Main.test", null);
-			wanderer.Call("W.E", JsonMapper.ToObject("{\"town\":1,\"tosig\":\"SE\",\"x\":-6.0,\"y\":0.0,\"z\":0.0,\"dir\":1,\"pet\":\"10011\",\"ride\":\"\",\"dress\":\"\"}"));
-			wanderer.Call("Chest.Rain", null);
 			city.Until(() => UnityEngine.Object.FindObjectsOfType<GulfTreasureChest>().Any(c => c.UserChestCommon.fightid == 96500), "the guarded chest");
 
-			Commands.Run("click \"scene_gulftreasure/chests/gulfTreasureChest(Clone)[3]/chest\"", () => city.Frames(1));
+			Click("\"scene_gulftreasure/chests/gulfTreasureChest(Clone)[3]/chest\"");
 			city.Until(() => GameInfo.isStartFight, "the chest's fight");
 			Assert.Equal(4, (int)city.LastCommand("Chest.LockBox")["id"]);
 			Assert.Null(city.LastCommand("Chest.OpenBox"));
