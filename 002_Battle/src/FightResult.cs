@@ -146,7 +146,7 @@ public static class FightResult
                 ToTown(UIViewName.COPYACTIV_DIG);
                 break;
             case ResultBtnState.Bay:
-                ToTown(GetWayTo.ViewName.GulfTreasure);
+                ToTown(UIViewName.GULFTREASUREBACK);
                 break;
             case ResultBtnState.Monster:
                 ToTown(UIViewName.MONSTER_CARD);

@@ -319,11 +319,12 @@ public static class GameInfo
         Time.timeScale = 1;
         Clean();
         isLoadFight = false;
-        SceneManager.LoadScene(BATTLE_SCENE_BACK);
+        // 回到进战斗前的城镇（海湾战斗回海湾），主城界面叠在上面，同 MainController.loadMainScene
+        if (MainController.READY_OPEN_NAME == UIViewName.GULFTREASUREBACK)
+            MainController.loadMainSceneF(UIViewName.GULFTREASUREBACK, null, MainController.inCityType);
+        else
+            MainController.loadMainScene(MainController.READY_OPEN_NAME, MainController.READY_OPEN_DATA, MainController.inCityType);
     }
-
-    /// <summary>离开战斗后回到的场景</summary>
-    public const string BATTLE_SCENE_BACK = "Main";
 
     private static void Clean()
     {
