@@ -54,6 +54,8 @@ public class FightTests
 			UnityEngine.Object.FindObjectOfType<FRBtnCommon>().OnClick(ResultBtnState.ToTown);
 			city.Until(() => MainController.instance != null && !GameInfo.isLoadFight, "the main city");
 			Assert.Contains("txt_name \"Player\"", city.Screen());
+			// over the town the fight was entered from
+			Assert.NotNull(GameObject.Find("scene_" + ControllerMap.curSence + "/LocalRoleCreater"));
 		}
 	}
 

@@ -145,6 +145,7 @@ public class JobsTownTests : IDisposable
 			UnityEngine.Object.FindObjectOfType<FRBtnCommon>().OnClick(ResultBtnState.Bay);
 			city.Until(() => GulfTreasure.instance != null && !GameInfo.isLoadFight && city.Screen().Contains("Chests left today: 46"), "the bay's panel");
 			Assert.Contains("txt_goldS \"5,300\"", city.Screen());
+			Assert.NotNull(GameObject.Find("scene_gulftreasure/chests"));
 		}
 	}
 
