@@ -6,7 +6,7 @@ CREATE TABLE base_game_data (
   "dataFormat" TEXT,
   "info" TEXT
 );
-INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (1, 'skillLvData', '', '1,3', 'int,int', 'skill level of enemies (roleType 0) and of others: the highest level of the role''s and of the heroes'' skills');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (1, 'skillLvData', '', '2,3', 'int,int', 'skill level of enemies (roleType 0) and of others: the highest level of the role''s and of the heroes'' skills');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (2, 'ratioSkillBuffDuration', '', '1,0', 'float,float', '');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (3, 'skillBuffAtLeastTime', '', '1', 'float', '');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (4, 'ratioSkillCD', '', '0.02,0.5', 'float,float', '');
