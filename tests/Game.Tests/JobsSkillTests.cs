@@ -56,6 +56,30 @@ public class JobsSkillTests
 	}
 
 	[Fact]
+	public void RoleSkill_SlashUpgraded_SendsTheRoleAndSkill_ThenTheTopLevelTip()
+	{
+		using (MainCity city = new MainCity("sage"))
+		{
+			city.Type("call MainController MainController.OnClickFloorBtn MainController/tabBtns2", "wait 3",
+				"call MainController/m_ContainerNormal/HeroUpgradeMainRole HeroUpgrade_MainRole.SwitchPage 2", "wait 2");
+			HeroSkillCell_MainRole slash = Object.FindObjectsOfType<HeroSkillCell_MainRole>().Single(c => c.Data != null && c.Data.skillid == 101);
+			Assert.Equal("Level 1", Text(slash, "txtName"));
+
+			slash.OnUpgradeClick();
+			city.Until(() => city.LastCommand("Skill.UpdateSkillLv") != null, "Skill.UpdateSkillLv");
+			JsonData sent = city.LastCommand("Skill.UpdateSkillLv");
+			Assert.Equal(1001, (int)sent["pid"]);
+			Assert.Equal(101, (int)sent["skillid"]);
+			city.Until(() => Text(slash, "txtName") == "Level 2", "Slash at level 2");
+			Assert.Equal(2, DataPort.user.data.skillNum);
+
+			slash.OnUpgradeClick();
+			city.Until(() => city.Screen().Contains("txtContent \"This skill is at its highest level\""), "the top-level tip");
+			Assert.Same(sent, city.LastCommand("Skill.UpdateSkillLv"));
+		}
+	}
+
+	[Fact]
 	public void RoleSkillBar_WhirlDraggedOnTheBar_ThenTheBarCleared()
 	{
 		using (MainCity city = new MainCity("sage"))
