@@ -13,7 +13,7 @@ INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "inf
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (5, 'ratioSkillFightPower', '', '1', 'float', '');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (6, 'ratioSkillFightPowerHero', '', '1', 'float', '');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (7, 'ratioFightPowerSkill', '', '1,1', 'float,float', '');
-INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (8, 'ratioFightPowerProperty', '', '0.1,1,0.5,0.5', 'float,float,float,float', '');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (8, 'ratioFightPowerProperty', '', '0.25,2,1,1', 'float,float,float,float', '');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (9, 'ratioAtkFight', '', '1', 'float', '');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (10, 'ratio2AtkFight', '', '1', 'float', '');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (11, 'ratioPetBaseProperty', '', '0.1', 'float', '');
@@ -27,3 +27,4 @@ INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "inf
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (75001, 'equipMasterData', '', '5,10,5,2', 'int,int,int,int', 'equipment master: strengthen tiers, gear levels a tier, refine tiers, refine ranks a tier');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (95001, 'rankListRefreshTime', '', '79200', 'int', 'new-server rankings: the time of day they are settled, in seconds');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (90001, 'skillReset', '', '500,2', 'int,int', 'spar a skill point reset costs; VIP level that buys role skill points');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (101001, 'formationNum', '', '5,5', 'int,int', 'formation slots: the front line (positions 1-5; the ladder''s backups stand at 11 and 12) and the slots the formation screen shows');
