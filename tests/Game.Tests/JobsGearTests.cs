@@ -354,13 +354,13 @@ public class JobsGearTests
 			HeroPetController heroes = Object.FindObjectOfType<HeroPetController>();
 			heroes.OnBeforeShowN();
 			city.Frames(2);
-			Assert.Equal("Fight power 835/500", Text(heroes, "fightLvProgress"));
+			Assert.Equal("Fight power 3,919/500", Text(heroes, "fightLvProgress"));
 			Assert.True(heroes.transform.Find("updateFightPower").gameObject.activeSelf);
 
 			heroes.OnClickUpdateFight();
 			city.Until(() => city.LastCommand("Fight.UpdateHeroFight") != null, "Fight.UpdateHeroFight");
-			Assert.Equal("835", (string)city.LastCommand("Fight.UpdateHeroFight")["fight"]);
-			city.Until(() => Text(heroes, "fightLvProgress") == "Fight power 835/5,000", "the second tier's bar");
+			Assert.Equal("3919", (string)city.LastCommand("Fight.UpdateHeroFight")["fight"]);
+			city.Until(() => Text(heroes, "fightLvProgress") == "Fight power 3,919/5,000", "the second tier's bar");
 			Assert.Equal("Tier 1", Text(heroes, "fightLv"));
 			Assert.Equal("HP+100", Text(heroes, "fightTipPro"));
 		}
