@@ -46,7 +46,7 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 
 		panel.OnClickBuyAction();
 		city.Frames(5);
-		Assert.Equal("42004", Player.Find("UIViewManager/TipDialog/txtContent").GetComponent<Text>().text);
+		Assert.Equal("No stamina buys left today: a higher VIP level allows more", Player.Find("UIViewManager/TipDialog/txtContent").GetComponent<Text>().text);
 	}
 
 	[Fact]
@@ -110,7 +110,7 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		name.text = "ab";
 		dialog.onClickSure();
 		city.Frames(2);
-		Assert.Contains("txtContent \"38091\"", city.Screen());
+		Assert.Contains("txtContent \"A name takes 3 to 20 characters\"", city.Screen());
 		Assert.Null(city.LastCommand("Main.ResetName"));
 
 		dialog.onClickRank();
@@ -120,7 +120,7 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		city.Until(() => UIViewManager.FindPanel("ResetName") == null || !UIViewManager.FindPanel("ResetName").gameObject.activeSelf, "the dialog to close");
 		Assert.Equal("Stonewind", (string)city.LastCommand("Main.ResetName")["rename"]);
 		Assert.Equal(0, (int)city.LastCommand("Main.ResetName")["isInit"]);
-		Assert.Contains("txtContent \"38099\"", city.Screen());
+		Assert.Contains("txtContent \"Name changed\"", city.Screen());
 	}
 
 	[Fact]
@@ -142,7 +142,7 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		Player.Run(1.2f);
 		panel.SendMessage("ClickButtons", "BtnRaids1");
 		city.Frames(2);
-		Assert.Contains("txtContent \"43049\"", city.Screen());
+		Assert.Contains("txtContent \"Sweeping: please wait\"", city.Screen());
 
 		Player.Run(1.5f);
 		Assert.Equal(5, panel.transform.Find("m_RaidsInfoParent").childCount);
@@ -223,7 +223,7 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		// a tip asked for in the frame the last one removes itself would go with it
 		city.Until(() => UnityEngine.Object.FindObjectOfType<TipSys>() == null, "the last tip to go");
 		panel.OnClickSaoDang();
-		city.Until(() => city.Screen().Contains("txtContent \"27024\""), "the no-sweeps-left tip");
+		city.Until(() => city.Screen().Contains("txtContent \"No sweeps left today\""), "the no-sweeps-left tip");
 	}
 
 	[Fact]

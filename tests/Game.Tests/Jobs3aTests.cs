@@ -42,7 +42,7 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 
 		NoTip();
 		panel.OnClickFight();
-		city.Until(() => city.Screen().Contains("txtContent \"50025\""), "the no-fights-left tip");
+		city.Until(() => city.Screen().Contains("txtContent \"No fights left today\""), "the no-fights-left tip");
 		Assert.Null(UIViewManager.FindPanel("WorldBossReadyFight"));
 	}
 
@@ -64,7 +64,7 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 		city.Until(() => Text(flowers, "txtFlower") == "13", "the rose sent");
 		Assert.Equal(10002, (int)city.LastCommand("Social.giveFlower")["fid"]);
 		Assert.Equal(1, (int)city.LastCommand("Social.giveFlower")["id"]);
-		Assert.Contains("txtContent \"34021\"", city.Screen());
+		Assert.Contains("txtContent \"Sent\"", city.Screen());
 
 		cells[1].OnClickSend();
 		city.Until(() => city.Screen().Contains("txtContent \"Not enough diamonds\""), "the recharge prompt");
@@ -101,12 +101,12 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 
 		NoTip();
 		friend.OnClickInvite();
-		city.Until(() => city.LastCommand("WorldBoss.invite") != null && city.Screen().Contains("txtContent \"50029\""), "the invite");
+		city.Until(() => city.LastCommand("WorldBoss.invite") != null && city.Screen().Contains("txtContent \"Invite sent\""), "the invite");
 		Assert.Equal("10002", city.LastCommand("WorldBoss.invite")["fid"].ToString());
 
 		NoTip();
 		UnityEngine.Object.FindObjectOfType<WorldBossMyFriends>().OnClickGuildInvite();
-		city.Until(() => city.Screen().Contains("txtContent \"50030\""), "the no-guild tip");
+		city.Until(() => city.Screen().Contains("txtContent \"You are not in a guild\""), "the no-guild tip");
 		Assert.Null(city.LastCommand("WorldBoss.invite_once"));
 		MainController.CloseUI("WorldBossHelp");
 		MainController.CloseUI("WorldBoss");

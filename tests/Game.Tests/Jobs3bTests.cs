@@ -53,7 +53,7 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 		city.Frames(5);
 		UnityEngine.Object.FindObjectOfType<TipRideBuyController>().OnClickBtnBuyRide();
 		city.Frames(2);
-		Assert.Contains("txtContent \"30059\"", city.Screen());
+		Assert.Contains("txtContent \"Not enough spar to buy this mount\"", city.Screen());
 		Assert.Null(city.LastCommand("Ride.Buy"));
 
 		city.Frames(30);
@@ -64,7 +64,7 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 		city.Frames(5);
 		Assert.Equal(301, (int)city.LastCommand("Ride.Buy")["rid"]);
 		Assert.Equal("50", Player.Find("MainTop/txt_sparS").GetComponent<Text>().text);
-		Assert.Equal("30039", Text(Row("Sand cat"), "txtBtnEquip"));
+		Assert.Equal("Equip", Text(Row("Sand cat"), "txtBtnEquip"));
 		MainController.CloseUI("RideDressUp");
 		city.Frames(10);
 	}
@@ -79,7 +79,7 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 		Assert.Equal("<color=red>1</color>/3", Text(detail, "txtStone"));
 		detail.OnClickBtnUpgrade();
 		city.Frames(2);
-		Assert.Contains("txtContent \"30035\"", city.Screen());
+		Assert.Contains("txtContent \"Not enough evolve stones\"", city.Screen());
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<TipBuy>());
 		Assert.Null(city.LastCommand("Ride.GrowUp"));
 		UnityEngine.Object.FindObjectOfType<TipBuy>().OnCancel();
@@ -114,13 +114,13 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 
 		picker.OnConfirmClick();
 		city.Frames(10);
-		Assert.Equal("32002: 4/4", Text(compose, "txtMatNum"));
+		Assert.Equal("Materials: 4/4", Text(compose, "txtMatNum"));
 		Assert.Equal("5,000", Text(compose, "txtCoin"));
 		for (int i = 0; i < 4; i++)
 			Assert.NotNull(compose.transform.Find("consComCell" + i).GetComponentInChildren<CommonCell>());
 		compose.OnClickAddMat();
 		city.Frames(2);
-		Assert.Contains("txtContent \"32004\"", city.Screen());
+		Assert.Contains("txtContent \"The material slots are full\"", city.Screen());
 		Assert.Null(UIViewManager.FindPanel("TipMaterial"));
 		MainController.CloseUI("Forge");
 		city.Frames(10);
@@ -133,7 +133,7 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 		ResetHero panel = UnityEngine.Object.FindObjectOfType<ResetHero>();
 		panel.onClickReset();
 		city.Frames(2);
-		Assert.Contains("txtContent \"13047\"", city.Screen());
+		Assert.Contains("txtContent \"Choose a hero of a high enough level to reset\"", city.Screen());
 		MainController.CloseUI("ResetHero");
 		city.Frames(10);
 
@@ -175,7 +175,7 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 		city.OpenUI("TowerPanel");
 		city.Until(() => UnityEngine.Object.FindObjectOfType<TipInBag>() != null, "the checkpoint's reward");
 		TipInBag reward = UnityEngine.Object.FindObjectOfType<TipInBag>();
-		Assert.Equal("27022", Text(reward, "txtTitle"));
+		Assert.Equal("Layer 5 cleared: your reward", Text(reward, "txtTitle"));
 		Assert.Equal("1,000", Text(reward.GetComponentInChildren<CommonCell>(), "txtNum"));
 		Assert.Null(city.LastCommand("Tower.ShowPass"));
 

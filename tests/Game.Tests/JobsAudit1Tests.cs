@@ -101,7 +101,7 @@ public class JobsAudit1Tests
 			Assert.Contains("BtnAddFriend [Button]", city.Screen());
 
 			Panel<TipMenuController>().OnClickAddFriend();
-			city.Until(() => city.Screen().Contains("txtContent \"34027\""), "the sent tip");
+			city.Until(() => city.Screen().Contains("txtContent \"Friend request sent\""), "the sent tip");
 			Assert.Equal("93001", city.LastCommand("Social.applyFriend")["fid"].ToString());
 			Assert.Null(Panel<TipMenuController>());
 		}

@@ -18,7 +18,7 @@ public class JobsBossTests
 		using (MainCity city = new MainCity("hunter"))
 		{
 			city.OpenUI("WorldBoss");
-			city.Until(() => city.Screen().Contains("txtFight \"500242/3\""), "two fights left");
+			city.Until(() => city.Screen().Contains("txtFight \"Left today: 2/3\""), "two fights left");
 			Object.FindObjectOfType<WorldBossController>().OnClickFight();
 			city.Until(() => Object.FindObjectOfType<WorldBossReadyFight>() != null && city.Screen().Contains("cellParent(Clone)"), "the ready screen");
 			city.Frames(10);
@@ -52,7 +52,7 @@ public class JobsBossTests
 		using (MainCity city = new MainCity("hunter"))
 		{
 			city.OpenUI("WorldBoss");
-			city.Until(() => city.Screen().Contains("txtFight \"500242/3\""), "two fights left");
+			city.Until(() => city.Screen().Contains("txtFight \"Left today: 2/3\""), "two fights left");
 			Object.FindObjectOfType<WorldBossController>().OnClickFight();
 			city.Until(() => Object.FindObjectOfType<WorldBossReadyFight>() != null && city.Screen().Contains("cellParent(Clone)"), "the ready screen");
 			city.Frames(10);

@@ -307,7 +307,7 @@ public class JobsGearTests
 
 			compose.OnClickOneKeyAddMat();
 			city.Frames(2);
-			Assert.Equal("32002: 4/4", Text(compose, "txtMatNum"));
+			Assert.Equal("Materials: 4/4", Text(compose, "txtMatNum"));
 			compose.OnClickCompose();
 			city.Until(() => city.Screen().Contains("txtContent \"65\""), "the gold tip");
 			Assert.Null(city.LastCommand("Composite.CompositeRes"));

@@ -35,7 +35,7 @@ public class JobsMission2Tests
 		using (MainCity city = new MainCity("returner"))
 		{
 			Notices(city);
-			Assert.Equal(new[] { "340169000", "Gave you stamina: give some back", "Sent you stamina x3" }, Rows().OrderBy(r => r));
+			Assert.Equal(new[] { "Gave you stamina: give some back", "Power 9000", "Sent you stamina x3" }, Rows().OrderBy(r => r));
 
 			Object.FindObjectsOfType<Social_Notice_Item>().First(i => i.SocialNoticeDataI.usan != null).OnClickGetAction();
 			city.Until(() => Rows().Length == 2, "the gift's row to go");
@@ -43,9 +43,9 @@ public class JobsMission2Tests
 			Assert.Contains("pageFooter \"Collected today: 2/10\"", city.Screen());
 
 			Object.FindObjectsOfType<Social_Notice_Item>().First(i => i.SocialNoticeDataI.usaa != null).OnClickSendAction();
-			city.Until(() => city.Screen().Contains("txtContent \"34021\""), "the return's tip");
+			city.Until(() => city.Screen().Contains("txtContent \"Sent\""), "the return's tip");
 			Assert.Equal("10002", (string)city.LastCommand("Social.sendAction")["fids"]);
-			Assert.Equal(new[] { "340169000" }, Rows());
+			Assert.Equal(new[] { "Power 9000" }, Rows());
 		}
 	}
 
@@ -75,7 +75,7 @@ public class JobsMission2Tests
 			Panel<Social_Notice>().OnClickAllGive();
 			city.Until(() => Rows().Length == 2, "the returned gift's row to go");
 			Assert.Equal("10002,10002", (string)city.LastCommand("Social.sendAction")["fids"]);
-			Assert.Equal(new[] { "340169000", "Sent you stamina x3" }, Rows().OrderBy(r => r));
+			Assert.Equal(new[] { "Power 9000", "Sent you stamina x3" }, Rows().OrderBy(r => r));
 			Assert.Equal("10002", DataPort.social.uSocial.sendids);
 		}
 	}

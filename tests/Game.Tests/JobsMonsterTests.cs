@@ -29,7 +29,7 @@ public class JobsMonsterTests
 
 			Object.FindObjectOfType<MonsterCardTop>().ClickAddAction();
 			city.Frames(5);
-			Assert.Equal("42004", Player.Find("UIViewManager/TipDialog/txtContent").GetComponent<Text>().text);
+			Assert.Equal("No stamina buys left today: a higher VIP level allows more", Player.Find("UIViewManager/TipDialog/txtContent").GetComponent<Text>().text);
 			Assert.Contains("\"Raise VIP\"", city.Screen());
 		}
 	}

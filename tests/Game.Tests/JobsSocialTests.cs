@@ -80,7 +80,7 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 		Social_AddMyFriends add = Panel<Social_AddMyFriends>();
 		add.display(true);
 		city.Until(() => Names<Social_AddMyFriends_Item>("txt_name").Length == 2, "the recommended players");
-		Assert.True(city.Screen().Contains("myUidTxt \"3402610001\""), city.Screen());
+		Assert.True(city.Screen().Contains("myUidTxt \"My ID: 10001\""), city.Screen());
 		Assert.Equal(new[] { "Stranger", "Wanderer" }, Names<Social_AddMyFriends_Item>("txt_name").OrderBy(n => n));
 
 		InputField search = add.transform.Find("input").GetComponent<InputField>();
@@ -105,7 +105,7 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 		Panel<Social_AddMyFriends>().display(true);
 		city.Until(() => Names<Social_AddMyFriends_Item>("txt_name").Length == 2, "the recommended players");
 		Object.FindObjectsOfType<Social_AddMyFriends_Item>().First(i => Text(i, "txt_name") == "Wanderer").makeFriendAskFor();
-		Tip("34027");
+		Tip("Friend request sent");
 		Assert.Equal("93001", city.LastCommand("Social.applyFriend")["fid"].ToString());
 		Assert.Equal(new[] { "Stranger" }, Names<Social_AddMyFriends_Item>("txt_name"));
 		Close("Social");
@@ -139,7 +139,7 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 		Social(1);
 		Panel<Social_MyFriends_Item>().delFriend();
 		city.Until(() => Panel<TipDialog>() != null, "the question");
-		Assert.Contains("txtContent \"34022\"", city.Screen());
+		Assert.Contains("txtContent \"Remove this friend?\"", city.Screen());
 		Panel<TipDialog>().OnClickCancel();
 		city.Until(() => Panel<TipDialog>() == null, "the question to close");
 		Assert.Null(city.LastCommand("Social.delFriend"));
@@ -160,22 +160,22 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 		Social(1);
 		Social_MyFriends_Item rival = Panel<Social_MyFriends_Item>();
 		rival.sendAction();
-		Tip("34021");
+		Tip("Sent");
 		Assert.Equal("10002", (string)city.LastCommand("Social.sendAction")["fids"]);
 		Assert.False(rival.transform.Find("btn_action").GetComponent<Button>().interactable);
 		string sent = city.LastCommand("Social.sendAction")["sig"].ToString();
 		NoTip();
 		rival.sendAction();
-		Tip("34020");
+		Tip("This friend has had your stamina today");
 		Assert.Equal(sent, city.LastCommand("Social.sendAction")["sig"].ToString());
 
 		NoTip();
 		Panel<Social_MyFriends>().friendGive();
-		Tip("34015");
+		Tip("Asked your friends for stamina");
 		string asked = city.LastCommand("Social.requestAction")["sig"].ToString();
 		NoTip();
 		Panel<Social_MyFriends>().friendGive();
-		Tip("34014");
+		Tip("You just asked: try again in a moment");
 		Assert.Equal(asked, city.LastCommand("Social.requestAction")["sig"].ToString());
 		Close("Social");
 	}
@@ -210,7 +210,7 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 			TipMenuController menu = WandererMenu(wanderer);
 			Assert.True(menu.transform.Find("BtnBlack").gameObject.activeSelf);
 			menu.OnClickBlack();
-			Tip("15033");
+			Tip("Added to your block list");
 			Assert.Equal("93001", (string)city.LastCommand("Social.addBlack")["fid"]);
 			Assert.True(DataPort.social.CheckInBlack("93001"));
 
@@ -266,7 +266,7 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 		string read = city.LastCommand("Social.flowerRead")["sig"].ToString();
 		records.OnClickTab(3);
 		city.Frames(2);
-		Assert.Equal("34059<color=#ffcb3f>[Rival]</color>", Text(Panel<SocialFlowerRecordCell>(), "txtName"));
+		Assert.Equal("You gave flowers to <color=#ffcb3f>[Rival]</color>", Text(Panel<SocialFlowerRecordCell>(), "txtName"));
 		records.OnClickTab(2);
 		city.Frames(5);
 		Assert.Equal(read, city.LastCommand("Social.flowerRead")["sig"].ToString());
@@ -290,7 +290,7 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 		ranking.OnClickGetBox();
 		city.Until(() => !claim.interactable, "the reward claimed");
 		Assert.NotNull(city.LastCommand("Social.GetAward"));
-		Assert.Equal("34068", Text(ranking, "txt_btnGet"));
+		Assert.Equal("Claimed", Text(ranking, "txt_btnGet"));
 
 		city.Until(() => city.LastCommand("Social.ResetAward") != null && Text(ranking, "txt_time").Contains("6天"), "the next week's end");
 		Close("TipFlowerRanking", "SocialFlowerRecord", "Social");
@@ -316,12 +316,12 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 	{
 		BossHelp(1);
 		Panel<WorldBossMyFriends>().OnClickInviteAll();
-		Tip("50034");
+		Tip("All your friends are invited");
 		Assert.Equal(1, (int)city.LastCommand("WorldBoss.invite_once")["type"]);
 		Assert.Equal(5, DataPort.worldBoss.userWorldBossRank.invite);
 		NoTip();
 		Panel<WorldBossMyFriendsCell>().OnClickInvite();
-		Tip("50028");
+		Tip("No invites left today");
 		Assert.Null(city.LastCommand("WorldBoss.invite"));
 		Close("WorldBossHelp", "WorldBoss");
 	}
@@ -331,7 +331,7 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 	{
 		WorldBossHelp help = BossHelp(2);
 		city.Until(() => Panel<WorldBossInviteCell>() != null, "the invitations");
-		Assert.Equal("Wanderer50027", Text(Panel<WorldBossInviteCell>(), "txtInfo"));
+		Assert.Equal("Wanderer invites you to fight the world boss", Text(Panel<WorldBossInviteCell>(), "txtInfo"));
 		city.Until(() => city.LastCommand("WorldBoss.closeReds") != null && (int)city.LastCommand("WorldBoss.closeReds")["type"] == 1, "the invitations seen");
 		Panel<WorldBossInvite>().OnClickClear();
 		city.Until(() => city.LastCommand("WorldBoss.clear_invite") != null && Panel<WorldBossInviteCell>() == null, "the list cleared");
@@ -340,7 +340,7 @@ public class JobsSocialTests : IClassFixture<JobsSocialTests.City>
 
 		help.OnClickTab(3);
 		city.Until(() => Panel<WorldBossHelpRecordCell>() != null, "the help records");
-		Assert.Equal("Wanderer50026", Text(Panel<WorldBossHelpRecordCell>(), "txtInfo"));
+		Assert.Equal("Wanderer helped you with 3200 damage", Text(Panel<WorldBossHelpRecordCell>(), "txtInfo"));
 		city.Until(() => (int)city.LastCommand("WorldBoss.closeReds")["type"] == 2, "the records seen");
 		Panel<WorldBossHelpRecord>().OnClickClear();
 		city.Until(() => city.LastCommand("WorldBoss.clear_worldboss") != null && Panel<WorldBossHelpRecordCell>() == null, "the records cleared");
@@ -366,7 +366,7 @@ public class JobsSocialBossTests
 			Object.FindObjectOfType<WorldBossController>().OnClickHelp();
 			own.Until(() => Object.FindObjectOfType<WorldBossMyFriends>() != null, "the help panel");
 			Object.FindObjectOfType<WorldBossMyFriends>().OnClickGuildInvite();
-			own.Until(() => own.Screen().Contains("txtContent \"50032\""), "the guild invited");
+			own.Until(() => own.Screen().Contains("txtContent \"Your guild members are invited\""), "the guild invited");
 			Assert.Equal(0, (int)own.LastCommand("WorldBoss.invite_once")["type"]);
 		}
 	}
@@ -466,7 +466,7 @@ public class JobsSocialBossTests
 			ChatAll chat = Object.FindObjectOfType<ChatAll>();
 			Assert.True(chat.transform.Find("guildBossButton").gameObject.activeSelf);
 			chat.OnClickGuildBoss();
-			own.Until(() => Object.FindObjectOfType<TipDialog>() != null && own.Screen().Contains("txtContent \"Player15011\""), "the question");
+			own.Until(() => Object.FindObjectOfType<TipDialog>() != null && own.Screen().Contains("txtContent \"Player, the guild boss is up: go and fight it?\""), "the question");
 			Assert.NotNull(own.LastCommand("GuildBoss.checkRemind"));
 			Object.FindObjectOfType<TipDialog>().OnClickEnter();
 			own.Until(() => Object.FindObjectOfType<GuildBossController>() != null, "the guild's boss");
