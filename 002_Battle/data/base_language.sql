@@ -645,7 +645,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (41003, 'VIP#特权', 
 INSERT INTO base_language ("id", "ch", "language") VALUES (42004, '今日购买体力次数已用完，提升VIP可增加次数', 'No stamina buys left today: a higher VIP level allows more');
 INSERT INTO base_language ("id", "ch", "language") VALUES (43049, '正在扫荡，请稍候', 'Sweeping: please wait');
 INSERT INTO base_language ("id", "ch", "language") VALUES (50024, '今日剩余：', 'Left today: ');
-INSERT INTO base_language ("id", "ch", "language") VALUES (50025, '今日挑战次数已用完', 'No fights left today');
+INSERT INTO base_language ("id", "ch", "language") VALUES (50025, '今日世界BOSS挑战次数已用完', 'No fights left today');
 INSERT INTO base_language ("id", "ch", "language") VALUES (50026, '帮你造成了#点伤害', ' helped you with # damage');
 INSERT INTO base_language ("id", "ch", "language") VALUES (50027, '邀请你挑战世界BOSS', ' invites you to fight the world boss');
 INSERT INTO base_language ("id", "ch", "language") VALUES (50028, '今日邀请次数已用完', 'No invites left today');
@@ -653,3 +653,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (50029, '邀请已发�
 INSERT INTO base_language ("id", "ch", "language") VALUES (50030, '你还没有加入公会', 'You are not in a guild');
 INSERT INTO base_language ("id", "ch", "language") VALUES (50032, '已邀请公会成员', 'Your guild members are invited');
 INSERT INTO base_language ("id", "ch", "language") VALUES (50034, '已邀请全部好友', 'All your friends are invited');
+INSERT INTO base_language ("id", "ch", "language") VALUES (45, '我的排名：', 'My rank:');
+INSERT INTO base_language ("id", "ch", "language") VALUES (65, '金币不足', 'Not enough gold');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13048, '花费#钻石重置该英雄？', 'Spend # spar to reset this hero?');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27036, '层', ' layers');

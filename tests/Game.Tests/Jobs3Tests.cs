@@ -71,7 +71,7 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		city.Frames(5);
 		UnityEngine.Object.FindObjectOfType<TipBuy>().OnEnter();
 		city.Frames(2);
-		Assert.Contains("txtContent \"65\"", city.Screen());
+		Assert.Contains("txtContent \"Not enough gold\"", city.Screen());
 	}
 
 	[Fact]
@@ -200,7 +200,7 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		Assert.Equal(3, rows.Length);
 		Assert.Equal("Rival", Text(rows[0], "txtName"));
 		Assert.Equal("5", Text(rows[0], "txtBoxNum"));
-		Assert.Equal("7" + "27036", Text(rows[2], "txtLayer"));
+		Assert.Equal("7 layers", Text(rows[2], "txtLayer"));
 		// the tower's own test opens it afresh
 		MainController.CloseUI("TowerPanel");
 		city.Frames(5);
@@ -212,7 +212,7 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 		MainController.OpenUI("TowerPanel");
 		TowerPanel panel = UnityEngine.Object.FindObjectOfType<TowerPanel>();
 		city.Until(() => city.LastCommand("Tower.Open") != null && Text(panel, "txt_rank") != "", "the tower");
-		Assert.Equal("45 3", Text(panel, "txt_rank"));
+		Assert.Equal("My rank: 3", Text(panel, "txt_rank"));
 		Assert.EndsWith(" 1/1", Text(panel, "txt_raidNum"));
 
 		panel.OnClickSaoDang();

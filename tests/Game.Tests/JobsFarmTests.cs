@@ -236,6 +236,6 @@ public class JobsFarmTests : IDisposable
 		city.Frames(5);
 		UnityEngine.Object.FindObjectOfType<TipBuy>().OnEnter();
 		city.Frames(2);
-		Shows("txtContent \"65\"");
+		Shows("txtContent \"Not enough gold\"");
 	}
 }

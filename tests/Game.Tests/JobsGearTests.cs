@@ -257,7 +257,7 @@ public class JobsGearTests
 			Assert.Equal("1000", Text(gods, "UpLvObjNeedGold"));
 
 			gods.OnClickUpLvGrade();
-			city.Until(() => city.Screen().Contains("txtContent \"65\""), "the gold tip");
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough gold\""), "the gold tip");
 		}
 	}
 
@@ -309,7 +309,7 @@ public class JobsGearTests
 			city.Frames(2);
 			Assert.Equal("Materials: 4/4", Text(compose, "txtMatNum"));
 			compose.OnClickCompose();
-			city.Until(() => city.Screen().Contains("txtContent \"65\""), "the gold tip");
+			city.Until(() => city.Screen().Contains("txtContent \"Not enough gold\""), "the gold tip");
 			Assert.Null(city.LastCommand("Composite.CompositeRes"));
 
 			city.OpenUI("GoldPointing");
