@@ -190,6 +190,7 @@ public class ActivityYYSpecialPanelController : MonoBehaviour {
 
     void OnDestroy()
     {
+        _callBack = null;
         CloseAllPanel();
         Instance = null;
     }
