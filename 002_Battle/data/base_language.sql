@@ -616,3 +616,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (173, '队伍未满，
 INSERT INTO base_language ("id", "ch", "language") VALUES (23238, '#级解锁', 'Unlocks at level #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23100, '成功加入公会', 'Joined the guild');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23101, '申请已发送，请等待审核', 'Application sent; the guild will review it');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22006, '公会科技折扣：#%', 'Guild discount: #%');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22010, '公会商店', 'Guild shop');
