@@ -618,3 +618,9 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23100, '成功加入�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23101, '申请已发送，请等待审核', 'Application sent; the guild will review it');
 INSERT INTO base_language ("id", "ch", "language") VALUES (22006, '公会科技折扣：#%', 'Guild discount: #%');
 INSERT INTO base_language ("id", "ch", "language") VALUES (22010, '公会商店', 'Guild shop');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23121, '今日贡献:', 'Devotion today ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23122, '签到:', 'Sign in ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23123, '捐献:', 'Donate ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23124, '竞猜:', 'Dice ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23125, '膜拜:', 'Worship ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23126, '首领:', 'Boss ');
