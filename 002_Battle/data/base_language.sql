@@ -624,3 +624,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23123, '捐献:', 'Do
 INSERT INTO base_language ("id", "ch", "language") VALUES (23124, '竞猜:', 'Dice ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23125, '膜拜:', 'Worship ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23126, '首领:', 'Boss ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23227, '第#名', 'Rank #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23228, '第#-#名', 'Ranks # to #');
