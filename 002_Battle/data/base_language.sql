@@ -626,3 +626,6 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23125, '膜拜:', 'Wo
 INSERT INTO base_language ("id", "ch", "language") VALUES (23126, '首领:', 'Boss ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23227, '第#名', 'Rank #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23228, '第#-#名', 'Ranks # to #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12043, '购买技能点', 'Buy skill points');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12044, '前往VIP', 'See VIP');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12045, 'VIP#才能购买技能点', 'Skill points can be bought from VIP #');
