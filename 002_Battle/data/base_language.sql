@@ -657,3 +657,18 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (45, '我的排名：'
 INSERT INTO base_language ("id", "ch", "language") VALUES (65, '金币不足', 'Not enough gold');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13048, '花费#钻石重置该英雄？', 'Spend # spar to reset this hero?');
 INSERT INTO base_language ("id", "ch", "language") VALUES (27036, '层', ' layers');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23100, '成功加入公会', 'Joined the guild');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23101, '申请已发送，请等待审核', 'Application sent; the guild will review it');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22006, '公会科技折扣：#%', 'Guild discount: #%');
+INSERT INTO base_language ("id", "ch", "language") VALUES (22010, '公会商店', 'Guild shop');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23121, '今日贡献:', 'Devotion today ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23122, '签到:', 'Sign in ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23123, '捐献:', 'Donate ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23124, '竞猜:', 'Dice ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23125, '膜拜:', 'Worship ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23126, '首领:', 'Boss ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23227, '第#名', 'Rank #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23228, '第#-#名', 'Ranks # to #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12043, '购买技能点', 'Buy skill points');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12044, '前往VIP', 'See VIP');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12045, 'VIP#才能购买技能点', 'Skill points can be bought from VIP #');
