@@ -198,6 +198,7 @@ public static class GameInfo
     public static void LoadBattleScene(FightStartTypeVo vo)
     {
         Clean();
+        FightSoundManager.InitData();
         FightChangeManage.Init();
         fightSType = new FightStartType();
         fightSType.Init(vo);
@@ -273,8 +274,8 @@ public static class GameInfo
                         listTrap.Add(Fe2FightRoleVo(data.listTrap[t].listEnemy[i], "enemy", FightRoleType.enemy));
                 }
             }
-            if (data.listChange != null)
-                FightChangeManage.SetChange(data);
+            // the fight's own changes and its enemies' (SetChange reads both; either may be absent)
+            FightChangeManage.SetChange(data);
         }
         listESafety = new List<FightRoleVo>(_totWaveEmeny);
 

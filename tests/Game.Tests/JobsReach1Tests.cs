@@ -1,11 +1,12 @@
 using System.Linq;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
 /// Jobs no run reached before (issue 29): the channel sign-in on the cover (jobs-1 A2), choosing another server (A6),
-/// unbinding the phone (A10).
+/// unbinding the phone (A10); a fight whose enemy transforms (Q7).
 /// </summary>
 [Collection("engine")]
 public class JobsReach1Tests
@@ -69,6 +70,56 @@ public class JobsReach1Tests
 			Assert.True(panel.transform.Find("inputsRegister20").GetComponent<InputField>().enabled);
 			Assert.Equal("0", SDK.Instance.mobile);
 			Assert.DoesNotContain("13900139000", SDK.Instance.getHistory().Keys);
+		}
+	}
+
+	[Fact]
+	public void FightChange_TheSoldierBelowItsShareOfHealth_BecomesTheRagingSoldierWithItsHealthAndScaledStats_ThenTheWin()
+	{
+		using (MainCity city = new MainCity("shifter"))
+		{
+			city.OpenChapter1();
+			city.Until(() => Object.FindObjectsOfType<Cell_CopyInfoItem>().Any(c => c.baseCopyData() != null && c.baseCopyData().id == 1012), "chapter 1's stage list");
+			Object.FindObjectsOfType<Cell_CopyInfoItem>().First(c => c.baseCopyData() != null && c.baseCopyData().id == 1012).OnClickOpen();
+			city.Until(() => Panel_ReadyFight.single != null, "the stage screen");
+			city.Frames(10);
+			Panel_ReadyFight.single.ClickGoFight();
+			city.FightNow();
+			city.Until(() => GameInfo.isStartFight, "the fight");
+			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
+
+			// the soldier of the second wave: its data change (base_fight 1012) makes it turn into enemy 3003 below 80% of its health
+			RoleBase soldier = null, raging = null;
+			Property before = null;
+			float end = Time.time + 150;
+			while (city.LastCommand("Copy.endFight") == null && Time.time < end)
+			{
+				city.Frames(1);
+				if (soldier == null)
+					soldier = Object.FindObjectsOfType<RoleBase>().FirstOrDefault(r => r.name == "enemy_3002");
+				if (raging == null && soldier != null)
+				{
+					before = soldier.Data.propertyOrg;
+					raging = Object.FindObjectsOfType<RoleBase>().FirstOrDefault(r => r.name == "enemy_3003");
+					if (raging != null)
+					{
+						Assert.Equal("Change", raging.curretStuts);
+						Assert.Equal(soldier.Data.hp, raging.Data.hp);
+						Assert.True(raging.Data.hp < 600 * 0.8f);
+						Assert.Equal(600, raging.Data.maxHp);
+					}
+				}
+			}
+			Assert.NotNull(raging);
+			Assert.Equal("Raging soldier", raging.Data.nameInfo);
+			Assert.Equal(before.attack * 1.5f, raging.Data.propertyOrg.attack, 3);
+			Assert.Equal(before.pDef * 8, raging.Data.propertyOrg.pDef, 3);
+			Assert.Same(soldier, FightChangeManage.listBeforeChange[raging.gameObject.GetHashCode()]);
+			Assert.DoesNotContain(soldier, GameInfo.OpponentStageObjects.RoleList);
+			Assert.True(raging.IsDie);
+			JsonData payload = city.LastCommand("Copy.endFight");
+			Assert.Equal("1012", payload["cid"].ToString());
+			Assert.Equal("1", payload["win"].ToString());
 		}
 	}
 }
