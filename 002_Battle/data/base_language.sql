@@ -615,3 +615,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (47023, '星', 'star')
 INSERT INTO base_language ("id", "ch", "language") VALUES (173, '队伍未满，无法保存', 'The team is not full');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23238, '#级解锁', 'Unlocks at level #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (38087, '解绑成功', 'Phone unbound!');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23064, '我的排名：', 'My rank: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23065, '公会排名：', 'Guild rank: ');

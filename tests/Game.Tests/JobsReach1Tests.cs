@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// Jobs no run reached before (issue 29): the channel sign-in on the cover (jobs-1 A2), choosing another server (A6),
-/// unbinding the phone (A10); a fight whose enemy transforms (Q7).
+/// unbinding the phone (A10); a fight whose enemy transforms (Q7); jobs-2: the guild boss's rank prizes (C3).
 /// </summary>
 [Collection("engine")]
 public class JobsReach1Tests
@@ -120,6 +120,36 @@ public class JobsReach1Tests
 			JsonData payload = city.LastCommand("Copy.endFight");
 			Assert.Equal("1012", payload["cid"].ToString());
 			Assert.Equal("1", payload["win"].ToString());
+		}
+	}
+
+	[Fact]
+	public void GuildBossPrizes_ThePrizeButton_ListsTheMembersPrizesWithTheRank_ItsGuildTabTheGuildsPrizes()
+	{
+		using (MainCity city = new MainCity())
+		{
+			Jobs2aTests.MakeGuild(city);
+			MainCity.Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
+			city.Frames(10);
+			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs1").onClick();
+			city.Until(() => MainCity.Panel<GuildBossController>() != null, "the boss panel");
+			// the view's before-enter event, which the prefab's Inspector wires to it: the damage ranking with the ranks
+			MainCity.Panel<GuildBossController>().BeforeShowEnter();
+			city.Until(() => city.Screen().Contains("txtName \"Cinder\""), "the damage ranking");
+
+			MainCity.Panel<GuildBossController>().OnClickPrize();
+			city.Until(() => MainCity.Panel<GuildBossPrizeRank>() != null && city.Screen().Contains("txtName \"Member ranks 2-5\""), "the prize table");
+			GuildBossPrizeRank prizes = MainCity.Panel<GuildBossPrizeRank>();
+			Assert.Equal("My rank: 3", MainCity.Text(prizes, "txtInfo"));
+			Assert.Equal(new[] { "Member rank 1", "Member ranks 2-5" }, prizes.dataList.Select(p => p.name));
+			city.Frames(10);
+			Assert.Contains("txtNum \"6,000\"", city.Screen());
+
+			prizes.OnClickSelectTab(1);
+			city.Frames(10);
+			Assert.Equal("Guild rank: 5", MainCity.Text(prizes, "txtInfo"));
+			Assert.Equal(new[] { "Guild rank 1", "Guild ranks 2-5" }, prizes.dataList.Select(p => p.name));
+			Assert.Contains("txtNum \"8,000\"", city.Screen());
 		}
 	}
 }
