@@ -617,3 +617,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23238, '#级解锁', 
 INSERT INTO base_language ("id", "ch", "language") VALUES (38087, '解绑成功', 'Phone unbound!');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23064, '我的排名：', 'My rank: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23065, '公会排名：', 'Guild rank: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13035, '没有可合成的宝石', 'No gems to merge');

@@ -6,7 +6,8 @@ using Xunit;
 
 /// <summary>
 /// Jobs no run reached before (issue 29): the channel sign-in on the cover (jobs-1 A2), choosing another server (A6),
-/// unbinding the phone (A10); a fight whose enemy transforms (Q7); jobs-2: the guild boss's rank prizes (C3).
+/// unbinding the phone (A10); a fight whose enemy transforms (Q7); jobs-2: the guild boss's rank prizes (C3),
+/// merging god gems (G18).
 /// </summary>
 [Collection("engine")]
 public class JobsReach1Tests
@@ -150,6 +151,40 @@ public class JobsReach1Tests
 			Assert.Equal("Guild rank: 5", MainCity.Text(prizes, "txtInfo"));
 			Assert.Equal(new[] { "Guild rank 1", "Guild ranks 2-5" }, prizes.dataList.Select(p => p.name));
 			Assert.Contains("txtNum \"8,000\"", city.Screen());
+		}
+	}
+
+	[Fact]
+	public void GodGems_MergeAll_ThreeRubiesBecomeAGreaterRuby_AgainNothingIsLeftToMerge()
+	{
+		using (MainCity city = new MainCity("player1"))
+		{
+			city.OpenUI("HeroPet");
+			HeroPetController heroes = Object.FindObjectOfType<HeroPetController>();
+			heroes.OnBeforeShowN();
+			city.Frames(2);
+			heroes.tbView.GetComponentsInChildren<HeroPetCard>().First(c => c.UserPet != null && c.UserPet.pid == 9501).OnClickCard();
+			city.Until(() => Object.FindObjectOfType<HeroPetProperty>() != null, "the Wolf's detail");
+			city.Frames(10);
+			Object.FindObjectOfType<HeroPetProperty>().SelectTab(3);
+			city.Frames(2);
+			HeroPetGodController gods = Object.FindObjectOfType<HeroPetGodController>();
+			gods.OnClickGemCell(0);
+			city.Frames(2);
+			Transform bag = gods.transform.Find("heroPetGodWearGem/tbView");
+			Assert.Equal("3", bag.Find("prefabCell(Clone)/CommonCell(Clone)/txtNum").GetComponent<Text>().text);
+
+			gods.OnClickAllCompose();
+			city.Until(() => city.LastCommand("Gem.Composite") != null, "Gem.Composite");
+			Assert.Equal("1", city.LastCommand("Gem.Composite")["type"].ToString());
+			city.Until(() => DataPort.gem.GetUserGemByGid(9402) != null && DataPort.gem.GetUserGemByGid(9402).num == 1, "the greater ruby");
+			city.Frames(5);
+			Assert.Equal(9402, gods.transform.Find("heroPetGodWearGem").GetComponent<HeroPetGodWearGem>().dataList.Single(g => g.num > 0).gid);
+			Assert.Equal("1", bag.Find("prefabCell(Clone)/CommonCell(Clone)/txtNum").GetComponent<Text>().text);
+
+			gods.OnClickAllCompose();
+			city.Frames(2);
+			Assert.Contains("txtContent \"No gems to merge\"", city.Screen());
 		}
 	}
 }
