@@ -618,3 +618,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (38087, '解绑成功'
 INSERT INTO base_language ("id", "ch", "language") VALUES (23064, '我的排名：', 'My rank: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23065, '公会排名：', 'Guild rank: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13035, '没有可合成的宝石', 'No gems to merge');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12031, '未佩戴称号', 'No title worn');

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Read-only stat sheet for a pet; Data comes from the "HeroUpgrade" entry in UIViewPipeline.
+/// Read-only stat sheet for a pet; Data is the pet its opener hands to this view (the "HeroUpPropDetail" entry in UIViewPipeline).
 /// </summary>
 public class HeroPropertyDetail : UIViewController<User_pet>
 {
@@ -43,10 +43,10 @@ public class HeroPropertyDetail : UIViewController<User_pet>
 	
 	/// <summary>
 	/// Data is fetched before showing, which triggers UpdateUI with the pet placed in the pipeline
-	/// under "HeroUpgrade".
+	/// under "HeroUpPropDetail".
 	/// </summary>
 	protected override void OnBeforeShow()
 	{
-		Data=(User_pet)UIViewPipeline.Get("HeroUpgrade");
+		Data=(User_pet)UIViewPipeline.Get("HeroUpPropDetail");
 	}
 }

@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>
 /// Jobs no run reached before (issue 29): the channel sign-in on the cover (jobs-1 A2), choosing another server (A6),
 /// unbinding the phone (A10); a fight whose enemy transforms (Q7); jobs-2: the guild boss's rank prizes (C3),
-/// merging god gems (G18).
+/// merging god gems (G18), the main role panel's links (G25).
 /// </summary>
 [Collection("engine")]
 public class JobsReach1Tests
@@ -185,6 +185,41 @@ public class JobsReach1Tests
 			gods.OnClickAllCompose();
 			city.Frames(2);
 			Assert.Contains("txtContent \"No gems to merge\"", city.Screen());
+		}
+	}
+
+	[Fact]
+	public void MainRolePanel_TitleOnItsSpecialTab_ThePropertyDetailOfTheRole_ThenTheBagInThePanelsPlace()
+	{
+		using (MainCity city = new MainCity())
+		{
+			MainController.instance.OnClickFloorBtn(MainController.instance.transform.Find("tabBtns2").GetComponent<Button>());
+			city.Until(() => HeroPropertyController_MainRole.instance != null, "the main role's panel");
+			city.Frames(10);
+			HeroPropertyController_MainRole panel = HeroPropertyController_MainRole.instance;
+			Assert.Equal("<color=#ff0000>No title worn</color>", MainCity.Text(panel, "titleName"));
+
+			panel.OnClickOpenTitle();
+			city.Until(() => MainCity.Panel<TitleController>() != null, "the title panel");
+			// its Show state's Inspector listener
+			MainCity.Panel<TitleController>().UIAfterEnterState();
+			city.Frames(5);
+			Assert.Equal("special", UIViewPipeline.Get("title", false));
+			Assert.Contains("titleName \"Brave", city.Screen());
+			MainCity.Panel<TitleController>().OnClickClose();
+			city.Until(() => MainCity.Panel<TitleController>() == null, "the title panel closed");
+
+			panel.OpenPropertyDetailView();
+			city.Until(() => MainCity.Panel<HeroPropertyDetail>() != null, "the property detail");
+			city.Frames(5);
+			Assert.StartsWith("HP: 1658\nAttack: 121\n", MainCity.Text(MainCity.Panel<HeroPropertyDetail>(), "txtProperty0"));
+			Assert.Equal("1,658", MainCity.Text(panel, "heroPropertyInfoController/languageLabel0"));
+
+			panel.OnClickOpenBag();
+			city.Until(() => MainCity.Panel<Panel_Bag>() != null, "the bag");
+			city.Frames(10);
+			Assert.Null(MainCity.Panel<HeroUpgrade_MainRole>());
+			Assert.Contains("Bag", city.Screen());
 		}
 	}
 }
