@@ -672,3 +672,8 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23228, '第#-#名', '
 INSERT INTO base_language ("id", "ch", "language") VALUES (12043, '购买技能点', 'Buy skill points');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12044, '前往VIP', 'See VIP');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12045, 'VIP#才能购买技能点', 'Skill points can be bought from VIP #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (38087, '解绑成功', 'Phone unbound!');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23064, '我的排名：', 'My rank: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (23065, '公会排名：', 'Guild rank: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (13035, '没有可合成的宝石', 'No gems to merge');
+INSERT INTO base_language ("id", "ch", "language") VALUES (12031, '未佩戴称号', 'No title worn');
