@@ -1,4 +1,5 @@
 using System.Linq;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -111,7 +112,7 @@ public class JobsParts1Tests
 	}
 
 	[Fact]
-	public void GuildShop_TheGuildsStockIsAskedAndListedInGuildCoins()
+	public void GuildShop_TheGuildsStockIsAskedAndListedInGuildCoins_TheFirstIsBoughtWithTypeThree()
 	{
 		using (MainCity city = new MainCity())
 		{
@@ -127,6 +128,15 @@ public class JobsParts1Tests
 			EItemCell shield = Object.FindObjectsOfType<EItemCell>().First(c => c.name == "guildCell(Clone)" && Text(c, "itemName") == "Iron shield");
 			Assert.True(shield.transform.Find("isBuy").gameObject.activeSelf);
 			Assert.Contains("txt_actionP \"150\"", city.Screen());
+
+			bottles.OnClick();
+			Panel<EBuyCell>().OnBuy();
+			city.Until(() => city.LastCommand("Exchange.Buy") != null, "Exchange.Buy");
+			JsonData sent = city.LastCommand("Exchange.Buy");
+			Assert.Equal(new[] { 3, 0, 1, 2 }, new[] { (int)sent["type"], (int)sent["index"], (int)sent["id"], (int)sent["num"] });
+			city.Until(() => city.Screen().Contains("txtContent \"Bought\""), "the bought tip");
+			Assert.Contains("txt_actionP \"70\"", city.Screen());
+			Assert.True(bottles.transform.Find("isBuy").gameObject.activeSelf);
 		}
 	}
 

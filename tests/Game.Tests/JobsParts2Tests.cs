@@ -6,8 +6,8 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Parts of jobs-2.md and jobs-3.md that no other run pressed (issue 30): applying from a guild's card, the guild's shop,
-/// the members' activity tab, a hero's foster, a fitted god gem levelled, the role's skill-point buy below its VIP level,
+/// Parts of jobs-2.md and jobs-3.md that no other run pressed (issue 30): applying from a guild's card, the members'
+/// activity tab, a hero's foster, a fitted god gem levelled, the role's skill-point buy below its VIP level,
 /// the maid's high training at VIP 0, a title taken off, the rankings' level tab. Each from the main city as its button
 /// calls it, ending in what the player sees and what reached the game server.
 /// </summary>
@@ -36,31 +36,6 @@ public class JobsParts2Tests
 			Panel<Guild_List>().OnClickSearch();
 			city.Until(() => Panel<Guild_ApplyInfo>() != null, "the card again");
 			Assert.Equal("Applied", Text(Panel<Guild_ApplyInfo>(), "txtApply"));
-		}
-	}
-
-	[Fact]
-	public void GuildShop_FromTheGuildPanel_AsksTheGuildStockAndBuysWithTypeThree()
-	{
-		using (MainCity city = new MainCity())
-		{
-			city.Type(Guilds);
-			city.Type("call MainController/m_ContainerMiddle/GuildList/tbView/prefabCell(Clone)[0] Guild_ListCell.OnClickApply", "wait 1");
-			city.Type(Guilds);
-			Panel<GuildMain>().OnClickFloorBtn("Exchange");
-			city.Until(() => city.Screen().Contains("txt_guildSale \"Guild discount: 0%\""), "the guild shop");
-			Assert.Equal("guild", (string)city.LastCommand("Exchange.GetInitData")["type"]);
-
-			city.Type("call MainController/m_ContainerMiddle/Exchange/guildCell(Clone)[0] EItemCell.OnClick", "wait 0.5",
-				"call MainController/m_ContainerMiddle/Exchange/buyCell EBuyCell.OnBuy");
-			city.Until(() => city.LastCommand("Exchange.Buy") != null, "Exchange.Buy");
-			JsonData sent = city.LastCommand("Exchange.Buy");
-			Assert.Equal(3, (int)sent["type"]);
-			Assert.Equal(0, (int)sent["index"]);
-			Assert.Equal(1, (int)sent["id"]);
-			Assert.Equal(1, (int)sent["num"]);
-			city.Until(() => city.Screen().Contains("txtContent \"Bought\""), "the bought tip");
-			Assert.Equal(4200, DataPort.user.data.gold);
 		}
 	}
 
