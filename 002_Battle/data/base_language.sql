@@ -614,3 +614,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (47022, '金', 'Gold')
 INSERT INTO base_language ("id", "ch", "language") VALUES (47023, '星', 'star');
 INSERT INTO base_language ("id", "ch", "language") VALUES (173, '队伍未满，无法保存', 'The team is not full');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23238, '#级解锁', 'Unlocks at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31014, '今日剩余抚摸次数：', 'Strokes left today: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (24009, '今日剩余次数：#', 'Attempts left today: #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (24016, '推荐战力：#', 'Recommended power: #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11034, '普通', 'Normal');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11035, '精英', 'Elite');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11038, '关卡未开启', 'This stage is not open yet');
+INSERT INTO base_language ("id", "ch", "language") VALUES (108, '品质', 'quality');

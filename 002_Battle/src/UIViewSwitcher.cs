@@ -103,7 +103,7 @@ public static class UIViewSwitcher
         {
             LoaderController.Show(parent);
         }
-        Load(viewName, res =>
+        Load(viewName, useLoading, res =>
         {
             if (useLoading)
             {
@@ -143,8 +143,17 @@ public static class UIViewSwitcher
         });
     }
 
-    private static void Load(string viewName, Action<GameObject> loaded)
+    /// <summary>
+    /// Behind the loading screen the view's asset comes as a bundle request does, a frame later at
+    /// the soonest, so what the caller does next (a jump closing the panels it came from) runs first.
+    /// </summary>
+    private static void Load(string viewName, bool useLoading, Action<GameObject> loaded)
     {
+        if (useLoading && UIViewManager.instance != null)
+        {
+            UIViewManager.instance.StartCoroutine(LoadLater(viewName, loaded));
+            return;
+        }
         GameObject res = LoadManager.GetBundleAsset<GameObject>(UIViewName.BUNDLE_DIR, viewName);
         if (res != null)
         {
@@ -155,6 +164,12 @@ public static class UIViewSwitcher
         {
             loaded(LoadManager.GetBundleAsset<GameObject>(UIViewName.BUNDLE_DIR, viewName));
         });
+    }
+
+    private static System.Collections.IEnumerator LoadLater(string viewName, Action<GameObject> loaded)
+    {
+        yield return null;
+        Load(viewName, false, loaded);
     }
 
     private static Transform DefaultParent()
