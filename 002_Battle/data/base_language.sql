@@ -677,3 +677,10 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (23064, '我的排名�
 INSERT INTO base_language ("id", "ch", "language") VALUES (23065, '公会排名：', 'Guild rank: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (13035, '没有可合成的宝石', 'No gems to merge');
 INSERT INTO base_language ("id", "ch", "language") VALUES (12031, '未佩戴称号', 'No title worn');
+INSERT INTO base_language ("id", "ch", "language") VALUES (31014, '今日剩余抚摸次数：', 'Strokes left today: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (24009, '今日剩余次数：#', 'Attempts left today: #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (24016, '推荐战力：#', 'Recommended power: #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11034, '普通', 'Normal');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11035, '精英', 'Elite');
+INSERT INTO base_language ("id", "ch", "language") VALUES (11038, '关卡未开启', 'This stage is not open yet');
+INSERT INTO base_language ("id", "ch", "language") VALUES (108, '品质', 'quality');
