@@ -192,6 +192,9 @@ public static class GameInfo
         vo.myBackup = ladder.myBackup;
         vo.enemyBackup = ladder.enemyBackup;
         vo.rid = ladder.rid;
+        // the rank before the fight, against which the result shows the new one (FRContentLadder)
+        if (DataPort.ladder.userLadder != null)
+            vo.mRank = DataPort.ladder.userLadder.rank;
         LoadBattleScene(vo);
     }
 
@@ -603,7 +606,8 @@ public static class GameInfo
 
     public static AIAtkType GetRoleAI(FightRoleVo vo)
     {
-        if (vo.controlRole && !isAuto)
+        // a PvP fight is always fought on auto (its auto button is locked, UIAutoButton)
+        if (vo.controlRole && !isAuto && !fightSType.isPvp)
             return AIAtkType.None;
         return vo.ai;
     }
