@@ -616,3 +616,5 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (173, '队伍未满，
 INSERT INTO base_language ("id", "ch", "language") VALUES (23238, '#级解锁', 'Unlocks at level #');
 INSERT INTO base_language ("id", "ch", "language") VALUES (44020, '当前排名:', 'Arena rank: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (44021, '最高排名:', 'Best rank: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44017, '#秒后进入下一层', 'Next layer in #s');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27017, '当前层数:#', 'Current layer: #');
