@@ -153,7 +153,7 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 
 		city.OpenUI("ResetHero", DataPort.pet.GetUserPetPID(2001));
 		panel = UnityEngine.Object.FindObjectOfType<ResetHero>();
-		Assert.Equal("7", Text(panel, "txtMoney"));
+		Assert.Equal("2", Text(panel, "txtMoney"));
 		Assert.Contains("txtNum \"2\"", city.Screen());
 		// taps within two seconds of the last are ignored
 		Player.Run(2f);
