@@ -684,3 +684,7 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (11034, '普通', 'Nor
 INSERT INTO base_language ("id", "ch", "language") VALUES (11035, '精英', 'Elite');
 INSERT INTO base_language ("id", "ch", "language") VALUES (11038, '关卡未开启', 'This stage is not open yet');
 INSERT INTO base_language ("id", "ch", "language") VALUES (108, '品质', 'quality');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44020, '当前排名:', 'Arena rank: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44021, '最高排名:', 'Best rank: ');
+INSERT INTO base_language ("id", "ch", "language") VALUES (44017, '#秒后进入下一层', 'Next layer in #s');
+INSERT INTO base_language ("id", "ch", "language") VALUES (27017, '当前层数:#', 'Current layer: #');
