@@ -231,6 +231,29 @@ namespace Servers
                 storedAccounts[openid] = name;
         }
 
+        /// <summary>
+        /// A test's own call, before its login (no start or run makes it): that account's player takes these fields
+        /// (JSON, as "Main.test.accounts" keeps an account's: a charge, a VIP level) in place of its own, and gets these
+        /// replies (JSON, command -> reply, as "Main.test.replies" keeps an account's) before the stored ones. No stored
+        /// account is paid: a paid player is only one a test makes so.
+        /// </summary>
+        public void Pay(string account, string fields, string ownReplies = null)
+        {
+            JsonData accounts = replies["Main.test.accounts"];
+            JsonData player = JsonMapper.ToObject(fields);
+            if (accounts.Keys.Contains(account))
+                player = Overlay(accounts[account], player);
+            accounts[account] = player;
+            if (ownReplies == null)
+                return;
+            JsonData own = replies["Main.test.replies"];
+            if (!own.Keys.Contains(account))
+                own[account] = JsonMapper.ToObject("{}");
+            JsonData given = JsonMapper.ToObject(ownReplies);
+            foreach (string command in given.Keys)
+                own[account][command] = given[command];
+        }
+
         // accounts whose role was made here: their player starts as "Main.test.newRole" stores it
         private readonly HashSet<string> newRoles = new HashSet<string>();
 

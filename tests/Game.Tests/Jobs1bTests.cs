@@ -9,7 +9,8 @@ public class Jobs1bTests
 	[Fact]
 	public void FirstRecharge_AToppedUpPlayerClaimsTheGift_TheRewardTipListsIt()
 	{
-		using (MainCity city = new MainCity())
+		// a player who has topped up 60 spar: this test's own, as no stored account has topped up
+		using (MainCity city = new MainCity("payer", game => game.Pay("payer", "{\"user\": {\"totalCharge\": 60}}")))
 		{
 			city.OpenUI("FirstRecharge");
 			city.Until(() => city.Screen().Contains("txt_btnName \"Claim\""), "the first-recharge panel");
@@ -66,7 +67,10 @@ public class Jobs1bTests
 	[Fact]
 	public void Operations_ATierNotReachedSendsNothing_TheReachedOnesPrizeIsClaimedOfTheServer()
 	{
-		using (MainCity city = new MainCity())
+		// a player who has topped up 60 spar in the event (its top-up plan's first tier reached): this test's own
+		string plan = "{\"Plan.get\": {\"user_plan\": [{\"id\": 1, \"uid\": 10001, \"pid\": 9201, \"gets\": \"1,0\", \"sum\": 60, \"ET\": 1700600000, \"typeName\": \"recharge\", "
+			+ "\"sumNote\": \"Topped up: 60 spar\", \"property\": \"60#gold:3000#Top up 60 spar\\n300#spar:50#Top up 300 spar\", \"info\": \"Top up during the event for rewards\"}], \"total\": 0}}";
+		using (MainCity city = new MainCity("payer", game => game.Pay("payer", "{\"user\": {\"totalCharge\": 60}}", plan)))
 		{
 			city.OpenUI("ActivityYY");
 			city.Until(() => UnityEngine.Object.FindObjectOfType<ActivityYYController>() != null, "the operations panel");

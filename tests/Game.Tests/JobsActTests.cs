@@ -47,7 +47,10 @@ public class JobsActTests
 	[Fact]
 	public void RechargeTier_AReachedTierIsClaimedOfTheServer_AHigherOneStaysOff()
 	{
-		using (MainCity city = new MainCity())
+		// a player who has topped up 60 spar (the 60 tier reached, the 300 not): this test's own
+		string tiers60 = "{\"user\": {\"totalCharge\": 60}, \"user_achieve\": [{\"id\": 3, \"uid\": 10001, \"aid\": 71003, \"type\": 1, \"progress\": 60, \"status\": 1}, "
+			+ "{\"id\": 4, \"uid\": 10001, \"aid\": 71004, \"type\": 1, \"progress\": 60, \"status\": 0}]}";
+		using (MainCity city = new MainCity("payer", game => game.Pay("payer", tiers60)))
 		{
 			city.Until(() => Activity.instance != null, "the activity window");
 			Activity.instance.GetComponentInChildren<TabController>().OnSwitchTab(0);

@@ -8,8 +8,9 @@ using Object = UnityEngine.Object;
 /// <summary>
 /// Jobs of jobs-2/jobs-3 that no run had reached: the VIP level gift and the way to recharge, an artifact's star
 /// level-up, claiming all mail and deleting a mail, the guild search, stamina to every friend, giving all from the
-/// social notices, the world boss's rank prizes. The account drifter (VIP 1, a tier-2 Sun disk, its own mailbox and
-/// social notices: "Main.test.accounts" and "Main.test.replies" in gameserver.json) plays the states they need.
+/// social notices, the world boss's rank prizes. The account drifter (a tier-2 Sun disk, its own mailbox and
+/// social notices: "Main.test.accounts" and "Main.test.replies" in gameserver.json) plays the states they need; the
+/// VIP gift's test makes it VIP 1 itself.
 /// </summary>
 [Collection("engine")]
 public class JobsAuditTests
@@ -17,7 +18,8 @@ public class JobsAuditTests
 	[Fact]
 	public void VipGift_TheLowestUnclaimedLevelIsClaimed_ThenThePanelMovesToTheNextLevel()
 	{
-		using (MainCity city = new MainCity("drifter"))
+		// drifter at VIP 1, no level gift claimed: this test's own, as no stored account has a VIP level
+		using (MainCity city = new MainCity("drifter", game => game.Pay("drifter", "{\"user\": {\"vip\": 1}}")))
 		{
 			city.OpenUI("VIP");
 			VipView view = Object.FindObjectOfType<VipView>();

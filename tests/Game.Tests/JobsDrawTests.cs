@@ -36,7 +36,6 @@ public class JobsDrawTests
 	{
 		using (MainCity city = new MainCity("wanderer"))
 		{
-			Assert.Equal(2, DataPort.user.data.vip);
 			city.Type("call MainController MainController.OnClickOpenUI ChouCardV2", "wait 2");
 			DrawHeroCardV2 draw = UnityEngine.Object.FindObjectOfType<DrawHeroCardV2>();
 			draw.ClickTenHeroButton();
@@ -149,7 +148,8 @@ public class JobsDrawTests
 	[Fact]
 	public void SkillPoints_AsWandererAtVip2_TheDialogOffersABuy_ItsBuySendsSkillBuyNum()
 	{
-		using (MainCity city = new MainCity("wanderer"))
+		// wanderer at VIP 2: this test's own, as no stored account has a VIP level
+		using (MainCity city = new MainCity("wanderer", game => game.Pay("wanderer", "{\"user\": {\"vip\": 2}}")))
 		{
 			city.Type("call MainController MainController.OnClickOpenUI HeroPet", "wait 2",
 				"call MainController/m_ContainerNormal/HeroPet HeroPetController.OnBeforeShowN", "wait 1",
@@ -172,7 +172,8 @@ public class JobsDrawTests
 	[Fact]
 	public void GulfChestRain_AsWandererAtVip2_TheOfferShowsItsPrice_TheBuySendsChestRain()
 	{
-		using (MainCity city = new MainCity("wanderer"))
+		// wanderer at VIP 2: this test's own, as no stored account has a VIP level
+		using (MainCity city = new MainCity("wanderer", game => game.Pay("wanderer", "{\"user\": {\"vip\": 2}}")))
 		{
 			city.Type("call MainController MainController.OnClickOpenUI CopyActivPanel", "wait 2",
 				"call MainController/m_ContainerTop/CopyActivPanel/Objs6 Cell_ActivGulf.onClick");

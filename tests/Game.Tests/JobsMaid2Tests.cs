@@ -40,8 +40,8 @@ public class JobsMaid2Tests
 	[Fact]
 	public void MaidRevenge_NoRaidsLeftRefused_TheLogsRaiderIsPreviewed()
 	{
-		// keeper (VIP 4: 3 raids a day) was raided by Challenger
-		using (MainCity city = new MainCity("keeper"))
+		// keeper was raided by Challenger; at VIP 4 (3 raids a day), this test's own, as no stored account has a VIP level
+		using (MainCity city = new MainCity("keeper", game => game.Pay("keeper", "{\"user\": {\"vip\": 4}}")))
 		{
 			city.OpenUI("MaidLive2D");
 			city.Until(() => PanelMaid.instance != null && PanelMaid.instance.currVo != null, "the maid's page");

@@ -235,10 +235,11 @@ public class JobsTower2Tests
 			city.Until(() => city.Screen().Contains("txtContent \"Buy an attempt for 20 spar? (0 left to buy today)\""), "the price");
 			Object.FindObjectOfType<TipDialog>().OnClickEnter();
 			city.Until(() => city.Screen().Contains("txtContent \"No more attempts to buy today\""), "the refusal");
-
-			city.Until(() => Object.FindObjectOfType<TipDialog>() == null, "the dialog closed");
-			// VIP 1, as the stored account player3 has it: one purchase a day
-			DataPort.user.data.vip = 1;
+		}
+		// VIP 1: one purchase a day; this test's own, as no stored account has a VIP level
+		using (MainCity city = new MainCity("player3", game => game.Pay("player3", "{\"user\": {\"vip\": 1}}")))
+		{
+			OpenStage(city, 1012);
 			Panel_ReadyFight.single.ClickGoFight();
 			city.FightNow();
 			city.Until(() => city.Screen().Contains("txtContent \"Buy an attempt for 20 spar? (1 left to buy today)\""), "the offer");
@@ -253,10 +254,10 @@ public class JobsTower2Tests
 	[Fact]
 	public void SweepTickets_TheDueTicketIsAsked_MoreAreRefusedWithoutTheSpar_ThenBought()
 	{
-		using (MainCity city = new MainCity())
+		// player3 at VIP 1 (one ticket regained at a time): this test's own, as no stored account has a VIP level
+		using (MainCity city = new MainCity("player3", game => game.Pay("player3", "{\"user\": {\"vip\": 1}}")))
 		{
-			// the stored account player3's tickets: VIP 1 (one regained at a time), none held, the next due now
-			DataPort.user.data.vip = 1;
+			// its tickets: none held, the next due now
 			DataPort.raids.Load(JsonMapper.ToObject("{\"id\":1,\"uid\":10001,\"raidsNum\":0,\"recoveryET\":" + Singleton.Instance.curServerTime + ",\"addRaidsNum\":0,\"todayLogin\":1700000000}"));
 			MainController.OpenUI("Raids", null, DataPort.copy.GetSection(1011));
 			Raids panel = Object.FindObjectOfType<Raids>();

@@ -27,7 +27,6 @@ public class JobsWar2Tests
 		using (MainCity city = new MainCity())
 		{
 			UserVO.openid = "warlord";
-			DataPort.user.GetUser().vip = 4;
 			Jobs2aTests.WarBoard(city);
 			city.Until(() => city.Screen().Contains("txtName \"Brute\""), "the war's fighting phase");
 			Assert.Equal(2, DataPort.guildFight.statusType);

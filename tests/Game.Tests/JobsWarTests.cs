@@ -10,8 +10,8 @@ using static MainCity;
 /// Ladder purchases and sweeps, the maid's outings and raids, the guild war's fights and likes.
 /// The ladder's and the maid raids' jobs play stored accounts, whose replies the game server keeps in
 /// "Main.test.replies" (arena: no ladder challenges left; raider: rivals' maids, a raid
-/// log) and whose players in "Main.test.accounts" (arena: VIP 1; raider: VIP 4, three raids, its role
-/// in the maid's line-up; looter: its raids used).
+/// log) and whose players in "Main.test.accounts" (raider: its role in the maid's line-up; looter: its raids
+/// used). None has a VIP level: the tests of what one buys (a sweep, raids, likes) give it themselves.
 /// </summary>
 [Collection("engine")]
 public class JobsWarTests
@@ -21,18 +21,22 @@ public class JobsWarTests
 		return Player.Find("UIViewManager/TipDialog/txtContent").GetComponent<Text>().text;
 	}
 
-	/// <summary>The main city as the account arena: its calls carry its name, and its player is VIP 1 as its Main.test gives it.</summary>
+	/// <summary>The main city as the account arena: its calls carry its name.</summary>
 	static void AsArena()
 	{
 		UserVO.openid = "arena";
-		DataPort.user.GetUser().vip = 1;
+	}
+
+	/// <summary>The game server's player of that account at that VIP level: the test's own, as no stored account has one.</summary>
+	static Action<Servers.GameServer> Vip(string account, int vip)
+	{
+		return game => game.Pay(account, "{\"user\": {\"vip\": " + vip + "}}");
 	}
 
 	/// <summary>The main city as the account raider, whose player is as its Main.test gives it.</summary>
 	static void AsRaider()
 	{
 		UserVO.openid = "raider";
-		DataPort.user.GetUser().vip = 4;
 		DataPort.pet.GetUserPetPID(DataPort.user.data.roleId).positionMaid = 1;
 	}
 
@@ -72,7 +76,8 @@ public class JobsWarTests
 	[Fact]
 	public void LadderSweep_TheLowerRankedOpponentIsSweptForItsReward_NotWithNoChallengesLeft()
 	{
-		using (MainCity city = new MainCity())
+		// from VIP 1 the last slot's lower-ranked opponent is a sweep target
+		using (MainCity city = new MainCity("arena", Vip("arena", 1)))
 		{
 			AsArena();
 			city.OpenUI("Ladder");
@@ -151,7 +156,8 @@ public class JobsWarTests
 	[Fact]
 	public void MaidRaidTargets_TheTabShowsOtherPlayersMaidsOut_ARefreshRightAfterAnotherIsRefused()
 	{
-		using (MainCity city = new MainCity())
+		// VIP 4: three raids a day
+		using (MainCity city = new MainCity("raider", Vip("raider", 4)))
 		{
 			AsRaider();
 			OutingsTab(city);
@@ -174,7 +180,8 @@ public class JobsWarTests
 	[Fact]
 	public void MaidRaid_APreviewOfTheRivalThenTheRaidsFightToItsEnd_NotOnAMaidBeingRaided()
 	{
-		using (MainCity city = new MainCity())
+		// VIP 4: three raids a day
+		using (MainCity city = new MainCity("raider", Vip("raider", 4)))
 		{
 			AsRaider();
 			OutingsTab(city);
@@ -206,11 +213,11 @@ public class JobsWarTests
 	[Fact]
 	public void MaidRaidsBuy_WithTheRaidsUsedThePlusBuysOneForTheDaysPrice()
 	{
-		using (MainCity city = new MainCity())
+		// looter at VIP 4 (three raids a day, two buys)
+		using (MainCity city = new MainCity("looter", Vip("looter", 4)))
 		{
-			// looter: VIP 4, its three raids used, none bought yet
+			// its three raids used, none bought yet
 			UserVO.openid = "looter";
-			DataPort.user.GetUser().vip = 4;
 			DataPort.user.GetUser().headoffNum = 3;
 			OutingsTab(city);
 			city.Until(() => city.Screen().Contains("txt_snatch \"Raids left: 0/3\""), "the raids used");
@@ -245,13 +252,12 @@ public class JobsWarTests
 	}
 
 	/// <summary>
-	/// As the account veteran (VIP 4), whose guild's war is over (its GuildFight.open in "Main.test.replies":
+	/// As the account veteran, whose guild's war is over (its GuildFight.open in "Main.test.replies":
 	/// the result phase): Dawn joined from the guild list, its activities' war board.
 	/// </summary>
 	static void WarResult(MainCity city)
 	{
 		UserVO.openid = "veteran";
-		DataPort.user.GetUser().vip = 4;
 		Jobs2aTests.WarBoard(city);
 		city.Until(() => city.Screen().Contains("txtName \"Challenger\"\n            txtFightNum \"6/3/0\""), "the war's result");
 	}
@@ -276,7 +282,8 @@ public class JobsWarTests
 	[Fact]
 	public void GuildWarLike_AMembersLikeButtonSendsTheLike_NotOnThePlayersOwnRow()
 	{
-		using (MainCity city = new MainCity())
+		// VIP 4: three likes a day
+		using (MainCity city = new MainCity("veteran", Vip("veteran", 4)))
 		{
 			WarResult(city);
 			Assert.Contains("txtGoodTip \"Likes left 3/3\"", city.Screen());

@@ -31,12 +31,15 @@ public sealed class MainCity : IDisposable
 	readonly Action<JsonData> onConnectGame;
 
 	/// <param name="account">a stored account (Main.test.accounts in gameserver.json) the join plays, as its login would; none: Main.test</param>
-	public MainCity(string account = null)
+	/// <param name="paid">what the test itself sets on the game server before the login (GameServer.Pay): a paid player, which no stored account is</param>
+	public MainCity(string account = null, Action<Servers.GameServer> paid = null)
 	{
 		Player.Reset();
 		savedSettings = Environment.GetEnvironmentVariable("GAME_SETTINGS");
 		host = new Host();
 		host.Start();
+		if (paid != null)
+			paid(host.game);
 		// after the Host has set this run's own persistent folder, which the stand-in reads then
 		Fresh();
 		com.pelsalio.starutil.StarUtil.Reload();
