@@ -614,3 +614,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (47022, '金', 'Gold')
 INSERT INTO base_language ("id", "ch", "language") VALUES (47023, '星', 'star');
 INSERT INTO base_language ("id", "ch", "language") VALUES (173, '队伍未满，无法保存', 'The team is not full');
 INSERT INTO base_language ("id", "ch", "language") VALUES (23238, '#级解锁', 'Unlocks at level #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (40017, 'No payment came through: the card is not bought', 'No payment came through: the card is not bought');

@@ -11,8 +11,8 @@ using UnityEngine;
 /// <summary>
 /// The game's door to the world and game servers. api sends a command and delivers its reply on the
 /// main loop: first to the data hook (updateData unless before set another), which puts each data key
-/// of the reply into its DataPort store, then to the caller's callback. While isUpdateBlock is set the
-/// hook keeps the replies and applies them once the block is lifted.
+/// of the reply into its DataPort store, then to the caller's callback (a refusal, a reply with "err", shows its
+/// text instead). While isUpdateBlock is set the hook keeps the replies and applies them once the block is lifted.
 /// </summary>
 public class SocketController : MonoBehaviour
 {
@@ -275,6 +275,13 @@ public class SocketController : MonoBehaviour
             timer.End();
         TimerUtil.APICallTimeEnd(content);
         hook(content);
+        // a refusal: the server's "err" is the text id of why, shown as a system tip; the caller's callback,
+        // which acts on a granted request, does not run
+        if (content != null && content.IsObject && content.Keys.Contains("err"))
+        {
+            DataPort.tip.ViewSys(Language.Get(int.Parse(content["err"].ToString())));
+            return;
+        }
         if (cb != null)
             cb(content);
     }
