@@ -324,17 +324,20 @@ public class JobsGuild2Tests
 	[Fact]
 	public void GuildDiceBuy_AtVip2AGuessIsBoughtForSpar()
 	{
-		using (MainCity city = new MainCity("patron"))
+		// a player at VIP 2 (two paid guesses a day): this test's own, as no stored account has a VIP level
+		using (MainCity city = new MainCity("payer", game => game.Pay("payer", "{\"user\": {\"vip\": 2}}")))
 		{
 			string guess = "MainController/m_ContainerNormal/GuildMain/m_contTop/GameGuess";
-			city.Type("call MainController MainController.OnClickOpenUI GuildMain", "wait 2",
-				"call MainController/m_ContainerMiddle/GuildList Guild_List.OnClickCreate", "wait 1",
+			// the guild list and the guild's main panel come with the server's replies (Guild.open, Guild.createGuild), in real time
+			city.Type("call MainController MainController.OnClickOpenUI GuildMain");
+			city.Until(() => Panel<Guild_List>() != null, "the guild list");
+			city.Type("wait 2", "call MainController/m_ContainerMiddle/GuildList Guild_List.OnClickCreate", "wait 1",
 				"type MainController/m_ContainerMiddle/GuildCreate(Clone)/txtName Knights",
-				"call MainController/m_ContainerMiddle/GuildCreate(Clone) Guild_Create.OnClickCreate", "wait 2",
-				"call MainController/m_ContainerNormal/GuildMain GuildMain.OnClickFloorBtn GuildPlay", "wait 2",
+				"call MainController/m_ContainerMiddle/GuildCreate(Clone) Guild_Create.OnClickCreate");
+			city.Until(() => Panel<GuildMain>() != null, "the guild's main panel");
+			city.Type("wait 2", "call MainController/m_ContainerNormal/GuildMain GuildMain.OnClickFloorBtn GuildPlay", "wait 2",
 				"call MainController/m_ContainerFrontTop/GuildPlay/Objs0 GuildPlay_Cell.onClick");
 			city.Until(() => Player.Dump().Contains("txt_leastCount \"Guesses left: 1\""), "the dice game");
-			Assert.Equal(2, DataPort.user.GetUser().vip);
 
 			city.Type("call " + guess + " GameGuessController.OnClickAddNum");
 			city.Until(() => Player.Dump().Contains("txtContent \"One more guess for 20 diamonds (2/2 left)\""), "the offer");

@@ -87,8 +87,10 @@ public class JobsSkillTests
 			const string page = "MainController/m_ContainerNormal/HeroUpgradeMainRole/prefHeroSkillController";
 			city.Type("call MainController MainController.OnClickFloorBtn MainController/tabBtns2", "wait 3",
 				"call MainController/m_ContainerNormal/HeroUpgradeMainRole HeroUpgrade_MainRole.SwitchPage 2", "wait 2",
-				"call " + page + "/normalSkillCellTrans1/prefabCell(Clone) HeroSkillCell_MainRole.OnUpgradeClick", "wait 2",
-				"touch " + page + "/normalSkillCellTrans1/prefabCell(Clone)/followDrag 10 0 0.2");
+				"call " + page + "/normalSkillCellTrans1/prefabCell(Clone) HeroSkillCell_MainRole.OnUpgradeClick");
+			// Whirl learned once the server's reply to Skill.UnlockRoleSkill is in (real time), then dragged
+			city.Until(() => Object.FindObjectsOfType<HeroSkillCell_MainRole>().Any(c => c.Data != null && c.Data.skillid == 102 && Text(c, "txtName") == "Level 1"), "Whirl learned");
+			city.Type("wait 2", "touch " + page + "/normalSkillCellTrans1/prefabCell(Clone)/followDrag 10 0 0.2");
 			city.Until(() => city.LastCommand("Skill.ChangeSkill") != null, "Skill.ChangeSkill");
 			Assert.Equal(102, (int)city.LastCommand("Skill.ChangeSkill")["3"]["skillid"]);
 			city.Until(() => DataPort.user.Role.Skills.Single(s => s.skillid == 102).equip == 3, "Whirl on the third slot");
