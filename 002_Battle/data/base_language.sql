@@ -688,3 +688,4 @@ INSERT INTO base_language ("id", "ch", "language") VALUES (44020, '当前排名:
 INSERT INTO base_language ("id", "ch", "language") VALUES (44021, '最高排名:', 'Best rank: ');
 INSERT INTO base_language ("id", "ch", "language") VALUES (44017, '#秒后进入下一层', 'Next layer in #s');
 INSERT INTO base_language ("id", "ch", "language") VALUES (27017, '当前层数:#', 'Current layer: #');
+INSERT INTO base_language ("id", "ch", "language") VALUES (40017, 'No payment came through: the card is not bought', 'No payment came through: the card is not bought');
