@@ -1,4 +1,4 @@
-// Stand-in for the game server's walk rooms: keeps which connected player is in which town and passes each one's moves on to the others there; keeps the chests a chest rain drops in a town.
+// Stand-in for the game server's walk rooms: keeps which connected player is in which town and passes each one's moves on to the others there; keeps the chests lying in a town (the event's current shower's, or those a bought chest rain drops).
 using System.Collections.Generic;
 using LitJson;
 
@@ -12,9 +12,11 @@ namespace Servers
     /// it on as a move. W.L, or the player's link
     /// closing, takes it out of the room: the others get "SL" {uid} (its link gone: "SN" {uid}).
     /// A record is the JSON object WalkData.FromMSG reads: uid, town, x, y, z, vx, vy, vz, dir, pet, ride, dress.
-    /// Chest.Rain (bought by a player in a town) drops the chests stored as "Chest.Rain.chests" (User_chest_common's
-    /// records: id|cid|status|fightid|x,y,z) in that town: every player there gets them ({d: "D@" + records,
-    /// '^'-joined}) and the buyer's name ({d: "R3@" + name}); a player entering the town later gets the town's chests.
+    /// A town's chests are at first those of the event's current shower, stored as "Chest.shower" {chestET, chests}
+    /// (chests: User_chest_common's records, id|cid|status|fightid|x,y,z); a player entering the town gets the town's
+    /// chests ({d: "D@" + records, '^'-joined}) and the event's end ({d: "E@" + chestET}).
+    /// Chest.Rain (bought by a player in a town; the game sends it only past its own VIP check) drops the chests stored as
+    /// "Chest.Rain.chests" in that town instead: every player there gets them and the buyer's name ({d: "R3@" + name}).
     /// Chest.LockBox {id}: a closed chest of the player's town is locked to it (ok 1; the players there get its record
     /// with status 1); one locked by another player, opened or not there: ok 0. Chest.OpenBox {id}, on the chest the
     /// player locked (also once it has left the town: a chest holding a fight is opened after that fight): opened
@@ -91,8 +93,18 @@ namespace Servers
                             if (theirs.Count > 0)
                                 from.Send("SR", Moves(string.Join("^", theirs)));
                             Dictionary<string, Chest> here;
-                            if (chests.TryGetValue(me.town, out here) && here.Count > 0)
+                            // a town no one has entered yet: the chests of the event's current shower lie there
+                            JsonData shower = server.Answer("Chest.shower");
+                            if (!chests.TryGetValue(me.town, out here))
+                                chests[me.town] = here = Drop(shower.Keys.Contains("chests") ? shower["chests"] : null);
+                            if (here.Count > 0)
                                 from.Send("SR", Records("D@", here.Values));
+                            if (shower.Keys.Contains("chestET"))
+                            {
+                                JsonData end = new JsonData();
+                                end["d"] = "E@" + shower["chestET"].ToString();
+                                from.Send("SR", end);
+                            }
                             break;
                         }
                     case "W.B":
@@ -109,14 +121,7 @@ namespace Servers
                         {
                             if (me == null)
                                 break;
-                            Dictionary<string, Chest> here = new Dictionary<string, Chest>();
-                            JsonData stored = server.Answer("Chest.Rain.chests");
-                            if (stored.IsArray)
-                                foreach (JsonData record in stored)
-                                {
-                                    Chest c = new Chest { fields = record.ToString().Split('|') };
-                                    here[c.fields[0]] = c;
-                                }
+                            Dictionary<string, Chest> here = Drop(server.Answer("Chest.Rain.chests"));
                             chests[me.town] = here;
                             JsonData buyer = new JsonData();
                             buyer["d"] = "R3@" + Text(from.user, "name");
@@ -211,6 +216,19 @@ namespace Servers
             }
             town = null;
             return null;
+        }
+
+        /// <summary>The chests of stored records (User_chest_common's), by id.</summary>
+        private static Dictionary<string, Chest> Drop(JsonData stored)
+        {
+            Dictionary<string, Chest> here = new Dictionary<string, Chest>();
+            if (stored != null && stored.IsArray)
+                foreach (JsonData record in stored)
+                {
+                    Chest c = new Chest { fields = record.ToString().Split('|') };
+                    here[c.fields[0]] = c;
+                }
+            return here;
         }
 
         /// <summary>The connected players in that town's room.</summary>

@@ -11,7 +11,7 @@ using Xunit;
 /// Town walking (jobs-1.md R) and missions (jobs-2.md M) from the main city: the role walks where the
 /// player clicks (the start's click command: the mouse pressed where the town camera shows the object),
 /// the missions' screens send their commands to the game server, and another player's client (the stored
-/// account "wanderer") walks in the same town through the game server, and buys the treasure bay's chest rain.
+/// account "wanderer") walks in the same town through the game server, and in the treasure bay among the chests lying there.
 /// </summary>
 [Collection("engine")]
 public class JobsTownTests : IDisposable
@@ -81,8 +81,8 @@ public class JobsTownTests : IDisposable
 		}
 	}
 
-	/// <summary>The player walks into the treasure bay; wanderer comes in too and buys a chest rain there.</summary>
-	GameClient RainInTheBay()
+	/// <summary>The player walks into the treasure bay, where the chests of the event's current shower lie; wanderer comes in too.</summary>
+	GameClient WandererInTheBay()
 	{
 		city.OpenUI("CopyActivPanel");
 		UnityEngine.Object.FindObjectOfType<Cell_ActivGulf>().onClick();
@@ -92,19 +92,20 @@ public class JobsTownTests : IDisposable
 		GameClient wanderer = new GameClient("127.0.0.1", GameVO.Port, "wanderer");
 		wanderer.Call("Main.test", null);
 		wanderer.Call("W.E", JsonMapper.ToObject("{\"town\":1,\"tosig\":\"SE\",\"x\":-6.0,\"y\":0.0,\"z\":0.0,\"dir\":1,\"pet\":\"10011\",\"ride\":\"\",\"dress\":\"\"}"));
-		wanderer.Call("Chest.Rain", null);
 		return wanderer;
 	}
 
 	[Fact]
-	public void GulfChest_AnotherPlayersRainDropsChestsInTheBay_ATapOnOneWalksThereHoldsItOpensIt_ItsAwardsShowAndItIsGone()
+	public void GulfChest_TheShowersChestsLieInTheBay_ATapOnOneWalksThereHoldsItOpensIt_ItsAwardsShowAndItIsGone()
 	{
-		using (GameClient wanderer = RainInTheBay())
+		using (GameClient wanderer = WandererInTheBay())
 		{
-			city.Until(() => UnityEngine.Object.FindObjectsOfType<GulfTreasureChest>().Length == 4, "the rain's chests");
+			city.Until(() => UnityEngine.Object.FindObjectsOfType<GulfTreasureChest>().Length == 4, "the shower's chests");
 			GulfTreasureChest first = UnityEngine.Object.FindObjectsOfType<GulfTreasureChest>().Single(c => c.UserChestCommon.id == 1);
 			Assert.Equal(new Vector3(-4f, 0f, 4f), first.transform.position);
-			Assert.Contains("txtInfo \"<color=#FFF36EFF>Wanderer</color> started a chest rain!\"", city.Screen());
+			// the bay counts down to the event's end; no one bought them
+			city.Until(() => city.Screen().Contains("timeText \"<color=#fff7c4>Event ends in</color>"), "the event's countdown");
+			Assert.Null(city.LastCommand("Chest.Rain"));
 
 			Click("\"scene_gulftreasure/chests/gulfTreasureChest(Clone)[0]/chest\"");
 			city.Until(() => city.Screen().Contains("txtName \"Gold x300\""), "the chest's awards");
@@ -121,7 +122,7 @@ public class JobsTownTests : IDisposable
 	[Fact]
 	public void GulfChestFight_AChestHoldingAFightIsFoughtForInsteadOfOpened_TheWinOpensItItsAwardsShowAndTheBayPanelCountsIt()
 	{
-		using (GameClient wanderer = RainInTheBay())
+		using (GameClient wanderer = WandererInTheBay())
 		{
 			city.Until(() => UnityEngine.Object.FindObjectsOfType<GulfTreasureChest>().Any(c => c.UserChestCommon.fightid == 96500), "the guarded chest");
 
