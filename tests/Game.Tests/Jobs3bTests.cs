@@ -159,7 +159,7 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 		Player.Run(2f);
 		panel.onClickReset();
 		city.Frames(2);
-		Assert.Contains("txtContent \"Spend 7 spar to reset this hero?\"", city.Screen());
+		Assert.Contains("txtContent \"Spend 2 spar to reset this hero?\"", city.Screen());
 		UnityEngine.Object.FindObjectOfType<TipDialog>().OnClickEnter();
 		city.Until(() => Text(panel, "txtMoney") == "X0", "the reset's refund");
 		Assert.Equal(2001, (int)city.LastCommand("Revive.petRevive")["pid"]);
