@@ -159,20 +159,26 @@ public class JobsAudit1Tests
 		}
 	}
 
+	// the first stage's fight left at once: it ends lost, with the defeat panel
+	internal static void LeaveTheFirstStage(MainCity city)
+	{
+		Panel_ReadyFight.showPanel(1011, MainController.ContainerNormal);
+		city.Frames(10);
+		Panel<Panel_ReadyFight>().ClickGoFight();
+		city.FightNow();
+		city.Until(() => GameInfo.isStartFight, "the fight");
+		Camera.main.GetComponent<FightEntrance>().OnClickExit();
+		city.Until(() => Panel<TipDialog>() != null, "the leave question");
+		Panel<TipDialog>().OnClickEnter();
+		city.Until(() => Panel<FRTipLost>() != null, "the defeat panel");
+	}
+
 	[Fact]
 	public void FightLostGetHeroes_TheDefeatPanelsButtonTakesTheTownToTheDrawScreen()
 	{
 		using (MainCity city = new MainCity())
 		{
-			Panel_ReadyFight.showPanel(1011, MainController.ContainerNormal);
-			city.Frames(10);
-			Panel<Panel_ReadyFight>().ClickGoFight();
-			city.FightNow();
-			city.Until(() => GameInfo.isStartFight, "the fight");
-			Camera.main.GetComponent<FightEntrance>().OnClickExit();
-			city.Until(() => Panel<TipDialog>() != null, "the leave question");
-			Panel<TipDialog>().OnClickEnter();
-			city.Until(() => Panel<FRTipLost>() != null, "the defeat panel");
+			LeaveTheFirstStage(city);
 
 			Panel<FRTipLost>().OnClickGetHero();
 			city.Until(() => MainController.instance != null && Panel<CardDrawController>() != null, "the draw screen in the town");

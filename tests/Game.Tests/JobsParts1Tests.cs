@@ -161,15 +161,7 @@ public class JobsParts1Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Panel_ReadyFight.showPanel(1011, MainController.ContainerNormal);
-			city.Frames(10);
-			Panel<Panel_ReadyFight>().ClickGoFight();
-			city.FightNow();
-			city.Until(() => GameInfo.isStartFight, "the fight");
-			Camera.main.GetComponent<FightEntrance>().OnClickExit();
-			city.Until(() => Panel<TipDialog>() != null, "the leave question");
-			Panel<TipDialog>().OnClickEnter();
-			city.Until(() => Panel<FRTipLost>() != null, "the defeat panel");
+			JobsAudit1Tests.LeaveTheFirstStage(city);
 
 			Panel<FRTipLost>().OnClickShop();
 			city.Until(() => MainController.instance != null && Panel<CardShopController>() != null && city.LastCommand("BoxPump.openShop") != null, "the draw-points shop in the town");

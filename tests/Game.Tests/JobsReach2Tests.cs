@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using LitJson;
 using UnityEngine;
 using Xunit;
 using static MainCity;
@@ -44,11 +45,9 @@ public class JobsReach2Tests
 			Assert.Equal(79001, (int)city.LastCommand("CopyActivity.goFight")["cid"]);
 			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
 
-			float end = Time.time + 200;
-			while (city.LastCommand("CopyActivity.endFight") == null && Time.time < end)
-				city.Frames(1);
-			Assert.Equal("79001", city.LastCommand("CopyActivity.endFight")["cid"].ToString());
-			Assert.Equal("1", city.LastCommand("CopyActivity.endFight")["win"].ToString());
+			JsonData sent = city.FightToItsEnd("CopyActivity.endFight", 200);
+			Assert.Equal("79001", sent["cid"].ToString());
+			Assert.Equal("1", sent["win"].ToString());
 			city.Until(() => city.Screen().Contains("txtExpGet \"60\""), "the result's exp");
 			Assert.Contains("FRTipWin", city.Screen());
 		}

@@ -12,16 +12,6 @@ using static MainCity;
 [Collection("engine")]
 public class JobsShortTests
 {
-	// frames until the server has the fight's end, at most that long of the fight's clock
-	static JsonData FightToItsEnd(MainCity city, string command, float seconds)
-	{
-		float end = Time.time + seconds;
-		while (city.LastCommand(command) == null && Time.time < end)
-			city.Frames(1);
-		Assert.NotNull(city.LastCommand(command));
-		return city.LastCommand(command);
-	}
-
 	[Fact]
 	public void LadderChallenge_ThePvpFightIsFoughtOnAuto_TheWinGoesToTheServer_TheResultShowsTheNewRank()
 	{
@@ -34,7 +24,7 @@ public class JobsShortTests
 			Assert.True(GameInfo.fightSType.isLadder);
 
 			// no auto button to press: a PvP fight's is locked on
-			JsonData sent = FightToItsEnd(city, "Ladder.fightEnd", 120);
+			JsonData sent = city.FightToItsEnd("Ladder.fightEnd", 120);
 			Assert.Equal("20001", sent["puid"].ToString());
 			Assert.Equal(1, (int)sent["isWin"]);
 			city.Until(() => city.Screen().Contains("txtCurRank \"Arena rank: 110(<color=red>↑10</color>)\""), "the result panel");
@@ -57,7 +47,7 @@ public class JobsShortTests
 			city.Until(() => GameInfo.isStartFight, "the fight");
 			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
 
-			JsonData sent = FightToItsEnd(city, "CopyActivity.endFight", 120);
+			JsonData sent = city.FightToItsEnd("CopyActivity.endFight", 120);
 			Assert.Equal("3011", sent["cid"].ToString());
 			Assert.Equal("1", sent["win"].ToString());
 			Assert.Null(city.LastCommand("Copy.endFight"));
@@ -84,7 +74,7 @@ public class JobsShortTests
 			city.Until(() => GameInfo.isStartFight, "the tower's fight");
 			Camera.main.GetComponent<FightEntrance>().OnClickAuto();
 
-			JsonData sent = FightToItsEnd(city, "Tower.EndFight", 120);
+			JsonData sent = city.FightToItsEnd("Tower.EndFight", 120);
 			Assert.True((bool)sent["isWin"]);
 			Assert.Equal(7, (int)sent["towerid"]);
 			Assert.Equal(new[] { 1001, 9501, 9502 }, new[] { "pid1", "pid2", "pid3" }.Select(p => (int)sent[p]).OrderBy(p => p));

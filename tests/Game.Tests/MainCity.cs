@@ -152,6 +152,16 @@ public sealed class MainCity : IDisposable
 		}
 	}
 
+	/// <summary>Frames until the server has that command (a fight's end), at most that long of the fight's clock; its arguments.</summary>
+	public JsonData FightToItsEnd(string command, float seconds)
+	{
+		float end = Time.time + seconds;
+		while (LastCommand(command) == null && Time.time < end)
+			Frames(1);
+		Assert.NotNull(LastCommand(command));
+		return LastCommand(command);
+	}
+
 	public string Screen()
 	{
 		return Player.Dump();
