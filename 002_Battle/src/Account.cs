@@ -247,6 +247,10 @@ public class Account : MonoBehaviour
         //获取游客账户
         string _userName = PlayerPrefs.GetString(GamePrefs.GameAccount.ToString(), string.Empty);
         string _userPwd = PlayerPrefs.GetString(GamePrefs.GamePassword.ToString(), string.Empty);
+        if (SDK.Instance.isVisitor)
+        {
+            _userPwd = inputsRegister2[2].text;
+        }
 
         //注册账户信息
         string _token = inputsRegister2[1].text;

@@ -31,6 +31,8 @@ namespace Servers
             public string email;
             public string mobile;
             public string sessionkey;
+            // a visitor's account (register1) until a phone is bound
+            public bool visitor;
         }
 
         private readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
@@ -218,6 +220,7 @@ namespace Servers
                         username = "guest" + visitor;
                     } while (accounts.ContainsKey(username));
                     a = Create(username, Guid.NewGuid().ToString("N").Substring(0, 8));
+                    a.visitor = true;
                     JsonData j = Session(a);
                     j["password"] = a.password;
                     return j;
@@ -286,11 +289,14 @@ namespace Servers
                     return Ok();
                 case "ENUser.boundMobile":
                     if (username == null || !accounts.TryGetValue(username, out a)) return Error(1003, "no such user");
-                    if (a.password != password) return Error(1004, "wrong password");
+                    // a visitor chooses its password with the bind; an account proves its own
+                    if (!a.visitor && a.password != password) return Error(1004, "wrong password");
                     mobile = q["mobile"];
                     if (string.IsNullOrEmpty(mobile)) return Error(1001, "mobile");
                     if (accounts.ContainsKey(mobile)) return Error(1009, "mobile taken");
                     if (!TakeCode(mobile, q["token"], true)) return Error(1015, "wrong code");
+                    if (a.visitor) a.password = password;
+                    a.visitor = false;
                     if (a.mobile != null) accounts.Remove(a.mobile);
                     a.mobile = mobile;
                     // the bound number logs in as the account too

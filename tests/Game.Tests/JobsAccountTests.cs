@@ -125,4 +125,33 @@ public class JobsAccountTests
 			Assert.Equal("secret10", SDK.Instance.getHistory()["13800138000"]);
 		}
 	}
+
+	[Fact]
+	public void AccountSettings_VisitorBindsPhoneWithAChosenPassword_ThePhoneLogsInWithIt()
+	{
+		using (StartTests.Run cover = new StartTests.Run())
+		{
+			cover.Type("call Cover Cover.OnClickVisitorLogin");
+			cover.Until(() => Player.Dump().Contains("Account.Start"), "the server list");
+			cover.EnterZone();
+			cover.Until(() => MainTop.instances != null, "the main city");
+			cover.Type("call MainController MainController.OnClickOpenUI Options", "wait 2");
+			Account panel = MainCity.Panel<Account>();
+			Type(panel, "inputsRegister20", "13800138000");
+			panel.OnClickSendVarificationCode2(panel.transform.Find("btnSendCode/txtSendCode").GetComponent<Text>());
+			cover.Until(() => Player.Dump().Contains("txtContent \"Code sent. Please check your phone.\""), "the code sent tip");
+
+			Type(panel, "inputsRegister21", CodeSentTo("13800138000"));
+			Type(panel, "inputsRegister22", "chosen12");
+			Type(panel, "inputsRegister23", "chosen12");
+			panel.OnClickAccountRegister2(panel.transform.Find("togIsAgree").GetComponent<Toggle>());
+			cover.Until(() => Player.Dump().Contains("txtContent \"Phone bound!\""), "the bound tip");
+
+			// the account server takes the bound phone with the password chosen in the tab
+			string answer = null;
+			SDK.Instance.Login("13800138000", "chosen12", (uid, key) => answer = "logged in", err => answer = SDK.Code2Msg(err));
+			cover.Until(() => answer != null, "the login's answer");
+			Assert.Equal("logged in", answer);
+		}
+	}
 }
