@@ -84,7 +84,10 @@ public class ActivCellSnatch : MonoBehaviour
 			return;
 		}
 		JsonData upData = new JsonData ();
-		upData ["snid"] = dataUser.snid;
+		if (dataUser != null)
+			upData ["snid"] = dataUser.snid;
+		else
+			upData ["snid"] = dataBase.id;
 
 		snum++;
 		print("一元夺宝请求次数"+snum);

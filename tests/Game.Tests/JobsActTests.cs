@@ -91,6 +91,25 @@ public class JobsActTests
 		}
 	}
 	[Fact]
+	public void Snatch_ARoundWithNoRecordYetIsBoughtOfTheServer_ByAVip3Player()
+	{
+		// a VIP 3 player (the lucky paper's round, 71003, opens from VIP 3) with no snatch records yet: this test's own
+		string vip3 = "{\"user\": {\"vip\": 3}, \"user_activity_snatch\": []}";
+		using (MainCity city = new MainCity("payer", game => game.Pay("payer", vip3)))
+		{
+			city.Until(() => Activity.instance != null, "the activity window");
+			Activity.instance.GetComponentInChildren<TabController>().OnSwitchTab(5);
+			city.Until(() => city.Screen().Contains("txt_title \"Lucky paper\""), "the snatch tab");
+			ActivCellSnatch[] prizes = UnityEngine.Object.FindObjectsOfType<ActivCellSnatch>().Where(c => c.name.EndsWith("(Clone)")).OrderBy(c => c.transform.GetSiblingIndex()).ToArray();
+			Assert.Null(DataPort.activitySnatch.GetDataBuyID(71003));
+
+			prizes[2].OnClickBuy();
+			city.Until(() => city.LastCommand("Activity_snatch.Buy") != null, "Activity_snatch.Buy");
+			Assert.Equal(71003, (int)city.LastCommand("Activity_snatch.Buy")["snid"]);
+			city.Until(() => city.Screen().Contains("txtContent \"Bought\""), "the bought tip");
+		}
+	}
+	[Fact]
 	public void SevenDayPoints_TheTaskPointsOpenTheFirstChest_ItIsClaimedOfTheServer()
 	{
 		using (MainCity city = new MainCity())
