@@ -53,7 +53,7 @@ public class ActivityCrazyPanelT : MonoBehaviour
         // Clamped at 0 so stock over-bought elsewhere never displays negative.
         serverShopNum = serverShopNum < 0 ? 0 : serverShopNum;
         //特殊逻辑，可购买显示向上浮动
-        userShopNum = int.Parse(_temp[5]) - int.Parse(userSeven.sum[0]);
+        userShopNum = int.Parse(_temp[5]) == 0 ? int.MaxValue : int.Parse(_temp[5]) - int.Parse(userSeven.sum[0]);
 
         txtLeft.text = Language.Get(185);
         // A limit of 0 hides the counter; an exhausted limit is shown in red.
