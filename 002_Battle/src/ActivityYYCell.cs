@@ -46,6 +46,14 @@ public class ActivityYYCell : MonoBehaviour {
         CancelInvoke("PlanShowtime");
     }
 
+    void OnEnable() {
+        Enable();
+    }
+
+    void OnDisable() {
+        Disable();
+    }
+
     //设置标题 时间描述 时间 奖励列表  当前状态
     public void SetContent(Base_plan _basePlan) {
 		basePlan = _basePlan;
@@ -96,13 +104,16 @@ public class ActivityYYCell : MonoBehaviour {
 
     //计算所剩时间
     private void PlanShowtime() {
+		if (basePlan == null) {
+			return;
+		}
 		if (Singleton.Instance.curServerTime < int.Parse(basePlan.time_s)) {
 			timeEnd = int.Parse(basePlan.time_s) - Singleton.Instance.curServerTime;  //倒计时时间
 			txtTimeNum.text = timeEnd > (3600 * 24) ? Func.dateFormatDay(timeEnd)
 				: Func.dateFormat("h:m:s", timeEnd);//设置活动倒计时时间
 		}
-		else if (Singleton.Instance.curServerTime == int.Parse(basePlan.time_s)) {	
-				// At the exact start second the cell is rebuilt so the status image and labels
+		else if (imgIndex == 0 && Singleton.Instance.curServerTime < int.Parse(basePlan.time_e)) {	
+				// Once the start time is reached the cell is rebuilt so the status image and labels
 				// switch to the running state.
 				SetContent(basePlan);
 		}
