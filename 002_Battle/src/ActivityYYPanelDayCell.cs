@@ -27,6 +27,7 @@ public class ActivityYYPanelDayCell : ActivityYYPanelSumCell {
                 CommonCellData cellD = new CommonCellData(lis[i]);
 				//通过空物体添加奖励对象模板
 				var cCell = CommonCell.Create(commonCellTrans[i], cellD);
+				listCells.Add(cCell);
 			}
 
 		}
