@@ -94,8 +94,14 @@ public class Base_init
         catch
         {
             // Rebuilds the "coin:amount" form from a bare int. For example, 50 becomes "love:50".
-            _pokeLove = "love:" + (int)data["pokeLove"];
-            _pokeSpar = "spar:" + (int)data["pokeSpar"];
+            if (idt.Contains("pokeLove"))
+            {
+                _pokeLove = data["pokeLove"].IsInt ? "love:" + (int)data["pokeLove"] : (string)data["pokeLove"];
+            }
+            if (idt.Contains("pokeSpar"))
+            {
+                _pokeSpar = data["pokeSpar"].IsInt ? "spar:" + (int)data["pokeSpar"] : (string)data["pokeSpar"];
+            }
         }
 
         if (idt.Contains("pokeSpar10"))
