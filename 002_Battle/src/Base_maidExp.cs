@@ -29,6 +29,8 @@ public class Base_maidExp
     public string getProInfo()
     {
         string ss = string.Empty;
+        if (GetProperty == null)
+            return ss;
         // Reading GetProperty first also sets isRole, which the label choice below depends on.
         if (GetProperty.attack > 0)
             ss += ((isRole ? Language.Get(31066) : Language.Get(31072)) + GetProperty.attack.ToString("N0") + "  ");
