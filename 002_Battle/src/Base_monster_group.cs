@@ -41,6 +41,8 @@ public class Base_monster_group
 	public string getProInfo()//11201,"激光手枪攻击力","attack":0.1,    =  11201 % 激光手枪 % 1,
 	{
 		string proStr = string.Empty;
+		if (GetProperty == null)
+			return proStr;
 		if (GetProperty.attack > 0)
 		{
 			proStr = proStr + (isRole ? Language.Get (31066) : Language.Get (31072)) + GetProperty.attack;
