@@ -679,6 +679,10 @@ namespace Battle
 			{
 				targets = ret;
 			}
+			else if (targets == null)
+			{
+				targets = new IHit[0];
+			}
 
 			if ((type & GetTargetType.RandomLockTarget) != 0)
 			{
