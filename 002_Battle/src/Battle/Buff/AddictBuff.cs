@@ -9,8 +9,8 @@ namespace Battle.Buff
 		private string firstTag;
 
 		/// <summary>
-		/// Moves the role between the side lists to match its new tag. Any tag other than Player is
-		/// treated as the opponent side. It is a no-op when the tag is unchanged.
+		/// Moves the role between the side lists to match its new tag. Player and Friend are the
+		/// self side and Enemy the opponent side. It is a no-op when the tag is unchanged.
 		/// </summary>
 		public void SetTag(string changeTag)
 		{
@@ -21,9 +21,15 @@ namespace Battle.Buff
 				return;
 
 			role.SetTag(changeTag);
+			bool wasEnemy = currentTag == "Enemy";
+			if (wasEnemy == (changeTag == "Enemy"))
+			{
+				role.aiM.ResetSide();
+				return;
+			}
 
 			List<RoleBase> left, right;
-			if (currentTag == "Player")
+			if (!wasEnemy)
 			{
 				left = GameInfo.SelfSideStageObjects.All;
 				right = GameInfo.OpponentStageObjects.All;
