@@ -61,6 +61,7 @@ namespace Battle.Buff
             {
                 removeBuffsData[i](this);
                 removeBuffsData.RemoveAt(i);
+                i--;
             }
             // False tells the caller that no instance remains.
             if (buffs.Count > 0)
