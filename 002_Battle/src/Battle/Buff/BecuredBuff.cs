@@ -11,14 +11,14 @@ namespace Battle.Buff
 
         public override void ImmediatelyProcessData(BaseBuff baseBuff, float deltaTime)
         {
-            // Removes every instance with state 0 across all buff types on this fighter, but only
-            // when this cleanse has a finite positive duration under 99999.
+            // Removes every instance with state 0 and a finite positive duration under 99999
+            // across all buff types on this fighter.
             for (int i = 0; i < baseBuff.buffController.buffs.Count; i++)
             {
                 for (int j = 0; j < baseBuff.buffController.buffs[i].buffs.Count; j++)
                 {
                     if (baseBuff.buffController.buffs[i].buffs[j].state == 0 &&
-                        this.duration > 0 && this.duration < 99999f)
+                        baseBuff.buffController.buffs[i].buffs[j].duration > 0 && baseBuff.buffController.buffs[i].buffs[j].duration < 99999f)
                     {
                         // The removed instance's cleanup receives the cleansing buff, not the buff
                         // that owned it.
@@ -34,16 +34,6 @@ namespace Battle.Buff
 
     public class BecuredBuff : BaseBuff
     {
-        public override bool ProcessBuff(float deltaTime)
-        {
-            if (base.ProcessBuff(deltaTime))
-            {
-                buffController.isChangeAnimal = true;
-                return true;
-            }
-            return false;
-        }
-
         public override void RemoveBuff()
         {
             // Only destroys the component, so no closing effect is played.
@@ -52,7 +42,7 @@ namespace Battle.Buff
 
         protected override BaseBuffData CreateBuffData()
         {
-            return new TurnedSmallAnimalsBuffData();
+            return new BecuredBuffData();
         }
     }
 }
