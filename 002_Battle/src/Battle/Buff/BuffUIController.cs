@@ -34,6 +34,12 @@ namespace Battle.Buff
             buffsObj.Insert(0, obj);
             for (int i = 0; i < buffsObj.Count; i++)
             {
+                if (buffsObj[i] == null)
+                {
+                    buffsObj.RemoveAt(i);
+                    i--;
+                    continue;
+                }
                 if (i < 3)
                 {
                     buffsObj[i].SetActive(true);
