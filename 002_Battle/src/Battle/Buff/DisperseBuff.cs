@@ -25,7 +25,7 @@ namespace Battle.Buff
                     {
                         // Entries whose duration is zero or below, or 99999 and above, are kept.
                         // Only timed entries are removed.
-                        if (duration > 0 && duration < 99999)
+                        if (baseBuff.buffController.buffs[i].buffs[j].duration > 0 && baseBuff.buffController.buffs[i].buffs[j].duration < 99999)
                         {
                             baseBuff.buffController.buffs[i].buffs[j].RemoveBuffData(baseBuff.buffController.buffs[i]);
                             baseBuff.buffController.buffs[i].buffs.RemoveAt(j);
@@ -47,21 +47,9 @@ namespace Battle.Buff
         }
 
 
-        public override bool ProcessBuff(float deltaTime)
-        {
-            if (base.ProcessBuff(deltaTime))
-            {
-                // While this buff runs, it sets isChangeAnimal rather than any flag about
-                // dispelling.
-                buffController.isChangeAnimal = true;
-                return true;
-            }
-            return false;
-        }
-
         protected override BaseBuffData CreateBuffData()
         {
-            return new TurnedSmallAnimalsBuffData();
+            return new DisperseBuffData();
         }
 
     }
