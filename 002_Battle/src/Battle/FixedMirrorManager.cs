@@ -75,6 +75,7 @@ namespace Battle
             }
             Time.timeScale = this.fixedMirrorSpeed;
             Owner = owner;
+            ownerAnimator = anim;
             return true;
         }
 
