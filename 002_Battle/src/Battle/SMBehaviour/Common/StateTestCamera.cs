@@ -23,22 +23,28 @@ namespace Battle.SMBehaviour.Common
         protected override void Initialize( Animator animator, AnimatorStateInfo stateInfo, int layerIndex )
         {
             base.Initialize( animator, stateInfo, layerIndex );
-            if( iState == null )
+            if( iState == null && battleStageObject != null )
             {
                 iState = battleStageObject.GetComponent<IStateTestCamera>();
             }
-            iState.IStateCameraCreate( this );
+            if( iState != null )
+            {
+                iState.IStateCameraCreate( this );
+            }
         }
 
         public override void OnStateExit( Animator animator, AnimatorStateInfo stateInfo, int layerIndex )
         {
             base.OnStateExit( animator, stateInfo, layerIndex );
-            if( iState == null )
+            if( iState == null && battleStageObject != null )
             {
                 iState = battleStageObject.GetComponent<IStateTestCamera>();
             }
             // Passing null on exit clears the registration made in Initialize.
-            iState.IStateCameraCreate( null );
+            if( iState != null )
+            {
+                iState.IStateCameraCreate( null );
+            }
         }
 
     }
