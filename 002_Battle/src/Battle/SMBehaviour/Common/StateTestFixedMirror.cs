@@ -76,7 +76,7 @@ namespace Battle.SMBehaviour.Common {
 			base.OnStateExit(animator, stateInfo, layerIndex);
 
 			// A true result from the handler means it ends the effect itself.
-			if (!iStateTestFixedMirror.ISTestFixedMirrorExit(animator, stateInfo, layerIndex, this)) {
+			if (iStateTestFixedMirror != null && !iStateTestFixedMirror.ISTestFixedMirrorExit(animator, stateInfo, layerIndex, this)) {
 				for (int i = 0; i < currentData.Length; i++) {
 					if (currentData[i].casted && !currentData[i].castedEnd) {
 						BaseISingleton<FixedMirrorManager>.I.ResetFixedMirror(battleStageObject.gameObject, animator);
