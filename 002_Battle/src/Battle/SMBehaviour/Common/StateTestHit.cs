@@ -80,10 +80,11 @@ namespace Battle.SMBehaviour.Common {
             for (int i = 0; i < this.currentData.hits.Length; i++) {
                 var hit = this.currentData.hits[i];
 
+                var buildTriggers = !this.currentData.hitTriggerControllerDict.ContainsKey(hit);
                 for (int ih = 0; ih < hit.hitTriggers.Length; ih++) {
                     // Triggers are built only while this hit has no controller list. The list is
-                    // added below, and creation stops once it exists.
-                    if (!this.currentData.hitTriggerControllerDict.ContainsKey(this.currentData.hits[i])) {
+                    // added below, and creation stops on later updates once it exists.
+                    if (buildTriggers) {
                         GameObject createHitTrigger = null;
                         // The hook may supply the trigger object. Otherwise it comes from the
                         // bundle prefab, or is a bare object carrying a HitTriggerController.
@@ -179,7 +180,7 @@ namespace Battle.SMBehaviour.Common {
                             if (hit.hitTriggers[ih].baseUponPosition == Enum.GameObjectBasedUpon.Target && baseOn_Target != null) {
                                 baseUpTransform = baseOn_Target;
                             }
-                            else if (hit.hitTriggers[ih].baseUponPosition == Enum.GameObjectBasedUpon.Root) {
+                            else if (hit.hitTriggers[ih].baseUponPosition == Enum.GameObjectBasedUpon.Root || baseOn_Target == null) {
                                 baseUpTransform = this.battleStageObject.m_transform;
                             }
                             spawnPosition += baseUpTransform.rotation * hit.hitTriggers[ih].castingOffSet;
@@ -197,7 +198,7 @@ namespace Battle.SMBehaviour.Common {
                             if (hit.hitTriggers[ih].baseUponRotation == Enum.GameObjectBasedUpon.Target && baseOn_Target != null) {
                                 baseUpTransform = baseOn_Target;
                             }
-                            else if (hit.hitTriggers[ih].baseUponRotation == Enum.GameObjectBasedUpon.Root) {
+                            else if (hit.hitTriggers[ih].baseUponRotation == Enum.GameObjectBasedUpon.Root || baseOn_Target == null) {
                                 baseUpTransform = this.battleStageObject.m_transform;
                             }
                             spawnRotation = baseUpTransform.rotation * hit.hitTriggers[ih].rotation;
