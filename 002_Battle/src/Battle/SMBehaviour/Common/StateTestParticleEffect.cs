@@ -150,7 +150,7 @@ namespace Battle.SMBehaviour.Common {
                                 //target
                                 baseUpTransform = baseOn_Target;
                             }
-                            else if (stateParticleEffect.particleEffect.baseUponPosition == GameObjectBasedUpon.Root) {
+                            else if (stateParticleEffect.particleEffect.baseUponPosition == GameObjectBasedUpon.Root || stateParticleEffect.particleEffect.baseUponPosition == GameObjectBasedUpon.Target) {
                                 //effect.owner
                                 baseUpTransform = battleStageObject.m_transform;
                             }
@@ -171,7 +171,7 @@ namespace Battle.SMBehaviour.Common {
                                 //target
                                 baseUpTransform = baseOn_Target;
                             }
-                            else if (stateParticleEffect.particleEffect.baseUponRotation == GameObjectBasedUpon.Root) {
+                            else if (stateParticleEffect.particleEffect.baseUponRotation == GameObjectBasedUpon.Root || stateParticleEffect.particleEffect.baseUponRotation == GameObjectBasedUpon.Target) {
                                 //effect.owner
                                 baseUpTransform = battleStageObject.m_transform;
                             }
