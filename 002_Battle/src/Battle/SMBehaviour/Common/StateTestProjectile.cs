@@ -201,12 +201,13 @@ namespace Battle.SMBehaviour.Common
                                     {
                                         posTrs = target;
                                     }
-                                    else if (projectile.baseUponPosition == GameObjectBasedUpon.Owner)
+                                    else if (projectile.baseUponPosition == GameObjectBasedUpon.Owner
+                                        || !target)
                                     {
                                         posTrs = battleStageObject.m_transform;
                                     }
-                                    // posTrs is set only for a Target base with a live target or
-                                    // an Owner base.
+                                    // posTrs is set only for a Target base with a live target, an
+                                    // Owner base, or when no live target exists.
                                     pos += posTrs.rotation * projectile.positionOffSet;
                                 }
                                 else
@@ -230,7 +231,8 @@ namespace Battle.SMBehaviour.Common
                                     {
                                         posTrs = target;
                                     }
-                                    else if (projectile.baseUponRotation == GameObjectBasedUpon.Owner)
+                                    else if (projectile.baseUponRotation == GameObjectBasedUpon.Owner
+                                        || !target)
                                     {
                                         posTrs = battleStageObject.m_transform;
                                     }
