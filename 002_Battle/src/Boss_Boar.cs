@@ -382,7 +382,7 @@ public class Boss_Boar : RoleBase
 
             reflexHp *= m_buffController.ReflexHurtPercentage;
             reflexHp += m_buffController.ReflexHurtAdd;
-            ((RoleBase)attackObject).HpWithoutStatus(reflexHp, this, true);
+            if (role != null) role.HpWithoutStatus(reflexHp, this, true);
         }
         if (IsDie)
         {
@@ -406,9 +406,9 @@ public class Boss_Boar : RoleBase
         }
 
         #region 变量赋值及修改 转至 Hurt
-        // Repel direction comes from the attacker's facing. This needs the attacker to be a
-        // RoleBase, because the 'as' cast can give null.
-        HurtRepelDir = role.Face;
+        // Repel direction comes from the attacker's facing. It is only taken when the attacker is
+        // a RoleBase, because the 'as' cast can give null.
+        if (role != null) HurtRepelDir = role.Face;
         #region 受击抖动开
         if (shakeRole)
         {
