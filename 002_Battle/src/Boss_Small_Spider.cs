@@ -221,6 +221,10 @@ public class Boss_Small_Spider : RoleBase
             if (isInGround)
                 DeathAction();
         }
+        else if (!IsDie)
+        {
+            base.ApplyPhysic();
+        }
     }
 
     /// <summary>
