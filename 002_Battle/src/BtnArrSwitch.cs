@@ -45,7 +45,7 @@ public class BtnArrSwitch
 
 	/// <summary>
 	/// _selectID counts from 1 and is clamped to 0 through Length, so 0 becomes index -1, which
-	/// setBtnStatus cannot look up in actionArr.
+	/// clears the selection without running any action.
 	/// </summary>
 	public void initSelect(int _selectID = 1)
 	{
@@ -94,7 +94,7 @@ public class BtnArrSwitch
 
 	private void onClickBtn(int id)
 	{
-		if (!setBtnStatus(id)) return;
+		if (!setBtnStatus(id) || id < 0) return;
 
 		actionArr[id].Invoke();
 	}
