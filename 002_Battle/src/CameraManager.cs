@@ -445,6 +445,7 @@ public class CameraManager : BaseISingleton<CameraManager> {
 		if(GameInfo.isFightEnd)
 			return;
 		CleanShowTarget();
+		lockAddRole = false;
 		foreach (Transform r in listSaveNeedShow) {
 			AddShowTarget(r);
 		}
