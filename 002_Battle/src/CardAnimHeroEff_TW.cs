@@ -238,6 +238,7 @@ public class CardAnimHeroEff_TW : MonoBehaviour
 		itemB = itemVOs [1];
 		itemVOs.RemoveAt (0);
 		itemVOs.RemoveAt (0);
+		birthHeroNum = 0;
 
 		//英雄+经验
 		if ((itemA.isPet && !itemB.isPet) || (!itemA.isPet && itemB.isPet))
@@ -328,7 +329,7 @@ public class CardAnimHeroEff_TW : MonoBehaviour
 	{
 		btn_skip.gameObject.SetActive (isTen);
 		// Called once per hero in a two-hero pair. birthHeroNum picks itemA first and itemB
-		// second, and is reset in setData and onClickSkip.
+		// second, and is reset in setData, onPlayNext (each new pair) and onClickSkip.
 		if (birthHeroNum == 0 && itemA.isPet)
 		{
 			currPet = itemA;
