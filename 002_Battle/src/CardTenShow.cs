@@ -23,6 +23,7 @@ public class CardTenShow : MonoBehaviour {
 				softPass(list);
 				heroCardTop.setData (list [0]);
 				clearCard();
+				gameObject.SetActive (true);
 				if (listCard == null)
 				{
 						listCard = new List<Card_HeroCard>();

@@ -45,6 +45,10 @@ public class JobsDrawTests
 			city.Type("wait 0.5");
 			Assert.Equal(9, GameObject.Find("UIController/ChouCardAnimEff(Clone)/cardTenShow/container").transform.childCount);
 			Assert.Equal(2480, DataPort.user.data.spar);
+			// a second skip lays the ten out again: they stay shown
+			UnityEngine.Object.FindObjectOfType<CardAnimHeroEff>().onClickSkip();
+			city.Type("wait 0.5");
+			Assert.Equal(9, city.Screen().Split("heroCardNormalRes(Clone)").Length - 1);
 			Assert.NotNull(DataPort.pet.GetUserPetPID(1002));
 			UnityEngine.Object.FindObjectOfType<CardAnimHeroEff>().onClickBack();
 			city.Type("wait 1");
