@@ -64,7 +64,7 @@ public class CellServer : MonoBehaviour {
 			int index = GetRole(career);
 			// Out-of-range indexes fall back to the first sprite.
 			index = index >= sprRole.Length?0:index;
-			imgRole.sprite = sprRole[index];
+			if(imgRole != null)imgRole.sprite = sprRole[index];
 			txtRoleLv.text = _accounts[int.Parse(data["id"].ToString())]["lv"].ToString();
 		}
 	}
