@@ -32,8 +32,8 @@ public class Cell_CopyStarMission : MonoBehaviour
             return;
         }
 
-        // The check is on dataUser even in activity mode, where dataUserActiv is read.
-        if (vo.dataUser != null)
+        // The check is on the user data that the current mode reads.
+        if (isActiv == true ? vo.dataUserActiv != null : vo.dataUser != null)
         {
             string[] stars_dig = isActiv == true ? vo.dataUserActiv.starMissionStatus : vo.dataUser.starMissionStatus;
             for (int i = 0; i < stars_dig.Length; i++)
