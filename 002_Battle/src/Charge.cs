@@ -288,8 +288,9 @@ public class Charge : MonoBehaviour
 			return;
 		}
 
-		// If the extreme card is not configured, cardExtremeC is null and the dereference on the
-		// next line throws.
+		// If the extreme card is not configured, cardExtremeC is null and nothing is bought.
+		if (cardExtremeC == null)
+			return;
 		curBc = cardExtremeC;
 		VelvaRaSDK.Instance.pay(curBc.id, curBc.fpid.ToString(), curBc.price.ToString(), curBc.info, curBc.name, buy_t, buy_t2);
 	}
@@ -302,6 +303,8 @@ public class Charge : MonoBehaviour
 			return;
 		}
 
+		if (cardMonthC == null)
+			return;
 		curBc = cardMonthC;
 		VelvaRaSDK.Instance.pay(curBc.id, curBc.fpid.ToString(), curBc.price.ToString(), curBc.info, curBc.name, buy_t, buy_t2);
 	}
