@@ -59,9 +59,12 @@ public class ChargeCell : MonoBehaviour
 		multiple.text = Math.Round((double)(baseCharge.prize + baseCharge.spar) / (double)baseCharge.spar, 1) + Language.Get(40010);
 		string cid = baseCharge.picid + ":0";
 		CommonCellData ix = new CommonCellData(cid);
-		// A new icon cell is created on every data change, and only the last one is cleared in
+		// The icon cell is created once and reused on later data changes; it is cleared in
 		// OnDestroy.
-		commonCell = CommonCell.Create(icon.transform);
+		if (commonCell == null)
+		{
+			commonCell = CommonCell.Create(icon.transform);
+		}
 		commonCell.Data = ix;
 	}
 
