@@ -297,8 +297,8 @@ public class ChatAll : MonoBehaviour
     /// </summary>
     public void SwitchPrivateChat()
     {
-        // Uses index 2, which clickBtn treats as the guild channel, not private (3).
-        clickBtn(2);
+        // Uses index 3, which clickBtn treats as the private channel.
+        clickBtn(3);
         tabController.OnSwitchTab(2);
     }
 
