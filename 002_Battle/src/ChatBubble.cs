@@ -225,7 +225,7 @@ public class ChatBubble : MonoBehaviour
 
             CommonCellData data = new CommonCellData(array[3], 0);
             data.isHideStar = true;
-            data.vip = int.Parse(array[4]);
+            if (length > 4) data.vip = int.Parse(array[4]);
 
             commonCell.Data = data;
         }
