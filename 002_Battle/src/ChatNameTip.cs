@@ -70,7 +70,13 @@ public class ChatNameTip : MonoBehaviour
 
 	void ShowSwitch(bool all = false, bool _tip = false, bool _data = false)
 	{
-		UIViewSwitcher.SetState("TipRole", ViewState.Show);
+		if (all)
+		{
+			UIViewSwitcher.SetState("TipRole", ViewState.Show);
+		}
+		gameObject.SetActive(all);
+		tip.gameObject.SetActive(_tip);
+		data.gameObject.SetActive(_data);
 	}
 
 	public void Close()
@@ -133,7 +139,7 @@ public class ChatNameTip : MonoBehaviour
 
 		for (int i = 0; i < 5;i++)
 		{
-			// Shows at most 5 pets; slots beyond the returned count keep their earlier data.
+			// Shows at most 5 pets; slots beyond the returned count are hidden.
 			if (i < data["pets"].Count)
 			{
 				upets[i].pid = (int)data["pets"][i]["pid"];
@@ -141,6 +147,11 @@ public class ChatNameTip : MonoBehaviour
 				upets[i].lv = (int)data["pets"][i]["lv"];
 				pets[i].Data = new CommonCellData(upets[i], 0);
 				pets[i].Data = upets[i];
+				pets[i].gameObject.SetActive(true);
+			}
+			else
+			{
+				pets[i].gameObject.SetActive(false);
 			}
 		}
 		ShowSwitch(true, false, true);
