@@ -74,6 +74,11 @@ public class ChatPrivate : MonoBehaviour
         if (!_isInit)
             SetNoChat();
     }
+    void OnEnable()
+    {
+        if (!isInit)
+            StartCoroutine("init");
+    }
     void SetNoChat()
     {
         addFriend.SetActive(DataPort.chat.privateChatUser.Count == 0);
