@@ -200,6 +200,12 @@ public class ChatWorldScroll : MonoBehaviour
         return strName[strNameLength - 1];
     }
 
+    private void OnDisable()
+    {
+        // Deactivation stops ScrollText, so the horn block is released here.
+        isHorn = false;
+    }
+
     private void OnDestroy()
     {
         StopAllCoroutines();
