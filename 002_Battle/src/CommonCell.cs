@@ -276,6 +276,7 @@ public class CommonCell : Selectable,IPointerClickHandler
 		onPointerClick = null;
 		onPointerDown = null;
 		onPointerUp = null;
+		onPointerExit = null;
 		ObjectPoolManager.Unspawn(gameObject);
 	}
 	public virtual void OnPointerClick (PointerEventData eventData)
