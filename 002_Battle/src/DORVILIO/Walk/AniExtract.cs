@@ -6,7 +6,8 @@ namespace DORVILIO.Walk{
         private Animator animator;
         private void Start()
         {
-            // animator is never assigned in the shown code, so this needs it set before Start.
+            // animator is taken from this GameObject before its clips are listed.
+            animator = GetComponent<Animator>();
             foreach (AnimationClip clip in animator.runtimeAnimatorController.animationClips)
 			{
                 Debug.Log(clip.name);
