@@ -70,6 +70,8 @@ namespace DORVILIO.Walk{
         {
             orginPos = this.transform.position;
             curTime = 0;
+            moveTime = Random.Range(timeRange.x, timeRange.y);
+            isWalking = true;
             Vector3 newPos;
             // The point found here is not used; walking goes to the targetPos already chosen in
             // Update.
@@ -79,6 +81,7 @@ namespace DORVILIO.Walk{
 
         protected void EndWalk()
         {
+            isWalking = false;
         }
          
         void Update()
