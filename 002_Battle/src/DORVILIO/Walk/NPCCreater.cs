@@ -161,7 +161,8 @@ namespace DORVILIO.Walk
         {
             PersonModel p = objects.RandObject();
             objects.Dec(p);
-            Destroy(p);
+            list.Remove(p);
+            Destroy(p.gameObject);
         }
 
         private void OnDestroy()
