@@ -143,7 +143,8 @@ namespace DORVILIO.Walk.Net
             {
                 RemoteRoleCtrl ctrl = objects[uid];
                 objects.Remove(uid);
-                GameObject.Destroy(ctrl.gameObject);
+                if (ctrl != null)
+                    GameObject.Destroy(ctrl.gameObject);
             }
         }
 
