@@ -39,19 +39,23 @@ public class DressSingleListCell : UIDataController<Base_dress_suit>
         {
             countList[d.part - 1]++;
 
-            // Cells are only added, never removed, so a cell reused for a smaller suit keeps its
-            // extra children.
+            // Cells are only added, never removed, so extra children are hidden when a smaller
+            // suit reuses this cell.
             if (i >= lsDressComC.Count)
             {
                 DressComCell c = (Instantiate(prefabDressComCell) as GameObject).GetComponent<DressComCell>();
-                // Each new cell goes under the container for its own part, so a reused cell stays
-                // under the part it was first made for.
-                c.transform.parent = conDressCells[d.part - 1];
                 lsDressComC.Add(c);
             }
+            // Each cell goes under the container for the part of the piece it shows.
+            lsDressComC[i].transform.parent = conDressCells[d.part - 1];
+            lsDressComC[i].gameObject.SetActive(true);
 
             lsDressComC[i].Data = d;
             i++;
+        }
+        for (int k = i; k < lsDressComC.Count; k++)
+        {
+            lsDressComC[k].gameObject.SetActive(false);
         }
 
         float spaceY = CELL_TITLE_H;
@@ -61,6 +65,7 @@ public class DressSingleListCell : UIDataController<Base_dress_suit>
         {
             if (countList[j] > 0)
             {
+                conParts[j].SetActive(true);
                 (conParts[j].transform as RectTransform).SetAnchorPositionY(-spaceY);
                 // Five pieces fit in a row. For example, 7 pieces make 2 rows: 40 + 2*100 + 1*8 =
                 // 248.
