@@ -152,10 +152,10 @@ public class DressUpController : UIViewController
         Dictionary<int, User_dress_suit> dsIdDict = new Dictionary<int, User_dress_suit>();
 
         //遍历所有装备
-        List<User_dress> ludr = DataPort.dress.GetUserDresses();
-        foreach (User_dress ud in ludr)
+        List<Base_dress> ludr = lsEquipedDress;
+        foreach (Base_dress ebd in ludr)
         {            
-            Base_dress bd = ud.BaseDress;
+            Base_dress bd = ebd;
            
             //未拥有的部件
             if (!DataPort.dress.IsContainDressId(bd.id))

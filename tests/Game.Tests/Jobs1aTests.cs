@@ -120,6 +120,8 @@ public class Jobs1aTests
 			// the gold armour is not owned: its detail puts it on to try, and buying it asks more spar than the player has
 			rows.First(r => r.Data.id == 302).OnClickOneKeyEquip();
 			Panel<DressDetailController>().OnClickEquipDress();
+			city.Frames(2);
+			Assert.Contains("txtProperty0 \"HP:170\"", city.Screen());
 			dressUp.OnClose();
 			city.Until(() => Panel<DressUpSaveController>() != null, "the save question");
 			city.Frames(30);
