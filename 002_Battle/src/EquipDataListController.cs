@@ -145,8 +145,14 @@ public class EquipDataListController : UIViewController<List<User_equip>>
 
 	protected override void OnBeforeShow()
 	{
-		// Clearing empties commonCells, so cells created in Awake are gone after the first show.
-		clearCommonCells();
+		// Cells created in Awake are kept and hidden so stale slots from a previous list do not linger.
+		if (commonCells != null)
+		{
+			foreach (CommonCell commonCell in commonCells)
+			{
+				commonCell.gameObject.SetActive(false);
+			}
+		}
 		base.OnBeforeShow();
 	}
 
