@@ -107,8 +107,9 @@ public class EquipListController : DataListController<object>
 			SocketController.api("Equip.equip",j_send, delegate(JsonData j_receive) {
                 DarkTonic.MasterAudio.MasterAudio.PlaySound("OneKeyEquip");
                 UIViewSwitcher.SetState (name);
-				// The listener is added on every successful equip and never removed, so repeated
-				// equips stack AddEquipEff calls.
+				// The listener is removed before being added on every successful equip, so repeated
+				// equips do not stack AddEquipEff calls.
+				GetComponent<UIView>().stateTransform[1].callAfterEnterState.RemoveListener(this.AddEquipEff);
 				GetComponent<UIView>().stateTransform[1].callAfterEnterState.AddListener(this.AddEquipEff);
 			}, true);
 		}
@@ -126,7 +127,7 @@ public class EquipListController : DataListController<object>
 				User_item userItem = DataPort.item.GetAllUserBag ().Find (d => d.iid == iid);
 				if (userItem != null) {
 					//背包的材料数不足，界面跳转到对应功能
-					if (userItem.num <= (int)userItem.BaseItem.propertyData ["num"]) {
+					if (userItem.num < (int)userItem.BaseItem.propertyData ["num"]) {
 						DataPort.tip.ViewGetWayTo (baseEquip.compose);
 						UIViewSwitcher.SetState (name);
 					} 
