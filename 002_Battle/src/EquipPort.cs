@@ -457,8 +457,7 @@ public class EquipPort
         User user = DataPort.user.GetUser();
 
         int needNum = 1;
-        // At levels past the last bound, the final branch uses >=, so level 40 and above needs 24.
-        // Between 40 and PET_LV_MAX no branch matches, and needNum stays 1.
+        // The final branch covers every level above the previous bound, so levels above 40 need 24.
         for (int i = 0; i < equipLvRange.Length; i++)
         {
             if (i == 0)
@@ -470,7 +469,7 @@ public class EquipPort
             }
             else if (i == equipLvRange.Length - 1)
             {
-                if (user.lv >= equipLvRange[i])
+                if (user.lv > equipLvRange[i - 1])
                 {
                     needNum = equipNeedRange[i];
                 }
