@@ -220,7 +220,7 @@ public class EquipRefineController : UIViewController<List<User_equip>>
 
 			// Missing VOs are added; existing ones are reused by index and never removed when the
 			// list shrinks.
-			if (listCellVo.Count < Data.Count)
+			if (listCellVo.Count <= i)
 			{
 				cellVO = new EquipRefineCellVo();
 				listCellVo.Add(cellVO);
@@ -246,8 +246,8 @@ public class EquipRefineController : UIViewController<List<User_equip>>
 		{
 			EquipRefineCell cellUI;
 
-			// Cells grow with the VOs and are reused; extra cells stay in place.
-			if (listCell.Count < listCellVo.Count)
+			// Cells grow with the VOs and are reused; cells past the current list are hidden.
+			if (listCell.Count <= i)
 			{
 				cellUI = Instantiate(pref);
 
@@ -259,6 +259,7 @@ public class EquipRefineController : UIViewController<List<User_equip>>
 				cellUI = listCell[i];
 			}
 			cellUI.Data = listCellVo[i];
+			cellUI.gameObject.SetActive(i < Data.Count);
 		}
 
 	}
