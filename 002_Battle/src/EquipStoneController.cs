@@ -638,7 +638,7 @@ public class EquipStoneController : UIViewController<Dictionary<string, object>>
 
             base.OnBeforeShow();
 
-            if (Data != null)
+            if (firstEnter && Data != null)
             {
                 curEquipPosition = Convert.ToInt32(Data["position"]);
             }
