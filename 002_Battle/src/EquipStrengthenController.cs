@@ -251,7 +251,7 @@ using UnityEngine.UI;
 
 		/// <summary>
 		/// Vos and cells grow to fit Data and are reused after that. Extra entries left over from a
-		/// longer earlier list are neither removed nor hidden.
+		/// longer earlier list are kept, and their cells are hidden.
 		/// </summary>
 		private void CreateCellVo()
 		{
@@ -263,7 +263,7 @@ using UnityEngine.UI;
 			for (int i = 0; i < Data.Count; i++)
 			{
 				EquipStrengthenCellVo cellVo;
-				if (listCellVo.Count < Data.Count)
+				if (i >= listCellVo.Count)
 				{
 					cellVo = new EquipStrengthenCellVo();
 					listCellVo.Add(cellVo);
@@ -286,7 +286,7 @@ using UnityEngine.UI;
 			for (int i = 0; i < listCellVo.Count; i++)
 			{
 				EquipStrengthenCell cell;
-				if (listCell.Count < listCellVo.Count)
+				if (i >= listCell.Count)
 				{
 					cell = (EquipStrengthenCell)Instantiate(pref);
 					cell.transform.SetParent(viewContent, false);
@@ -297,6 +297,7 @@ using UnityEngine.UI;
 					cell = listCell[i];
 				}
 				cell.Data = listCellVo[i];
+				cell.gameObject.SetActive(i < Data.Count);
 			}
 
 		}
