@@ -72,6 +72,9 @@ public class EquipUpgradeStrengthenController : UIViewController<User_equip>
     private bool callBackShowGems;
     private User_equip apiOrgEquip;
     private User_equip apiEquipCopy;
+    private User_equip apiEquipOri;
+    private JsonData apiJsonData;
+    private int apiRoleLv;
 
     public static EquipUpgradeStrengthenController Instance;    
 
@@ -301,8 +304,6 @@ public class EquipUpgradeStrengthenController : UIViewController<User_equip>
 
     private void UpdateSliderExp(User_equip ue, List<EquipMaterialCellVo> listCommonData)
     {
-        txtsLv[0].text = "L" + data.lv;
-
         if (ue == null)
         {
             sliderExp.value = 0;
@@ -310,6 +311,8 @@ public class EquipUpgradeStrengthenController : UIViewController<User_equip>
             txt_exp.text = "E:0/0";
             return;
         }
+
+        txtsLv[0].text = "L" + data.lv;
 
         // 添加装备的总经验。
         float totalAddExp = 0;
@@ -807,6 +810,9 @@ public class EquipUpgradeStrengthenController : UIViewController<User_equip>
                 }
 
                 DataPort.tip.ViewBlock();
+                apiEquipOri = uEquipOri;
+                apiJsonData = jsonData;
+                apiRoleLv = roleLv;
                 if (expProg.OnLevelComplete == null)
                 {
                     expProg.OnLevelComplete = delegate ()
@@ -837,7 +843,7 @@ public class EquipUpgradeStrengthenController : UIViewController<User_equip>
                         {
                             Dictionary<string, object> dic = new Dictionary<string, object>();
                             List<User_equip> uEquips2 = DataPort.equip.GetUserEquipList(Data.position);                            
-                            int nowStrengthenLv = DataPort.equipMaster.GetLowStrengthenEquipLv(uEquips2, roleLv) / DataPort.gameConfig.GetIntValue(GameConfigName.EQUIP_MASTER_DATA, 1);
+                            int nowStrengthenLv = DataPort.equipMaster.GetLowStrengthenEquipLv(uEquips2, apiRoleLv) / DataPort.gameConfig.GetIntValue(GameConfigName.EQUIP_MASTER_DATA, 1);
                             newStrengthenLV = nowStrengthenLv;
 
                             if (newStrengthenLV - oldStrengthenLv > 0)
@@ -846,9 +852,9 @@ public class EquipUpgradeStrengthenController : UIViewController<User_equip>
                                 dic["career"] = Data.BaseEquip.career;
                                 dic["equipMaster_oldLv"] = oldStrengthenLv;
                                 dic["equipMaster_newLv"] = newStrengthenLV;
-                                dic["user_equip_pre"] = uEquipOri;
+                                dic["user_equip_pre"] = apiEquipOri;
                                 dic["user_equip"] = data;
-                                dic["json"] = jsonData;
+                                dic["json"] = apiJsonData;
                                 UIViewSwitcher.LoadToState(UIController.instance.canvasFront.transform, "EquipUpLvSucceed", ViewState.Show, dic);
                             }
                         }
