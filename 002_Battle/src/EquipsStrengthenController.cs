@@ -98,9 +98,10 @@ public class EquipsStrengthenController : UIViewController<Dictionary<string, ob
 	{
 		base.UpdateUINull();
 		var ueList = DataPort.equip.GetUserEquipList(1);
+		// Set even when empty: SetCurPosition reads the list, and a list never set is null.
+		equipDataListController.Data = ueList;
 		if (ueList.Count > 0)
 		{
-			equipDataListController.Data = ueList;
 			equipDataListController.SetCurPosition(ueList[0].BaseEquip.type - 1);
 			ChangePage(ueList[0]);
 		}

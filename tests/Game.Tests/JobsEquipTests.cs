@@ -67,6 +67,16 @@ public class JobsEquipTests
 		}
 	}
 	[Fact]
+	public void EquipStrengthen_NoGear_OpensWithNoExpAndNoError()
+	{
+		using (MainCity city = new MainCity("collector"))
+		{
+			city.OpenUI("EquipsStrengthen");
+			Assert.Empty(Player.Errors);
+			Assert.Equal("E:0/0", Text(Panel<EquipUpgradeStrengthenController>(), "txt_exp"));
+		}
+	}
+	[Fact]
 	public void EquipRefine_NoDustPouredInIsRefused_TheDustRefinesTheWornBoots()
 	{
 		using (MainCity city = new MainCity())
