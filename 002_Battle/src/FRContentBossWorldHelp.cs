@@ -35,9 +35,8 @@ public class FRContentBossWorldHelp : FRContent {
             int awardsLen = awards.Length;
             int endLen = datas.Length;
             int j = 0;
-            // More awards than slots would index past the awards array. Slots beyond the award
-            // count are hidden.
-            for (; j < endLen; j++) {
+            // Awards beyond the slots are not shown. Slots beyond the award count are hidden.
+            for (; j < endLen && j < awardsLen; j++) {
                 awards[j].gameObject.SetActive(true);
                 listCell.Add(CommonCell.Create(awards[j], datas[j]));
             }

@@ -54,7 +54,7 @@ public class FRContentCommon : FRContent
         int awardsLen = awards.Length;
         int endLen = datas.Length;
         int j = 0;
-        for (; j < endLen; j++)
+        for (; j < endLen && j < awardsLen; j++)
         {
             awards[j].gameObject.SetActive(true);
             listCell.Add(CommonCell.Create(awards[j], datas[j]));
