@@ -153,12 +153,16 @@ public class FarmBtnController : MonoBehaviour
             // left with speedup 1.5 gives 2 * 1.5 = 3.
             this.wishFinishTxt.text = ((int)(System.Math.Ceiling(this.progressTime / 60f) * float.Parse(this.baseWish.speedup.ToString()))).ToString();
 
-            // The status is refreshed only on the tick where the server time equals wishET
-            // exactly.
+            // The status is refreshed on the first tick where the server time reaches or
+            // passes wishET.
             if (DataPort.farm.wishData.wishET == Singleton.Instance.curServerTime)
             {
                 this.setWishStatus();
             }
+        }
+        else if (this.wishFinish.gameObject.activeSelf)
+        {
+            this.setWishStatus();
         }
         if (this.progressPlantTimeED >= Singleton.Instance.curServerTime)
         {
@@ -171,6 +175,11 @@ public class FarmBtnController : MonoBehaviour
                 // Reset to 0 so the next plantShowTime can take any growing plot as the latest.
                 progressPlantTimeED = 0;
             }
+        }
+        else if (this.progressPlantTimeED > 0)
+        {
+            this.progressTipPlant.gameObject.SetActive(false);
+            progressPlantTimeED = 0;
         }
     }
 
