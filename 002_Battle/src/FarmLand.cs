@@ -70,6 +70,7 @@ public class FarmLand : MonoBehaviour
             userFarm = value;
             // Cleared so the next setStatus always redraws the sprite.
             plantStatus = string.Empty;
+            baseData = null;
             if (userFarm != null && userFarm.seedid != 0)
             {
                 baseItem = Singleton.Instance.DBH.SelectFirstDB<Base_item>("base_item", "id = " + userFarm.seedid);
