@@ -163,8 +163,8 @@ public class FarmWish : DataListController<object>
 	}
 
 	/// <summary>
-	/// Runs each second; it only updates while the end time is now or later, so a collectable or
-	/// idle wish is left as setPro drew it.
+	/// Runs each second; it updates while the end time is now or later, and redraws once through
+	/// setPro when a running wish has passed its end time.
 	/// </summary>
 	private void wishShowtime ()
 	{
@@ -178,12 +178,16 @@ public class FarmWish : DataListController<object>
 			// costs 4.
 			wishFinishTxt.text = ((int)(Math.Ceiling (progressTime / float.Parse ("60")) * float.Parse (baseWish.speedup.ToString()))).ToString ();
 
-			// Refreshes the panel only at the exact second the wish ends; this check needs
-			// curServerTime to land on wishET.
+			// Refreshes the panel at the exact second the wish ends; the else branch below covers
+			// ticks that land past wishET.
 			if (DataPort.farm.wishData.wishET == Singleton.Instance.curServerTime) 
 			{
 				setPro();
 			}
+		}
+		else if (wishFinishBtn.gameObject.activeSelf)
+		{
+			setPro();
 		}
 	}
 
