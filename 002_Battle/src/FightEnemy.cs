@@ -205,12 +205,12 @@ public class FightEnemy
         }
 
         // The JSON keys here are massUpLimit and massLowLimit, which differ from the field names.
-        // Values are cast as int.
+        // Values are parsed as float.
         if (idt.Contains("massUpLimit"))
-            massUpperLimit = (int)d["massUpLimit"];
+            massUpperLimit = float.Parse(d["massUpLimit"].ToString());
 
         if (idt.Contains("massLowLimit"))
-            massLowerlimit = (int)d["massLowLimit"];
+            massLowerlimit = float.Parse(d["massLowLimit"].ToString());
 
         if (idt.Contains("change"))
             change = new FightChange(d["change"]);
