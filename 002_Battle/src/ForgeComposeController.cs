@@ -462,9 +462,10 @@ public class ForgeComposeController : UIViewController
                 int num = d.card - GetNumInMat(d.pid);
                 if (num > 0)
                 {
-                    // This writes the reduced count into the list entry before copying it.
-                    d.card = num;
-                    tList.Add(d.Copy());
+                    // The reduced count is written into a copy, so the stored entry keeps its real count.
+                    User_pet tpet = d.Copy();
+                    tpet.card = num;
+                    tList.Add(tpet);
                 }
             });
 
