@@ -84,9 +84,8 @@ public class ForgeForluma
                 num8 = (int)((base_skill.num * (1f - Mathf.Pow(1.3f, (float)skill.lv))) / (1f - 1.3f));
                 num16 += num8;
             }
-            // Gold comes only from the skill sum, so gold read from grow materials above is
-            // replaced here.
-            num15 = (int)(num16 * 0.8f);
+            // Gold read from grow materials above is added to the skill sum before scaling.
+            num15 = (int)((num15 + num16) * 0.8f);
             index = (int)(index * 0.8f);
             num = (int)(num * 1f);
             base_item = DataPort.item.ListBaseItem.Find(new Predicate<Base_item>(d => d.id == 1010));
