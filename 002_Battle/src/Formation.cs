@@ -813,6 +813,7 @@ public class Formation : UIViewController
     /// </summary>
     void InitCheckPosAdd()
     {
+        listFormationAddPosOBJ.Clear();
         if (formationData.curFormationType == FormationType.LADDER)
         {
             string[] openlvs = DataPort.BaseInit.ladderPosAdd.ToArray(',',true,true);
