@@ -212,7 +212,7 @@ public class FuncPort : IPort
         {
             bool succeed = false;
             int b = content.IndexOf("<color=");
-            if (b != -1)
+            if (b != -1 && content.IndexOf(">", b) != -1)
             {
                 int e = content.IndexOf(">", b);
                 content = content.Remove(b, e - b + 1);
@@ -220,7 +220,7 @@ public class FuncPort : IPort
             }
 
             b = content.IndexOf("<size=");
-            if (b != -1)
+            if (b != -1 && content.IndexOf(">", b) != -1)
             {
                 int e = content.IndexOf(">", b);
                 content = content.Remove(b, e - b + 1);
