@@ -75,13 +75,12 @@ public class GM_Params : MonoBehaviour {
         };
     }
     /// <summary>
-    /// Input is refused while any slot equals the empty string. IndexOf with string.Empty does not
-    /// match null slots. On success the values are joined with commas and saved back onto the
+    /// Input is refused while any slot is null or the empty string. On success the values are joined with commas and saved back onto the
     /// entry.
     /// </summary>
     public void OnClickEnter()
     {
-        int index = System.Array.IndexOf(arrValue, string.Empty);
+        int index = System.Array.FindIndex(arrValue, string.IsNullOrEmpty);
         if(index != -1)
         {
             DataPort.tip.ViewSys("参数不能为空", false);
