@@ -1054,6 +1054,7 @@ namespace GetWayTo
             // Any other way closes an open exchange panel. Stage and draw jumps pass true to
             // CloseUI, and the rest pass false.
             if (way!=GoToType.LadderShop&&
+                way!=GoToType.GuildShop&&
                 way!=GoToType.Shop)
             {
                 if (Exchange.instance != null)
