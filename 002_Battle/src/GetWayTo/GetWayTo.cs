@@ -137,7 +137,7 @@ namespace GetWayTo
                 string[] sPram2 = sPram[0].ToArray('_');
                 // For "pf_" keys, sources for "pf_id" and "p_id" are merged. Copies of the
                 // dictionaries are taken, but the lists inside are shared with DataPort.getWay, so
-                // the Vip AddRange grows the cached list. Only Vip entries are combined; other
+                // the Vip list is copied before AddRange. Only Vip entries are combined; other
                 // duplicate keys keep the pf entry.
                 if(sPram2[0].Equals("pf"))
                 {
@@ -162,6 +162,7 @@ namespace GetWayTo
                             }
                             else if (k == GoToType.Vip)
                             {
+                                dataPF[k] = new List<GetWayToVo>(dataPF[k]);
                                 dataPF[k].AddRange(dataP[k]);
                             }
                         }
@@ -170,13 +171,13 @@ namespace GetWayTo
             }
             // Falls back to the award key of the common cell when the string path found nothing or
             // the award was not a string. With no data at all the list stays empty and the view is
-            // not reloaded.
+            // reloaded empty.
             if (dataPF == null)
             {
                 string str = cellComm.Data.award;
                 dataPF = DataPort.getWay.GetData(str);
             }
-            if (dataPF == null) return;
+            if (dataPF == null) { view.ReloadData(); return; }
 
             //特殊处理的流程
             GetWayToVo opCopy = null;
