@@ -110,7 +110,7 @@ namespace GuildFightUI
         GuildFightMenberShowCell cc;
         if (cell == null)
         {
-          // Unlike the red table, new blue rows are widened back from the hidden template here.
+          // Like the red table, new blue rows are widened back from the hidden template here.
           cell = GameObject.Instantiate(cellRes).gameObject.GetComponent<RectTransform>();
           cell.SetLocalScaleX(1f);
           cc = cell.gameObject.GetComponent<GuildFightMenberShowCell>();
@@ -148,6 +148,7 @@ namespace GuildFightUI
         if (cell == null)
         {
           cell = GameObject.Instantiate(cellRes).gameObject.GetComponent<RectTransform>();
+          cell.SetLocalScaleX(1f);
           cc = cell.gameObject.GetComponent<GuildFightMenberShowCell>();
         }
         else
