@@ -98,12 +98,12 @@ public class GuildScienceCell : UIDataController<GuildScienceCellVo>
             bool isCondition = DataPort.guild.userGuild.lv >= int.Parse(lmtGuildLevel[nextLevel]);
             string col = isCondition ? "#5F1600FF" : "#fd9999ff";
             string str2;
-            // This check allows lv + 1 == lmtCount.Length, which reads one past the end of
+            // Effect for the next level, capped at the last entry of
             // lmtCount.
-            string strCount =   Data.lv + 1 <= lmtCount.Length ? lmtCount[Data.lv + 1] : lmtCount[lmtCount.Length-1];
+            string strCount =   Data.lv + 1 < lmtCount.Length ? lmtCount[Data.lv + 1] : lmtCount[lmtCount.Length-1];
             if (Data.sid == 1)
             {
-                str2 = Data.lv + 1 <= lmtCount.Length ? (int.Parse(lmtCount[Data.lv + 1]) + guildData.max).ToString() : (int.Parse(lmtCount[lmtCount.Length - 1]) + guildData.max).ToString();
+                str2 = Data.lv + 1 < lmtCount.Length ? (int.Parse(lmtCount[Data.lv + 1]) + guildData.max).ToString() : (int.Parse(lmtCount[lmtCount.Length - 1]) + guildData.max).ToString();
             }
             else
             {
