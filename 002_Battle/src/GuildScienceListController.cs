@@ -126,14 +126,14 @@ public class GuildScienceListController : DataListController<GuildScienceCellVo>
         pos.z = v.z; 
         Base_guild_science bgsCur = ListBaseGuildScience.Find(d => d.id == sid);
         User_guild ug = DataPort.guild.userGuild;
-        // Throws if the guild has no entry for sid.
-        int lvOld = DataPort.guild.userGuild.GetUserGuildScience(sid).lv;
+        // A research the guild has no entry for yet counts as level 0.
+        User_guild_science src = ug.GetUserGuildScience(sid);
+        int lvOld = src != null ? src.lv : 0;
         int lvNew = 0;
-        User_guild_science src = ug.GetUserGuildScience(bgsCur.id);
-        if (src != null)
+        if (bgsCur != null)
         {
-            string[] lmtExp = src.BaseGuildScience.ListExp;
-            string[] lmtGuildLevel = src.BaseGuildScience.ListGuildLv;
+            string[] lmtExp = bgsCur.ListExp;
+            string[] lmtGuildLevel = bgsCur.ListGuildLv;
             int nextLevel = lvOld + 1;
             // Level, guild level and coin are checked here so that a request which cannot succeed
             // is never sent.
@@ -148,7 +148,7 @@ public class GuildScienceListController : DataListController<GuildScienceCellVo>
                 DataPort.tip.ViewSys(Language.Get(23169), false);
                 return;
             }
-            var costArr = StringExtensions.ToArray(src.BaseGuildScience.cost, ':',true,true);
+            var costArr = StringExtensions.ToArray(bgsCur.cost, ':',true,true);
             int cost = int.Parse(costArr[1]);
 
             if (DataPort.user.GetUser().consCoin < cost)
@@ -157,7 +157,7 @@ public class GuildScienceListController : DataListController<GuildScienceCellVo>
                 return;
             }
             JsonData jd = new JsonData();
-            jd["id"] = src.BaseGuildScience.id;
+            jd["id"] = bgsCur.id;
             jd["gid"] = ug.id;
             SocketController.api("Guild.donation", jd, d =>
             {
