@@ -325,11 +325,15 @@ public class Guild_Member : MonoBehaviour
     
     //表示他的权力
 	private int sortManage(Guild_ManageVo a,Guild_ManageVo b){
-        if (mathA(a) > mathA(b))
+        if (a.userMember.duty != b.userMember.duty)
+        {
+            return a.userMember.duty > b.userMember.duty ? -1 : 1;
+        }
+        if (mathB(a) > mathB(b))
         {
             return -1;
         }
-        else if (mathA(a) < mathA(b))
+        else if (mathB(a) < mathB(b))
         {
             return 1;
         }
