@@ -898,9 +898,9 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 						int lowStrengthenEquipLv = DataPort.equipMaster.GetLowStrengthenEquipLv(orgEquip, DataPort.user.GetUser().lv);
 						if (oldStrengthenLv != -1 && lowStrengthenEquipLv != -1)
 						{
-							// Here oldStrengthenLv is already a tier, yet it is divided by the
-							// same config value again before being compared with the new tier.
-							int num5 = oldStrengthenLv / DataPort.gameConfig.GetIntValue(GameConfigName.EQUIP_MASTER_DATA, 1);
+							// Here oldStrengthenLv is already a tier, so it is compared with the
+							// new tier as it is.
+							int num5 = oldStrengthenLv;
 							int num6 = lowStrengthenEquipLv / DataPort.gameConfig.GetIntValue(GameConfigName.EQUIP_MASTER_DATA, 1);
 							if (num6 - num5 > 0)
 							{
