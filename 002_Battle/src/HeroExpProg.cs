@@ -91,6 +91,7 @@ public class HeroExpProg : UIDataController<User_pet> {
 		// Only one animation runs at a time; a newer target is still read by the running loop
 		// through tarExp.
 		if (isAnimating) {
+			UpdateUIBaseExpNext();
             yield break;
 		}
 		isAnimating = true;
