@@ -71,13 +71,15 @@ public class HeroFosterController : UIViewController<User_pet>
 
             // 培养所需材料
             string[] materials = bGrowNext.material.ToArray(',');
+            goldCost = 0;
+            txtGold.text = "0";
             // Each entry is "name:count" except for item ids; only the gold entry is split, and
             // its count goes both to the label and to goldCost.
             for (int i = 0; i < materials.Length; i++) {
                 if (materials[i].Contains("gold")) {
                     txtGold.text = Func.NumbStr2String(materials[i].ToArray(':')[1], -1);
-                    // goldCost keeps its previous value when the next stage lists no gold, so it
-                    // is only reset in Awake.
+                    // goldCost is reset before the loop, so a stage that lists no gold costs
+                    // nothing.
                     goldCost = int.Parse(materials[i].ToArray(':')[1]);
                     continue;
                 }
@@ -109,6 +111,8 @@ public class HeroFosterController : UIViewController<User_pet>
             }
 
             objFullReminder.SetActive(false);
+            btnFoster.gameObject.SetActive(true);
+            txtGold.transform.parent.gameObject.SetActive(true);
 
             LanguageLabel text = btnFoster.GetComponentInChildren<LanguageLabel>();
  
