@@ -112,9 +112,10 @@ public class HeroPetFetterCell : MonoBehaviour
         // Moves the viewed hero to the front of the list. This only works when its pid is not
         // already first, because the match needs a leading comma.
         string _temp = heroPetFetterData.heros;
-        if (_temp.Contains("," + userPet.pid))
+        string _wrapped = _temp + ",";
+        if (_wrapped.Contains("," + userPet.pid + ","))
         {
-            _temp = _temp.Replace("," + userPet.pid, string.Empty);
+            _temp = _wrapped.Replace("," + userPet.pid + ",", ",").TrimEnd(',');
             _temp = userPet.pid + "," + _temp;
         }
         string[] _strArray = _temp.ToArray(',', true, true);
