@@ -180,8 +180,7 @@ public class HeroPetPropertyController : UIViewController<User_pet>
         // 经验条
         expProg.Data = Data;
 
-        if (Data.IsRole())
-            btnUpgrade.gameObject.SetActive(false);
+        btnUpgrade.gameObject.SetActive(!Data.IsRole());
 
         CareerImg.sprite = CareerSpr[basePet.career];
         #endregion

@@ -70,8 +70,7 @@ public class HeroPropertyController : UIViewController<User_pet>
 
 		heroCard.UserPet = data;
 		expProg.Data = data;
-		if (data.IsRole())
-			btnUpgrade.gameObject.SetActive(false);
+		btnUpgrade.gameObject.SetActive(!data.IsRole());
 
         //如果是玩家的主角角色，则不显示 变身按钮
 		btnDeformation.gameObject.SetActive(!data.IsRole() && data.position > 0);
