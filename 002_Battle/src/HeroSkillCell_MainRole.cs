@@ -52,8 +52,8 @@ public class HeroSkillCell_MainRole : UIDataController<User_skill>
             red.gameObject.SetActive(false);
         }
 
-        // At or above the cap, only the level text is shown; canUpgrade is then used without a
-        // null check.
+        // At or above the cap, only the level text is shown; canUpgrade is then hidden when
+        // assigned.
         if (Data.lv + 1 > DataPort.gameConfig.GetIntValue(GameConfigName.SKILL_LV_DATA,0))
         {
             isCanUpgrade = false;
@@ -61,7 +61,7 @@ public class HeroSkillCell_MainRole : UIDataController<User_skill>
             // Skills of type 3 show a plain "L" level and other types a localized label.
             string skillLv = Data.BSkill.type != 3 ? Language.Get(12032, new string[] { Data.lv.ToString() }) : "L" + Data.lv;
             txtName.text = skillLv;            
-            canUpgrade.SetActive(false);
+            if (canUpgrade != null) { canUpgrade.SetActive(false); }
         }
         else
         {
