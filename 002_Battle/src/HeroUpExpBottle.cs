@@ -116,6 +116,9 @@ public class HeroUpExpBottle : UIDataController<User_item>
 			}
 			// Repeats every 0.05 seconds for as long as adding stays true.
 			yield return new WaitForSeconds (.05f);
+			if (!adding) {
+					yield break;
+			}
 			RequestAddExp ();
 	}
 }
