@@ -339,6 +339,11 @@ public class LadderController : UIViewController
         }
         else
         {
+            listPlayersInfo[index].actionSweep -= OnClickPlayerSweep;
+            if (vo.isLowChallenge)
+            {
+                listPlayersInfo[index].actionSweep += OnClickPlayerSweep;
+            }
             listPlayersInfo[index].Vo = vo;
         }
     }
@@ -482,6 +487,7 @@ public class LadderController : UIViewController
         if (_fightVo.list_userPet_my.Count <= 0 || _fightVo.list_userPet_enemy.Count <= 0)
         {
             DataPort.tip.ViewSys("请布阵至少一个英雄");
+            return;
         }
         List<User_pet> temp_list1 = DataPort.pet.GetUserPetsInPosition(FormationType.LADDER).FindAll(d => d.positionLadder <= DataPort.gameConfig.GetIntValue(GameConfigName.FORMATION_NUM));
         // Fight power is summed into an XorInt rather than a plain int before it is handed to the
@@ -831,6 +837,10 @@ public class LadderController : UIViewController
         base.OnAfterShow();
         // The loader opens on show, and CallBackInit closes it once the ladder data arrives.
         DataPort.loader.Open();
+        if (_isWaiting && !IsInvoking("StopWaitRefresh"))
+        {
+            Invoke("StopWaitRefresh", 3f);
+        }
         init();
     }
 
