@@ -327,6 +327,7 @@ namespace LayerM
 
             type = data2type(role.layerItem.data);
             listItems[type].Add(role.layerItem);
+            UpdateLayer(type);
 
         }
 
