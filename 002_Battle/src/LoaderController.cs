@@ -37,7 +37,7 @@ public class LoaderController : MonoBehaviour {
                 // away.
                 res = LoadManager.GetBundleAsset<GameObject>("town/ui", UIViewName.LOADER);
 
-                if (isDestroy) return;
+                if (isDestroy || instance) return;
 
                 GameObject loaderGameObject = GameObject.Instantiate<GameObject>(res);
                 loaderGameObject.transform.SetParent(_parent, false);
