@@ -106,7 +106,10 @@ public class LogoScript : MonoBehaviour
                         });
                     }
                     
-                    // This probe runs for every completion event, whichever key it carries. If the
+                    if (updateTestingKey != argKey)
+                        return;
+
+                    // This probe runs only for completion events carrying this screen's key. If the
                     // first database read throws, an error is shown and neither language init nor
                     // OnDownloadCompleted runs.
                     bool isError = false;
