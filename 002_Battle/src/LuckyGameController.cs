@@ -526,7 +526,9 @@ public class LuckyGameController : MonoBehaviour
     }
 
     private void OpenTenAwards(JsonData data) {
-        awardsController.Run(listTenData[0], OnAnimationTenComplete);
+        var first = listTenData[0];
+        listTenData.RemoveAt(0);
+        awardsController.Run(first, OnAnimationTenComplete);
     }
 
     /// <summary>
