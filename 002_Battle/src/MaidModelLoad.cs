@@ -98,7 +98,7 @@ public class MaidModelLoad : MonoBehaviour {
 		}
 			
 		// isAction true restarts even the same state, which is needed to loop idle.
-		animator.PlayInFixedTime (_action);
+		animator.PlayInFixedTime (_action, -1, 0f);
 
 		//更新一次Animator
 		animator.Update (0);
