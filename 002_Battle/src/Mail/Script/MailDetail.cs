@@ -248,6 +248,7 @@ namespace Mail.Script
                             tmpTer.transform.SetParent(prizeVessel, false);
 
                             cell = CommonCell.Create(tmpTer.transform);
+                            cell.onPointerClick += onClickIcon;
 							cell.Data = new CommonCellData(str[i]);
                             listCell.Add(tmpTer);
                         }
