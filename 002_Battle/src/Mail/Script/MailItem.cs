@@ -182,7 +182,10 @@ namespace Mail.Script
                     }
                 }
             }
-            setTxtInfo();
+            if (isUpdateTime)
+            {
+                setTxtInfo();
+            }
 		}
 
 		public void show()
