@@ -35,6 +35,7 @@ public class Manito_controller : MonoBehaviour
     [HideInInspector]
     public User_guild_manito first_manito;
     private int progressTime;
+    private int reloadTime;
     public static Manito_controller Instance = null;
     [SerializeField]
     private GameObject fx_effects,fx_effectsStar;
@@ -187,14 +188,14 @@ public class Manito_controller : MonoBehaviour
     /// </summary>
     private void manitoShowtime()
     {
-        if (DataPort.guild.userGuild.manitoTime >= Singleton.Instance.curServerTime)//刷新
+        if (DataPort.guild.userGuild.manitoTime >= Singleton.Instance.curServerTime || reloadTime != DataPort.guild.userGuild.manitoTime)//刷新
         {
-            progressTime = DataPort.guild.userGuild.manitoTime - Singleton.Instance.curServerTime;
+            progressTime = Math.Max(0, DataPort.guild.userGuild.manitoTime - Singleton.Instance.curServerTime);
             txt_time.text = Language.Get(23009, new string[] { Func.dateFormat("xx:xx:xx", progressTime, false) });
-            // Re-requests data only when server time hits the refresh time exactly; a skipped
-            // second misses the reload.
-            if (DataPort.guild.userGuild.manitoTime == Singleton.Instance.curServerTime)
+            // Re-requests data once when server time reaches or passes the refresh time.
+            if (DataPort.guild.userGuild.manitoTime <= Singleton.Instance.curServerTime && reloadTime != DataPort.guild.userGuild.manitoTime)
             {
+                reloadTime = DataPort.guild.userGuild.manitoTime;
                 JsonData data = new JsonData();
                 data["gid"] = DataPort.guild.userGuild.id;
                 SocketController.api("Guild_manito.init", data,
