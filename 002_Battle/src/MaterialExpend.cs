@@ -45,8 +45,9 @@ public class MaterialExpend : UIDataController<string>
         {
             if (data.strType == "pf")
             {
-                // Adds a handler on every UpdateUI call, so repeated refreshes of a "pf" cell
-                // stack click handlers.
+                // Replaces any earlier handler, so repeated refreshes of a "pf" cell keep one
+                // click handler.
+                this.cCell.onPointerClick -= new Action<CommonCell>(this.onClickPF);
                 this.cCell.onPointerClick += new Action<CommonCell>(this.onClickPF);
             }
             User_pet up = DataPort.pet.GetUserPetPID(((Base_pet) data.originData).id);
