@@ -682,7 +682,7 @@ public class MaterialInterface : MonoBehaviour
         int num = materialList.Count;
         for (int i = 0; i < num; i++)
         {
-            Destroy(materialList[i]);
+            Destroy(materialList[i].gameObject);
             materialList[i] = null;
         }
         materialList.Clear();
