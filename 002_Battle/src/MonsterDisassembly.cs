@@ -64,6 +64,10 @@ public class MonsterDisassembly : UIViewController<User_monster>
             Func.SetGrey(btnDisassembly.gameObject, true);
             return;
         }
+        if (currNum > Data.num)
+        {
+            currNum = Data.num;
+        }
         btnDisassembly.enabled = true;
         Func.SetGrey(btnDisassembly.gameObject, false);
         txt_num.text = "" + currNum;
