@@ -231,22 +231,28 @@ public class MonsterPanelTopCell : MonoBehaviour {
 			if (nums[0] >= listBPc[i-1].groupNum && nums [0] < listBPc [i].groupNum) {
 				if (vipArr.Contains ("3")) {
 					Base_vip b3 = haseVipOpen("3");
-					proTip = "<color=#FFF36E>" + Language.Get(26040,b3.lv.ToString())+"</color>"+Language.Get(26043);
+					if (b3 != null) {
+						proTip = "<color=#FFF36E>" + Language.Get(26040,b3.lv.ToString())+"</color>"+Language.Get(26043);
+					}
 				}else if (vipArr.Contains ("2")) {
 					Base_vip b2 = haseVipOpen ("2");
-					if(DataPort.user.data.vip >= b2.lv){
+					if(b2 != null && DataPort.user.data.vip >= b2.lv){
 						Base_vip b3 = haseVipOpen("3");
 						proTip = "<color=#FFF36E>" + Language.Get(26040,b3.lv.ToString())+"</color>"+Language.Get(26043);
-					}else{
+					}else if(b2 != null){
 						proTip = "<color=#FFF36E>" + Language.Get(26040,b2.lv.ToString())+"</color>"+Language.Get(26042);
 					}
 				}else if (vipArr.Contains ("1")) {
 					Base_vip b1 =  haseVipOpen("1");
-					proTip = "<color=#FFF36E>" + Language.Get(26040,b1.lv.ToString())+"</color>"+Language.Get(26041);
+					if (b1 != null) {
+						proTip = "<color=#FFF36E>" + Language.Get(26040,b1.lv.ToString())+"</color>"+Language.Get(26041);
+					}
 				}
 			}else if(nums[0] >= listBPc[i].groupNum){
 				Base_vip b3 = haseVipOpen("3");
-				proTip = "<color=#FFF36E>" + Language.Get(26040,b3.lv.ToString())+"</color>"+Language.Get(26043);
+				if (b3 != null) {
+					proTip = "<color=#FFF36E>" + Language.Get(26040,b3.lv.ToString())+"</color>"+Language.Get(26043);
+				}
 			}
 		}
 		txt_vipTip.text = proTip;
@@ -268,7 +274,7 @@ public class MonsterPanelTopCell : MonoBehaviour {
 		if(str.Equals("3")){
 			baseV = haseVipOpen ("2");
 		}
-		if (baseV == null) {
+		if (baseV == null && !str.Equals("1")) {
 			baseV = haseVipOpen ("1");
 		}
 		return baseV;
