@@ -108,11 +108,12 @@ public class NoticeCell : MonoBehaviour {
 		while ((position = data.IndexOf(local,position)) != -1)
 		{
 			count ++;
+			int start = (data[position - 2] >= '0' && data[position - 2] < ':') ? position - 2 : position - 1;
 			int leg = GetSize(data, position - 2);
-			string txt = data.Substring(position - 2, leg);
+			string txt = data.Substring(start, leg);
 			size = (int)(int.Parse(txt) / 0.525f);
-			data = data.Remove(position - 2,2);
-			data = data.Insert(position - 2, size.ToString());
+			data = data.Remove(start, position - start);
+			data = data.Insert(start, size.ToString());
 			position = local.Length + position;
 		}
 		return data;
