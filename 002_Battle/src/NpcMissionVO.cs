@@ -69,9 +69,8 @@ public class NpcMissionVO
             {
                 talkText = talkArr[0];
             }
-            // Substring(0, 5) throws on text shorter than 5 characters, so every line must be at
-            // least that long, even ones that start with "{me}".
-            if (talkText.Substring(0, 5).Equals("{npc}")) //npc
+            // The text is checked for a "{npc}" or "{me}" prefix; shorter text matches neither.
+            if (talkText.StartsWith("{npc}", StringComparison.Ordinal)) //npc
             {
                 talkText = talkText.Substring(5, talkText.Length - 5);
                 talkText = talkText.Replace("{user}", DataPort.user.data.name);
@@ -81,7 +80,7 @@ public class NpcMissionVO
                 dic.Add(true, talkText);
                 dic2.Add(true, talkFace);
             }
-            else if (talkText.Substring(0, 4).Equals("{me}")) //me
+            else if (talkText.StartsWith("{me}", StringComparison.Ordinal)) //me
             {
                 talkText = talkText.Substring(4, talkText.Length - 4);
                 talkText = talkText.Replace("{user}", DataPort.user.data.name);
@@ -115,7 +114,7 @@ public class NpcMissionVO
             {
                 talkText = talkArr[0];
             }
-            if (talkText.Substring(0, 5).Equals("{npc}")) //npc
+            if (talkText.StartsWith("{npc}", StringComparison.Ordinal)) //npc
             {
                 talkText = talkText.Substring(5, talkText.Length - 5);
                 talkText = talkText.Replace("{user}", DataPort.user.data.name);
@@ -123,7 +122,7 @@ public class NpcMissionVO
                 dic.Add(true, talkText);
                 dic2.Add(true, talkFace);
             }
-            else if (talkText.Substring(0, 4).Equals("{me}")) //me
+            else if (talkText.StartsWith("{me}", StringComparison.Ordinal)) //me
             {
                 talkText = talkText.Substring(4, talkText.Length - 4);
                 talkText = talkText.Replace("{user}", DataPort.user.data.name);
