@@ -100,6 +100,9 @@ public class PanelMaid : MonoBehaviour
 
     private GameObject maidPrefab;
 
+    // Incremented on each model load so only the latest load's callback places a model.
+    private int maidLoadVersion;
+
     private Base_vip vipBase;
     private int oldExp;
 
@@ -268,8 +271,13 @@ public class PanelMaid : MonoBehaviour
             Destroy(maidPrefab.gameObject);
             maidPrefab = null;
         }
+        int version = ++maidLoadVersion;
         AppLoad.LoadAsset("town/personmaid", _vo.baseData.resName, () =>
         {
+            if (version != maidLoadVersion)
+            {
+                return;
+            }
             print(_vo.baseData.resName);
             GameObject obj = LoadManager.GetBundleAsset<GameObject>("town/personmaid", _vo.baseData.resName);
             maidPrefab = (GameObject)Instantiate(obj);
