@@ -272,9 +272,9 @@ public class Panel_CopyActiv_dig : MonoBehaviour {
     /// </summary>
     public void OnClickRefresh()
     {
-        // The gold check compares against costDig, while the label built in updateUI shows
-        // costRefresh.
-        if (DataPort.user.data.gold < DataPort.copyDig.userVo.baseData.costDig)
+        // The gold check compares against costRefresh, the same cost the label built in updateUI
+        // shows.
+        if (DataPort.user.data.gold < DataPort.copyDig.userVo.baseData.costRefresh)
         {
             DataPort.tip.ViewSys(Language.Get(29014));
             return;
