@@ -54,8 +54,11 @@ public class Panel_CopyFriendList : GridDataListController<CellFriendVo>
 
         Vo = o as CopyFriendList_VO;
         dataList = Vo.listCellVo;
-        // The first friend is selected by default. An empty list throws here.
-        dataList[0].isSelect = true;
+        // The first friend is selected by default. An empty list selects nothing.
+        if (dataList.Count > 0)
+        {
+            dataList[0].isSelect = true;
+        }
     }
 
     protected override void OnNewCell(RectTransform cell, int i)
