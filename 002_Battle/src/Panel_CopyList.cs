@@ -329,22 +329,21 @@ public class Panel_CopyList : MonoBehaviour
     {
         currType = Base_copy.TYPE_MAIN;
         setData();
-        // The chest uses selectVo.chapterID, which may differ from the chapterID field when
-        // orderVo set another chapter.
-        copyBox.setData(selectVo.chapterID, Base_copy.TYPE_MAIN);
+        // The chest uses the chapterID field, which orderVo may have set to another chapter.
+        copyBox.setData(chapterID, Base_copy.TYPE_MAIN);
     }
 
     void funcClickElite()
     {
         currType = Base_copy.TYPE_ELITE;
         setData();
-        copyBox.setData(selectVo.chapterID, Base_copy.TYPE_ELITE);
+        copyBox.setData(chapterID, Base_copy.TYPE_ELITE);
     }
     void funcClickHard()
     {
         currType = Base_copy.TYPE_HARD;
         setData();
-        copyBox.setData(selectVo.chapterID, Base_copy.TYPE_HARD);
+        copyBox.setData(chapterID, Base_copy.TYPE_HARD);
     }
     void setData()
     {
