@@ -337,6 +337,8 @@ public class Panel_ReadyFight : UIViewController<Vo_CellCopy>
 			// request is sent.
 			if (vo.dataBase.part >= 4) 
 			{                                                      
+				StopCoroutine("delaySetBtnClick");
+				StartCoroutine("delaySetBtnClick");
 				loadFB(()=>
 				{
 					// The button stays locked until the server answers or six seconds pass, so a
