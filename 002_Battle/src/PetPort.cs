@@ -1756,9 +1756,9 @@ public class PetPort
 
             for (j = 0; j < curNum; j++)
             {
-                // This is a substring test on the comma-joined pid list, not an exact pid match,
-                // so pid "1" also matches inside "12".
-                if (restraintPidStr.Contains(restraint[j]))
+                // This is an exact pid match against the comma-joined pid list, so pid "1" does
+                // not match inside "12".
+                if (("," + restraintPidStr + ",").Contains("," + restraint[j] + ","))
                 {
                     // type picks the scope: 0 means one pet and 1 means the whole team. type2
                     // picks the side: 0 means the owner's side L and 1 means the opposing side R.
@@ -1904,7 +1904,7 @@ public class PetPort
             for (j = 0; j < curNum; j++)
             {
 
-                if (restraintPidStr.Contains(restraintPid[j]))
+                if (("," + restraintPidStr + ",").Contains("," + restraintPid[j] + ","))
                 {
 
                     Base_pet basePet = DataPort.pet.listBase.Find((p) =>
@@ -1946,7 +1946,7 @@ public class PetPort
         string[] posAddLvArr = DataPort.BaseInit.TeamPosAddArr;
         // Slot indexes below 4 have no threshold entry and return 0. Index 4 reads the first entry
         // of TeamPosAddArr, and any index beyond the array end also returns 0.
-        if (_index - addPos < posAddLvArr.Length)
+        if (_index >= addPos && _index - addPos < posAddLvArr.Length)
         {
             openLv = int.Parse(posAddLvArr[_index - addPos]);
         }
@@ -1960,12 +1960,12 @@ public class PetPort
     {
         string[] posAddLvArr = DataPort.BaseInit.TeamPosAddArr;
         int lv = DataPort.user.GetUser().lv;
-        int openNum = 0, totalNum = DataPort.gameConfig.GetIntValue(GameConfigName.FORMATION_NUM, 1), totalLen = posAddLvArr.Length;
-        for (int i = 0; i < openNum; i++)
+        int openNum = posAddLvArr.Length, totalNum = DataPort.gameConfig.GetIntValue(GameConfigName.FORMATION_NUM, 1), totalLen = posAddLvArr.Length;
+        for (int i = 0; i < totalLen; i++)
         {
             if (lv < int.Parse(posAddLvArr[i]))
             {
-                openNum = i + 1;
+                openNum = i;
                 break;
             }
         }
