@@ -118,13 +118,17 @@ public class PhotoViewController : MonoBehaviour {
 	public void Reset()
 	{
 		if (Data.dataList.Count <= 0) return;
-		// A start equal to the count is kept, so startPosition must stay below the list length.
-		if (Data.startPosition > Data.dataList.Count) Data.startPosition = 0;
+		// A start at or past the count falls back to 0, so startPosition stays below the list length.
+		if (Data.startPosition >= Data.dataList.Count) Data.startPosition = 0;
 		position = Data.startPosition;
 		cellPosition = 0;
 
 		if (Data.dataList.Count > 1) {
 			if (Data.startPosition == Data.dataList.Count - 1) {
+				for (int i = 0; i < cells.Length; i++) {
+					cells[i].SetData (Data.dataList [(Data.startPosition + i) % Data.dataList.Count]);
+					cells [i].rectTransform ().anchoredPosition = new Vector2(i * WIDTH, 0f);
+				}
 
 			} else {
 				for (int i = 0; i < cells.Length; i++) {
