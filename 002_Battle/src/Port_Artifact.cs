@@ -30,7 +30,7 @@ public class Port_Artifact
 	private List<Base_artifact_soul> listBaseSoul;
 	/// <summary>
 	/// Cached player total from GetArtifactPropertyAll; cleared when an existing artifact is
-	/// updated, not when a new one is added.
+	/// updated or a new one is added.
 	/// </summary>
 	private Property[] selfPro;
 
@@ -167,6 +167,7 @@ public class Port_Artifact
 			User_artifact baseCharge = new User_artifact (jsonData);
 			queue.Add (id, baseCharge);
 			queueNotSort.Add (baseCharge);
+			selfPro = null;
 		}
 	}
 
