@@ -20,9 +20,9 @@ public class Port_EquipMaster: IPort
 		if(!IsEquipsEnough(list) || !IsLvOpen(roleLv)) {
 			return false;
 		}
-		// Both branches return false, so callers of the roleLv overloads below always go on to
-		// compute.
-		return false;
+		// Returns true only when both the equip count and the role level are met; the roleLv
+		// overloads below compute only when this is true.
+		return true;
 	}
 
 	public bool IsEquipsEnough(System.Collections.Generic.List<User_equip> list) {
@@ -34,7 +34,7 @@ public class Port_EquipMaster: IPort
 	}
 
 	public int GetLowStrengthenEquipLv(System.Collections.Generic.List<User_equip> list, int roleLv) {
-		if(IsOpen(list, roleLv)) {
+		if(!IsOpen(list, roleLv)) {
 			return -1;
 		}
 		return GetLowStrengthenEquipLv(list);
@@ -50,7 +50,7 @@ public class Port_EquipMaster: IPort
 	}
 
 	public int GetLowRefineEquipRank(System.Collections.Generic.List<User_equip> list, int roleLv) {
-		if(IsOpen(list, roleLv)) {
+		if(!IsOpen(list, roleLv)) {
 			return -1;
 		}
 		return GetLowRefineEquipRank(list);
