@@ -89,7 +89,7 @@ public class Port_GameConfig : IPort
 		}
 
 		List<float> values = dictData[name];
-		if(index <= values.Count - 1){
+		if(values != null && index <= values.Count - 1){
 			return values[index];
 		}
 
