@@ -102,16 +102,18 @@ public class Port_Guild
     }
 
     /// <summary>
-    /// Applications are matched on gid alone, so a second application to the same guild from
-    /// another uid overwrites the first.
+    /// Applications are matched on gid and, where the record names one, uid, so each applicant
+    /// to a guild is kept.
     /// </summary>
     void AddUserApply(JsonData jsonData)
     {
         int _gid = (int)jsonData["gid"];
+        bool hasUid = jsonData.Contains("uid");
+        int _uid = hasUid ? int.Parse(jsonData["uid"].ToString()) : 0;
         bool haveIndex = false;
         for (int i = 0; i < UserApply.Count; i++)
         {
-            if (UserApply[i].gid == _gid)
+            if (UserApply[i].gid == _gid && (!hasUid || UserApply[i].uid == _uid))
             {
                 haveIndex = true;
                 UserApply[i].SetData(jsonData);
