@@ -72,8 +72,8 @@ public class Port_Ladder : IPort
     {
         if (userLadder != null)
         {
-            // Strict comparison: a spar balance exactly equal to the price counts as not enough.
-            return userLadder.addCountPrice < DataPort.user.GetUser().spar;
+            // A spar balance exactly equal to the price counts as enough.
+            return userLadder.addCountPrice <= DataPort.user.GetUser().spar;
         }
         return false;
     }

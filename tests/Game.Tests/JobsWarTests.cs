@@ -74,6 +74,24 @@ public class JobsWarTests
 	}
 
 	[Fact]
+	public void LadderBuy_ASparBalanceOfExactlyThePriceIsEnough()
+	{
+		// the player's spar just the price of the buy (20): this test's own
+		using (MainCity city = new MainCity("arena", game => game.Pay("arena", "{\"user\": {\"spar\": 20}}")))
+		{
+			AsArena();
+			city.OpenUI("Ladder");
+			Assert.Equal(20, DataPort.user.GetUser().spar);
+			Panel<LadderController>().OnClickBtnAddChangeChallenge();
+			city.Frames(5);
+			Assert.Equal("Buy 5 challenges for 20 spar? (3 buys left today)", Tip());
+			Panel<TipDialog>().OnClickEnter();
+			city.Until(() => city.LastCommand("Ladder.BuyCount") != null, "Ladder.BuyCount");
+			city.Until(() => DataPort.ladder.userLadder.count == 5, "the purchase");
+		}
+	}
+
+	[Fact]
 	public void LadderSweep_TheLowerRankedOpponentIsSweptForItsReward_NotWithNoChallengesLeft()
 	{
 		// from VIP 1 the last slot's lower-ranked opponent is a sweep target
