@@ -57,11 +57,12 @@ public class Port_Maid
             data = queue[keys[id]];
             data.setData(jsonData);
             // An update drops the cached player property array so GetMaidProperty recomputes it;
-            // new cats do not clear it.
+            // new cats clear it too.
             selfPro = null;
         }
         else
         {
+            selfPro = null;
             keys.Add(id, queue.Count);
             queue.Add(data = new User_maid(jsonData));
         }
