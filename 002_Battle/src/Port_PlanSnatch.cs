@@ -5,8 +5,7 @@ using LitJson;
 public class Port_PlanSnatch : IPort {
     public Action<User_Plan_Snatch> onValueChanged = null;
     /// <summary>
-    /// Snatch stages keyed by pid, then snid; queue is never filled, so GetDataAll returns an empty
-    /// list.
+    /// Snatch stages keyed by pid, then snid; queue is refilled from keys by GetDataAll.
     /// </summary>
     private Dictionary<int, Dictionary<int, User_Plan_Snatch>> keys = new Dictionary<int, Dictionary<int, User_Plan_Snatch>>();
     private List<User_Plan_Snatch> queue = new List<User_Plan_Snatch>();
@@ -69,6 +68,12 @@ public class Port_PlanSnatch : IPort {
     /// 获取数据所有
     /// </summary>
     public List<User_Plan_Snatch> GetDataAll() {
+        if (queue != null) {
+            queue.Clear();
+            foreach (Dictionary<int, User_Plan_Snatch> item in keys.Values) {
+                queue.AddRange(item.Values);
+            }
+        }
         return queue;
     }/// <summary>
      /// 获取指定ID数据
