@@ -174,8 +174,8 @@ public class Port_Title : IPort
 	private User_title Find1002PropertyTitle(List<User_title> list)
 	{
 		User_title ret = null;
-		// Takes the first title in the whole list with nextId 0, whatever its genre.
-		User_title temp = list.Find(d => d.baseTitle.nextId == 0);
+		// Takes the first genre 1002 title with nextId 0.
+		User_title temp = list.Find(d => d.baseTitle.genre == 1002 && d.baseTitle.nextId == 0);
 		List<User_title> listFound;
 		if (temp != null)
 		{
@@ -186,8 +186,8 @@ public class Port_Title : IPort
 		}
 		else
 		{
-			// With no nextId 0 title, every title is a candidate, not only genre 1002.
-			listFound = list;
+			// With no nextId 0 title, every genre 1002 title is a candidate.
+			listFound = list.FindAll(d => d.baseTitle.genre == 1002);
 		}
 
 		// Sorts by sort descending; when the top entry is unowned, the second is tried, so at most
@@ -284,9 +284,9 @@ public class Port_Title : IPort
 				// null-checked.
 				Base_title_order tempBto = ListBaseTitleOrder.Find(d => d.genre == genre);
 				int setting = tempBto.orderfunc;
-				// The order picks which sort difference to use and then multiplies by the same
-				// order, so -1 and 1 flip the direction twice and both sort the same way.
-				int temp = setting == -1 ? left.baseTitle.sort - right.baseTitle.sort : right.baseTitle.sort - left.baseTitle.sort;
+				// The descending difference is multiplied by the order, so 1 sorts descending (as
+				// Find1002PropertyTitle does) and -1 ascending.
+				int temp = right.baseTitle.sort - left.baseTitle.sort;
 				return temp * setting;
 			});
 			if (listFiliter.Count >= 2)
