@@ -128,8 +128,8 @@ public class Port_gem : IPort
 	}
 	// 用户物品删除；
 	public void  RemoveUserBag( User_gem uBag  ){
-        // Only the dictionary entry is removed here; the list keeps the gem.
-        queue.Remove(uBag.gid);
+        // Removed from both the dictionary and the list by gid.
+        RemoveUserBag(uBag.gid);
 	}
 
 	public List<User_gem> GetTypeUserGem(string _type)
