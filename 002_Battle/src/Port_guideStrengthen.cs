@@ -57,6 +57,7 @@ public class Port_guideStrengthen:IPort
 		// The enum member's name must match a property name on Base_guide_grade, since the column
 		// is looked up by reflection.
 		Base_guide_grade bGradeLv = ListBaseGuideGrade.Find (d => d.lv == lv);
+		if (bGradeLv == null) return 0;
 		Type t = bGradeLv.GetType (); // 获取对象的类型  类的结构；
 		PropertyInfo property = t.GetProperty (pName, BindingFlags.Static | BindingFlags.Public | BindingFlags.Instance); // 获取指定属性；
 
@@ -238,6 +239,7 @@ public class Port_guideStrengthen:IPort
 				default:
 					
 					listRuneParners = DataPort.pet.GetAllUserPet().FindAll(d => !d.IsRole() && d.lv > 0 );
+					count = listRuneParners.Count;
 					break;
 			}
 
