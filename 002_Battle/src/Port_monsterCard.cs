@@ -326,6 +326,7 @@ public class Port_monsterCard
         int type = 0;
         for (int i = 0; i < lGroup.Count; i++)
         {
+            type = 0;
             Base_monster_group inBmg = lGroup[i];
             if (copy.ActivBuyGID(lGroup[i].id))
             {
