@@ -90,8 +90,7 @@ public class Port_planTreasure : IPort
 
     /// <summary>
     /// Removes from the group any entries owned by other uids and then returns the first one left.
-    /// Removing entries shifts indexes, so the ids in keys can then point at the wrong entries or
-    /// past the end.
+    /// Removing entries shifts indexes, so the ids in keys are updated to match.
     /// </summary>
     public User_planTreasure GetUserOne(int pid)
     {
@@ -102,6 +101,13 @@ public class Port_planTreasure : IPort
             if (ptd.queue[i].uid != DataPort.user.data.uid)
             {
                 ptd.queue.RemoveAt(i);
+                foreach (int k in new List<int>(ptd.keys.Keys))
+                {
+                    if (ptd.keys[k] == i)
+                        ptd.keys.Remove(k);
+                    else if (ptd.keys[k] > i)
+                        ptd.keys[k]--;
+                }
                 i--;
             }
         }
