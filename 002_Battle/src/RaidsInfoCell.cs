@@ -113,9 +113,8 @@ public class RaidsInfoCell : MonoBehaviour
                 case "mof":                                 //魔晶
                 case "point":                               //乱序竞技场积分
                     Base_item data = Singleton.Instance.DBH.GetBaseData<Base_item>(id);
-                    // Keyed by the amount, so two currencies with the same amount in one run make
-                    // Dictionary.Add throw. Display order follows the dictionary.
-                    goldExpList.Add(num, data);
+                    // Created directly in award order, so currencies sharing the same amount all show.
+                    CreateGoldExp(num, data);
                     break;
                 case "item":								//材料
                 case "i":
