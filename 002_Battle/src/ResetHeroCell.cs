@@ -26,6 +26,7 @@ public class ResetHeroCell : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        isAwake = false;
         updataUI();
     }
 
@@ -33,8 +34,8 @@ public class ResetHeroCell : MonoBehaviour
     {
         data = _data;
         CB = _CB;
-        // Until Start has run, setData only stores the data, and Start draws it. isAwake is never
-        // cleared, so later calls also wait for Start.
+        // Until Start has run, setData only stores the data, and Start draws it. Start clears
+        // isAwake, so later calls redraw at once.
         if(isAwake){
             isAwake = true;
         }else{
