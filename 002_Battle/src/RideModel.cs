@@ -45,6 +45,10 @@ public class RideModel : UIDataController<Base_ride>
         RidingAPetModel.CreateRidingAPet(data.urlSwf, modelContainer, 
         (m) => 
         {
+            if (ride != null && ride != m)
+            {
+                Destroy(ride.gameObject);
+            }
             ride = m;
             ride.transform.localPosition = new Vector3(0, 0, 0);
             // size scales the model uniformly; the default of 80 matches UI units.
