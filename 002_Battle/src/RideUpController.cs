@@ -142,6 +142,7 @@ public class RideUpController : UIViewController
     protected override void OnAfterShow()
     {
         base.OnAfterShow();
+        listen = true;
 
         MissionListController.RideEggMissionComp();
         //显示标题货币
