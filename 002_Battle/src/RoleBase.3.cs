@@ -266,6 +266,7 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
                     else
                     {
                         realHeight = hit.distance - Mathf.Abs(d);
+                        hh = Mathf.Abs(realHeight);
                         resultTime = (Mathf.Sqrt(2 * gg * hh + vv0 * vv0) - vv0) / gg;
                         resultTime += time;
                     }
@@ -277,7 +278,7 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
                     float h = Mathf.Abs(realHeight);
                     float v0 = Mathf.Abs(velocity);
                     resultTime = (Mathf.Sqrt(2 * g * h + v0 * v0) - v0) / g;
-                    resultTime += time + Mathf.Sqrt(Mathf.Abs(height) * 2f / v0) * 2f;
+                    resultTime += time + Mathf.Sqrt(Mathf.Abs(height) * 2f / g) * 2f;
                 }
             }
             else
@@ -720,10 +721,10 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
                     var refTransform = (Transform)null;
                     if (soundData.particleEffect.baseUponPosition == GameObjectBasedUpon.Target && spawnEffectTargetTransform != null)
                         refTransform = spawnEffectTargetTransform;
-                    else if (soundData.particleEffect.baseUponPosition == GameObjectBasedUpon.Root)
+                    else if (soundData.particleEffect.baseUponPosition == GameObjectBasedUpon.Root || spawnEffectTargetTransform == null)
                         refTransform = stateTest.BattleStageObject.m_transform;
-                    // refTransform stays null when the position is based on Target but no target
-                    // was found.
+                    // refTransform falls back to the caster when the position is based on Target
+                    // but no target was found.
                     resultPosition += refTransform.TransformVector(soundData.particleEffect.positionOffSet);
                 }
                 else
@@ -741,7 +742,7 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole, IUIR
                     var refTransform = (Transform)null;
                     if (soundData.particleEffect.baseUponRotation == GameObjectBasedUpon.Target && spawnEffectTargetTransform != null)
                         refTransform = spawnEffectTargetTransform;
-                    else if (soundData.particleEffect.baseUponRotation == GameObjectBasedUpon.Root)
+                    else if (soundData.particleEffect.baseUponRotation == GameObjectBasedUpon.Root || spawnEffectTargetTransform == null)
                         refTransform = stateTest.BattleStageObject.m_transform;
                     resultRotation = refTransform.rotation * soundData.particleEffect.rotation;
                     refRotationTransform = refTransform;
