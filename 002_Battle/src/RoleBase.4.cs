@@ -550,12 +550,13 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole,IUIRo
                         {
                             baseUponTransform = baseUponRotationTarget;
                         }
-                        else if (hitDetail.hitTriggers[j].baseUponPosition == GameObjectBasedUpon.Role )
+                        else if (hitDetail.hitTriggers[j].baseUponPosition == GameObjectBasedUpon.Role
+                            || hitDetail.hitTriggers[j].baseUponPosition == GameObjectBasedUpon.Target)
                         {
                             baseUponTransform = stateTest.BattleStageObject.m_transform;
                         }
-                        // If baseUponPosition is Target and there is no target, baseUponTransform
-                        // stays null and this throws.
+                        // If baseUponPosition is Target and there is no target, the role's own
+                        // transform is used.
                         startPos += baseUponTransform.TransformVector(hitDetail.hitTriggers[j].castingOffSet);
                     } else
                     {
@@ -578,11 +579,12 @@ public partial class RoleBase : BattleStageObject, IOnTriggerTest, IAIRole,IUIRo
                         {
                             baseUponRotationTargetObject = baseUponRotationTarget;
                         }
-                        else if (hitDetail.hitTriggers[j].baseUponRotation == GameObjectBasedUpon.Role )
+                        else if (hitDetail.hitTriggers[j].baseUponRotation == GameObjectBasedUpon.Role
+                            || hitDetail.hitTriggers[j].baseUponRotation == GameObjectBasedUpon.Target)
                         {
                             baseUponRotationTargetObject = stateTest.BattleStageObject.m_transform;
                         }
-                        // The same null case applies to rotation when baseUponRotation is Target
+                        // The same role fallback applies to rotation when baseUponRotation is Target
                         // and there is no target.
                         spawnRotation = baseUponRotationTargetObject.rotation * hitDetail.hitTriggers[j].rotation;
                         lookTarget = baseUponRotationTargetObject;
