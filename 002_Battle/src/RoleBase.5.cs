@@ -139,7 +139,7 @@ public partial class RoleBase : Battle.BattleStageObject, Battle.IOnTriggerTest,
                     Transform tempTran = null;
                     if (pullInfo.baseUponPosition == GameObjectBasedUpon.Target && targetTrans != null)
                         tempTran = targetTrans;
-                    else if (pullInfo.baseUponPosition == GameObjectBasedUpon.Self)
+                    else if (pullInfo.baseUponPosition == GameObjectBasedUpon.Self || pullInfo.baseUponPosition == GameObjectBasedUpon.Target)
                         tempTran = stateTest.BattleStageObject.m_transform;
 
                     pos += tempTran.TransformVector(pullInfo.positionOffSet);
@@ -164,7 +164,7 @@ public partial class RoleBase : Battle.BattleStageObject, Battle.IOnTriggerTest,
                     Transform tempTran = null;
                     if (pullInfo.baseUponRotation == GameObjectBasedUpon.Target && targetTrans != null)
                         tempTran = targetTrans;
-                    else if (pullInfo.baseUponRotation == GameObjectBasedUpon.Self)
+                    else if (pullInfo.baseUponRotation == GameObjectBasedUpon.Self || pullInfo.baseUponRotation == GameObjectBasedUpon.Target)
                         tempTran = stateTest.BattleStageObject.m_transform;
 
                     fireRotationQuaternion = tempTran.rotation * pullInfo.rotation;
@@ -1198,7 +1198,7 @@ public partial class RoleBase : Battle.BattleStageObject, Battle.IOnTriggerTest,
             // fall speed is then marked for timing by setting it to PositiveInfinity.
             if (!String.IsNullOrEmpty(currentHitAnimation) && state.normalizedTime >= 0.99f && state.IsName(currentHitAnimation))
             {
-                if (currentHitAnimation == "KnockBack1" || currentHitAnimation == "KnockBack2" || currentHitAnimation == "KnockBack2")
+                if (currentHitAnimation == "KnockBack1" || currentHitAnimation == "KnockBack2" || currentHitAnimation == "KnockBack3")
                 {
 
                     if (!doHitAnimation)
@@ -1211,7 +1211,7 @@ public partial class RoleBase : Battle.BattleStageObject, Battle.IOnTriggerTest,
                         {
                             action = "Fall2";
                         }
-                        else if (currentHitAnimation == "KnockBack2")
+                        else if (currentHitAnimation == "KnockBack3")
                         {
                             action = "Fall3";
                         }
@@ -1247,7 +1247,7 @@ public partial class RoleBase : Battle.BattleStageObject, Battle.IOnTriggerTest,
                             {
                                 action = "Fall2";
                             }
-                            else if (currentHitAnimation == "KnockBack2" || currentHitAnimation == "AirHit2")
+                            else if (currentHitAnimation == "KnockBack3" || currentHitAnimation == "AirHit3")
                             {
                                 action = "Fall3";
                             }
