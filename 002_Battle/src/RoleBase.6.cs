@@ -644,11 +644,11 @@ public partial class RoleBase
                 {
                     stunTime2 = animatorStateInfo.length + 0.5f;
                 }
-                else if (currentHitAnimation == "KnockDown1")
+                else if (currentHitAnimation == "KnockDown2")
                 {
                     stunTime2 = animatorStateInfo.length + 0.6f;
                 }
-                else if (currentHitAnimation == "KnockDown1")
+                else if (currentHitAnimation == "KnockDown3")
                 {
                     stunTime2 = animatorStateInfo.length + 0.7f;
                 }
