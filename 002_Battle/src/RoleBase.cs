@@ -66,6 +66,7 @@ public partial class RoleBase : BattleStageObject , IOnTriggerTest ,IAIRole,IUIR
     // If the blink was stopped while on "Teach", one more flip puts the saved layer back.
     if(_layer != animator.gameObject.layer){
       InvincibleEff();
+      CancelInvoke("InvincibleEff");
     }
   }
 
@@ -863,7 +864,7 @@ public partial class RoleBase : BattleStageObject , IOnTriggerTest ,IAIRole,IUIR
   {
     if(m_buffController.isChangeAnimal)return;//变身期间不能攻击
 
-    var armBase = aiManager.curArm as IHit;
+    var armBase = aiManager != null ? aiManager.curArm as IHit : null;
     if(armBase != null) {
       var tars = new []{armBase};
       // The current AI target becomes the only locked target. With no target an empty array is
@@ -1127,10 +1128,11 @@ public partial class RoleBase : BattleStageObject , IOnTriggerTest ,IAIRole,IUIR
           NextOne = 0;
           IsNextOneAttack = false;
           IsNextAttack = true;
+        }else{
+          // Without a follow-up, both queue flags are cleared when the queued state is the one now
+          // playing, so a stale follow-up cannot fire twice.
+          this.IsNextAttack = IsNextOneAttack = false;
         }
-        // Both queue flags are cleared whenever the queued state is the one now playing, so a
-        // stale follow-up cannot fire twice.
-        this.IsNextAttack = IsNextOneAttack = false;
       }
 
     }else{
