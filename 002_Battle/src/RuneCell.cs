@@ -64,7 +64,7 @@ public class RuneCell : MonoBehaviour
                     addIndex = 0;
                     colorIndex = 0;
                 }
-                else if (DataPort.getWay.GetDataOpenCopy("f_" + baseRune.id))
+                else if (baseRune != null && DataPort.getWay.GetDataOpenCopy("f_" + baseRune.id))
                 {
                     addIcon.gameObject.SetActive(true);
                     addIndex = 1;
