@@ -72,7 +72,7 @@ public class SLGRectOverlay : MonoBehaviour {
                     UIController.instance.cameraUI.WorldToScreenPoint(followObj.transform.position),
                     UIController.instance.canvasMain.worldCamera, out tempValue);
                 if (isMainCamera)
-                    thisT.position = setPos(tempValue, posTargetOff, posRectOff);
+                    thisT.position = setPos(followObj.transform.position, posTargetOff, posRectOff);
                 else
                     thisT.localPosition = setPos(tempValue, posTargetOff, posRectOff);
             }
