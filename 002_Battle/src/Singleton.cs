@@ -115,6 +115,7 @@ public class Singleton : MonoBehaviour
         {
             _instance = this;
             GameObject.DontDestroyOnLoad(this.gameObject);
+            init_globalEvent();
             // The database is opened only once the asset bundle loader is ready; otherwise InitDB
             // must be called later.
             if (AssetBundleUpdate.IsLoadLoadManager&&!isInitDB)
@@ -223,9 +224,9 @@ public class Singleton : MonoBehaviour
             {
 
                 GameObject.Find("God(Clone)").AddComponent<GlobalTimer>();
-
-                _globalTimer = GameObject.Find("God(Clone)").GetComponent<GlobalTimer>();
             }
+
+            _globalTimer = GameObject.Find("God(Clone)").GetComponent<GlobalTimer>();
 
             return _globalTimer;
         }
