@@ -98,6 +98,8 @@ public class SkillZoom : BaseISingleton<SkillZoom> {
 
     private void StartSkillCamera(SkillZoomVo vo) {
         zoomVo = vo.Clone();
+        // A new zoom never begins past timeEndHold, so EndHold serves as "no phase run yet".
+        curState = SkillZoomState.EndHold;
         // With isAdd, cameraSize is an offset from the camera's end size: 5 + 2 gives a hold size
         // of 7. Otherwise it is the absolute hold size.
         if (vo.isAdd) {
