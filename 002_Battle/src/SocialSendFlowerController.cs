@@ -61,13 +61,16 @@ public class SocialSendFlowerController : UIViewController<SocialBLL.SocialFrien
         {
             commonCell = CommonCell.Create(head.transform);
         }
-        CommonCellData param = new CommonCellData(pet, 0);
-        param.lv = data.lv;
-        commonCell.Data = param;
-        // This handler is added again on each UpdateUI, so repeated refreshes add more than one
-        // click handler. The cell is used without a null check, so a missing pet on the first
-        // update would fail here.
-        commonCell.onPointerClick += click;
+        if (commonCell != null)
+        {
+            CommonCellData param = new CommonCellData(pet, 0);
+            param.lv = data.lv;
+            commonCell.Data = param;
+            // The handler is removed before it is added, so repeated refreshes keep a single
+            // click handler. The cell is only used once it exists.
+            commonCell.onPointerClick -= click;
+            commonCell.onPointerClick += click;
+        }
         txtName.text = data.name;
         txtFight.text = Language.Get(34016, null, '#') + data.fight;
         txtSocialInfo.text = Language.Get(34039, null, '#');
