@@ -26,16 +26,18 @@ public class Social_AddMyFriends_Item : MonoBehaviour {
 			if(_pet != null && commonCell == null) {
 				commonCell = CommonCell.Create(icon.transform);
 			}
-			CommonCellData _commonCellData = new CommonCellData(_pet, 0);
-			_commonCellData.lv = friendInfo.lv;
 			// commonCell is created only when the pet lookup succeeds, so an unknown iconId on the
-			// first fill leaves it null here.
-			commonCell.Data = _commonCellData;
-			commonCell.setStar(false);
+			// first fill leaves it null and the row shows no head.
+			if(commonCell != null) {
+				CommonCellData _commonCellData = new CommonCellData(_pet, 0);
+				_commonCellData.lv = friendInfo.lv;
+				commonCell.Data = _commonCellData;
+				commonCell.setStar(false);
 
-			// Added on every setContent with no matching removal, so a reused row gathers one more
-			// click handler per refill.
-			commonCell.onPointerClick += click;
+				// Removing first keeps exactly one handler even when the same row is filled again.
+				commonCell.onPointerClick -= click;
+				commonCell.onPointerClick += click;
+			}
 
 			txt_name.text = friendInfo.name;
             txt_fight.text = Language.Get(34016) + friendInfo.fight.ToString("N0");
