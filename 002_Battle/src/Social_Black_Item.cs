@@ -31,13 +31,15 @@ public class Social_Black_Item : MonoBehaviour {
 			// Created once and kept for the row's life; later calls only swap Data.
 			commonCell = CommonCell.Create(icon.transform);
 		}
-		CommonCellData ccd = new CommonCellData(pet, 0);
-		ccd.lv = userSocialBlack.lv;
-		commonCell.Data = ccd;
+		if(commonCell != null) {
+			CommonCellData ccd = new CommonCellData(pet, 0);
+			ccd.lv = userSocialBlack.lv;
+			commonCell.Data = ccd;
 
-        // Removing first keeps exactly one handler even when the same row is filled again.
-        commonCell.onPointerClick -= click;
-        commonCell.onPointerClick += click;
+	        // Removing first keeps exactly one handler even when the same row is filled again.
+	        commonCell.onPointerClick -= click;
+	        commonCell.onPointerClick += click;
+		}
 
 		txt_name.text = userSocialBlack.name;
         txt_fight.text = Language.Get(34016) + userSocialBlack.fight.ToString();
