@@ -303,7 +303,7 @@ public class Social_Notice : DataListController<SocialNoticeData>
         for (int i = 0; i < length; i++)
         {
             // Friends already listed in sendids are skipped.
-            if (DataPort.social.uSocial.sendids.IndexOf(fids[i]) == -1)
+            if (Array.IndexOf(DataPort.social.uSocial.sendids.ToArray(',', true, true), fids[i]) == -1)
             {
                 RemoveAndInFid.Add(fids[i]);
             }

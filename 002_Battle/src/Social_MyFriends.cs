@@ -145,9 +145,8 @@ public class Social_MyFriends : DataListController<SocialBLL.SocialFriendInfo> {
 		int len = ls.Length;
 		List<string> newLs = new List<string>();
 		for(i = 0; i < len; ++ i) {
-			// sendids is searched as one string, so a uid that is a substring of another sent uid
-			// also counts as sent.
-			if(DataPort.social.uSocial.sendids.IndexOf(ls[i]) == -1) {
+			// sendids is split into uids and matched whole, so only an exact uid counts as sent.
+			if(System.Array.IndexOf(DataPort.social.uSocial.sendids.ToArray(',', true, true), ls[i]) == -1) {
 				newLs.Add(ls[i]);
 			}
 		}

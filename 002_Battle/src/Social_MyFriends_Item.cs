@@ -66,15 +66,17 @@ public class Social_MyFriends_Item : MonoBehaviour, IBeginDragHandler, IDragHand
 				// handler.
 				commonCell.onPointerClick += click;
 			}
-			CommonCellData _commonCellData = new CommonCellData(_pet, 0);
-			_commonCellData.lv = friendInfo.lv;
-			commonCell.Data = _commonCellData;
-			commonCell.setStar(false);
+			if(commonCell != null) {
+				CommonCellData _commonCellData = new CommonCellData(_pet, 0);
+				_commonCellData.lv = friendInfo.lv;
+				commonCell.Data = _commonCellData;
+				commonCell.setStar(false);
+			}
 			txt_name.text = friendInfo.name;
             txt_fight.text = Language.Get(34016) + friendInfo.fight.ToString();
 			
-			// Substring search of the sent list, matching the check in sendAction.
-			if(DataPort.social.uSocial.sendids.IndexOf(friendInfo.uid.ToString()) != -1) {
+			// Whole-uid match in the sent list, matching the check in sendAction.
+			if(System.Array.IndexOf(DataPort.social.uSocial.sendids.ToArray(',', true, true), friendInfo.uid.ToString()) != -1) {
 				Func.SetGrey(btn_action.gameObject, true, true, true);
 			} else {
 				Func.SetGrey(btn_action.gameObject, false, true, true);
@@ -132,7 +134,7 @@ public class Social_MyFriends_Item : MonoBehaviour, IBeginDragHandler, IDragHand
 	
 	public void sendAction() {
 		// friendInfo is read here before its null check below, so this needs a filled row.
-		if(DataPort.social.uSocial.sendids.IndexOf(friendInfo.uid.ToString()) != -1) {
+		if(System.Array.IndexOf(DataPort.social.uSocial.sendids.ToArray(',', true, true), friendInfo.uid.ToString()) != -1) {
 			DataPort.tip.ViewSys(Language.Get(34020));
 			return;
 		}
