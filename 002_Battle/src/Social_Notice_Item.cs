@@ -92,8 +92,8 @@ public class Social_Notice_Item : MonoBehaviour
             data1.lv = socialNoticeData.usfa.info.lv;
             commonCell.Data = data1;
             commonCell.setStar(false);
-            // Adds a handler on every refill of a reused cell, so the same click can fire more
-            // than once.
+            // Removing first keeps exactly one handler when a reused cell is filled again.
+            commonCell.onPointerClick -= click;
             commonCell.onPointerClick += click;
 
             //名称
@@ -172,7 +172,9 @@ public class Social_Notice_Item : MonoBehaviour
     private void click(CommonCell item)
     {
         var tipInfo = new TipUserInfoVo();
-        // The click is only attached in the friend-request branch, so usfa is present here.
+        // The click is only attached in the friend-request branch, but a reused row may since hold other data.
+        if (socialNoticeData.usfa == null)
+            return;
         tipInfo.uid = socialNoticeData.usfa.apply_id.ToString();
         DataPort.tip.ViewUserInfo(tipInfo);
     }
@@ -194,7 +196,7 @@ public class Social_Notice_Item : MonoBehaviour
         else
         {
             //对方已添加好友的回执
-            if (socialNoticeData.usfa != null)
+            if (socialNoticeData.usfa != null && agree_cb_err != null)
             {
                 agree_cb_err(socialNoticeData.usfa.apply_id.ToString());
             }
