@@ -276,6 +276,7 @@ public class SoundManage : MonoBehaviour
         currName_BG = name;
         if (!SWITCH_BG)
         {
+            soundClipBG1 = null;
             return;
         }
         AudioClip clip = null;
@@ -305,6 +306,7 @@ public class SoundManage : MonoBehaviour
         }
         // The clip is stored even while music is off, so PlaySoundGoOnBG can start it later.
         soundClipBG1 = clip;
+        currName_BG = string.Empty;
         if (!SWITCH_BG)
         {
             return;
