@@ -349,9 +349,8 @@ public class SuperEquipController : MonoBehaviour {
 		}
 		else
 		{
-			// With no owned artifact, index 4 would be out of range unless listArt has five
-			// entries.
-			baseArtifact = listArt[index];
+			// With no owned artifact, the mapped slot (index 4 is slot 0) picks the base artifact.
+			baseArtifact = listArt[selectIndex];
 		}
 		
 		superEquipPropertyInfo.SetData(selectArtifact, selectTabIndex == 1, _pro, baseArtifact);
