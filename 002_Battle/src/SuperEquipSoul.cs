@@ -49,8 +49,8 @@ public class SuperEquipSoul : MonoBehaviour
 			if (DataPort.user.data.soul < baseVip.soulMax)
 				DataPort.user.data.soulTime += DataPort.BaseInit.gainSoulSpeed;
 			
-			// Polls once per second and restores soul only when the scheduled time equals the
-			// current server time exactly.
+			// Polls once per second and restores soul once the current server time reaches the
+			// scheduled time.
 			InvokeRepeating("RevertSoul", 0f, 1f);
 		});
 	}
@@ -60,9 +60,10 @@ public class SuperEquipSoul : MonoBehaviour
 	{
 		if(baseVip != null)
 		{
-			// soulTime of zero means no recovery is scheduled; a second that is skipped without
-			// matching leaves recovery stalled until soulTime is reset elsewhere.
-			if(DataPort.user.data.soul < baseVip.soulMax && DataPort.user.data.soulTime != 0 && DataPort.user.data.soulTime == Singleton.Instance.curServerTime)
+			// soulTime of zero means no recovery is scheduled; a second the poll skips is caught
+			// up on the next poll, while a time a whole step or more in the past restores nothing.
+			if(DataPort.user.data.soul < baseVip.soulMax && DataPort.user.data.soulTime != 0 && DataPort.user.data.soulTime <= Singleton.Instance.curServerTime
+				&& Singleton.Instance.curServerTime - DataPort.user.data.soulTime < DataPort.BaseInit.gainSoulSpeed)
 			{
 				// Schedules the next step before adding, so every matching second yields one
 				// soulSP gain.
@@ -260,14 +261,14 @@ public class SuperEquipSoul : MonoBehaviour
         JsonData data = new JsonData();
 		data["aid"]		= userArtifact.aid;
 		data["number"]	= clickNum;
+		clickNum		= 0;
 
 		int						soulLv	= userArtifact.slv;
 		
 		SocketController.api("Artifact.update_soul", data, (get) =>
 		{
-            // Reset inside the callback, so steps taken before the reply arrives are cleared along
-            // with the sent count.
-            clickNum = 0;
+            // The sent count was cleared when the request was built, so steps taken before the
+            // reply arrives are kept for the next request.
 
 			// A level-up during the batch triggers one pet formation power refresh after the
 			// server confirms it.
