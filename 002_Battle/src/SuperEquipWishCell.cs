@@ -76,6 +76,8 @@ public class SuperEquipWishCell : UIDataController<Base_artifact_wish>
 		// The amount is read from index 1 of the colon-split mustOP, so it needs at least two
 		// parts.
 		txt_mustGetNum.text = "+" + mustArr[1].NumbStr2String();
+		if (cell_mustGet == null) cell_mustGet = CommonCell.Create(trans_mustGet);
+		cell_mustGet.Data = new CommonCellData(Data.mustOP, 0);
 		if (cell_rateGet == null) cell_rateGet = CommonCell.Create(trans_rateGet);
 		string[] rateArr = Data.rateOP.ToArray('|', true, true);
 		cell_rateGet.Data = new CommonCellData(rateArr[0], 0);
