@@ -153,9 +153,8 @@ public class DressUpController : UIViewController
 
         //遍历所有装备
         List<Base_dress> ludr = lsEquipedDress;
-        foreach (Base_dress ebd in ludr)
+        foreach (Base_dress bd in ludr)
         {            
-            Base_dress bd = ebd;
            
             //未拥有的部件
             if (!DataPort.dress.IsContainDressId(bd.id))

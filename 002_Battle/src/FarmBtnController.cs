@@ -153,8 +153,8 @@ public class FarmBtnController : MonoBehaviour
             // left with speedup 1.5 gives 2 * 1.5 = 3.
             this.wishFinishTxt.text = ((int)(System.Math.Ceiling(this.progressTime / 60f) * float.Parse(this.baseWish.speedup.ToString()))).ToString();
 
-            // The status is refreshed on the first tick where the server time reaches or
-            // passes wishET.
+            // The status is refreshed at the exact second the wish ends; the else branch below
+            // covers ticks that land past wishET.
             if (DataPort.farm.wishData.wishET == Singleton.Instance.curServerTime)
             {
                 this.setWishStatus();

@@ -75,8 +75,8 @@ public class GM_Params : MonoBehaviour {
         };
     }
     /// <summary>
-    /// Input is refused while any slot is null or the empty string. On success the values are joined with commas and saved back onto the
-    /// entry.
+    /// Input is refused while any slot is null or the empty string. On success the values are
+    /// joined with commas and saved back onto the entry.
     /// </summary>
     public void OnClickEnter()
     {

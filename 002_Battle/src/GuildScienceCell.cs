@@ -98,8 +98,7 @@ public class GuildScienceCell : UIDataController<GuildScienceCellVo>
             bool isCondition = DataPort.guild.userGuild.lv >= int.Parse(lmtGuildLevel[nextLevel]);
             string col = isCondition ? "#5F1600FF" : "#fd9999ff";
             string str2;
-            // Effect for the next level, capped at the last entry of
-            // lmtCount.
+            // Effect for the next level, capped at the last entry of lmtCount.
             string strCount =   Data.lv + 1 < lmtCount.Length ? lmtCount[Data.lv + 1] : lmtCount[lmtCount.Length-1];
             if (Data.sid == 1)
             {

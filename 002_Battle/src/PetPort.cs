@@ -1758,7 +1758,7 @@ public class PetPort
             {
                 // This is an exact pid match against the comma-joined pid list, so pid "1" does
                 // not match inside "12".
-                if (("," + restraintPidStr + ",").Contains("," + restraint[j] + ","))
+                if (restraintPidStr.ToArray(',', true, true).Contains(restraint[j]))
                 {
                     // type picks the scope: 0 means one pet and 1 means the whole team. type2
                     // picks the side: 0 means the owner's side L and 1 means the opposing side R.
@@ -1904,7 +1904,7 @@ public class PetPort
             for (j = 0; j < curNum; j++)
             {
 
-                if (("," + restraintPidStr + ",").Contains("," + restraintPid[j] + ","))
+                if (restraintPidStr.ToArray(',', true, true).Contains(restraintPid[j]))
                 {
 
                     Base_pet basePet = DataPort.pet.listBase.Find((p) =>

@@ -303,7 +303,7 @@ public class Social_Notice : DataListController<SocialNoticeData>
         for (int i = 0; i < length; i++)
         {
             // Friends already listed in sendids are skipped.
-            if (Array.IndexOf(DataPort.social.uSocial.sendids.ToArray(',', true, true), fids[i]) == -1)
+            if (!DataPort.social.uSocial.sendids.ToArray(',', true, true).Contains(fids[i]))
             {
                 RemoveAndInFid.Add(fids[i]);
             }

@@ -36,9 +36,9 @@ public class Social_Black_Item : MonoBehaviour {
 			ccd.lv = userSocialBlack.lv;
 			commonCell.Data = ccd;
 
-	        // Removing first keeps exactly one handler even when the same row is filled again.
-	        commonCell.onPointerClick -= click;
-	        commonCell.onPointerClick += click;
+			// Removing first keeps exactly one handler even when the same row is filled again.
+			commonCell.onPointerClick -= click;
+			commonCell.onPointerClick += click;
 		}
 
 		txt_name.text = userSocialBlack.name;

@@ -146,7 +146,7 @@ public class Social_MyFriends : DataListController<SocialBLL.SocialFriendInfo> {
 		List<string> newLs = new List<string>();
 		for(i = 0; i < len; ++ i) {
 			// sendids is split into uids and matched whole, so only an exact uid counts as sent.
-			if(System.Array.IndexOf(DataPort.social.uSocial.sendids.ToArray(',', true, true), ls[i]) == -1) {
+			if(!DataPort.social.uSocial.sendids.ToArray(',', true, true).Contains(ls[i])) {
 				newLs.Add(ls[i]);
 			}
 		}

@@ -76,7 +76,7 @@ public class Social_MyFriends_Item : MonoBehaviour, IBeginDragHandler, IDragHand
             txt_fight.text = Language.Get(34016) + friendInfo.fight.ToString();
 			
 			// Whole-uid match in the sent list, matching the check in sendAction.
-			if(System.Array.IndexOf(DataPort.social.uSocial.sendids.ToArray(',', true, true), friendInfo.uid.ToString()) != -1) {
+			if(DataPort.social.uSocial.sendids.ToArray(',', true, true).Contains(friendInfo.uid.ToString())) {
 				Func.SetGrey(btn_action.gameObject, true, true, true);
 			} else {
 				Func.SetGrey(btn_action.gameObject, false, true, true);
@@ -134,7 +134,7 @@ public class Social_MyFriends_Item : MonoBehaviour, IBeginDragHandler, IDragHand
 	
 	public void sendAction() {
 		// friendInfo is read here before its null check below, so this needs a filled row.
-		if(System.Array.IndexOf(DataPort.social.uSocial.sendids.ToArray(',', true, true), friendInfo.uid.ToString()) != -1) {
+		if(DataPort.social.uSocial.sendids.ToArray(',', true, true).Contains(friendInfo.uid.ToString())) {
 			DataPort.tip.ViewSys(Language.Get(34020));
 			return;
 		}
