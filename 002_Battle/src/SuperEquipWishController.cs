@@ -77,6 +77,9 @@ public class SuperEquipWishController : MonoBehaviour
 				// The next level's row is looked up as lv + 1. If there is none, the wish level
 				// counts as maximum: the slider is full, the next-level text is hidden and "m"
 				// stands in for the count.
+				curUpgrade = DataPort.artifact.ListbaseArtifactWishUpgrade.Find (d => {
+					return d.lv == wishLv;
+				});
 				nextUpgrade = DataPort.artifact.ListbaseArtifactWishUpgrade.Find (d => {
 					return d.lv == wishLv + 1;
 				});
@@ -213,7 +216,7 @@ public class SuperEquipWishController : MonoBehaviour
 					// Effects are indexed by aid - 1, so aid 1 lights fx_wish[0].
 					SetFxWishPosition (curArt.aid - 1);
 					fx_canGet.SetActive (false);
-				} else if (withsingTimer == 0) {
+				} else {
 					UpdateCells ();
 					CancelUpdateTimeGain ();
 					obj_timeGain.SetActive (false);
