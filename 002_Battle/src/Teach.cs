@@ -97,6 +97,8 @@ public class Teach : Graphic, IPointerUpHandler, IPointerDownHandler, ICanvasRay
                 GameObject.Destroy(TeachContainer.gameObject);
                 return;
             }
+            currentStep = 0;
+            return;
         }
         // Steps restart at index 0 and run with nextType -1, so the first step skips its currBefor
         // check.
