@@ -73,14 +73,13 @@ namespace TeachStep{
 		}
 
 		/// <summary>
-		/// ListStep holds a single list, so any nonzero mainAgain indexes ListStep[1] and throws
-		/// ArgumentOutOfRangeException.
+		/// ListStep holds a single list, so any nonzero mainAgain returns the last list, ListStep[0].
 		/// </summary>
 		public override List<SLGTutorialStep> getData(int mainAgain=0){
 			if(mainAgain==0){
 				return ListStep[0];
 			}else{
-				return ListStep[1];
+				return ListStep[ListStep.Count-1];
 			}
 		}
 	}
