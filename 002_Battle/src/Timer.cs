@@ -25,6 +25,7 @@ public class TimerClass
 	{
 		this._max = time;
 		this._time = time; 
+		this.time = time;
 		this._dValue = dValue; 
 		this._perSecondHandler = perSecondHandler; 
 		this._finishCallBackFunction = finishCallBackFunction;
@@ -93,6 +94,7 @@ public class TimerClass
 		key=_key;
 		Singleton.Instance.globalTimer.HandlerList.Add(this);
 		Singleton.Instance.globalTimer.KeyList.Add(key,this);
+		Singleton.Instance.globalTimer.curNum=Singleton.Instance.globalTimer.HandlerList.Count;
 	}
 
 	public bool cancel(string _key){
