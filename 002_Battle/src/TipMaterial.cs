@@ -213,6 +213,7 @@ public class TipMaterial : GridDataListController<CommonCellData>
         // Must run while curTipMatData is still the old tab, so the old tab's selections are
         // cleared and taken off the total.
         ClearAllSelectCell();
+        sldNumLimit = sldNumLimitOri;
         curTipMatData = tipDatalist[index];
         dataList = tipDatalist[index].dataList;
         // Cell size is set per tab before Reload in UpdateUI lays the grid out again.
