@@ -54,10 +54,11 @@ public class TipPanel : MonoBehaviour
             SoundManage.single.PlaySoundEF(SoundManage.NAME_EF_CLICK);
         }
         // The callback runs at most once, and is cleared before the panel is destroyed.
-        if(func !=null) func();
+        var f = func;
         func = null;
         _instance = null;
         GameObject.Destroy(gameObject);
+        if(f !=null) f();
     }
 
 }
