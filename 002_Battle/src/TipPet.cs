@@ -71,12 +71,17 @@ public class TipPet : UIViewController<object>
 
     void UpdateUISkills(List<User_skill> skills)
     {
+        foreach (Transform child in skillCon)
+        {
+            if (child.GetComponent<HeroSkillIcon>() != null)
+                Destroy(child.gameObject);
+        }
         foreach(var s in skills)
         {
             // Only skills with equip above 0 get an icon; type 3 uses the mystery icon prefab.
             if (s.equip > 0)
             {
-                // Icons are added on every UpdateUI without removing the old ones from skillCon.
+                // Icons are rebuilt on every UpdateUI after the old ones are removed from skillCon.
                 var trans = s.BSkill.type == 3 ? Instantiate(prefabSkillIconMystery).transform : Instantiate(prefabSkillIcon).transform;
                 trans.SetParent(skillCon, false);
                 trans.localScale = Vector3.one;

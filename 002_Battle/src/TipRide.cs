@@ -22,7 +22,10 @@ public class TipRide : UIViewController<Base_ride>
     public override void UpdateUI()
     {
         base.UpdateUI();
-        cell = CommonCell.Create(conComCell, data);
+        if (cell == null)
+            cell = CommonCell.Create(conComCell, data);
+        else
+            cell.Data = new CommonCellData(data);
         txtName.text = data.name;
         txtProcess.text = DataPort.ride.IsContainRideId(data.id) ? Language.Get(121) : Language.Get(122);
         
