@@ -150,6 +150,7 @@ public class TipPowerUpV2 : MonoBehaviour
     }
     void OnDestroy()
     {
-        TipPowerUpV2.instance = null;
+        if (TipPowerUpV2.instance == this)
+            TipPowerUpV2.instance = null;
     }
 }
