@@ -160,14 +160,14 @@ public class TipSkillInfo : UIDataController<TipSkillInfoVo>
                 rectBg.anchoredPosition = v;
             }
 
-            if (sizeBg.y / 2 - v.y > vCanv.y / 2)
+            if (sizeBg1.y / 2 - v.y > vCanv.y / 2)
             {
-                v.y = sizeBg.y / 2 - vCanv.y / 2;
+                v.y = sizeBg1.y / 2 - vCanv.y / 2;
                 rectBg.anchoredPosition = v;
             }
-            else if (sizeBg.y / 2 + v.y > vCanv.y / 2)
+            else if (sizeBg1.y / 2 + v.y > vCanv.y / 2)
             {
-                v.y = vCanv.y / 2 - sizeBg.y / 2;
+                v.y = vCanv.y / 2 - sizeBg1.y / 2;
                 rectBg.anchoredPosition = v;
             }
 
