@@ -834,6 +834,8 @@ public class TitleController : MonoBehaviour
 
 		BaseDataInit ();
 
+		UIHeroUpdate ();
+
 		UIUpdateView ();
 
 		UpdateRedMessage ();
