@@ -104,6 +104,11 @@ public class TowerCellLayer : MonoBehaviour
             Base_pet pbdb = DataPort.pet.ListBase.Find((Base_pet _p) => { return _p.id == vo.roleId; });
             if (pbdb != null)
             {
+                if (cellComm != null)
+                {
+                    cellComm.onPointerClick = null;
+                    cellComm.Clear();
+                }
                 cellComm = CommonCell.Create(headCellParent, new CommonCellData(pbdb));
                 cellComm.setStar(false);
                 cellComm.onPointerClick = this.onClick;
@@ -134,7 +139,7 @@ public class TowerCellLayer : MonoBehaviour
                 fxFireCurr = Instantiate(fxFireRes);
                 fxFireCurr.transform.SetParent(fxCurrCont, false);
             }
-            else if (fxFireCurr != null)
+            else if (tvo.layer != vo.layer && fxFireCurr != null)
             {
                 Destroy(fxFireCurr.gameObject);
                 fxFireCurr = null;
