@@ -130,6 +130,10 @@ public class TurnTable : MonoBehaviour {
         }
         for (int i = 0; i < (int)Rate; i++)
         {            
+            if (this.Complete == null)
+            {
+                break;
+            }
             this.runing();
         }
     }
