@@ -41,7 +41,10 @@ public class UIViewNoTouch : MonoBehaviour
     {
         //模拟卡慢后死掉，消耗原本还存在的延迟任务
         stopDelay();
-        instances = null;
+        if (instances == this)
+        {
+            instances = null;
+        }
         isDistroy = false;
     }
 
