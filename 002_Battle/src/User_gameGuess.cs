@@ -66,11 +66,11 @@ public class User_gameGuess
 		Base_vip vip = DataPort.vip.SelectFirstBase (DataPort.user.GetUser ().vip);
 		int count = int.Parse (res.value);
 
-		// Returns the distance between num and the daily limit (CRAPS_TIMES plus extraNum) in
-		// either direction, so it is never negative; with limit 5, extraNum 1 and num 4 it gives
-		// 2.
+		// Returns the rolls left before num reaches the daily limit (CRAPS_TIMES plus extraNum),
+		// or zero once it is reached, so it is never negative; with limit 5, extraNum 1 and num 4
+		// it gives 2.
 		if (num >= count + extraNum) {
-			return num - (count + extraNum);
+			return 0;
 		} else {
 			return (count + extraNum) - num;
 		}
