@@ -1579,6 +1579,7 @@ public class User_pet
 		position = (int)data["position"];
 		positionTower = (int)data["positionTower"];
         positionPig = (int)data["positionPig"];
+        userFightPowerBoar = -1;
         positionMaid = (int)data["positionMaid"];
         positionLadder = (int)data["positionLadder"];
         addBloodNum = (int)data["addBloodNum"];
@@ -1703,6 +1704,7 @@ public class User_pet
         }
         fetterData = null;
         _fightPower = -1;
+        userFightPowerBoar = -1;
         _fightPowerAtFightLv = -1;
         _fightProperty = null;
         if (!IsRole())
@@ -1763,6 +1765,7 @@ public class User_pet
         _fightPowerAtFightLv = -1;
         _fightProperty = null;
         fetterData = null;
+        userFightPowerBoar = -1;
 	}
 
 	/// <summary>
@@ -1796,7 +1799,7 @@ public class User_pet
     /// <summary>
     /// Static team totals cached across all pets, with -1 meaning stale. Only pets within
     /// FORMATION_NUM slots are summed. The matching Update method must be called after any team
-    /// change, because the per-pet UpdateData does not reset these totals.
+    /// change, because the per-pet UpdateData resets only the boar total.
     /// </summary>
     private static XorInt userLadderPower = -1;
 
@@ -1848,7 +1851,7 @@ public class User_pet
     }
 
     /// <summary>
-    /// The boar team total has no reset method, so once computed it stays fixed.
+    /// The boar team total is reset whenever a pet's data is set or its caches are refreshed.
     /// </summary>
     public static int UserFightPowerBoar
     {
