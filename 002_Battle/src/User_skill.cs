@@ -234,8 +234,8 @@ public class User_skill
                     string[] buffArr = BSkill.buffIds.ToArray(',', true);
                     for (int i = 0; i < buffArr.Length; i++)
                     {
-                        // Each buff is created at this skill's lv, and later lv changes do not
-                        // reach it.
+                        // Each buff is created at this skill's lv, and later lv changes reach it
+                        // only after UpdateData.
                         User_skill_buff uSkillBuff = new User_skill_buff(lv, int.Parse(buffArr[i]));
                         uSkillBuffs.Add(uSkillBuff);
                     }
@@ -333,8 +333,8 @@ public class User_skill
         };
     }
     /// <summary>
-    /// Clears every cached derived value so that it is recomputed from the current lv. bSkill and
-    /// the buff list are kept.
+    /// Clears every cached derived value so that it is recomputed from the current lv. bSkill is
+    /// kept.
     /// </summary>
     public void UpdateData()
     {
@@ -342,6 +342,7 @@ public class User_skill
         property2 = null;
         percentProperty = null;
         percentProperty2 = null;
+        uSkillBuffs = null;
         info = string.Empty;
         cd = -1;
         atk = -1f;
