@@ -183,8 +183,8 @@ public class User_title_Manager
             {
                 return null;
             }
-            // Reads the field, not the property, so this throws if no title data was ever loaded.
-            return listUserTitleData.Find(d => d.tid == specialID);
+            // Reads through the property, so no title is returned if no title data was ever loaded.
+            return ListUserTitleData.Find(d => d.tid == specialID);
         }
     }
     public void Destroy()
