@@ -106,7 +106,7 @@ public class WaitPlay : MonoBehaviour {
                 // below subtracts it from the animation length.
                 yield return new WaitForSeconds(0.5f);
 
-                while (m_Animation && m_deltaTime < m_AnimTime - 0.5f)
+                while (m_Animation && m_deltaTime < m_AnimTime / m_Speed - 0.5f)
                 {
                     if (isLoad != _load)
                         break;
