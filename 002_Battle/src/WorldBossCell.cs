@@ -38,11 +38,11 @@ public class WorldBossCell : MonoBehaviour {
 		imgRankNum.gameObject.transform.SetLocalScaleX(0);
 		txtRankNum.text = string.Empty;
 		txtRankNumSmall.text = string.Empty;
-		if(userWorldbossRank.rankNum <= 3) //显示奖牌
+		if(userWorldbossRank.rankNum >= 1 && userWorldbossRank.rankNum <= 3) //显示奖牌
 		{
 			imgRankNum.gameObject.transform.SetLocalScaleX(1);
 			// Ranks 1 to 3 index the sprite arrays at rank minus one, so each array needs at least
-			// three entries. A rank of 0 or below would also take this branch and index -1.
+			// three entries. A rank of 0 or below does not take this branch.
 			imgRankNum.sprite = imgRankNumSpr[userWorldbossRank.rankNum - 1];
 			imgLeft.sprite = imgLeftSpr[userWorldbossRank.rankNum - 1];
 		}
@@ -97,10 +97,13 @@ public class WorldBossCell : MonoBehaviour {
 		// commonCell stays null.
 		if(bp != null && commonCell == null)
 			commonCell = CommonCell.Create(objIcon.transform);
-		CommonCellData data = new CommonCellData(bp,0);
-		data.lv = userWorldbossRank.lv;
-		commonCell.Data = data;
-		commonCell.setStar(false);
+		if(commonCell != null)
+		{
+			CommonCellData data = new CommonCellData(bp,0);
+			data.lv = userWorldbossRank.lv;
+			commonCell.Data = data;
+			commonCell.setStar(false);
+		}
 	}
 
 	void OnDestroy()

@@ -30,11 +30,14 @@ public class WorldBossHelpRecordCell : MonoBehaviour
                 commonCell.onPointerClick += Click;
             }
             // If no base pet matches roleId on the first fill, commonCell is still null and the
-            // next line throws.
-            CommonCellData basePetData = new CommonCellData(basePet, 0);
-            basePetData.lv = userWorldBoss.lv;
-            commonCell.Data = basePetData;
-            commonCell.setStar(false);
+            // row shows no icon.
+            if (commonCell != null)
+            {
+                CommonCellData basePetData = new CommonCellData(basePet, 0);
+                basePetData.lv = userWorldBoss.lv;
+                commonCell.Data = basePetData;
+                commonCell.setStar(false);
+            }
             txt_name.text = userWorldBoss.name;
             // The name comes first, followed by text 50026 with the damage number filled in.
             txtInfo.text = userWorldBoss.name + Language.Get(50026, new string[] { userWorldBoss.hurt.ToString() });

@@ -23,16 +23,19 @@ public class WorldBossInviteCell : MonoBehaviour
         {
             Base_pet basePet = DataPort.pet.SelectFirstBase(userWorldBossInvite.roleId);
             // The icon cell is built at most once per row; if no pet matches roleId before it
-            // exists, commonCell.Data below throws.
+            // exists, the row shows no icon.
             if (basePet != null && commonCell == null)
             {
                 commonCell = CommonCell.Create(icon.transform);
                 commonCell.onPointerClick += Click;
             }
-            CommonCellData basePetData = new CommonCellData(basePet, 0);
-            basePetData.lv = userWorldBossInvite.lv;
-            commonCell.Data = basePetData;
-            commonCell.setStar(false);
+            if (commonCell != null)
+            {
+                CommonCellData basePetData = new CommonCellData(basePet, 0);
+                basePetData.lv = userWorldBossInvite.lv;
+                commonCell.Data = basePetData;
+                commonCell.setStar(false);
+            }
             txt_name.text = userWorldBossInvite.name;
             txtInfo.text = userWorldBossInvite.name + Language.Get(50027);
         }
