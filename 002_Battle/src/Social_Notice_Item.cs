@@ -82,19 +82,22 @@ public class Social_Notice_Item : MonoBehaviour
             //头像信息
             basePet = DataPort.pet.SelectFirstBase(socialNoticeData.usfa.info.iconId);
             // The icon cell is created once and then reused. If the first base lookup returns
-            // null, no cell is created and the Data assignment below has nothing to work on.
+            // null, no cell is created and the row shows no head.
             if (basePet != null && commonCell == null)
             {
                 commonCell = CommonCell.Create(icon.transform);
             }
 
-            CommonCellData data1 = new CommonCellData(basePet);
-            data1.lv = socialNoticeData.usfa.info.lv;
-            commonCell.Data = data1;
-            commonCell.setStar(false);
-            // Removing first keeps exactly one handler when a reused cell is filled again.
-            commonCell.onPointerClick -= click;
-            commonCell.onPointerClick += click;
+            if (commonCell != null)
+            {
+                CommonCellData data1 = new CommonCellData(basePet);
+                data1.lv = socialNoticeData.usfa.info.lv;
+                commonCell.Data = data1;
+                commonCell.setStar(false);
+                // Removing first keeps exactly one handler when a reused cell is filled again.
+                commonCell.onPointerClick -= click;
+                commonCell.onPointerClick += click;
+            }
 
             //名称
             txt_name.text = socialNoticeData.usfa.info.name;
@@ -112,10 +115,13 @@ public class Social_Notice_Item : MonoBehaviour
                 commonCell = CommonCell.Create(icon.transform);
             }
 
-            CommonCellData data1 = new CommonCellData(basePet);
-            data1.lv = socialNoticeData.usan.info.lv;
-            commonCell.Data = data1;
-            commonCell.setStar(false);
+            if (commonCell != null)
+            {
+                CommonCellData data1 = new CommonCellData(basePet);
+                data1.lv = socialNoticeData.usan.info.lv;
+                commonCell.Data = data1;
+                commonCell.setStar(false);
+            }
 
             //名称
             txt_name.text = socialNoticeData.usan.info.name;
@@ -139,10 +145,13 @@ public class Social_Notice_Item : MonoBehaviour
                 commonCell = CommonCell.Create(icon.transform);
             }
 
-            CommonCellData data1 = new CommonCellData(basePet);
-            data1.lv = socialNoticeData.usaa.info.lv;
-            commonCell.Data = data1;
-            commonCell.setStar(false);
+            if (commonCell != null)
+            {
+                CommonCellData data1 = new CommonCellData(basePet);
+                data1.lv = socialNoticeData.usaa.info.lv;
+                commonCell.Data = data1;
+                commonCell.setStar(false);
+            }
 
             //名称
             txt_name.text = socialNoticeData.usaa.info.name;

@@ -37,10 +37,13 @@ public class WorldBossMyFriendsCell : MonoBehaviour
                 commonCell = CommonCell.Create(icon.transform);
                 commonCell.onPointerClick += Click;
             }
-            CommonCellData basePetData = new CommonCellData(basePet, 0);
-            basePetData.lv = friendInfo.lv;
-            commonCell.Data = basePetData;
-            commonCell.setStar(false);
+            if (commonCell != null)
+            {
+                CommonCellData basePetData = new CommonCellData(basePet, 0);
+                basePetData.lv = friendInfo.lv;
+                commonCell.Data = basePetData;
+                commonCell.setStar(false);
+            }
             txt_name.text = friendInfo.name;
             txt_fight.text = Language.Get(106) + friendInfo.fight.ToString();
             // userWorldBossRank.fid is searched as a string, so a uid that appears inside a longer
