@@ -57,11 +57,11 @@ public class user_social {
     /// </summary>
     public void setData(JsonData j)
     {
-        if (j.Keys.Contains("sendids"))
+        if (j.Keys.Contains("send_action"))
         {
             send_action = int.Parse(j["send_action"].ToString());
         }
-        if (j.Keys.Contains("sendids"))
+        if (j.Keys.Contains("accept_action"))
         {
             accept_action = int.Parse(j["accept_action"].ToString());
         }
