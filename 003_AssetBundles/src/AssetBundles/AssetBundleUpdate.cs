@@ -207,7 +207,11 @@ namespace AssetBundles
 			{
 				BaseISingleton<AssetBundleManager>.CreateInstance(true);
 			}
-			BaseISingleton<AssetBundleManager>.I.StopCoroutine(IEInitCheckAsset(new string[0], 0));
+			if (initCheckAssetRoutine != null)
+			{
+				BaseISingleton<AssetBundleManager>.I.StopCoroutine(initCheckAssetRoutine);
+				initCheckAssetRoutine = null;
+			}
 			checkAssetDict = new Dictionary<string, bool>();
 			AssetBundleManager.ActiveVariants = new string[] { LanguageConfig.ID.ToString() };
 			IsInitialize = false;
@@ -481,7 +485,8 @@ namespace AssetBundles
 			Caching.maximumAvailableDiskSpace = minCachingSize * 2;
 			UnityEngine.Debug.LogWarningFormat("minCachingSize ::: {0} M", minCachingSize / 1024 / 1024);
 			UnityEngine.Debug.LogWarningFormat("maximumAvailableDiskSpace ::: {0} M", Caching.maximumAvailableDiskSpace / 1024 / 1024);
-			BaseISingleton<AssetBundleManager>.I.StartCoroutine(IEInitCheckAsset(_allAsset, minCachingSize));
+			initCheckAssetRoutine = IEInitCheckAsset(_allAsset, minCachingSize);
+			BaseISingleton<AssetBundleManager>.I.StartCoroutine(initCheckAssetRoutine);
 			yield return null;
 
 			useStreamingAssets = true;
@@ -721,6 +726,7 @@ namespace AssetBundles
 
 
 		private static object lockTaskObj = new object();
+		private static IEnumerator initCheckAssetRoutine;
 		internal static List<Task> checkAssetTasks = new List<Task>();
 
 		private static IEnumerator IEInitAssetManagerData(List<string> assets)
@@ -1313,6 +1319,7 @@ namespace AssetBundles
 				{
 					yield return null;
 				}
+				newNetDownloadRequest.Remove(key);
 			}
 			else
 			{
@@ -1895,6 +1902,7 @@ namespace AssetBundles
 						if (requestDownloadCount != RequestDownloadAssetSizeDict.Count)
 						{
 							requestDownloadCount = RequestDownloadAssetSizeDict.Count;
+							_request = new string[RequestDownloadAssetSizeDict.Count];
 							RequestDownloadAssetSizeDict.Keys.CopyTo(_request, 0);
 							_lastDownloadSize = cacheCurrentDownloadSize;
 							_lastDownloadProgress = cacheProgress;
