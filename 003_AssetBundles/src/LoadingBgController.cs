@@ -305,8 +305,8 @@ public class LoadingBgControllerInfo
         {
             onUpdate(ui, this);
         }
-        // Completion is tested against 1, not against maxProgress.
-        if (_pro >= 1)
+        // Completion is tested against maxProgress.
+        if (_pro >= maxProgress)
         {
             isDone = true;
             // Callbacks are dropped after firing, so completion runs once.
