@@ -45,6 +45,8 @@ public class JobsMiscTests
 		using (MainCity city = new MainCity("pilgrim"))
 		{
 			SuperEquipWishCell[] cells = OpenWishTab(city);
+			// the wish level's bonus (level 1: 5%) beside the next level's
+			Assert.Contains("txt_next \"Wish bonus 5%, next level 10%\"", city.Screen());
 			cells[0].OnClickBtnConfirm();
 			city.Until(() => city.LastCommand("Artifact.artifact_wish_award") != null, "the collected wish");
 			int collected = Singleton.Instance.curServerTime;
