@@ -113,13 +113,7 @@ public class JobsTower2Tests
 		using (MainCity city = new MainCity())
 		{
 			// the clock of the stored account player4: twenty seconds before the tower's weekly award (Tower.Open's awardTime)
-			// the panel's Awake asks Tower.Open; its first frame comes once the reply is in, as on a device, whose frames lie
-			// far apart (a frame before it, the countdown counts from no end time and asks for the weekly reset at once)
-			MainController.OpenUI("TowerPanel");
-			System.Collections.Generic.Queue<FluorineFx.ASObject> replies = (System.Collections.Generic.Queue<FluorineFx.ASObject>)typeof(Server.Objects.NetChannel)
-				.GetField("received", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Server.Net.NetChannels.link);
-			for (System.DateTime end = System.DateTime.UtcNow.AddSeconds(30); (city.LastCommand("Tower.Open") == null || replies.Count == 0) && System.DateTime.UtcNow < end; )
-				System.Threading.Thread.Sleep(1);
+			city.OpenUI("TowerPanel");
 			TowerPanel panel = Object.FindObjectOfType<TowerPanel>();
 			city.Until(() => city.LastCommand("Tower.Open") != null && Text(panel, "txt_time") != "", "the tower's countdown");
 			Singleton.Instance.curServerTime = 1700299980;

@@ -68,9 +68,15 @@ public sealed class MainCity : IDisposable
 	public void OpenUI(string viewName, object data = null)
 	{
 		MainController.OpenUI(viewName, null, data);
-		Frames(10);
-		// the replies to what it asked come over the socket in real time (at most thirty seconds, on a busy machine)
+		// the replies to what it asked come over the socket in real time (at most thirty seconds, on a busy machine); its
+		// first frame waits for one, as on a device, whose frames lie far apart (the tower's countdown would otherwise
+		// count from no end time and ask for the weekly reset)
+		System.Collections.Generic.Queue<FluorineFx.ASObject> received = (System.Collections.Generic.Queue<FluorineFx.ASObject>)typeof(Server.Objects.NetChannel)
+			.GetField("received", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Server.Net.NetChannels.link);
 		DateTime end = DateTime.UtcNow.AddSeconds(30);
+		while (OldAPI.MainDispatcher.callbacks.Count() > 0 && received.Count == 0 && DateTime.UtcNow < end)
+			System.Threading.Thread.Sleep(1);
+		Frames(10);
 		while (OldAPI.MainDispatcher.callbacks.Count() > 0 && DateTime.UtcNow < end)
 		{
 			Frames(1);
