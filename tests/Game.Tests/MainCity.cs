@@ -68,15 +68,8 @@ public sealed class MainCity : IDisposable
 	public void OpenUI(string viewName, object data = null)
 	{
 		MainController.OpenUI(viewName, null, data);
-		// the replies to what it asked come over the socket in real time (at most thirty seconds, on a busy machine); its
-		// first frame waits for one, as on a device, whose frames lie far apart (the tower's countdown would otherwise
-		// count from no end time and ask for the weekly reset)
-		System.Collections.Generic.Queue<FluorineFx.ASObject> received = (System.Collections.Generic.Queue<FluorineFx.ASObject>)typeof(Server.Objects.NetChannel)
-			.GetField("received", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Server.Net.NetChannels.link);
-		DateTime end = DateTime.UtcNow.AddSeconds(30);
-		while (OldAPI.MainDispatcher.callbacks.Count() > 0 && received.Count == 0 && DateTime.UtcNow < end)
-			System.Threading.Thread.Sleep(1);
 		Frames(10);
+		DateTime end = DateTime.UtcNow.AddSeconds(30);
 		while (OldAPI.MainDispatcher.callbacks.Count() > 0 && DateTime.UtcNow < end)
 		{
 			Frames(1);
@@ -137,13 +130,39 @@ public sealed class MainCity : IDisposable
 			Commands.Run(line, () => Frames(1));
 	}
 
+	/// <summary>Frames as on a device, whose frames lie far apart: while the game waits for the reply to a request it
+	/// sent less than ten seconds ago (a busy machine; at most that long for one the server leaves unanswered), the next
+	/// frame waits for a message to come over the socket (the start paces its frames to the wall clock instead).</summary>
 	public void Frames(int n)
 	{
 		for (int i = 0; i < n; i++)
 		{
+			while (AwaitsReply() && Received().Count == 0)
+				System.Threading.Thread.Sleep(1);
 			Player.Frame();
 			Clips.Step();
 		}
+	}
+
+	readonly System.Collections.Generic.Dictionary<string, DateTime> sent = new System.Collections.Generic.Dictionary<string, DateTime>();
+
+	bool AwaitsReply()
+	{
+		if (Server.Net.NetChannels.link == null)
+			return false;
+		System.Collections.Generic.Dictionary<string, Action<JsonData>> waiting = (System.Collections.Generic.Dictionary<string, Action<JsonData>>)typeof(OldAPI.CallbackList)
+			.GetField("callbackList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(OldAPI.MainDispatcher.callbacks);
+		foreach (string sig in sent.Keys.Except(waiting.Keys).ToList())
+			sent.Remove(sig);
+		foreach (string sig in waiting.Keys.Except(sent.Keys).ToList())
+			sent[sig] = DateTime.UtcNow;
+		return waiting.Keys.Any(sig => DateTime.UtcNow < sent[sig].AddSeconds(10));
+	}
+
+	static System.Collections.Generic.Queue<FluorineFx.ASObject> Received()
+	{
+		return (System.Collections.Generic.Queue<FluorineFx.ASObject>)typeof(Server.Objects.NetChannel)
+			.GetField("received", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Server.Net.NetChannels.link);
 	}
 
 	/// <summary>Frames until the condition holds (replies come over the socket), at most thirty seconds of real time (a busy machine).</summary>
