@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using LitJson;
@@ -69,6 +70,7 @@ public sealed class MainCity : IDisposable
 	{
 		MainController.OpenUI(viewName, null, data);
 		Frames(10);
+		// the replies to what it asked come over the socket in real time (at most thirty seconds, on a busy machine)
 		DateTime end = DateTime.UtcNow.AddSeconds(30);
 		while (OldAPI.MainDispatcher.callbacks.Count() > 0 && DateTime.UtcNow < end)
 		{
@@ -144,13 +146,15 @@ public sealed class MainCity : IDisposable
 		}
 	}
 
-	readonly System.Collections.Generic.Dictionary<string, DateTime> sent = new System.Collections.Generic.Dictionary<string, DateTime>();
+	// when each request that awaits its reply was first seen waiting
+	readonly Dictionary<string, DateTime> sent = new Dictionary<string, DateTime>();
 
+	/// <summary>Whether the game awaits the reply to a request it sent less than ten seconds ago.</summary>
 	bool AwaitsReply()
 	{
 		if (Server.Net.NetChannels.link == null)
 			return false;
-		System.Collections.Generic.Dictionary<string, Action<JsonData>> waiting = (System.Collections.Generic.Dictionary<string, Action<JsonData>>)typeof(OldAPI.CallbackList)
+		Dictionary<string, Action<JsonData>> waiting = (Dictionary<string, Action<JsonData>>)typeof(OldAPI.CallbackList)
 			.GetField("callbackList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(OldAPI.MainDispatcher.callbacks);
 		foreach (string sig in sent.Keys.Except(waiting.Keys).ToList())
 			sent.Remove(sig);
@@ -159,9 +163,10 @@ public sealed class MainCity : IDisposable
 		return waiting.Keys.Any(sig => DateTime.UtcNow < sent[sig].AddSeconds(10));
 	}
 
-	static System.Collections.Generic.Queue<FluorineFx.ASObject> Received()
+	/// <summary>The messages come over the socket that the game has not taken yet.</summary>
+	static Queue<FluorineFx.ASObject> Received()
 	{
-		return (System.Collections.Generic.Queue<FluorineFx.ASObject>)typeof(Server.Objects.NetChannel)
+		return (Queue<FluorineFx.ASObject>)typeof(Server.Objects.NetChannel)
 			.GetField("received", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Server.Net.NetChannels.link);
 	}
 
