@@ -77,7 +77,7 @@ public class PersonModel : MonoBehaviour
         GameObject prefab = string.IsNullOrEmpty(url) ? null : Resources.Load<GameObject>(MODEL_DIR + url);
         if (prefab != null)
         {
-            GameObject go = GameObject.Instantiate(prefab) as GameObject;
+            GameObject go = GameObject.Instantiate(prefab);
             go.name = url;
             go.transform.SetParent(parent, false);
             pm = go.GetComponent<PersonModel>();
@@ -321,7 +321,7 @@ public class PersonModel : MonoBehaviour
                 GameObject prefab = Resources.Load<GameObject>(MODEL_DIR + url);
                 if (prefab != null)
                 {
-                    rideModel = GameObject.Instantiate(prefab) as GameObject;
+                    rideModel = GameObject.Instantiate(prefab);
                     rideModel.name = url;
                     rideModel.transform.SetParent(transform, false);
                 }

@@ -53,7 +53,7 @@ public class TipAwardBox : MonoBehaviour {
             instance.Init(award, title);
             return;
         }
-        UIViewSwitcher.LoadToState(UIController.instance.canvasFront.transform, "TipAwardBox", ViewState.Show, (object)new string[] { award, title });
+        UIViewSwitcher.LoadToState(UIController.instance.canvasFront.transform, "TipAwardBox", ViewState.Show, new string[] { award, title });
     }
 
     public void OnClose()

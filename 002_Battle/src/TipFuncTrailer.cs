@@ -48,7 +48,7 @@ public class TipFuncTrailer : MonoBehaviour
         {
             if (i >= cells.Count)
             {
-                TipFuncTrailerCell cell = Object.Instantiate(prefCell) as TipFuncTrailerCell;
+                TipFuncTrailerCell cell = Object.Instantiate(prefCell);
                 cell.transform.SetParent(container, false);
                 cell.gameObject.SetActive(true);
                 cells.Add(cell);

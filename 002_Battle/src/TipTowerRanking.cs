@@ -41,7 +41,7 @@ public class TipTowerRanking : MonoBehaviour
         {
             if (i >= cells.Count)
             {
-                TowerRankingCell cell = Object.Instantiate(prefCell) as TowerRankingCell;
+                TowerRankingCell cell = Object.Instantiate(prefCell);
                 cell.transform.SetParent(container, false);
                 cells.Add(cell);
             }

@@ -115,7 +115,7 @@ public static class UIViewSwitcher
                 UIViewNoTouch.OnHide();
                 return;
             }
-            GameObject go = (GameObject)UnityEngine.Object.Instantiate(res);
+            GameObject go = UnityEngine.Object.Instantiate(res);
             go.name = viewName;
             go.transform.SetParent(parent, false);
             UIView created = go.GetComponent<UIView>();

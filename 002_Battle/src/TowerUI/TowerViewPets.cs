@@ -43,7 +43,7 @@ namespace TowerUI
             {
                 if (i >= cells.Count)
                 {
-                    TowerCellPet cell = Object.Instantiate(prefCell) as TowerCellPet;
+                    TowerCellPet cell = Object.Instantiate(prefCell);
                     cell.transform.SetParent(container, false);
                     cell.gameObject.SetActive(true);
                     cells.Add(cell);
