@@ -74,7 +74,7 @@ namespace PathologicalGames
 
 		Transform NewInstance(PrefabPool p)
 		{
-			Transform inst = (Transform)Instantiate(p.prefab);
+			Transform inst = Instantiate(p.prefab);
 			inst.name = p.prefab.name;
 			inst.SetParent(transform, false);
 			return inst;
