@@ -27,7 +27,7 @@ public class GoldPointingView : MonoBehaviour
     private Button btnUseMore;
 
     /// <summary>
-    /// re[0] is the uses of the multi button (at most 5), re[1] their spar, re[2] their gold.
+    /// sparGold[0] is the uses of the multi button (at most 5), sparGold[1] their spar, sparGold[2] their gold.
     /// </summary>
     private int[] sparGold;
 
