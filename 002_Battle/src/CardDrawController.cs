@@ -127,8 +127,8 @@ public class CardDrawController : MonoBehaviour {
 		if (DataPort.user.GetUser().spar >= tenTimeSpar)
 		{
 			JsonData jdata = new JsonData();
-			jdata["type"] = (int)1;
-			jdata["ten"] = (int)1;
+			jdata["type"] = 1;
+			jdata["ten"] = 1;
 
 			SocketController.api("Box.pokedexCard", jdata, (d) => {
 				Debug.Log(JsonMapper.ToJson(d));
@@ -171,8 +171,8 @@ public class CardDrawController : MonoBehaviour {
 		if (DataPort.user.GetUser().love >= costFriend * 10)
 		{
 			JsonData jdata = new JsonData();
-			jdata["type"] = (int)0;
-			jdata["ten"] = (int)1;
+			jdata["type"] = 0;
+			jdata["ten"] = 1;
 
 			SocketController.api("Box.pokedexCard", jdata, (d) => {
 				Debug.Log(JsonMapper.ToJson(d));
@@ -220,7 +220,7 @@ public class CardDrawController : MonoBehaviour {
 		if (DataPort.user.GetUser().love >= costFriend)
 		{
 			JsonData jdata = new JsonData();
-			jdata["type"] = (int)0;
+			jdata["type"] = 0;
 
 			SocketController.api("Box.pokedexCard", jdata, (d) => {
 				Debug.Log(JsonMapper.ToJson(d));
@@ -534,7 +534,7 @@ public class CardDrawController : MonoBehaviour {
 	void CallForOneTime()
 	{
 		JsonData jdata = new JsonData();
-		jdata["type"] = (int)1;
+		jdata["type"] = 1;
 
 		SocketController.api("Box.pokedexCard", jdata, (d) => {
 			if (d.Contains("awards_extra"))

@@ -170,7 +170,7 @@ public class FarmWish : DataListController<object>
 	{
 		if (DataPort.farm.wishData.wishET >= Singleton.Instance.curServerTime) 
 		{
-			progressTime = DataPort.farm.wishData.wishET - (int)Singleton.Instance.curServerTime;
+			progressTime = DataPort.farm.wishData.wishET - Singleton.Instance.curServerTime;
 			progressTimeTxt.text = Func.dateFormat ("xx:xx:xx",progressTime);
 			// Fill rises from 0 to 1 as the time left drops, e.g. 300 s left of 1200 gives 0.75.
 			progressImg.fillAmount = 1 - float.Parse(progressTime.ToString()) / float.Parse(baseWish.time.ToString());

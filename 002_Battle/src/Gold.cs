@@ -214,7 +214,7 @@ public class GoldPointingModel
     {
         get
         {
-            getGold = getNeedGold((int)DataPort.user.data.goldenNum);
+            getGold = getNeedGold(DataPort.user.data.goldenNum);
             return getGold;
         }
         set

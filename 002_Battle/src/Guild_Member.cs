@@ -394,7 +394,7 @@ public class Guild_Member : MonoBehaviour
         }
 
         JsonData tData = new JsonData();
-        tData["gid"] = (int)data.gid;
+        tData["gid"] = data.gid;
         // Clears the cached member data before asking for the list. The screen opens only once the
         // reply has arrived.
         DataPort.guild.DeleteMenberOther();

@@ -157,7 +157,7 @@ public class HeroEquipController : UIDataController<User_pet> {
 			if (userequip != null) {
 				// Indexes by the item's own type; it equals i because the Find matched type == i +
 				// 1.
-				CommonCell cc = commonCells[(int)userequip.BaseEquip.type - 1];
+				CommonCell cc = commonCells[userequip.BaseEquip.type - 1];
 				cc.Data = new CommonCellData(userequip, 0);
 				cc.onPointerClick = OnClickSelectOtherEquip;
 				cc.transform.localScale = Vector3.one;
@@ -508,7 +508,7 @@ public class HeroEquipController : UIDataController<User_pet> {
 		}
 
 		currTime = Singleton.Instance.curServerTime;
-		List<User_equip> userequiplist = DataPort.equip.GetUserEquipList((int)Data.position);
+		List<User_equip> userequiplist = DataPort.equip.GetUserEquipList(Data.position);
 		Dictionary<string, object> dt = new Dictionary<string, object>();
 		// The child screen takes a zero-based slot index, hence the -1.
 		dt.Add("position", curPosition - 1);
@@ -544,7 +544,7 @@ public class HeroEquipController : UIDataController<User_pet> {
 		}
 
 		currTime = Singleton.Instance.curServerTime;
-		List<User_equip> userequiplist = DataPort.equip.GetUserEquipList((int)Data.position);
+		List<User_equip> userequiplist = DataPort.equip.GetUserEquipList(Data.position);
 		Dictionary<string, object> dt = new Dictionary<string, object>();
 		dt.Add("position", curPosition - 1);
 		dt.Add("equips", userequiplist);
@@ -565,7 +565,7 @@ public class HeroEquipController : UIDataController<User_pet> {
 	/// 在开启精炼界面
 	/// </summary>
 	public void OpenRefinethenUI(int position) {
-		List<User_equip> userequiplist = DataPort.equip.GetUserEquipList((int)Data.position);
+		List<User_equip> userequiplist = DataPort.equip.GetUserEquipList(Data.position);
 		Dictionary<string, object> dt = new Dictionary<string, object>();
 		dt.Add("position", position - 1);
 		dt.Add("equips", userequiplist);
@@ -602,7 +602,7 @@ public class HeroEquipController : UIDataController<User_pet> {
 	/// </summary>
 	/// <param name="position"></param>
 	public void OpenStrengthenUI(int position) {
-		List<User_equip> userequiplist = DataPort.equip.GetUserEquipList((int)Data.position);
+		List<User_equip> userequiplist = DataPort.equip.GetUserEquipList(Data.position);
 		Dictionary<string, object> dt = new Dictionary<string, object>();
 		dt.Add("position", position - 1);
 		dt.Add("equips", userequiplist);

@@ -134,22 +134,22 @@ public class ItemPort : IPort {
 			userItem = new User_item(iid, (int)DataPort.user.data.spar);
 			break;
 		case 5:
-			userItem = new User_item(iid, (int)DataPort.user.data.action);
+			userItem = new User_item(iid, DataPort.user.data.action);
 			break;
 		case 6:
 			userItem = new User_item(iid, (int)DataPort.user.data.badge);
 			break;
 		case 7:
-			userItem = new User_item(iid, (int)DataPort.user.data.consCoin);
+			userItem = new User_item(iid, DataPort.user.data.consCoin);
 			break;
 		case 8:
-			userItem = new User_item(iid, (int)DataPort.user.data.consDis);
+			userItem = new User_item(iid, DataPort.user.data.consDis);
 			break;
 		case 9:
-			userItem = new User_item(iid, (int)DataPort.user.data.cristal);
+			userItem = new User_item(iid, DataPort.user.data.cristal);
 			break;
 		case 11:
-			userItem = new User_item(iid, (int)DataPort.user.data.food);
+			userItem = new User_item(iid, DataPort.user.data.food);
 			break;
 		}
 

@@ -278,7 +278,7 @@ public class RidePort : IPort
             foreach (Base_ride br in listbr)
             {
                 User_ride userRide =
-                    listUr.Find(d => d.BaseRide.groupId == groupID && (int)d.status == 1);
+                    listUr.Find(d => d.BaseRide.groupId == groupID && d.status == 1);
                 if (userRide != null)
                 {
                     return userRide;

@@ -17,7 +17,7 @@ public class SlideHPTip : MonoBehaviour
         if (_base != null)
         {
             // career is 1-based, so career 1 uses CareerArray[0].
-            Sprite careersprite = CareerArray[(int)_base.career - 1];
+            Sprite careersprite = CareerArray[_base.career - 1];
             CareerImage.sprite = careersprite;
             CareerImage.SetNativeSize();
         }

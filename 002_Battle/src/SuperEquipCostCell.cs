@@ -25,7 +25,7 @@ public class SuperEquipCostCell : UIDataController<SuperEquipCostCellVo> {
 
 		cell.Data = cd;
 
-		int tempNum = (int)cell.Data.num;
+		int tempNum = cell.Data.num;
 
 		User_item item = DataPort.item.GetUserBag (cell.Data.baseId);
 

@@ -332,8 +332,8 @@ public class SuperEquipSoul : MonoBehaviour
 		// 判断注魂点是否够升级
 		curNeedSoul = DataPort.user.data.soul>curBaseSoul.cost?curBaseSoul.cost:DataPort.user.data.soul;
 		
-		DataPort.user.data.soul -= (int)curNeedSoul;				// 秏費靈魂
-		userArtifact.soul += (int)curNeedSoul;
+		DataPort.user.data.soul -= curNeedSoul;				// 秏費靈魂
+		userArtifact.soul += curNeedSoul;
 		
 		if (userArtifact.soul >= curBaseSoul.soul)
 		{
