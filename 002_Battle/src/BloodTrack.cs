@@ -96,7 +96,7 @@ public class BloodTrack : MonoBehaviour
     {
         // Ratio of current to total health; a total of zero gives NaN or infinity, so callers must
         // pass a positive total.
-        bloodSlider.fillAmount = (float)(current / total);
+        bloodSlider.fillAmount = current / total;
         SetIamgeSprite(bloodSlider.fillAmount);
         // At zero health a bar that may not be destroyed is hidden by scaling it to zero rather
         // than removed, and the frame sprite is still updated first.

@@ -132,7 +132,7 @@ public class GuildScienceCell : UIDataController<GuildScienceCellVo>
     private void UpdateSliderProp(int progress, int max)
     {
         // A zero max gives infinity or NaN; values above 1 are capped at 1.
-        float value = (float)(1f * progress / max);
+        float value = 1f * progress / max;
         slider.fillAmount = value < 1 ? value : 1;
     }
 

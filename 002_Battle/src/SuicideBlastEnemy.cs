@@ -449,22 +449,22 @@ public class SuicideBlastEnemy : RoleBase
                         // This is the horizontal distance the unit will travel during the
                         // predicted air time. More than one unit of distance switches the
                         // animation to KnockBack1.
-                        pushX = hitAirTime + 0.5f * hit.pushForce.Value.x / (float)m_rigidbody2d.mass * hitAirTime;
+                        pushX = hitAirTime + 0.5f * hit.pushForce.Value.x / m_rigidbody2d.mass * hitAirTime;
                     }
                     else
                     {
-                        pushX = (float)m_rigidbody2d.velocity.x * hitAirTime + 0.5f * hit.pushForce.Value.x / (float)m_rigidbody2d.mass * hitAirTime;
+                        pushX = m_rigidbody2d.velocity.x * hitAirTime + 0.5f * hit.pushForce.Value.x / m_rigidbody2d.mass * hitAirTime;
                     }
                 }
                 else if (hit.pushForce.Type == ForceMode.Impulse)
                 {
                     if (hit.resetPreviousXPush)
                     {
-                        pushX = hit.pushForce.Value.x / (float)m_rigidbody2d.mass * hitAirTime;
+                        pushX = hit.pushForce.Value.x / m_rigidbody2d.mass * hitAirTime;
                     }
                     else
                     {
-                        pushX = ((float)m_rigidbody2d.velocity.x + hit.pushForce.Value.x / (float)m_rigidbody2d.mass) * hitAirTime;
+                        pushX = (m_rigidbody2d.velocity.x + hit.pushForce.Value.x / m_rigidbody2d.mass) * hitAirTime;
                     }
                 }
                 else if (hit.pushForce.Type == ForceMode.VelocityChange)
@@ -475,7 +475,7 @@ public class SuicideBlastEnemy : RoleBase
                     }
                     else
                     {
-                        pushX = ((float)m_rigidbody2d.velocity.x + hit.pushForce.Value.x) * hitAirTime;
+                        pushX = (m_rigidbody2d.velocity.x + hit.pushForce.Value.x) * hitAirTime;
                     }
                 }
                 if (Mathf.Abs(pushX) > 1)

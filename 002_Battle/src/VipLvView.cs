@@ -55,7 +55,7 @@ public class VipLvView : MonoBehaviour {
                 _vipLvText.text = nowVipLv.ToString();
             // Progress is total spar over the next level's threshold. For example, 1500/3000 gives
             // 0.5. A threshold of 0 gives infinity or NaN.
-            float tempValue = ((float)DataPort.user.data.spartotal / temp.needspar);
+            float tempValue = (DataPort.user.data.spartotal / temp.needspar);
   
             if (_vipProgress != null)
                 _vipProgress.fillAmount = tempValue;
