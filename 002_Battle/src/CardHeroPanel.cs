@@ -138,7 +138,7 @@ public class CardHeroPanel : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 				// Layer 5 is Unity's built-in UI layer. It is applied to all children so the model
 				// draws with the canvas camera.
 				heroModel.gameObject.layer=5;
-				((GameObject)heroModel.gameObject).SetLayerRecursively(heroModel.gameObject.layer);
+				heroModel.gameObject.SetLayerRecursively(heroModel.gameObject.layer);
 				// When this clip ends, its animation event calls heroWin through
 				// CardHerpPanelAnimEvent.
 				goStandAnim.PlayInFixedTime("cardGoStand");

@@ -123,7 +123,7 @@ public class GuildScienceLibraryController : MonoBehaviour
         {
             if (item == k)
             {
-                (dicGameObject[k] as GameObject).SetActive(true);
+                dicGameObject[k].SetActive(true);
             }
             else
             {

@@ -343,7 +343,7 @@ public class SuicideBlastEnemy : RoleBase
                     e.SetLifeTime(hitEffect.duration);
                 }
             }
-            HitEffectSound(hitEffect, fromAttack as UnityEngine.Object);
+            HitEffectSound(hitEffect, fromAttack);
         }
         if (m_buffController.ReflexHurtPercentage > 0 || m_buffController.ReflexHurtAdd > 0)
         {

@@ -189,7 +189,7 @@ namespace Battle
                             obj.layer = hitEffect.layer;
                     });
                 }
-                HitEffectSound(hitEffect, fromAttack as UnityEngine.Object);
+                HitEffectSound(hitEffect, fromAttack);
             }
 
             ShakeEvent(hit.hitShakeType, hit.shakeDensity, hit.shakeTime);
