@@ -217,11 +217,11 @@ public class HeroPetGodController : UIViewController<User_pet>
 		// the panel is hidden.
 		if (baseOpenFunc.lv > DataPort.user.data.lv)
 		{
-			gemsOpenTxt.text = (string)Language.Get(13024) + baseOpenFunc.lv;
+			gemsOpenTxt.text = Language.Get(13024) + baseOpenFunc.lv;
 		}
 		else
 		{
-			gemsOpenTxt.text = (string)Language.Get(13025) + "\n<color=" + Func.PetNameColor()[data.BasePet.quality] + ">" + data.BasePet.name + "+" + data.upgrade + "</color>";
+			gemsOpenTxt.text = Language.Get(13025) + "\n<color=" + Func.PetNameColor()[data.BasePet.quality] + ">" + data.BasePet.name + "+" + data.upgrade + "</color>";
 		}
 	}
 
@@ -382,7 +382,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 				}
 				// The bar is clamped at full, but the percentage text can show more than 100.
 				UpGradeObjSlider.fillAmount = ((num <= 1f) ? num : 1f);
-				UpGradeObjSliderTxt.text = (string)Language.Get(13026) + num2.ToString("f0") + "%";
+				UpGradeObjSliderTxt.text = Language.Get(13026) + num2.ToString("f0") + "%";
 				needNum = commonCellItem.Data.num;
 				userNum = 0;
 				if (userBag != null)
@@ -446,7 +446,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 			{
 				commonCells[i].gameObject.SetActive(false);
 				gemLocks[i].gameObject.SetActive(true);
-				gemTxts[i].text = "+" + openNeed[i] + "\n" + (string)Language.Get(13027);
+				gemTxts[i].text = "+" + openNeed[i] + "\n" + Language.Get(13027);
 			}
 			else if (int.Parse(array[i]) == 0)
 			{
@@ -454,11 +454,11 @@ public class HeroPetGodController : UIViewController<User_pet>
 				commonCells[i].Data = null;
 				if (baseOpenFunc.lv > DataPort.user.data.lv)
 				{
-					gemTxts[i].text = (string)Language.Get(13028);
+					gemTxts[i].text = Language.Get(13028);
 				}
 				else
 				{
-					gemTxts[i].text = "<color=yellow>" + (string)Language.Get(13029) + "</color>";
+					gemTxts[i].text = "<color=yellow>" + Language.Get(13029) + "</color>";
 				}
 			}
 			else
@@ -504,7 +504,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 		// the same level.
 		if (IsShowUpStone(gem))
 		{
-			dictionary.Add((string)Language.Get(12061), delegate
+			dictionary.Add(Language.Get(12061), delegate
 			{
 				JsonData jsonData = new JsonData();
 				jsonData["godIndex"] = curToggleIndex;
@@ -521,7 +521,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 			});
 		}
 		// Remove is always offered for a fitted gem.
-		dictionary.Add((string)Language.Get(12062), delegate
+		dictionary.Add(Language.Get(12062), delegate
 		{
 			JsonData jsonData = new JsonData();
 			jsonData["godIndex"] = curToggleIndex;
@@ -618,7 +618,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 		// Cost uses the counts from the last UpdateUIGod. For example, needing 5 with 2 owned buys
 		// 3 at 3 × price.
 		int num = needNum - userNum;
-		list.Add((string)Language.Get(13060) + num);
+		list.Add(Language.Get(13060) + num);
 		list2.Add(num * baseShop.price);
 		RaidsTipVO data = new RaidsTipVO(list, list2, RaidsTipCallBack);
 		RaidsTip.Show(MainController.ContainerFrontTop, data);
@@ -651,7 +651,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 		// Nothing is sent until all of them pass.
 		if (baseGodGrade.petLv > data.lv)
 		{
-			DataPort.tip.ViewSys((string)Language.Get(13030, new string[] { baseGodGrade.petLv.ToString() }), false);
+			DataPort.tip.ViewSys(Language.Get(13030, new string[] { baseGodGrade.petLv.ToString() }), false);
 			return;
 		}
 		if (!isEoungh)
@@ -661,7 +661,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 		}
 		if (baseGodGrade.needGold > DataPort.user.data.gold)
 		{
-			DataPort.tip.ViewSys((string)Language.Get(65), false);
+			DataPort.tip.ViewSys(Language.Get(65), false);
 			return;
 		}
 		JsonData jsonData = new JsonData();
@@ -674,7 +674,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 	{
 		if (baseGodGrade.petLv > data.lv)
 		{
-			DataPort.tip.ViewSys((string)Language.Get(13030, new string[] { baseGodGrade.petLv.ToString() }), false);
+			DataPort.tip.ViewSys(Language.Get(13030, new string[] { baseGodGrade.petLv.ToString() }), false);
 			return;
 		}
 		if (!isEoungh)
@@ -684,7 +684,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 		}
 		if (baseGodGrade.needGold > DataPort.user.data.gold)
 		{
-			DataPort.tip.ViewSys((string)Language.Get(65), false);
+			DataPort.tip.ViewSys(Language.Get(65), false);
 			return;
 		}
 		JsonData jsonData = new JsonData();
@@ -703,7 +703,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 		Data = DataPort.pet.GetUserPetPID(data.pid);
 		if (((IDictionary)obj).Contains("failure"))
 		{
-			DataPort.tip.ViewSys((string)Language.Get(13031), false);
+			DataPort.tip.ViewSys(Language.Get(13031), false);
 			BaseISingleton<SoundManager>.I.PlayKeySound2D(wrongAnswerAudio);
 			return;
 		}
@@ -729,12 +729,12 @@ public class HeroPetGodController : UIViewController<User_pet>
 		User_gem userGemByGid = DataPort.gem.GetUserGemByGid(uGem.BaseGem.id);
 		if (userGemByGid != null)
 		{
-			dictionary.Add((string)Language.Get(12059), delegate
+			dictionary.Add(Language.Get(12059), delegate
 			{
 				int num = curSlotIndex(uGem.BaseGem.type);
 				if (num == -1)
 				{
-					DataPort.tip.ViewSys((string)Language.Get(13032), false);
+					DataPort.tip.ViewSys(Language.Get(13032), false);
 				}
 				else
 				{
@@ -760,7 +760,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 			// Merging needs three of a gem that has a next tier.
 			if (userGemByGid.num >= 3 && uGem.BaseGem.nextStoneID != 0)
 			{
-				dictionary.Add((string)Language.Get(12060), delegate
+				dictionary.Add(Language.Get(12060), delegate
 				{
 					JsonData jsonData = new JsonData();
 					jsonData["gid"] = uGem.gid;
@@ -844,11 +844,11 @@ public class HeroPetGodController : UIViewController<User_pet>
 	{
 		if (baseOpenFunc.lv > DataPort.user.data.lv)
 		{
-			DataPort.tip.ViewSys((string)Language.Get(13033, new string[] { baseOpenFunc.lv.ToString() }), false);
+			DataPort.tip.ViewSys(Language.Get(13033, new string[] { baseOpenFunc.lv.ToString() }), false);
 		}
 		else if (int.Parse(openNeed[_index]) > data.upgrade)
 		{
-			DataPort.tip.ViewSys((string)Language.Get(13034), false);
+			DataPort.tip.ViewSys(Language.Get(13034), false);
 		}
 		else
 		{
@@ -864,7 +864,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 		allUserGem = allUserGem.FindAll((User_gem d) => d.BaseGem.nextStoneID != 0);
 		if (allUserGem.Count <= 0)
 		{
-			DataPort.tip.ViewSys((string)Language.Get(13035), false);
+			DataPort.tip.ViewSys(Language.Get(13035), false);
 			return;
 		}
 		bool flag = false;
@@ -887,7 +887,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 		}
 		else
 		{
-			DataPort.tip.ViewSys((string)Language.Get(13035), false);
+			DataPort.tip.ViewSys(Language.Get(13035), false);
 		}
 	}
 
@@ -910,7 +910,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 	{
 		if (DataPort.user.data.lv < tDataDig.openLv)
 		{
-			DataPort.tip.ViewSys((string)Language.Get(13036, new string[] { tDataDig.openLv.ToString() }), false);
+			DataPort.tip.ViewSys(Language.Get(13036, new string[] { tDataDig.openLv.ToString() }), false);
 			return;
 		}
 		MainController.CloseUI("HeroPetProperty", false);
