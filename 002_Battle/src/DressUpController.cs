@@ -152,8 +152,7 @@ public class DressUpController : UIViewController
         Dictionary<int, User_dress_suit> dsIdDict = new Dictionary<int, User_dress_suit>();
 
         //遍历所有装备
-        List<Base_dress> ludr = lsEquipedDress;
-        foreach (Base_dress bd in ludr)
+        foreach (Base_dress bd in lsEquipedDress)
         {            
            
             //未拥有的部件
