@@ -79,7 +79,7 @@ sealed class Host : IDisposable
 		assets = Directory.CreateTempSubdirectory("assets-").FullName;
 		// the e-mails and text messages the account server sends (its verification codes)
 		account.Outbox = Path.Combine(assets, "outbox.txt");
-		string requestUrl = AssetServer.Layout(assets, Path.Combine(root, "002_Battle", "data"), PlatformName(), AssetServer.DefaultPrefabTable);
+		string requestUrl = AssetServer.Layout(assets, Path.Combine(root, "data"), PlatformName(), AssetServer.DefaultPrefabTable);
 
 		meta["SJSH_WorldIP"] = "127.0.0.1";
 		meta["SJSH_WorldPort"] = game.Port.ToString();

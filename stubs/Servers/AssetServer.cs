@@ -17,7 +17,7 @@ namespace Servers
     ///   bundles/assetbundleinfo     TextAsset assetbundleinfo = {bundle: size}, every size above 0
     ///   bundles/newversionlist      TextAsset newversionlist = {"newVersionList":[]}
     ///   bundles/bundlerequestlist   "0", "1", "2", "FightAsset": BundleRequestListScriptableObject as JsonUtility JSON (.asset entries)
-    ///   bundles/db                  _db = the SQLite database built from 002_Battle/data/*.sql
+    ///   bundles/db                  _db = the SQLite database built from data/*.sql
     ///   bundles/&lt;bundle&gt;          one .prefab entry per asset of the prefab table (prefabs.json): text = the root's component class
     /// Each bundle is a zip archive, as the asset bundle contract says.
     /// </summary>

@@ -4,7 +4,7 @@ using System.IO.Compression;
 using SimpleSQL;
 using UnityEngine;
 
-// Opens the game's database the way Singleton.InitDB does: the db built from 002_Battle/data
+// Opens the game's database the way Singleton.InitDB does: the db built from data/
 // (plus the rows a test adds) handed to the Singleton's SimpleSQLManager as its database file.
 static class TestDb
 {
@@ -21,7 +21,7 @@ static class TestDb
 			}
 			string dir = Path.Combine(Path.GetTempPath(), "testdb-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
-			byte[] built = Servers.AssetServer.BuildDatabase(Path.Combine(root, "002_Battle", "data"), dir);
+			byte[] built = Servers.AssetServer.BuildDatabase(Path.Combine(root, "data"), dir);
 			string path = Path.Combine(dir, "game.db");
 			File.WriteAllBytes(path, built);
 			using (var conn = new SQLiteConnection(path))
