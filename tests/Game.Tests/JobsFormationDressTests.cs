@@ -9,7 +9,7 @@ using static MainCity;
 /// and what its buttons call sends the command and shows the result.
 /// </summary>
 [Collection("engine")]
-public class Jobs1aTests
+public class JobsFormationDressTests
 {
 	static void Type(Component panel, string input, string text)
 	{

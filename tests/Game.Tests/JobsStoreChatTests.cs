@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
-public class Jobs1Tests
+public class JobsStoreChatTests
 {
 	static string Price(EItemCell cell)
 	{

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 [Collection("engine")]
-public class Jobs1bTests
+public class JobsRewardsTests
 {
 	[Fact]
 	public void FirstRecharge_AToppedUpPlayerClaimsTheGift_TheRewardTipListsIt()
