@@ -15,7 +15,7 @@ public class JobsGuild2Tests
 	// the guild's information view, from the hub of the guild the player makes, once it has the sign-in data
 	static GuildInformation Information(MainCity city)
 	{
-		Jobs2aTests.MakeGuild(city);
+		JobsGuildMainTests.MakeGuild(city);
 		Panel<GuildMain>().OnClickFloorBtn("GuildInformation");
 		city.Until(() => city.Screen().Contains("txtTodaySignNum \"Signed in today 2/3\""), "the guild's information");
 		return Panel<GuildInformation>();
@@ -39,7 +39,7 @@ public class JobsGuild2Tests
 	// the boss panel from the guild's activities, with the damage ranking its before-enter event (wired in the prefab's Inspector) asks for
 	static GuildBossController Boss(MainCity city)
 	{
-		Jobs2aTests.MakeGuild(city);
+		JobsGuildMainTests.MakeGuild(city);
 		Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
 		city.Frames(10);
 		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs1").onClick();
@@ -125,7 +125,7 @@ public class JobsGuild2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
 			city.Until(() => Row("Cinder") != null, "the member list");
 			Assert.Equal("Make elder", Row("Cinder").transform.Find("txtLeft").GetComponent<Text>().text);
@@ -162,7 +162,7 @@ public class JobsGuild2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
 			city.Until(() => Panel<Guild_Member>() != null, "the member list");
 			Panel<Guild_Member>().OnClickSetting();
@@ -241,7 +241,7 @@ public class JobsGuild2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("GuildScienceList");
 			city.Until(() => Object.FindObjectsOfType<GuildScienceCell>().Length == 5, "the science list");
 			Panel<GuildScienceListController>().OnClickBtnOpenLog();

@@ -16,7 +16,7 @@ public class JobsGuild3Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
 			city.Until(() => city.Screen().Contains("txt_member \"Members 3/20\""), "the member list");
 			Panel<Guild_Member>().OnClickApply();
@@ -59,7 +59,7 @@ public class JobsGuild3Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
 			city.Until(() => city.Screen().Contains("txt_name \"Brook   Lv.15\""), "the member list");
 
@@ -79,8 +79,8 @@ public class JobsGuild3Tests
 	{
 		using (MainCity city = new MainCity("elder"))
 		{
-			Jobs2aTests.MakeGuild(city);
-			ManitoRole_controller[] roles = Jobs2aTests.OpenWorship(city);
+			JobsGuildMainTests.MakeGuild(city);
+			ManitoRole_controller[] roles = JobsGuildMainTests.OpenWorship(city);
 
 			// elder is first among the top members
 			System.Array.Find(roles, r => r.name == "role0").OnClickInfo();

@@ -22,7 +22,7 @@ public class JobsGuildTeamTests
 		using (MainCity city = new MainCity())
 		{
 			// in Dawn, whose war board loads the player's teams (none set yet)
-			Jobs2aTests.WarBoard(city);
+			JobsGuildMainTests.WarBoard(city);
 			city.Until(() => city.Screen().Contains("txtFightNum \"Season 2 battle 3\""), "the war board");
 			Panel<GuildMain>().OnClickClose();
 			city.Frames(10);

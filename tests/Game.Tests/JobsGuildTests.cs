@@ -14,7 +14,7 @@ public class JobsGuildTests
 	// the guild the player makes from the guild list, then its activities' cell (Objs0..3: dice, boss, worship, war)
 	static void GuildActivity(MainCity city, string cell)
 	{
-		Jobs2aTests.MakeGuild(city);
+		JobsGuildMainTests.MakeGuild(city);
 		Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
 		city.Frames(10);
 		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == cell).onClick();

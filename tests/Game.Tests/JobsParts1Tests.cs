@@ -116,7 +116,7 @@ public class JobsParts1Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("Exchange");
 			city.Until(() => city.LastCommand("Exchange.GetInitData") != null, "Exchange.GetInitData");
 			Assert.Equal("guild", city.LastCommand("Exchange.GetInitData")["type"].ToString());

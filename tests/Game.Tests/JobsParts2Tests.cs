@@ -44,7 +44,7 @@ public class JobsParts2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
 			city.Until(() => Panel<Guild_Member>() != null && city.Screen().Contains("txt_name \"Brook   Lv.15\""), "the member list");
 

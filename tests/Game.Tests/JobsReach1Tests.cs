@@ -129,7 +129,7 @@ public class JobsReach1Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			MainCity.Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
 			city.Frames(10);
 			System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs1").onClick();

@@ -14,7 +14,7 @@ public class JobsScienceTests
 	{
 		using (MainCity city = new MainCity("scholar"))
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("GuildScienceList");
 			city.Until(() => Panel<GuildScienceLibraryController>() != null, "the guild science view");
 			Panel<GuildScienceLibraryController>().SwitchPage(1);

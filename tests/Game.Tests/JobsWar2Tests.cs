@@ -27,7 +27,7 @@ public class JobsWar2Tests
 		using (MainCity city = new MainCity())
 		{
 			UserVO.openid = "warlord";
-			Jobs2aTests.WarBoard(city);
+			JobsGuildMainTests.WarBoard(city);
 			city.Until(() => city.Screen().Contains("txtName \"Brute\""), "the war's fighting phase");
 			Assert.Equal(2, DataPort.guildFight.statusType);
 

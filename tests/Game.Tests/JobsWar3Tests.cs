@@ -49,7 +49,7 @@ public class JobsWar3Tests
 	{
 		using (MainCity city = new MainCity("captain"))
 		{
-			Jobs2aTests.WarBoard(city);
+			JobsGuildMainTests.WarBoard(city);
 			city.Until(() => city.Screen().Contains(Question), "the question about the locked fight");
 			Panel<TipDialog>().OnClickCancel();
 			city.Until(() => city.LastCommand("GuildFight.ask") != null, "the release");
@@ -93,7 +93,7 @@ public class JobsWar3Tests
 			// the guild's members as the server has them: Cinder an elder too, last online three days before
 			Reply(city, null, "Guild.guildMember", "{\"user_guild_member\": [{\"id\": 2, \"gid\": 303, \"uid\": 20011, \"name\": \"Brook\", \"lv\": 15, \"duty\": 1, \"devote\": 120, \"todayDevote\": 10, \"timeLogin\": 1700000000, \"exitTime\": 0, \"signTime\": 0, \"signAward\": \"\"}, "
 				+ "{\"id\": 3, \"gid\": 303, \"uid\": 20012, \"name\": \"Cinder\", \"lv\": 9, \"duty\": 1, \"devote\": 40, \"todayDevote\": 0, \"timeLogin\": 1699740000, \"exitTime\": 0, \"signTime\": 0, \"signAward\": \"\"}]}");
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
 			city.Until(() => Row("Cinder") != null, "the member list");
 			Assert.Equal("Hand over", Label("Cinder", "txtLeft"));

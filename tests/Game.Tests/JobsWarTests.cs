@@ -276,7 +276,7 @@ public class JobsWarTests
 	static void WarResult(MainCity city)
 	{
 		UserVO.openid = "veteran";
-		Jobs2aTests.WarBoard(city);
+		JobsGuildMainTests.WarBoard(city);
 		city.Until(() => city.Screen().Contains("txtName \"Challenger\"\n            txtFightNum \"6/3/0\""), "the war's result");
 	}
 

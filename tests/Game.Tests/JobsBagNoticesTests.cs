@@ -12,7 +12,7 @@ using static MainCity;
 /// shows the player's data, and what its button calls sends the command and shows the reply.
 /// </summary>
 [Collection("engine")]
-public class Jobs2bTests
+public class JobsBagNoticesTests
 {
 	[Fact]
 	public void Bag_TheItemsTabShowsTheItemsHeld()

@@ -9,7 +9,7 @@ using static MainCity;
 /// and shows the reply.
 /// </summary>
 [Collection("engine")]
-public class Jobs2aTests
+public class JobsGuildMainTests
 {
 	// the guild the player makes from the guild list, whose main panel then opens
 	internal static void MakeGuild(MainCity city)

@@ -9,7 +9,7 @@ using static MainCity;
 /// the player's data, and what its button calls sends the command and shows the reply.
 /// </summary>
 [Collection("engine")]
-public class Jobs2Tests
+public class JobsBasicsTests
 {
 	// what the button's listener does when the player presses it
 	static void Press(Component panel, string button)
