@@ -10,7 +10,7 @@ using Xunit;
 /// later one reads the state an earlier one left (the Fox's shards after its recruiting).
 /// </summary>
 [Collection("engine")]
-public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
+public class JobsMountsResetTests : IClassFixture<JobsMountsResetTests.City>
 {
 	public sealed class City : IDisposable
 	{
@@ -24,7 +24,7 @@ public class Jobs3bTests : IClassFixture<Jobs3bTests.City>
 
 	readonly MainCity city;
 
-	public Jobs3bTests(City shared)
+	public JobsMountsResetTests(City shared)
 	{
 		city = shared.city;
 	}

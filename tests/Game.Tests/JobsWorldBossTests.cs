@@ -9,7 +9,7 @@ using Xunit;
 /// listener calls) sends its command to the game server and shows the result.
 /// </summary>
 [Collection("engine")]
-public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
+public class JobsWorldBossTests : IClassFixture<JobsWorldBossTests.City>
 {
 	public sealed class City : IDisposable
 	{
@@ -23,7 +23,7 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 
 	readonly MainCity city;
 
-	public Jobs3aTests(City shared)
+	public JobsWorldBossTests(City shared)
 	{
 		city = shared.city;
 	}

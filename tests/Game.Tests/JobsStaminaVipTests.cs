@@ -11,7 +11,7 @@ using Xunit;
 /// of cells), the test puts a blank one there before the panel needs it.
 /// </summary>
 [Collection("engine")]
-public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
+public class JobsStaminaVipTests : IClassFixture<JobsStaminaVipTests.City>
 {
 	public sealed class City : IDisposable
 	{
@@ -25,7 +25,7 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 
 	readonly MainCity city;
 
-	public Jobs3Tests(City shared)
+	public JobsStaminaVipTests(City shared)
 	{
 		city = shared.city;
 	}
