@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 using static MainCity;
 
 [Collection("engine")]
-public class Jobs4Tests
+public class JobsLadderTests
 {
 	[Fact]
 	public void LadderRecords_TheRecordsButtonListsThePastLadderFights()
