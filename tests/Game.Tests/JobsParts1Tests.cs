@@ -161,7 +161,7 @@ public class JobsParts1Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			JobsAudit1Tests.LeaveTheFirstStage(city);
+			JobsChatDefeatTests.LeaveTheFirstStage(city);
 
 			Panel<FRTipLost>().OnClickShop();
 			city.Until(() => MainController.instance != null && Panel<CardShopController>() != null && city.LastCommand("BoxPump.openShop") != null, "the draw-points shop in the town");

@@ -13,7 +13,7 @@ using Object = UnityEngine.Object;
 /// VIP gift's test makes it VIP 1 itself.
 /// </summary>
 [Collection("engine")]
-public class JobsAuditTests
+public class JobsVipMailTests
 {
 	[Fact]
 	public void VipGift_TheLowestUnclaimedLevelIsClaimed_ThenThePanelMovesToTheNextLevel()

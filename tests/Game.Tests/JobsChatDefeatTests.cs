@@ -12,7 +12,7 @@ using static MainCity;
 /// opens it; what its handler sends and what the player sees.
 /// </summary>
 [Collection("engine")]
-public class JobsAudit1Tests
+public class JobsChatDefeatTests
 {
 	static void Type(Component panel, string input, string text)
 	{
