@@ -11,7 +11,7 @@ using static MainCity;
 /// entry's level and the defeat panel's shop button; each as its button starts it, what it sends and what shows.
 /// </summary>
 [Collection("engine")]
-public class JobsParts1Tests
+public class JobsDrawShopTests
 {
 	[Fact]
 	public void BoundMobilePopup_TheCodeSentBindsTheNumber_ThenTheNumberIsTaken()

@@ -12,7 +12,7 @@ using static MainCity;
 /// calls it, ending in what the player sees and what reached the game server.
 /// </summary>
 [Collection("engine")]
-public class JobsParts2Tests
+public class JobsGuildHeroTests
 {
 	static readonly string[] Guilds = { "call MainController MainController.OnClickOpenUI GuildMain", "wait 2" };
 
