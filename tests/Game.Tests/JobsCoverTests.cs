@@ -10,7 +10,7 @@ using Xunit;
 /// merging god gems (G18), the main role panel's links (G25).
 /// </summary>
 [Collection("engine")]
-public class JobsReach1Tests
+public class JobsCoverTests
 {
 	[Fact]
 	public void ChannelSignIn_TheSdkAnswersNoAccount_ItsMessageAndTheLoginViewAgain()

@@ -13,7 +13,7 @@ using Object = UnityEngine.Object;
 /// mission (jobs-3.md section 13), from the main city.
 /// </summary>
 [Collection("engine")]
-public class JobsReach2Tests
+public class JobsStagesPopupsTests
 {
 	[Fact]
 	public void MaidStroke_AFingerDrawnOverTheHeadFillsTheMeter_MaidAddGoodWillType0_ThenTheStrokesLeft()
