@@ -9,7 +9,7 @@ using static MainCity;
 /// city as the player goes, asserting what shows and what reached the server.
 /// </summary>
 [Collection("engine")]
-public class JobsGuild3Tests
+public class JobsGuildMembersTests
 {
 	[Fact]
 	public void GuildMembers_RefusingEveryRequestEmptiesTheRequestsTab()

@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 /// from the main city.
 /// </summary>
 [Collection("engine")]
-public class JobsCards2Tests
+public class JobsCardsMountsTests
 {
 	[Fact]
 	public void MonsterCards_ExchangeTheProloguesMudGolem_SpendsTwoOfTheThreePointsAndShowsTheCardGot()

@@ -12,7 +12,7 @@ using static MainCity;
 /// call sends the command and shows the result.
 /// </summary>
 [Collection("engine")]
-public class JobsTower2Tests
+public class JobsArtifactTowerTests
 {
 	/// <summary>
 	/// What the stored account player4 (player4's) holds beyond the stored player: the Sun disk's and the

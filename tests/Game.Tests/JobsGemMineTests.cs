@@ -8,7 +8,7 @@ using Xunit;
 /// server deals the new mine's board), the chest the beaten guards open, and a guard's fight.
 /// </summary>
 [Collection("engine")]
-public class JobsMine2Tests
+public class JobsGemMineTests
 {
 	static void OpenMine(MainCity city)
 	{

@@ -11,7 +11,7 @@ using static MainCity;
 /// member ranks the guild's leader gives.
 /// </summary>
 [Collection("engine")]
-public class JobsWar3Tests
+public class JobsWarLockedTests
 {
 	// this test's own reply (of the account, or else of every player) to a command, in place of the stored one (another server state than
 	// gameserver.json's); gives the stored one

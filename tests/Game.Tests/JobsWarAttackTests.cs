@@ -12,7 +12,7 @@ using static MainCity;
 /// Challenger and the beaten Brute).
 /// </summary>
 [Collection("engine")]
-public class JobsWar2Tests
+public class JobsWarAttackTests
 {
 	/// <summary>The enemy team's row on the war board's fighting panel.</summary>
 	static GuildFightUI.GuildFightMenberCell EnemyRow(string name)

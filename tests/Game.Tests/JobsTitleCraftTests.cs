@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 /// gear from a worn piece's list.
 /// </summary>
 [Collection("engine")]
-public class JobsMisc2Tests
+public class JobsTitleCraftTests
 {
 	[Fact]
 	public void TitlePopup_UnseenTitles_ShowOneAfterAnother()

@@ -10,7 +10,7 @@ using static MainCity;
 /// player makes, as its button calls it, ending in what the player sees and what reached the game server.
 /// </summary>
 [Collection("engine")]
-public class JobsGuild2Tests
+public class JobsGuildAdminTests
 {
 	// the guild's information view, from the hub of the guild the player makes, once it has the sign-in data
 	static GuildInformation Information(MainCity city)

@@ -11,7 +11,7 @@ using static MainCity;
 /// main-city button opens it; what its buttons call sends the command and shows the result.
 /// </summary>
 [Collection("engine")]
-public class JobsHero2Tests
+public class JobsHeroGearTests
 {
 	[Fact]
 	public void OneKeyEquip_TheSwordGoesOnTheEmptyHand_ThenNothingBetterIsLeft()

@@ -11,7 +11,7 @@ using static MainCity;
 /// holds all three.
 /// </summary>
 [Collection("engine")]
-public class JobsMission2Tests
+public class JobsSocialNoticesTests
 {
 	static string[] Rows()
 	{

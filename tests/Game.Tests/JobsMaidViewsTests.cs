@@ -9,7 +9,7 @@ using Xunit;
 /// views, and the monster cards' info panel and stamina sync; each from the main city as its button opens it.
 /// </summary>
 [Collection("engine")]
-public class JobsMaid2Tests
+public class JobsMaidViewsTests
 {
 	[Fact]
 	public void MaidUnlock_GiftsShortRefused_SparUnlockOpensTheMaid()
