@@ -8,7 +8,7 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// More jobs of jobs-2.md from the main city: each panel opens as its main-city button opens it,
+/// Jobs from the main city: each panel opens as its main-city button opens it,
 /// shows the player's data, and what its button calls sends the command and shows the reply.
 /// </summary>
 [Collection("engine")]

@@ -5,7 +5,7 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// The jobs of jobs-2.md from the main city: each panel opens through MainController.OpenUI, shows
+/// Jobs from the main city: each panel opens through MainController.OpenUI, shows
 /// the player's data, and what its button calls sends the command and shows the reply.
 /// </summary>
 [Collection("engine")]

@@ -5,9 +5,8 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The monster cards' exchange, stage fight and sweep (jobs-2.md L2, L5), the mount screen's hatched
-/// egg and saved mount (jobs-3.md RIDE-5, RIDE-7), and a soft guide a fight starts (jobs-3.md tutorials),
-/// from the main city.
+/// The monster cards' exchange, stage fight and sweep, the mount screen's hatched egg and saved mount,
+/// and a soft guide a fight starts, from the main city.
 /// </summary>
 [Collection("engine")]
 public class JobsCardsMountsTests

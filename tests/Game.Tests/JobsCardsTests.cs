@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The monster-card collection (jobs-2.md L) from the main city: the panel opens through MainController.OpenUI
+/// The monster-card collection from the main city: the panel opens through MainController.OpenUI
 /// and asks Monster.open; a card group's button sends Monster.upGroup.
 /// </summary>
 [Collection("engine")]

@@ -8,8 +8,7 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Jobs of jobs-1.md that no run covered yet (session 5 audit): each from the main city as its button
-/// opens it; what its handler sends and what the player sees.
+/// Jobs from the main city, each as its button opens it; what its handler sends and what the player sees.
 /// </summary>
 [Collection("engine")]
 public class JobsChatDefeatTests

@@ -7,7 +7,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The flying world chat of jobs-1.md I11 (ChatAll's toggle and timer, ChatFly), with another player's world messages
+/// The flying world chat (ChatAll's toggle and timer, ChatFly), with another player's world messages
 /// (the stored account "wanderer" on its own client, passed on by the game server).
 /// </summary>
 [Collection("engine")]

@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The main city's travel and navigation of jobs-2.md Q (and the marquee and chat marks of S and T): the farm and
-/// back, the side menu, the coming feature's trailer, the Facebook page.
+/// The main city's travel and navigation (and the marquee and chat marks): the farm and back, the side
+/// menu, the coming feature's trailer, the Facebook page.
 /// </summary>
 [Collection("engine")]
 public class JobsCityTests

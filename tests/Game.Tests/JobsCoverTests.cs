@@ -5,9 +5,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs no run reached before (issue 29): the channel sign-in on the cover (jobs-1 A2), choosing another server (A6),
-/// unbinding the phone (A10); a fight whose enemy transforms (Q7); jobs-2: the guild boss's rank prizes (C3),
-/// merging god gems (G18), the main role panel's links (G25).
+/// The channel sign-in on the cover, choosing another server, unbinding the phone; a fight whose enemy
+/// transforms; the guild boss's rank prizes, merging god gems, the main role panel's links.
 /// </summary>
 [Collection("engine")]
 public class JobsCoverTests

@@ -6,9 +6,9 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Parts of jobs-1's jobs that their runs did not press (issue 30): the in-game phone binding popup, the seven-day
-/// task's go, the ten-equipment reveal's again, the friendship screen's ten for spar, the guild shop, the world boss
-/// entry's level and the defeat panel's shop button; each as its button starts it, what it sends and what shows.
+/// The in-game phone binding popup, the seven-day task's go, the ten-equipment reveal's again, the friendship
+/// screen's ten for spar, the guild shop, the world boss entry's level and the defeat panel's shop button; each
+/// as its button starts it, what it sends and what shows.
 /// </summary>
 [Collection("engine")]
 public class JobsDrawShopTests

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
-/// The farm of jobs-1.md P, from the main city: the farm scene as MainController.enterFarm loads it,
+/// The farm, from the main city: the farm scene as MainController.enterFarm loads it,
 /// its views as the farm menu's buttons open them, and their handlers (what their buttons' Inspector
 /// listeners call, a finger on a plot or a seed) sending their commands to the game server.
 /// </summary>

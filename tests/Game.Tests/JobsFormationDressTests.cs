@@ -5,7 +5,7 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// More jobs of jobs-1.md from the main city: each panel opens as its main-city button opens it,
+/// Jobs from the main city: each panel opens as its main-city button opens it,
 /// and what its buttons call sends the command and shows the result.
 /// </summary>
 [Collection("engine")]

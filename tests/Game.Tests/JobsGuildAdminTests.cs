@@ -5,7 +5,7 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Guild jobs of jobs-2.md past joining (sign-in and its chests, the notice, ranks, settings, icon, logs,
+/// Guild jobs past joining (sign-in and its chests, the notice, ranks, settings, icon, logs,
 /// the boss's rankings, bonus heroes and reminders, the dice game's extra tries): each from the guild the
 /// player makes, as its button calls it, ending in what the player sees and what reached the game server.
 /// </summary>

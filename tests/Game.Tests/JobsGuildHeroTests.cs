@@ -6,10 +6,10 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Parts of jobs-2.md and jobs-3.md that no other run pressed (issue 30): applying from a guild's card, the members'
-/// activity tab, a hero's foster, a fitted god gem levelled, the role's skill-point buy below its VIP level,
-/// the maid's high training at VIP 0, a title taken off, the rankings' level tab. Each from the main city as its button
-/// calls it, ending in what the player sees and what reached the game server.
+/// Applying from a guild's card, the members' activity tab, a hero's foster, a fitted god gem levelled, the
+/// role's skill-point buy below its VIP level, the maid's high training at VIP 0, a title taken off, the
+/// rankings' level tab. Each from the main city as its button calls it, ending in what the player sees and
+/// what reached the game server.
 /// </summary>
 [Collection("engine")]
 public class JobsGuildHeroTests

@@ -4,7 +4,7 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// More jobs of jobs-2.md from the main city (guild membership, science, boss, war, dice, manito,
+/// Jobs from the main city (guild membership, science, boss, war, dice, manito,
 /// gulf treasure): each opens as the player opens it, and what its button calls sends the command
 /// and shows the reply.
 /// </summary>

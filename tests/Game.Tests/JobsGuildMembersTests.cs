@@ -4,9 +4,9 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Jobs of jobs-2.md left after session 4 (guild join requests refused or taken all at once, the guild
-/// list's pages, a member's profile, the Manito panel's friend and flower buttons): each from the main
-/// city as the player goes, asserting what shows and what reached the server.
+/// Jobs (guild join requests refused or taken all at once, the guild list's pages, a member's profile, the
+/// Manito panel's friend and flower buttons): each from the main city as the player goes, asserting what
+/// shows and what reached the server.
 /// </summary>
 [Collection("engine")]
 public class JobsGuildMembersTests

@@ -5,7 +5,7 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// The guild war's team (jobs-2.md D3): from the player's team slots the formation screen, saved as that team.
+/// The guild war's team: from the player's team slots the formation screen, saved as that team.
 /// </summary>
 [Collection("engine")]
 public class JobsGuildTeamTests

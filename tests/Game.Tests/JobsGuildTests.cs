@@ -4,7 +4,7 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Jobs of jobs-2.md that go on from panels already open: the maid's outing, the guild boss fight, the
+/// Jobs that go on from panels already open: the maid's outing, the guild boss fight, the
 /// guild war attack, the gulf treasure's chests. Each starts as its button's Inspector listener calls it
 /// and ends in what the player sees and what reached the game server.
 /// </summary>

@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Hero maintenance (jobs-2.md G, jobs-3.md HERO and tower): each opens as the game opens it and its
+/// Hero maintenance, in the tower too: each opens as the game opens it and its
 /// handler (what its button's Inspector listener calls) sends its command to the game server.
 /// </summary>
 [Collection("engine")]

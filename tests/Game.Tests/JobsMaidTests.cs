@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The maid of jobs-2.md K, from the main city: her screen opens as the game opens it and shows the
+/// The maid, from the main city: her screen opens as the game opens it and shows the
 /// player's maid; its training handlers (what their buttons' Inspector listeners call) send their
 /// command to the game server.
 /// </summary>

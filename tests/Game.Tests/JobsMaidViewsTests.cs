@@ -5,8 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs of jobs-2.md K and L that no run covered yet: the maid's unlock, revenge, defence formation and
-/// views, and the monster cards' info panel and stamina sync; each from the main city as its button opens it.
+/// The maid's unlock, revenge, defence formation and views; each from the main city as its button opens it.
 /// </summary>
 [Collection("engine")]
 public class JobsMaidViewsTests

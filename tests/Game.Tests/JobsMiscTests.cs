@@ -6,7 +6,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs of jobs-2/jobs-3 that no run had reached: the artifact wish and its reward, a mount's look (fantasy skin). The account pilgrim (two of its
+/// The artifact wish and its reward, a mount's look (fantasy skin). The account pilgrim (two of its
 /// five wishes for the day made, an eight-hour wish on the Sun disk's first card run out and not collected, wish
 /// beads and candles in its bag, two of the three looks of the wolf group 88500: "Main.test.accounts" and "Main.test.replies" in gameserver.json) plays the state
 /// they need.

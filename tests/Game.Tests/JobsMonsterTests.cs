@@ -5,8 +5,8 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The monster card screen's top bar: the stamina dialog (jobs-1.md L6), the card copies' regain
-/// (jobs-2.md L8); the monster's info, how to get it, the card list and the group bonuses (jobs-2.md L7).
+/// The monster card screen's top bar: the stamina dialog, the card copies' regain; the monster's info,
+/// how to get it, the card list and the group bonuses.
 /// </summary>
 [Collection("engine")]
 public class JobsMonsterTests

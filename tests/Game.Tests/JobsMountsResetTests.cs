@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// More jobs of jobs-3.md in one main city: hero reset, buying and evolving mounts, the tower's
+/// Jobs in one main city: hero reset, buying and evolving mounts, the tower's
 /// checkpoint reward, using all of an item, picking materials. Each opens as the game opens it and its handler (what its button's
 /// Inspector listener calls) sends its command to the game server. The tests share the city: a
 /// later one reads the state an earlier one left (the Fox's shards after its recruiting).

@@ -3,7 +3,7 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Jobs of jobs-2.md left open (the personal science, the arena's ranking): each as its button calls it, ending in what
+/// The personal science and the arena's ranking: each as its button calls it, ending in what
 /// the player sees and what reached the game server.
 /// </summary>
 [Collection("engine")]

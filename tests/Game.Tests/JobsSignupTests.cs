@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Signing up on the cover with a phone number and the code the account server sends to it (jobs-1.md A4); the
-/// stamina dialog from the stage screen's top bar (L6).
+/// Signing up on the cover with a phone number and the code the account server sends to it; the
+/// stamina dialog from the stage screen's top bar.
 /// </summary>
 [Collection("engine")]
 public class JobsSignupTests

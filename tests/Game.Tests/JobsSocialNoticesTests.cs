@@ -6,9 +6,8 @@ using Object = UnityEngine.Object;
 using static MainCity;
 
 /// <summary>
-/// Jobs of jobs-2.md left after session 4: the social notices' stamina rows (a gift received, a gift
-/// waiting for a return) and a friend request from a friend, as the account returner, whose friends' data
-/// holds all three.
+/// The social notices' stamina rows (a gift received, a gift waiting for a return) and a friend request
+/// from a friend, as the account returner, whose friends' data holds all three.
 /// </summary>
 [Collection("engine")]
 public class JobsSocialNoticesTests

@@ -7,10 +7,9 @@ using static MainCity;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs no run reached before (issue 29): the maid's head stroked (jobs-2.md K2), the boar stage's own
-/// fight (N7), a source stage reached from an item's sources (O3), the warning before gear holding a gem
-/// is used (jobs-3.md ITEM-3), the turntable's prize list and the feature-unlocked popup of a claimed
-/// mission (jobs-3.md section 13), from the main city.
+/// The maid's head stroked, the boar stage's own fight, a source stage reached from an item's sources, the
+/// warning before gear holding a gem is used, the turntable's prize list and the feature-unlocked popup of a
+/// claimed mission, from the main city.
 /// </summary>
 [Collection("engine")]
 public class JobsStagesPopupsTests

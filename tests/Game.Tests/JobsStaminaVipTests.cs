@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The jobs of jobs-3.md in one main city: each panel opens through MainController.OpenUI, and its
+/// Jobs in one main city: each panel opens through MainController.OpenUI, and its
 /// handler (what its button's Inspector listener calls) sends its command to the game server.
 /// Where the code reads a part the panel's prefab would hold (a row template's component, an array
 /// of cells), the test puts a blank one there before the panel needs it.

@@ -4,9 +4,8 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs of jobs-1 and jobs-3 left open before: the title-obtained tip (as the account ranger, who holds two
-/// titles it has not yet seen, and 12 Wind boots shards); the new-server rankings' prize table; crafting the recommended
-/// gear from a worn piece's list.
+/// The title-obtained tip (as the account ranger, who holds two titles it has not yet seen, and 12 Wind
+/// boots shards); the new-server rankings' prize table; crafting the recommended gear from a worn piece's list.
 /// </summary>
 [Collection("engine")]
 public class JobsTitleCraftTests

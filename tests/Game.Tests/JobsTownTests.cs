@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Town walking (jobs-1.md R) and missions (jobs-2.md M) from the main city: the role walks where the
+/// Town walking and missions from the main city: the role walks where the
 /// player clicks (the start's click command: the mouse pressed where the town camera shows the object),
 /// the missions' screens send their commands to the game server, and another player's client (the stored
 /// account "wanderer") walks in the same town through the game server, and in the treasure bay among the chests lying there.

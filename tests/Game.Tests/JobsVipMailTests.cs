@@ -6,11 +6,10 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs of jobs-2/jobs-3 that no run had reached: the VIP level gift and the way to recharge, an artifact's star
-/// level-up, claiming all mail and deleting a mail, the guild search, stamina to every friend, giving all from the
-/// social notices, the world boss's rank prizes. The account drifter (a tier-2 Sun disk, its own mailbox and
-/// social notices: "Main.test.accounts" and "Main.test.replies" in gameserver.json) plays the states they need; the
-/// VIP gift's test makes it VIP 1 itself.
+/// The VIP level gift and the way to recharge, an artifact's star level-up, claiming all mail and deleting a
+/// mail, the guild search, stamina to every friend, the world boss's rank prizes. The account drifter (a
+/// tier-2 Sun disk, its own mailbox and social notices: "Main.test.accounts" and "Main.test.replies" in
+/// gameserver.json) plays the states they need; the VIP gift's test makes it VIP 1 itself.
 /// </summary>
 [Collection("engine")]
 public class JobsVipMailTests

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// More jobs of jobs-3.md in one main city: each panel opens through MainController.OpenUI with the
+/// Jobs in one main city: each panel opens through MainController.OpenUI with the
 /// parts its prefab holds (the start's scene table), and its handler (what its button's Inspector
 /// listener calls) sends its command to the game server and shows the result.
 /// </summary>
