@@ -3,9 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs reached from screens that were thought to have no way in: browsing the draw screen's banner heroes.</summary>
+/// <summary>Browsing the draw screen's banner heroes.</summary>
 [Collection("engine")]
-public class JobsOpensTests
+public class JobsDrawBannerTests
 {
 	[Fact]
 	public void DrawBannerHeroes_TheArrowsPageThroughTheShownHeroes_OneModelStandsAtATime()
