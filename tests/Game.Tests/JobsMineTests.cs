@@ -25,8 +25,7 @@ public class JobsMineTests
 			Assert.Equal(3, (int)city.LastCommand("CopyActivity.sweep_boar")["star"]);
 			city.Until(() => Object.FindObjectOfType<TipInBag>() != null, "the bag tip");
 			city.Frames(5);
-			string screen = city.Screen();
-			Assert.Contains("txtNum \"300\"", screen);
+			Assert.Contains("txtNum \"300\"", city.Screen());
 			Assert.Single(Object.FindObjectOfType<TipInBag>().GetComponentsInChildren<CommonCell>());
 			Assert.Contains("2", Panel_CopyActivList_boar.single.transform.Find("txt_num").GetComponent<LanguageLabel>().text);
 		}
