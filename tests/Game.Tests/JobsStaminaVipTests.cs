@@ -126,6 +126,8 @@ public class JobsStaminaVipTests : IClassFixture<JobsStaminaVipTests.City>
 	[Fact]
 	public void StageSweep_FiveRunsListTheirRewards_AnotherSweepWhileTheyShowIsRefused()
 	{
+		// the tip this test asks for would go with one an earlier test left, were it still up
+		city.Until(() => UnityEngine.Object.FindObjectOfType<TipSys>() == null, "the last tip to go");
 		MainController.OpenUI("Raids", null, DataPort.copy.GetSection(1011));
 		city.Frames(5);
 		Raids panel = UnityEngine.Object.FindObjectOfType<Raids>();
