@@ -5,7 +5,7 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// The guild war's team (jobs-2.md D3): from the player's team slots the formation screen, saved as that team.
+/// The guild war's team: from the player's team slots the formation screen, saved as that team.
 /// </summary>
 [Collection("engine")]
 public class JobsGuildTeamTests
@@ -22,7 +22,7 @@ public class JobsGuildTeamTests
 		using (MainCity city = new MainCity())
 		{
 			// in Dawn, whose war board loads the player's teams (none set yet)
-			Jobs2aTests.WarBoard(city);
+			JobsGuildMainTests.WarBoard(city);
 			city.Until(() => city.Screen().Contains("txtFightNum \"Season 2 battle 3\""), "the war board");
 			Panel<GuildMain>().OnClickClose();
 			city.Frames(10);

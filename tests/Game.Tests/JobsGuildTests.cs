@@ -4,7 +4,7 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Jobs of jobs-2.md that go on from panels already open: the maid's outing, the guild boss fight, the
+/// Jobs that go on from panels already open: the maid's outing, the guild boss fight, the
 /// guild war attack, the gulf treasure's chests. Each starts as its button's Inspector listener calls it
 /// and ends in what the player sees and what reached the game server.
 /// </summary>
@@ -14,7 +14,7 @@ public class JobsGuildTests
 	// the guild the player makes from the guild list, then its activities' cell (Objs0..3: dice, boss, worship, war)
 	static void GuildActivity(MainCity city, string cell)
 	{
-		Jobs2aTests.MakeGuild(city);
+		JobsGuildMainTests.MakeGuild(city);
 		Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
 		city.Frames(10);
 		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == cell).onClick();

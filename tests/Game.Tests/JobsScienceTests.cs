@@ -3,7 +3,7 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Jobs of jobs-2.md left open (the personal science, the arena's ranking): each as its button calls it, ending in what
+/// The personal science and the arena's ranking: each as its button calls it, ending in what
 /// the player sees and what reached the game server.
 /// </summary>
 [Collection("engine")]
@@ -14,7 +14,7 @@ public class JobsScienceTests
 	{
 		using (MainCity city = new MainCity("scholar"))
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("GuildScienceList");
 			city.Until(() => Panel<GuildScienceLibraryController>() != null, "the guild science view");
 			Panel<GuildScienceLibraryController>().SwitchPage(1);

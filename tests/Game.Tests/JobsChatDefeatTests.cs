@@ -8,11 +8,10 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Jobs of jobs-1.md that no run covered yet (session 5 audit): each from the main city as its button
-/// opens it; what its handler sends and what the player sees.
+/// Jobs from the main city, each as its button opens it; what its handler sends and what the player sees.
 /// </summary>
 [Collection("engine")]
-public class JobsAudit1Tests
+public class JobsChatDefeatTests
 {
 	static void Type(Component panel, string input, string text)
 	{

@@ -4,12 +4,12 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// More jobs of jobs-2.md from the main city (guild membership, science, boss, war, dice, manito,
+/// Jobs from the main city (guild membership, science, boss, war, dice, manito,
 /// gulf treasure): each opens as the player opens it, and what its button calls sends the command
 /// and shows the reply.
 /// </summary>
 [Collection("engine")]
-public class Jobs2aTests
+public class JobsGuildMainTests
 {
 	// the guild the player makes from the guild list, whose main panel then opens
 	internal static void MakeGuild(MainCity city)

@@ -5,17 +5,17 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Guild jobs of jobs-2.md past joining (sign-in and its chests, the notice, ranks, settings, icon, logs,
+/// Guild jobs past joining (sign-in and its chests, the notice, ranks, settings, icon, logs,
 /// the boss's rankings, bonus heroes and reminders, the dice game's extra tries): each from the guild the
 /// player makes, as its button calls it, ending in what the player sees and what reached the game server.
 /// </summary>
 [Collection("engine")]
-public class JobsGuild2Tests
+public class JobsGuildAdminTests
 {
 	// the guild's information view, from the hub of the guild the player makes, once it has the sign-in data
 	static GuildInformation Information(MainCity city)
 	{
-		Jobs2aTests.MakeGuild(city);
+		JobsGuildMainTests.MakeGuild(city);
 		Panel<GuildMain>().OnClickFloorBtn("GuildInformation");
 		city.Until(() => city.Screen().Contains("txtTodaySignNum \"Signed in today 2/3\""), "the guild's information");
 		return Panel<GuildInformation>();
@@ -39,7 +39,7 @@ public class JobsGuild2Tests
 	// the boss panel from the guild's activities, with the damage ranking its before-enter event (wired in the prefab's Inspector) asks for
 	static GuildBossController Boss(MainCity city)
 	{
-		Jobs2aTests.MakeGuild(city);
+		JobsGuildMainTests.MakeGuild(city);
 		Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
 		city.Frames(10);
 		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs1").onClick();
@@ -125,7 +125,7 @@ public class JobsGuild2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
 			city.Until(() => Row("Cinder") != null, "the member list");
 			Assert.Equal("Make elder", Row("Cinder").transform.Find("txtLeft").GetComponent<Text>().text);
@@ -162,7 +162,7 @@ public class JobsGuild2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
 			city.Until(() => Panel<Guild_Member>() != null, "the member list");
 			Panel<Guild_Member>().OnClickSetting();
@@ -241,7 +241,7 @@ public class JobsGuild2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("GuildScienceList");
 			city.Until(() => Object.FindObjectsOfType<GuildScienceCell>().Length == 5, "the science list");
 			Panel<GuildScienceListController>().OnClickBtnOpenLog();

@@ -6,13 +6,13 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Parts of jobs-2.md and jobs-3.md that no other run pressed (issue 30): applying from a guild's card, the members'
-/// activity tab, a hero's foster, a fitted god gem levelled, the role's skill-point buy below its VIP level,
-/// the maid's high training at VIP 0, a title taken off, the rankings' level tab. Each from the main city as its button
-/// calls it, ending in what the player sees and what reached the game server.
+/// Applying from a guild's card, the members' activity tab, a hero's foster, a fitted god gem levelled, the
+/// role's skill-point buy below its VIP level, the maid's high training at VIP 0, a title taken off, the
+/// rankings' level tab. Each from the main city as its button calls it, ending in what the player sees and
+/// what reached the game server.
 /// </summary>
 [Collection("engine")]
-public class JobsParts2Tests
+public class JobsGuildHeroTests
 {
 	static readonly string[] Guilds = { "call MainController MainController.OnClickOpenUI GuildMain", "wait 2" };
 
@@ -44,7 +44,7 @@ public class JobsParts2Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
 			city.Until(() => Panel<Guild_Member>() != null && city.Screen().Contains("txt_name \"Brook   Lv.15\""), "the member list");
 

@@ -8,11 +8,11 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// More jobs of jobs-2.md from the main city: each panel opens as its main-city button opens it,
+/// Jobs from the main city: each panel opens as its main-city button opens it,
 /// shows the player's data, and what its button calls sends the command and shows the reply.
 /// </summary>
 [Collection("engine")]
-public class Jobs2bTests
+public class JobsBagNoticesTests
 {
 	[Fact]
 	public void Bag_TheItemsTabShowsTheItemsHeld()

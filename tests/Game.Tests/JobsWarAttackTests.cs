@@ -12,7 +12,7 @@ using static MainCity;
 /// Challenger and the beaten Brute).
 /// </summary>
 [Collection("engine")]
-public class JobsWar2Tests
+public class JobsWarAttackTests
 {
 	/// <summary>The enemy team's row on the war board's fighting panel.</summary>
 	static GuildFightUI.GuildFightMenberCell EnemyRow(string name)
@@ -27,7 +27,7 @@ public class JobsWar2Tests
 		using (MainCity city = new MainCity())
 		{
 			UserVO.openid = "warlord";
-			Jobs2aTests.WarBoard(city);
+			JobsGuildMainTests.WarBoard(city);
 			city.Until(() => city.Screen().Contains("txtName \"Brute\""), "the war's fighting phase");
 			Assert.Equal(2, DataPort.guildFight.statusType);
 

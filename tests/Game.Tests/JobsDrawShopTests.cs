@@ -6,12 +6,12 @@ using Xunit;
 using static MainCity;
 
 /// <summary>
-/// Parts of jobs-1's jobs that their runs did not press (issue 30): the in-game phone binding popup, the seven-day
-/// task's go, the ten-equipment reveal's again, the friendship screen's ten for spar, the guild shop, the world boss
-/// entry's level and the defeat panel's shop button; each as its button starts it, what it sends and what shows.
+/// The in-game phone binding popup, the seven-day task's go, the ten-equipment reveal's again, the friendship
+/// screen's ten for spar, the guild shop, the world boss entry's level and the defeat panel's shop button; each
+/// as its button starts it, what it sends and what shows.
 /// </summary>
 [Collection("engine")]
-public class JobsParts1Tests
+public class JobsDrawShopTests
 {
 	[Fact]
 	public void BoundMobilePopup_TheCodeSentBindsTheNumber_ThenTheNumberIsTaken()
@@ -116,7 +116,7 @@ public class JobsParts1Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			Jobs2aTests.MakeGuild(city);
+			JobsGuildMainTests.MakeGuild(city);
 			Panel<GuildMain>().OnClickFloorBtn("Exchange");
 			city.Until(() => city.LastCommand("Exchange.GetInitData") != null, "Exchange.GetInitData");
 			Assert.Equal("guild", city.LastCommand("Exchange.GetInitData")["type"].ToString());
@@ -161,7 +161,7 @@ public class JobsParts1Tests
 	{
 		using (MainCity city = new MainCity())
 		{
-			JobsAudit1Tests.LeaveTheFirstStage(city);
+			JobsChatDefeatTests.LeaveTheFirstStage(city);
 
 			Panel<FRTipLost>().OnClickShop();
 			city.Until(() => MainController.instance != null && Panel<CardShopController>() != null && city.LastCommand("BoxPump.openShop") != null, "the draw-points shop in the town");

@@ -5,13 +5,13 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The jobs of jobs-3.md in one main city: each panel opens through MainController.OpenUI, and its
+/// Jobs in one main city: each panel opens through MainController.OpenUI, and its
 /// handler (what its button's Inspector listener calls) sends its command to the game server.
 /// Where the code reads a part the panel's prefab would hold (a row template's component, an array
 /// of cells), the test puts a blank one there before the panel needs it.
 /// </summary>
 [Collection("engine")]
-public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
+public class JobsStaminaVipTests : IClassFixture<JobsStaminaVipTests.City>
 {
 	public sealed class City : IDisposable
 	{
@@ -25,7 +25,7 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 
 	readonly MainCity city;
 
-	public Jobs3Tests(City shared)
+	public JobsStaminaVipTests(City shared)
 	{
 		city = shared.city;
 	}
@@ -126,6 +126,8 @@ public class Jobs3Tests : IClassFixture<Jobs3Tests.City>
 	[Fact]
 	public void StageSweep_FiveRunsListTheirRewards_AnotherSweepWhileTheyShowIsRefused()
 	{
+		// the tip this test asks for would go with one an earlier test left, were it still up
+		city.Until(() => UnityEngine.Object.FindObjectOfType<TipSys>() == null, "the last tip to go");
 		MainController.OpenUI("Raids", null, DataPort.copy.GetSection(1011));
 		city.Frames(5);
 		Raids panel = UnityEngine.Object.FindObjectOfType<Raids>();

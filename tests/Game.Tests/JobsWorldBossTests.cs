@@ -4,12 +4,12 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// More jobs of jobs-3.md in one main city: each panel opens through MainController.OpenUI with the
+/// Jobs in one main city: each panel opens through MainController.OpenUI with the
 /// parts its prefab holds (the start's scene table), and its handler (what its button's Inspector
 /// listener calls) sends its command to the game server and shows the result.
 /// </summary>
 [Collection("engine")]
-public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
+public class JobsWorldBossTests : IClassFixture<JobsWorldBossTests.City>
 {
 	public sealed class City : IDisposable
 	{
@@ -23,7 +23,7 @@ public class Jobs3aTests : IClassFixture<Jobs3aTests.City>
 
 	readonly MainCity city;
 
-	public Jobs3aTests(City shared)
+	public JobsWorldBossTests(City shared)
 	{
 		city = shared.city;
 	}
