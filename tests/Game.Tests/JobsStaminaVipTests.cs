@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,8 +6,6 @@ using Xunit;
 /// <summary>
 /// Jobs in one main city: each panel opens through MainController.OpenUI, and its
 /// handler (what its button's Inspector listener calls) sends its command to the game server.
-/// Where the code reads a part the panel's prefab would hold (a row template's component, an array
-/// of cells), the test puts a blank one there before the panel needs it.
 /// </summary>
 [Collection("engine")]
 public class JobsStaminaVipTests : IClassFixture<JobsStaminaVipTests.City>
@@ -297,25 +294,5 @@ public class JobsStaminaVipTests : IClassFixture<JobsStaminaVipTests.City>
 	static string Text(Component panel, string child)
 	{
 		return panel.transform.Find(child).GetComponent<Text>().text;
-	}
-
-	/// <summary>What the prefab holds in an array field of parts: n blank ones.</summary>
-	static void Parts(Component owner, string field, int n)
-	{
-		FieldInfo f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-		Type e = f.FieldType.GetElementType();
-		Array parts = Array.CreateInstance(e, n);
-		for (int i = 0; i < n; i++)
-		{
-			if (e == typeof(string))
-			{
-				parts.SetValue(field + i, i);
-				continue;
-			}
-			GameObject go = new GameObject(field + i);
-			go.transform.SetParent(owner.transform, false);
-			parts.SetValue(e == typeof(GameObject) ? (object)go : go.AddComponent(e), i);
-		}
-		f.SetValue(owner, parts);
 	}
 }
