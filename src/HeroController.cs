@@ -97,7 +97,7 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 		GameObject gameObject = Object.Instantiate(soundWinRes);
 		gameObject.transform.SetParent(base.transform, false);
 		thisT = base.transform;
-		if ((Object)Instance != (Object)null)
+		if (Instance != null)
 		{
 			Object.DestroyImmediate(Instance.gameObject);
 		}
@@ -230,28 +230,28 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 		dataList.Sort(delegate(User_pet left, User_pet right)
 		{
 			int lv = left.lv;
-			int num2 = lv - right.lv;
+			int lvDiff = lv - right.lv;
 			int grow = left.grow;
-			int num3 = grow - right.grow;
+			int growDiff = grow - right.grow;
 			int quality = left.BasePet.quality;
-			int num = quality - right.BasePet.quality;
+			int qualityDiff = quality - right.BasePet.quality;
 			int id = left.BasePet.id;
-			int num4 = id - right.BasePet.id;
-			int num5 = (num2 <= 0) ? ((num2 != 0) ? 1 : 0) : (-1);
-			int num6 = (num3 <= 0) ? ((num3 != 0) ? 1 : 0) : (-1);
-			int num7 = (num <= 0) ? ((num != 0) ? 1 : 0) : (-1);
-			int num8 = (num4 >= 0) ? ((num4 != 0) ? 1 : 0) : (-1);
-			int num9 = num7 * 1000 + num6 * 100 + num5 * 10 + num8;
-			return (num9 >= 0) ? ((num9 != 0) ? 1 : 0) : (-1);
+			int idDiff = id - right.BasePet.id;
+			int lvOrder = (lvDiff <= 0) ? ((lvDiff != 0) ? 1 : 0) : (-1);
+			int growOrder = (growDiff <= 0) ? ((growDiff != 0) ? 1 : 0) : (-1);
+			int qualityOrder = (qualityDiff <= 0) ? ((qualityDiff != 0) ? 1 : 0) : (-1);
+			int idOrder = (idDiff >= 0) ? ((idDiff != 0) ? 1 : 0) : (-1);
+			int order = qualityOrder * 1000 + growOrder * 100 + lvOrder * 10 + idOrder;
+			return (order >= 0) ? ((order != 0) ? 1 : 0) : (-1);
 		});
 		// After sorting, heroes not placed in the formation come before those already placed;
 		// FindAll keeps the sorted order inside each group.
-		List<User_pet> list = dataList.FindAll((User_pet d) => d.position == 0);
-		List<User_pet> list2 = dataList.FindAll((User_pet d) => d.position > 0);
-		List<User_pet> list3 = new List<User_pet>();
-		list3.AddRange(list);
-		list3.AddRange(list2);
-		dataList = list3;
+		List<User_pet> unplaced = dataList.FindAll((User_pet d) => d.position == 0);
+		List<User_pet> placed = dataList.FindAll((User_pet d) => d.position > 0);
+		List<User_pet> sorted = new List<User_pet>();
+		sorted.AddRange(unplaced);
+		sorted.AddRange(placed);
+		dataList = sorted;
 	}
 
 	public override void Reload()
@@ -304,7 +304,7 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 		component.gameObject.SetLayerRecursively(13);
 		int index = res.curTarget.index;
 		User_pet data = component.Data;
-		if ((Object)lastTarget != (Object)null)
+		if (lastTarget != null)
 		{
 			UnequipAllEquipmentsInPosition(lastTarget.index);
 		}
@@ -327,7 +327,7 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 			gameObject.transform.rotation = res.transform.rotation;
 			// The equip panel is refreshed only when the slot on screen is the one the hero left
 			// or the one it entered.
-			if (((Object)lastTarget != (Object)null && lastTarget.index == position) || index == position)
+			if ((lastTarget != null && lastTarget.index == position) || index == position)
 			{
 				UpdateUIEquipOnCurrentPosition();
 			}
@@ -371,7 +371,7 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 
 	private void OnRemoveFollowObj(FollowObjRes res)
 	{
-		if (res.tag != 1 || (Object)res.curTarget == (Object)null)
+		if (res.tag != 1 || res.curTarget == null)
 		{
 			return;
 		}
@@ -422,8 +422,8 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 		MasterAudio.PlaySound(component.Data.BasePet.id + "win");
 		MasterAudio.PlaySound("petClick");
 		from.gameObject.SetLayerRecursively(13);
-		string str = string.Empty;
-		string str2 = string.Empty;
+		string eidsFrom = string.Empty;
+		string eidsTo = string.Empty;
 		JsonData jsonData = new JsonData();
 		jsonData.SetJsonType(JsonType.Object);
 		HeroModel component2 = from.GetComponent<HeroModel>();
@@ -436,11 +436,11 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 		JsonData jsonData3 = new JsonData();
 		jsonData3.SetJsonType(JsonType.Object);
 		jsonData3["pid"] = component3.Data.pid;
-		if ((Object)from.curTarget != (Object)null)
+		if (from.curTarget != null)
 		{
 			posIdxF = from.curTarget.index;
 		}
-		if ((Object)to.curTarget != (Object)null)
+		if (to.curTarget != null)
 		{
 			posIdxT = to.curTarget.index;
 		}
@@ -448,23 +448,23 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 		// freed by the first.
 		if (component2.Data.BasePet.career != component3.Data.BasePet.career)
 		{
-			if ((Object)from.curTarget != (Object)null)
+			if (from.curTarget != null)
 			{
 				UnequipAllEquipmentsInPosition(from.curTarget.index);
 			}
-			if ((Object)to.curTarget != (Object)null)
+			if (to.curTarget != null)
 			{
 				UnequipAllEquipmentsInPosition(to.curTarget.index);
 			}
-			if ((Object)from.curTarget != (Object)null)
+			if (from.curTarget != null)
 			{
-				str = EquipMostPowerfulEquipmentsInPosition(posIdxF, component2.Data.BasePet.career);
-				jsonData2["eids"] = str;
+				eidsFrom = EquipMostPowerfulEquipmentsInPosition(posIdxF, component2.Data.BasePet.career);
+				jsonData2["eids"] = eidsFrom;
 			}
-			if ((Object)to.curTarget != (Object)null)
+			if (to.curTarget != null)
 			{
-				str2 = EquipMostPowerfulEquipmentsInPosition(posIdxT, component3.Data.BasePet.career);
-				jsonData3["eids"] = str2;
+				eidsTo = EquipMostPowerfulEquipmentsInPosition(posIdxT, component3.Data.BasePet.career);
+				jsonData3["eids"] = eidsTo;
 			}
 		}
 		if (posIdxF != -1)
@@ -478,12 +478,12 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 		SocketController.api("Pet.SetFormation", jsonData, delegate
 		{
 			CancelMask();
-			if ((Object)from.curTarget != (Object)null)
+			if (from.curTarget != null)
 			{
 				GameObject gameObject = ObjectPoolManager.Spawn(preEffRoleSet, from.transform, Vector3.zero, Vector3.one, 3f);
 				gameObject.transform.rotation = from.transform.rotation;
 			}
-			if ((Object)to.curTarget != (Object)null)
+			if (to.curTarget != null)
 			{
 				GameObject gameObject2 = ObjectPoolManager.Spawn(preEffRoleSet, to.transform, Vector3.zero, Vector3.one, 3f);
 				gameObject2.transform.rotation = to.transform.rotation;
@@ -513,7 +513,7 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 		{
 			WeakTip.NextStep("XXOOa");
 		}
-		if ((Object)MainController.ContainerMiddle != (Object)null)
+		if (MainController.ContainerMiddle != null)
 		{
 			UIViewSwitcher.LoadToState(MainController.ContainerMiddle.transform, "HeroUpgrade", ViewState.Show, component.Data, true, false, false, UpdateRedMessage);
 		}
@@ -537,12 +537,12 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 	{
 		for (int i = 0; i < followTargets.Length; i++)
 		{
-			if (!((Object)followTargets[i].curRes != (Object)null))
+			if (followTargets[i].curRes == null)
 			{
 				continue;
 			}
 			HeroModel component = followTargets[i].curRes.GetComponent<HeroModel>();
-			if ((object)component.Data == (object)uPet)
+			if (component.Data == uPet)
 			{
 				followTargets[i].curRes.RemovefromTarget();
 				break;
@@ -557,7 +557,7 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 	{
 		for (int i = 1; i < followTargets.Length; i++)
 		{
-			dragReminders[i - 1].SetActive((Object)followTargets[i].curRes == (Object)null);
+			dragReminders[i - 1].SetActive(followTargets[i].curRes == null);
 		}
 	}
 
@@ -588,12 +588,12 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 			WeakTip.NextStep("XXOOa");
 		}
 		// Level cap for gear is twice the role level, e.g. role level 15 lets gear reach 29.
-		int num = DataPort.user.Role.lv * 2;
+		int equipLvCap = DataPort.user.Role.lv * 2;
 		bool active = false;
 		foreach (User_equip item in userEquipList)
 		{
 			Base_equip baseEquip = item.BaseEquip;
-			if (item.lv < num)
+			if (item.lv < equipLvCap)
 			{
 				active = true;
 			}
@@ -603,7 +603,7 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 		}
 		redDots[0].SetActive(active);
 		bool active2 = false;
-		if ((Object)followTargets[position - 1].curRes != (Object)null)
+		if (followTargets[position - 1].curRes != null)
 		{
 			User_pet data = followTargets[position - 1].curRes.GetComponent<HeroModel>().Data;
 			int career = data.BasePet.career;
@@ -715,7 +715,7 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 	{
 		string text = string.Empty;
 		FollowObjTarget followObjTarget = followTargets[posIdx - 1];
-		if ((Object)followObjTarget.curRes != (Object)null)
+		if (followObjTarget.curRes != null)
 		{
 			for (int i = 0; i < 6; i++)
 			{
@@ -794,14 +794,14 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 			return;
 		}
 		List<User_equip> uEquips = new List<User_equip>();
-		List<User_equip> list = new List<User_equip>();
+		List<User_equip> trialEquips = new List<User_equip>();
 		for (int i = 0; i < commonCells.Count; i++)
 		{
 			if (commonCells[i].gameObject.activeSelf)
 			{
 				User_equip user_equip = commonCells[i].Data.originData as User_equip;
 				uEquips.Add(user_equip);
-				list.Add(user_equip.Copy());
+				trialEquips.Add(user_equip.Copy());
 			}
 		}
 		List<User_equip> equipCopies = new List<User_equip>();
@@ -823,49 +823,49 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 				equipCopies.Add(item.Copy());
 			}
 		}
-		if (list.Count <= 0)
+		if (trialEquips.Count <= 0)
 		{
 			return;
 		}
-		long num = 0L;
-		long num2 = DataPort.user.data.gold;
-		int num3 = DataPort.user.Role.lv * 2;
+		long totalCost = 0L;
+		long goldLeft = DataPort.user.data.gold;
+		int equipLvCap = DataPort.user.Role.lv * 2;
 		while (true)
 		{
-			list.Sort((User_equip x, User_equip y) => x.lv.CompareTo(y.lv));
-			User_equip user_equip2 = list[0];
-			if (user_equip2.lv >= num3)
+			trialEquips.Sort((User_equip x, User_equip y) => x.lv.CompareTo(y.lv));
+			User_equip lowest = trialEquips[0];
+			if (lowest.lv >= equipLvCap)
 			{
 				break;
 			}
-			Base_equip_lv first = Singleton<DataPort>.Instance.DBH.SelectFirstDB<Base_equip_lv>("base_equip_lv", "`quality`=" + user_equip2.BaseEquip.quality, string.Empty);
-			int num4 = (int)((float)first.coin * Mathf.Pow(first.coe, user_equip2.lv));
-			if (num2 - num4 <= 0)
+			Base_equip_lv first = Singleton<DataPort>.Instance.DBH.SelectFirstDB<Base_equip_lv>("base_equip_lv", "`quality`=" + lowest.BaseEquip.quality, string.Empty);
+			int cost = (int)(first.coin * Mathf.Pow(first.coe, lowest.lv));
+			if (goldLeft - cost <= 0)
 			{
 				break;
 			}
-			user_equip2.lv++;
-			num2 -= num4;
-			num += num4;
+			lowest.lv++;
+			goldLeft -= cost;
+			totalCost += cost;
 		}
-		if (num == 0)
+		if (totalCost == 0)
 		{
 			DataPort.tip.ViewSys(LanguageKit.GetLabel("金币不足"));
 		}
 		else
 		{
-			DataPort.tip.ViewAnswer(string.Format(LanguageKit.GetLabel("强化将花费{0}金币，是否继续？"), num), delegate
+			DataPort.tip.ViewAnswer(string.Format(LanguageKit.GetLabel("强化将花费{0}金币，是否继续？"), totalCost), delegate
 			{
 				JsonData jsonData = new JsonData();
 				Property propPre = new Property();
-				string empty = string.Empty;
+				string ids = string.Empty;
 				foreach (User_equip uEquip in uEquips)
 				{
-					empty = empty + "," + uEquip.id;
+					ids = ids + "," + uEquip.id;
 					propPre += uEquip.Property;
 				}
-				empty = empty.Substring(1);
-				jsonData["ids"] = empty;
+				ids = ids.Substring(1);
+				jsonData["ids"] = ids;
 				// The request sends only the ids; the server decides how far each piece rises, and
 				// the success dialog compares summed properties before and after.
 				SocketController.api("Equip.AllEquipLvUp", jsonData, delegate(JsonData j)
@@ -886,7 +886,7 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 					Property property = new Property();
 					foreach (User_equip uEquip2 in uEquips)
 					{
-						empty = empty + "," + uEquip2.id;
+						ids = ids + "," + uEquip2.id;
 						property += uEquip2.Property;
 					}
 					Dictionary<string, object> dictionary = new Dictionary<string, object>();
@@ -900,14 +900,14 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 						{
 							// Here oldStrengthenLv is already a tier, so it is compared with the
 							// new tier as it is.
-							int num5 = oldStrengthenLv;
-							int num6 = lowStrengthenEquipLv / DataPort.gameConfig.GetIntValue(GameConfigName.EQUIP_MASTER_DATA, 1);
-							if (num6 - num5 > 0)
+							int oldMasterLv = oldStrengthenLv;
+							int newMasterLv = lowStrengthenEquipLv / DataPort.gameConfig.GetIntValue(GameConfigName.EQUIP_MASTER_DATA, 1);
+							if (newMasterLv - oldMasterLv > 0)
 							{
 								dictionary["master_type"] = 0;
 								dictionary["career"] = uEquips[0].BaseEquip.career;
-								dictionary["equipMaster_oldLv"] = num5;
-								dictionary["equipMaster_newLv"] = num6;
+								dictionary["equipMaster_oldLv"] = oldMasterLv;
+								dictionary["equipMaster_newLv"] = newMasterLv;
 							}
 						}
 					}
@@ -926,7 +926,7 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 			UIView componment = o.GetComponent<UIView>();
 			componment.stateTransform[1].callAfterEnterState.AddListener(UpdateUIEquipOnCurrentPosition);
 		};
-		if ((Object)MainController.ContainerMiddle != (Object)null)
+		if (MainController.ContainerMiddle != null)
 		{
 			UIViewSwitcher.LoadToState(MainController.ContainerMiddle.transform, "EquipUpgrade", ViewState.Show, data, true, true, false, callback);
 		}
@@ -944,7 +944,7 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 	public void OnVoidEquipHoleClick(int type)
 	{
 		FollowObjTarget followObjTarget = followTargets[position - 1];
-		if (!((Object)followObjTarget.curRes != (Object)null))
+		if (followObjTarget.curRes == null)
 		{
 			return;
 		}
@@ -970,7 +970,7 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 				type
 			}
 		};
-		if ((Object)MainController.ContainerMiddle != (Object)null)
+		if (MainController.ContainerMiddle != null)
 		{
 			UIViewSwitcher.LoadToState(MainController.ContainerMiddle.transform, "EquipList", ViewState.Show, args, true, true, false, callback);
 		}
@@ -1001,7 +1001,7 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 			WeakTip.NextStep("XXOOa");
 			if (!TeachStepManage.IsTeach())
 			{
-				if ((Object)MainController.ContainerMiddle != (Object)null)
+				if (MainController.ContainerMiddle != null)
 				{
 					UIViewSwitcher.LoadToState(MainController.ContainerMiddle.transform, "HeroUpgrade", ViewState.Show, c.UserPet, true, false, false, null);
 				}
@@ -1052,13 +1052,13 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 		Vector3 to = lastPos - position;
 		// Vector3.Angle is unsigned (0..180); the sign comes from whether the pointer moved left
 		// or right along x.
-		float num = Vector3.Angle(from, to);
+		float angle = Vector3.Angle(from, to);
 		if ((from - to).x < 0f)
 		{
-			num = 0f - num;
+			angle = 0f - angle;
 		}
-		rotTotalZ += num;
-		spinner.AddEulerAnglesZ(num);
+		rotTotalZ += angle;
+		spinner.AddEulerAnglesZ(angle);
 		// lastPos is reset to the raw screen point because the next call converts it to world
 		// space again.
 		lastPos = Input.mousePosition;
@@ -1101,19 +1101,19 @@ public class HeroController : DataListController<User_pet>, IBeginDragHandler, I
 	/// </summary>
 	public void OnClickChangePage(int value)
 	{
-		int num = currentPosition + value;
-		if (num < 0)
+		int newPosition = currentPosition + value;
+		if (newPosition < 0)
 		{
 			Vector3 eulerAngles = spinner.eulerAngles;
 			eulerAngles.z = 359f;
 			spinner.eulerAngles = eulerAngles;
-			num = 2;
+			newPosition = 2;
 		}
-		else if (num > 3)
+		else if (newPosition > 3)
 		{
-			num = 1;
+			newPosition = 1;
 		}
-		rotTarZ = pos[num];
+		rotTarZ = pos[newPosition];
 		MasterAudio.PlaySound("Paging");
 	}
 
