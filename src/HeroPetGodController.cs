@@ -197,16 +197,16 @@ public class HeroPetGodController : UIViewController<User_pet>
 			// selected. If there is none, index 0 is used.
 			if ((bool)WeakTip.instances && WeakTip.instances.STEP_VO != null && WeakTip.instances.STEP_VO.GetType() == typeof(WeakTip_StMisHeroGodsUp))
 			{
-				int num = 0;
+				int godIndex = 0;
 				for (int i = 0; i < _userPet.god.Length; i++)
 				{
 					if (_userPet.god[i].Equals("10"))
 					{
-						num = i;
+						godIndex = i;
 						break;
 					}
 				}
-				OnValueChange(num);
+				OnValueChange(godIndex);
 			}
 			else
 			{
@@ -230,7 +230,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 		bPet = data.BasePet;
 		int i = 0;
 		// One level label per spirit, so data.god must have at least lvTxts.Length entries.
-		for (int num = lvTxts.Length; i < num; i++)
+		for (int count = lvTxts.Length; i < count; i++)
 		{
 			lvTxts[i].text = "L" + data.god[i];
 		}
@@ -249,11 +249,11 @@ public class HeroPetGodController : UIViewController<User_pet>
 		// are indexed with them.
 		for (int i = 0; i < 4; i++)
 		{
-			bool flag = DataPort.redMessage.CheckForHeroGemRedMessage(Data, i);
+			bool gemRed = DataPort.redMessage.CheckForHeroGemRedMessage(Data, i);
 			// A spirit's badge is shown when any gem action exists, or when the function is open
 			// and a level-up or breakthrough is possible.
-			bool flag2 = OpenFunc.IsOpen(BtnFuncCellType.y英雄神灵) && (DataPort.pet.IsGodCanUpgrade(Data, i) || DataPort.pet.IsPetGodCanUpgrade(Data, i));
-			if (flag || flag2)
+			bool upgradeRed = OpenFunc.IsOpen(BtnFuncCellType.y英雄神灵) && (DataPort.pet.IsGodCanUpgrade(Data, i) || DataPort.pet.IsPetGodCanUpgrade(Data, i));
+			if (gemRed || upgradeRed)
 			{
 				redGodArr[i].SetActive(true);
 			}
@@ -276,9 +276,9 @@ public class HeroPetGodController : UIViewController<User_pet>
 		}
 		if (OpenFunc.IsOpen(BtnFuncCellType.y英雄神灵))
 		{
-			bool flag3 = DataPort.pet.IsGodCanUpgrade(Data, curToggleIndex);
-			bool flag4 = DataPort.pet.IsPetGodCanUpgrade(Data, curToggleIndex);
-			if (flag3 || flag4)
+			bool godCanUpgrade = DataPort.pet.IsGodCanUpgrade(Data, curToggleIndex);
+			bool petGodCanUpgrade = DataPort.pet.IsPetGodCanUpgrade(Data, curToggleIndex);
+			if (godCanUpgrade || petGodCanUpgrade)
 			{
 				redGrade.SetActive(true);
 			}
@@ -366,23 +366,23 @@ public class HeroPetGodController : UIViewController<User_pet>
 				commonCellItem.Data = commonCellData;
 				User_item userBag = DataPort.item.GetUserBag(commonCellItem.Data.baseId);
 				baseShop = Singleton.Instance.DBH.SelectFirstDB<Base_shop>("base_shop", "award = 'i_" + commonCellItem.Data.baseId + "'");
-				float num = 0f;
-				float num2 = 0f;
+				float chance = 0f;
+				float percent = 0f;
 				// godRate holds the extra chance built up from earlier failed breakthroughs. It is
 				// added to the base chance. For example, 0.2 plus 0.3 shows 50%.
 				if (data.godRate[curToggleIndex] == "0")
 				{
-					num = baseGodGrade.successChance;
-					num2 = baseGodGrade.successChance * 100f;
+					chance = baseGodGrade.successChance;
+					percent = baseGodGrade.successChance * 100f;
 				}
 				else
 				{
-					num = float.Parse(data.godRate[curToggleIndex]) + baseGodGrade.successChance;
-					num2 = num * 100f;
+					chance = float.Parse(data.godRate[curToggleIndex]) + baseGodGrade.successChance;
+					percent = chance * 100f;
 				}
 				// The bar is clamped at full, but the percentage text can show more than 100.
-				UpGradeObjSlider.fillAmount = ((num <= 1f) ? num : 1f);
-				UpGradeObjSliderTxt.text = Language.Get(13026) + num2.ToString("f0") + "%";
+				UpGradeObjSlider.fillAmount = ((chance <= 1f) ? chance : 1f);
+				UpGradeObjSliderTxt.text = Language.Get(13026) + percent.ToString("f0") + "%";
 				needNum = commonCellItem.Data.num;
 				userNum = 0;
 				if (userBag != null)
@@ -414,7 +414,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 	private int CanUpLvNum()
 	{
 		Base_god_grade base_god_grade = DataPort.pet.ListGodGrade.Find((Base_god_grade p) => p.lv > int.Parse(data.god[curToggleIndex]) && p.isUpdate == 1);
-		int num = int.Parse(data.god[curToggleIndex]);
+		int godLv = int.Parse(data.god[curToggleIndex]);
 		int lv;
 		if (base_god_grade == null)
 		{
@@ -424,7 +424,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 		{
 			lv = base_god_grade.lv;
 		}
-		return lv - num;
+		return lv - godLv;
 	}
 
 	private void UpdateUIGodGem()
@@ -433,7 +433,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 		// created lazily, one per slot, in order.
 		string[] array = data.godGem[curToggleIndex].ToArray();
 		int i = 0;
-		for (int num = array.Length; i < num; i++)
+		for (int count = array.Length; i < count; i++)
 		{
 			if (commonCells.Count == i)
 			{
@@ -476,17 +476,17 @@ public class HeroPetGodController : UIViewController<User_pet>
 	{
 		Dictionary<string, Action> dictionary = new Dictionary<string, Action>();
 		Base_gem gem = obj.Data.originData as Base_gem;
-		string text = gem.name;
+		string gemName = gem.name;
 		Property property = new Property();
 		property.InitValueFromJson(gem.property);
-		string text2 = property.ToStringArray(":").ToString("\n");
+		string propertyText = property.ToStringArray(":").ToString("\n");
 		string[] array = data.godGem[curToggleIndex].ToArray();
 		int i = 0;
-		int num = array.Length;
+		int count = array.Length;
 		int slotIndex = 0;
 		// Finds which slot holds the clicked gem by matching its base id. When two slots hold the
 		// same id, the first one wins.
-		for (; i < num; i++)
+		for (; i < count; i++)
 		{
 			if (commonCells[i].Data == null)
 			{
@@ -535,7 +535,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 				UpdateRedMessage();
 			});
 		});
-		TipEquipStoneConfirmVo tipData = new TipEquipStoneConfirmVo(text, text2, dictionary, obj.transform.position);
+		TipEquipStoneConfirmVo tipData = new TipEquipStoneConfirmVo(gemName, propertyText, dictionary, obj.transform.position);
 		UIViewSwitcher.LoadToState(UIController.instance.canvasFront.transform, "tipEquipStoneConfirm", ViewState.Show, tipData);
 		// Also switches to the gem bag view behind the popup.
 		OnClickGemBtn();
@@ -613,15 +613,15 @@ public class HeroPetGodController : UIViewController<User_pet>
 
 	private void OpenRaidsTip()
 	{
-		List<string> list = new List<string>();
-		List<int> list2 = new List<int>();
+		List<string> info = new List<string>();
+		List<int> money = new List<int>();
 		// Cost uses the counts from the last UpdateUIGod. For example, needing 5 with 2 owned buys
 		// 3 at 3 × price.
-		int num = needNum - userNum;
-		list.Add(Language.Get(13060) + num);
-		list2.Add(num * baseShop.price);
-		RaidsTipVO data = new RaidsTipVO(list, list2, RaidsTipCallBack);
-		RaidsTip.Show(MainController.ContainerFrontTop, data);
+		int buyNum = needNum - userNum;
+		info.Add(Language.Get(13060) + buyNum);
+		money.Add(buyNum * baseShop.price);
+		RaidsTipVO tipData = new RaidsTipVO(info, money, RaidsTipCallBack);
+		RaidsTip.Show(MainController.ContainerFrontTop, tipData);
 	}
 
 	/// <summary>
@@ -720,10 +720,10 @@ public class HeroPetGodController : UIViewController<User_pet>
 	private void OnClickBagStoneCell(CommonCell obj)
 	{
 		User_gem uGem = obj.Data.originData as User_gem;
-		string text = uGem.BaseGem.name;
+		string gemName = uGem.BaseGem.name;
 		Property property = new Property();
 		property.InitValueFromJson(uGem.BaseGem.property);
-		string text2 = property.ToStringArray(":").ToString("\n");
+		string propertyText = property.ToStringArray(":").ToString("\n");
 		Dictionary<string, Action> dictionary = new Dictionary<string, Action>();
 		// Fit and merge are offered only if the bag still holds this gem.
 		User_gem userGemByGid = DataPort.gem.GetUserGemByGid(uGem.BaseGem.id);
@@ -731,8 +731,8 @@ public class HeroPetGodController : UIViewController<User_pet>
 		{
 			dictionary.Add(Language.Get(12059), delegate
 			{
-				int num = curSlotIndex(uGem.BaseGem.type);
-				if (num == -1)
+				int slotIndex = curSlotIndex(uGem.BaseGem.type);
+				if (slotIndex == -1)
 				{
 					DataPort.tip.ViewSys(Language.Get(13032), false);
 				}
@@ -741,7 +741,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 					JsonData jsonData = new JsonData();
 					jsonData["godIndex"] = curToggleIndex;
 					jsonData["gid"] = uGem.gid;
-					jsonData["index"] = num;
+					jsonData["index"] = slotIndex;
 					jsonData["pid"] = data.pid;
 					SocketController.api("God.EquipGem", jsonData, delegate
 					{
@@ -777,7 +777,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 				});
 			}
 		}
-		TipEquipStoneConfirmVo tipData = new TipEquipStoneConfirmVo(text, text2, dictionary, obj.transform.position);
+		TipEquipStoneConfirmVo tipData = new TipEquipStoneConfirmVo(gemName, propertyText, dictionary, obj.transform.position);
 		UIViewSwitcher.LoadToState(UIController.instance.canvasFront.transform, "tipEquipStoneConfirm", ViewState.Show, tipData);
 	}
 
@@ -788,8 +788,8 @@ public class HeroPetGodController : UIViewController<User_pet>
 	private int curSlotIndex(int _index)
 	{
 		string[] array = data.godGem[curToggleIndex].ToArray();
-		int num = 3;
-		for (int i = 0; i < num; i++)
+		int slotCount = 3;
+		for (int i = 0; i < slotCount; i++)
 		{
 			if (int.Parse(array[i]) <= 0)
 			{
@@ -801,7 +801,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 				return i;
 			}
 		}
-		for (int j = 0; j < num; j++)
+		for (int j = 0; j < slotCount; j++)
 		{
 			if (int.Parse(array[j]) <= 0 && int.Parse(baseGod.OpenNeed[j]) <= data.upgrade)
 			{
@@ -834,7 +834,7 @@ public class HeroPetGodController : UIViewController<User_pet>
 	private void ChangeSelectedEff(int curIndex)
 	{
 		int i = 0;
-		for (int num = godObjsEffectSelect.Length; i < num; i++)
+		for (int count = godObjsEffectSelect.Length; i < count; i++)
 		{
 			godObjsEffectSelect[i].SetActive(curIndex == i);
 		}
@@ -867,16 +867,16 @@ public class HeroPetGodController : UIViewController<User_pet>
 			DataPort.tip.ViewSys(Language.Get(13035), false);
 			return;
 		}
-		bool flag = false;
+		bool canComposite = false;
 		foreach (User_gem item in allUserGem)
 		{
 			if (item.num >= 3)
 			{
-				flag = true;
+				canComposite = true;
 				break;
 			}
 		}
-		if (flag)
+		if (canComposite)
 		{
 			JsonData jsonData = new JsonData();
 			jsonData["type"] = 1;
