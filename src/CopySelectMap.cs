@@ -221,59 +221,59 @@ public class CopySelectMap : MonoBehaviour
 	{
 		this.resetBtn();
 		this.setActivity();
-		List<User_copy> list = DataPort.copy.GetCopyAll();
+		List<User_copy> userCopies = DataPort.copy.GetCopyAll();
 		if (this.listUserOpen == null)
 		{
 			this.listUserOpen = new List<User_copy>();
 		}
 		this.listUserOpen.Clear();
-		int num = 1;
+		int nextChapter = 1;
 		// Collects chapters in consecutive order from 1. For example, chapters 1, 2, 4 collect
 		// only 1 and 2.
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < userCopies.Count; i++)
 		{
-			if (list[i].chapter == num)
+			if (userCopies[i].chapter == nextChapter)
 			{
-				num++;
-				this.listUserOpen.Add(list[i]);
+				nextChapter++;
+				this.listUserOpen.Add(userCopies[i]);
 			}
 		}
 		for (int i = 0; i < this.starboxs.Length; i++)
 		{
 			this.starboxs[i].updataUI(this.copyType);
 		}
-		List<Base_copy> list2 = Singleton.Instance.DBH.SelectDB<Base_copy>("base_copy", "type=" + this.copyType + " and pass=1");
-		List<User_copy> list3 = DataPort.copy.GetCopyAll();
-		int count = list2.Count;
-		int count2 = list3.Count;
-		int num2 = -1;
+		List<Base_copy> baseCopies = Singleton.Instance.DBH.SelectDB<Base_copy>("base_copy", "type=" + this.copyType + " and pass=1");
+		List<User_copy> records = DataPort.copy.GetCopyAll();
+		int count = baseCopies.Count;
+		int recordCount = records.Count;
+		int markIndex = -1;
 		for (int j = 0; j < count; j++)
 		{
-			string chapterName = list2[j].chapterName;
-			// Only rows with a matching title slot are shown. num2 ends as the last row index that
+			string chapterName = baseCopies[j].chapterName;
+			// Only rows with a matching title slot are shown. markIndex ends as the last row index that
 			// has a user record of this mode, which is where the marker goes.
 			if (j < this.titles.Length)
 			{
 				this.titles[j].text = chapterName;
-				bool flag = false;
-				for (int k = 0; k < count2; k++)
+				bool hasRecord = false;
+				for (int k = 0; k < recordCount; k++)
 				{
-					if (list3[k].chapter == list2[j].part && list3[k].copyType == list2[j].type)
+					if (records[k].chapter == baseCopies[j].part && records[k].copyType == baseCopies[j].type)
 					{
-						num2 = j;
-						flag = true;
-						k = count2;
+						markIndex = j;
+						hasRecord = true;
+						k = recordCount;
 					}
 				}
 				Transform transform = this.titleObjs[j].transform.FindChild("Lock");
 				if (transform)
 				{
-					transform.gameObject.SetActive(!flag);
+					transform.gameObject.SetActive(!hasRecord);
 				}
-				this.titles[j].transform.parent.gameObject.SetActive(flag);
+				this.titles[j].transform.parent.gameObject.SetActive(hasRecord);
 			}
 		}
-		if (num2 != -1)
+		if (markIndex != -1)
 		{
 			if (this.tipImgUP == null)
 			{
@@ -283,7 +283,7 @@ public class CopySelectMap : MonoBehaviour
 				// career is used as a 1-based index into tipImgs.
 				component.sprite = this.tipImgs[DataPort.user.Role.BasePet.career - 1];
 			}
-			this.tipImgUP.transform.SetParent(this.titles[num2].transform.parent, false);
+			this.tipImgUP.transform.SetParent(this.titles[markIndex].transform.parent, false);
 		}
 	}
 
