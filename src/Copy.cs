@@ -153,14 +153,14 @@ public class Copy : UIViewController<object>
 					}
 					return;
 				}
-				// flag stays true only if the ordered chapter, and the stage when cid is nonzero,
+				// isOpen stays true only if the ordered chapter, and the stage when cid is nonzero,
 				// are open. A chapter id of -1 skips both checks.
-				bool flag = true;
+				bool isOpen = true;
 				if (d.orderVo != null && d.orderVo.id_chapter != -1)
 				{
 					if (!DataPort.copy.isOpenChapterID(d.orderVo.id_chapter, 1))
 					{
-						flag = false;
+						isOpen = false;
 						if (d.orderVo.partType == 2)
 						{
 							DataPort.tip.ViewSys(Language.Get(43012, null), false);
@@ -172,13 +172,13 @@ public class Copy : UIViewController<object>
 					}
 					else if (d.orderVo.cid != 0 && !DataPort.copy.isOpenCopyID(d.orderVo.cid))
 					{
-						flag = false;
+						isOpen = false;
 						DataPort.tip.ViewSys(Language.Get(43014, null), false);
 					}
 				}
 				// A nonzero cid jumps straight to the fight-ready panel for that stage. Otherwise
 				// the chapter's stage list opens. Any non-main partType selects tab 1.
-				if (flag)
+				if (isOpen)
 				{
 					if (d.orderVo != null && d.orderVo.cid != 0)
 					{
@@ -232,7 +232,7 @@ public class Copy : UIViewController<object>
 		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.mapRes);
 		this.map3D = gameObject.GetComponent<CopySelectMap>();
 		this.map3D.setData((this.data == null) ? null : (this.data as Vo_CopySelect));
-		this.map3D.GetComponent<MapDrag>().setFuncCB(new Action<GameObject>(this.onClickMap));
+		this.map3D.GetComponent<MapDrag>().setFuncCB(this.onClickMap);
 	}
 
 	/// <summary>
@@ -244,14 +244,14 @@ public class Copy : UIViewController<object>
 		string[] array = obj.name.ToArray('_', true, true);
 		if (array.Length == 2)
 		{
-			int num = this.btnManage.CurrIndex + 1;
+			int mode = this.btnManage.CurrIndex + 1;
 			// int.Parse throws if the part after '_' is not a number.
-			int num2 = int.Parse(array[1]);
+			int chapter = int.Parse(array[1]);
 			MasterAudio.PlaySound("Click2", 1f, null, 0f, null, false, false);
-			WeakTip.onClickBtnNext(base.gameObject, "CopyChapter" + num2);
-			if (DataPort.copy.isOpenChapterID(num2, num))
+			WeakTip.onClickBtnNext(base.gameObject, "CopyChapter" + chapter);
+			if (DataPort.copy.isOpenChapterID(chapter, mode))
 			{
-				Vo_CopySelect data = new Vo_CopySelect(int.Parse(array[1]), num, null);
+				Vo_CopySelect data = new Vo_CopySelect(int.Parse(array[1]), mode, null);
 				WeakTip.NextStep(obj.name, false);
 				UIViewSwitcher.SetState("Panel_CopyList", ViewState.Show, data, true, true, false, null);
 			}
@@ -259,7 +259,7 @@ public class Copy : UIViewController<object>
 			{
 				// Locked chapters get a mode-specific notice: elite mode has its own text, and
 				// every other mode shares one.
-				if (num == Base_copy.TYPE_ELITE)
+				if (mode == Base_copy.TYPE_ELITE)
 				{
 					DataPort.tip.ViewSys(Language.Get(43012, null), false);
 				}
