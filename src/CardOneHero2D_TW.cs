@@ -125,30 +125,30 @@ public class CardOneHero2D_TW : MonoBehaviour
 		}
 		else if (_vo.isPet || _vo.isPF)
 		{
-			int num = 0;
-			int num2 = 0;
+			int need = 0;
+			int changeNum = 0;
 			// Non-hero shard cards use the base pet's need; heroes and hero shards use the shard
 			// cost of the next grow level.
 			if (!_vo.isPet && !_vo.isHeroPF)
 			{
-				num = _vo.pet.BasePet.need;
+				need = _vo.pet.BasePet.need;
 			}
 			else
 			{
-				num = System.Convert.ToInt32(getGrow(_vo.pet));
+				need = System.Convert.ToInt32(getGrow(_vo.pet));
 			}
 			float a = 0f;
-			num2 = ((!_vo.isPF) ? _vo.pet.BasePet.card : _vo.cellData.num);
-			a = (float)(_vo.totalStone - num2) / (float)num;
-			float b = (float)_vo.totalStone / (float)num;
+			changeNum = ((!_vo.isPF) ? _vo.pet.BasePet.card : _vo.cellData.num);
+			a = (float)(_vo.totalStone - changeNum) / (float)need;
+			float b = (float)_vo.totalStone / (float)need;
 			bool isHeroPF = _vo.isHeroPF;
 			if (_vo.isPet && !_vo.isNewPet)
 			{
-				_slide.setDataHasPet(b, a, num2, _vo.totalStone, num);
+				_slide.setDataHasPet(b, a, changeNum, _vo.totalStone, need);
 			}
 			else
 			{
-				_slide.setDataPF(isHeroPF, b, a, num2, _vo.totalStone, num);
+				_slide.setDataPF(isHeroPF, b, a, changeNum, _vo.totalStone, need);
 			}
 		}
 		else
