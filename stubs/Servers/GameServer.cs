@@ -112,7 +112,19 @@ namespace Servers
             {
                 byte[] body = Encode(name, content.ToJson());
                 lock (this)
-                    WriteFrame(stream, body);
+                {
+                    try
+                    {
+                        WriteFrame(stream, body);
+                    }
+                    catch (IOException)
+                    {
+                        // the client has gone; its own link's read ends its session
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                    }
+                }
             }
 
             /// <summary>

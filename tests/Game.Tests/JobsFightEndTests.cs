@@ -10,7 +10,7 @@ using static MainCity;
 /// end each sends the server and the result panel filled from its reply.
 /// </summary>
 [Collection("engine")]
-public class JobsShortTests
+public class JobsFightEndTests
 {
 	[Fact]
 	public void LadderChallenge_ThePvpFightIsFoughtOnAuto_TheWinGoesToTheServer_TheResultShowsTheNewRank()
