@@ -38,7 +38,9 @@ namespace SimpleSQL
                     colType = GetDataType(SQLite3.ColumnType(stmt, i).ToString());
 
                     if (colType == typeof(Int32)) {
-                        row[i] = SQLite3.ColumnInt(stmt, i);
+                        // An integer beyond the 32-bit range is kept whole as an Int64.
+                        long value = SQLite3.ColumnInt64(stmt, i);
+                        row[i] = value >= Int32.MinValue && value <= Int32.MaxValue ? (object)(int)value : value;
                     }
                     else if (colType == typeof(Int64)) {
                         row[i] = SQLite3.ColumnInt64(stmt, i);
