@@ -763,7 +763,8 @@ public class EquipUpgradeController : UIViewController<User_equip>
         bool isBreakThroughOri = isBreakThrough;
 
         User_equip uEquipOri = data.Copy();
-		// Closed here and reopened only after the refine success view has entered its shown state.
+		// Closed here and reopened once the result shows: after the breakthrough success view has
+		// entered its shown state, with the failure view, or when the refine progress ends.
 		DataPort.titleRecevie.Close();
 
 		List<User_equip> uEquipListOri = new List<User_equip>();
@@ -791,6 +792,8 @@ public class EquipUpgradeController : UIViewController<User_equip>
                     
                     UIViewSwitcher.LoadToState(UIController.instance.canvasFront.transform, "EquipUpRefineFailed",
 		                ViewState.Show);
+                    DataPort.titleRecevie.Open();
+                    DataPort.titleRecevie.NextStep();
                 }
                 // 突破成功
                 else
@@ -933,6 +936,8 @@ public class EquipUpgradeController : UIViewController<User_equip>
         // material cells, then removes the input block set before the coroutine started.
         UpdateUI();
         DataPort.tip.ViewUnblock();
+        DataPort.titleRecevie.Open();
+        DataPort.titleRecevie.NextStep();
     }
 
     void OnDestroy()

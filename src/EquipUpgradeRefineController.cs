@@ -687,6 +687,8 @@ public class EquipUpgradeRefineController : UIViewController<User_equip>
                     // failed
                     BaseISingleton<Common.SoundManager>.I.PlayKeySound2D(audioClips[0]);
                     UIViewSwitcher.LoadToState(UIController.instance.canvasFront.transform, "EquipUpRefineFailed", ViewState.Show);
+                    DataPort.titleRecevie.Open();
+                    DataPort.titleRecevie.NextStep();
                     EquipsRefineController.Instance.UpdateCurrentPosition();
                 }
                 else
@@ -746,8 +748,8 @@ public class EquipUpgradeRefineController : UIViewController<User_equip>
     void UIViewRefineSucceedAction(GameObject o)
     {
         var uiview = o.GetComponent<UIView>();
-        // The title display is reopened only after the success view enters stateTransform[1],
-        // because it was closed before the request.
+        // After a success the title display is reopened only once the success view enters
+        // stateTransform[1], because it was closed before the request.
         uiview.stateTransform[1].callAfterEnterState.AddListener(() =>
         {
             DataPort.titleRecevie.Open();
@@ -834,6 +836,8 @@ public class EquipUpgradeRefineController : UIViewController<User_equip>
         {
             EquipsRefineController.Instance.UpdateCurrentPosition();
         }
+        DataPort.titleRecevie.Open();
+        DataPort.titleRecevie.NextStep();
     }
 
     void OnDestroy()
