@@ -24,8 +24,8 @@ public class Guild_ManageVo
 		
 	}
 	/// <summary>
-	/// Keys missing from the user data leave lv and fight at 0 and name at null. The uid always
-	/// comes from the request.
+	/// Keys missing from the user data leave lv and fight at 0 and name at null. The uid and time
+	/// always come from the request.
 	/// </summary>
 	public Guild_ManageVo(JsonData _vo,User_guild_apply _apply)
 	{
@@ -41,6 +41,7 @@ public class Guild_ManageVo
             name = _vo["name"].ToString();
         }
         uid = _apply.uid;
+        time = _apply.time;
 
 		userApply = _apply;
 
