@@ -65,19 +65,13 @@ public class Port_ActivityTreasure {
 	/// </summary>
 	/// <returns>The user one.</returns>
 	public User_activityTreasure GetUserOne(){
-		// This removes every record whose uid is not the current user's, so the store loses other
-		// players' records permanently and the entries in keys point at wrong or missing
-		// positions.
 		for (int i = 0; i < queue.Count; i++) {
-			if(queue[i].uid != DataPort.user.data.uid)
+			if(queue[i].uid == DataPort.user.data.uid)
 			{
-				queue.RemoveAt(i);
-				i--;
+				return queue[i];
 			}
 		}
-		if(queue.Count == 0)
-			return null;
-		return queue[0];
+		return null;
 	}
 	
 	/// <summary>
@@ -119,7 +113,7 @@ public class Port_ActivityTreasureLog {
 	}
 	private void AddUserData(JsonData jsonData){
 		// Only one record is ever kept: the first load creates it and later loads overwrite it
-		// whatever their id.
+		// whatever their id, so keys holds that record's id alone.
 		if (queue.Count == 0)
 		{
 			queue.Add(new User_activityTreasureLog(jsonData));
@@ -128,6 +122,8 @@ public class Port_ActivityTreasureLog {
 		{
 			queue[0].SetData(jsonData);
 		}
+		keys.Clear();
+		keys.Add(queue[0].id, 0);
 		if(onValueChanged != null) {
 			onValueChanged(queue[0]);
 		}
@@ -147,7 +143,6 @@ public class Port_ActivityTreasureLog {
 	/// <returns>The section.</returns>
 	/// <param name="section">Section.</param>
 	public User_activityTreasureLog GetSection(int section) {
-		// keys is never filled, so this always throws.
 		return queue[keys[section]];
 	}
 	
