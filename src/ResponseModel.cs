@@ -1164,11 +1164,14 @@ public class User_options
         // parts are removed before indexing. Missing trailing entries leave the earlier values.
         string[] options = setting.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
         int size = options.Length;
+        if (size > 3)
+        {
+            // Stop-all is parsed first, so the places below are pushed with the new stop state.
+            isStopAllMusic = options[3] == "1" ? true : false;
+        }
         if (size > 0)
         {
             // These go through the properties, so each value is pushed to the sound system.
-            // _isStopAllMusic still holds its previous value at that point, because it is parsed
-            // last.
             isPlayTownsMusic = options[0] == "1" ? true : false;
         }
         if (size > 1)
@@ -1178,12 +1181,6 @@ public class User_options
         if (size > 2)
         {
             isPlayUiMusic = options[2] == "1" ? true : false;
-        }
-        if (size > 3)
-        {
-            // This assigns the field directly, so the parsed stop-all state is not pushed to the
-            // sound system here.
-            _isStopAllMusic = options[3] == "1" ? true : false;
         }
     }
 }
