@@ -185,6 +185,11 @@ public class Base_init
 
         }
 
+        if (idt.Contains("guildFight"))
+        {
+            _guildFight = int.Parse(data["guildFight"].ToString());
+        }
+
     }
     public int refreshMonster
     {
