@@ -788,7 +788,7 @@ namespace Battle.Buff
             //暴击伤害
             property.critDamageRate = property.critDamageRate + CritHurtAdd;
             //削防
-            property.critSub = property.critSub * (1 + CritHurtAdd);
+            property.critSub = property.critSub * (1 + CritHurtSub);
             //反伤
             property.reflexRate = property.reflexRate * (1 + ReflexHurtPercentage);
             //反伤值
