@@ -26,5 +26,5 @@ INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "inf
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (9401, 'equipLvMax', '', '60', 'int', 'highest gear level');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (75001, 'equipMasterData', '', '5,10,5,2', 'int,int,int,int', 'equipment master: strengthen tiers, gear levels a tier, refine tiers, refine ranks a tier');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (95001, 'rankListRefreshTime', '', '79200', 'int', 'new-server rankings: the time of day they are settled, in seconds');
-INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (90001, 'skillReset', '', '500,2', 'int,int', 'spar a skill point reset costs; VIP level that buys role skill points');
+INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (90001, 'skillReset', '', '500', 'int', 'spar a skill point reset costs');
 INSERT INTO base_game_data ("id", "name", "keyValue", "data", "dataFormat", "info") VALUES (101001, 'formationNum', '', '5,5', 'int,int', 'formation slots: the front line (positions 1-5; the ladder''s backups stand at 11 and 12) and the slots the formation screen shows');

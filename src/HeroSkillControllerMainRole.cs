@@ -444,8 +444,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 		public void OnClickAddSkillStudyPoint ()
 		{
 				TipDialogVo vo;
-				// The VIP threshold is read from the SKILL_RESET key with a default of 1.
-				int vipLv = DataPort.gameConfig.GetIntValue (GameConfigName.SKILL_RESET, 1);
+				int vipLv = DataPort.BaseInit.skillVip;
 				if (DataPort.vip.VipLv () < vipLv) {
 						vo = new TipDialogVo ();
 						vo.title = Language.Get (12043, null, '#');
