@@ -94,6 +94,24 @@ public class DBManager
         dbManager.Execute(sql, vs);
     }
 
+    public void InsertDB(string dbName, Hashtable datas)
+    {
+        // Each Hashtable key becomes a quoted column bound to a parameter, as in UpdateDB.
+        string[] keys = new string[datas.Keys.Count];
+        string[] marks = new string[datas.Keys.Count];
+        object[] vs = new object[datas.Keys.Count];
+
+        int i = 0;
+        foreach (var o in datas.Keys)
+        {
+            keys[i] = "\"" + o + "\"";
+            marks[i] = "?";
+            vs[i] = datas[o];
+            i++;
+        }
+        dbManager.Execute("INSERT INTO \"" + dbName + "\" (" + string.Join(",", keys) + ") VALUES (" + string.Join(",", marks) + ")", vs);
+    }
+
     public void remove()
     {
         // Safe to call before init; after Close and Dispose the manager must not be queried again.

@@ -159,16 +159,25 @@ public class Port_Version
                 for (numDataIndex = 0; numDataIndex < maxUpdateGvs; numDataIndex++)
                 {
                     onlineBase = _data[nameTable][numDataIndex];
-                    // The nth online row is compared with the nth local row by position, so both
-                    // lists must be in the same order and the local table must have at least as
-                    // many rows.
-                    updateFieldHash = NeedUpdateData(localBase.columns, localBase.rows[numDataIndex], onlineBase);
+                    // The first column is the key: each online row is compared with the local row
+                    // of the same key, and one with no local row is inserted whole.
+                    updateKey = localBase.columns[0].name.ToString();
+                    SimpleSQL.SimpleDataRow localRow = localBase.rows.Find(r => Convert.ToString(r.fields[0]) == Convert.ToString(onlineBase[updateKey]));
+                    if (localRow == null)
+                    {
+                        updateFieldHash = new Hashtable();
+                        for (int i = 0; i < localBase.columns.Count; i++)
+                        {
+                            updateFieldHash.Add(localBase.columns[i].name, onlineBase[localBase.columns[i].name].ToString());
+                        }
+                        Singleton.Instance.DBH.dbManager.InsertDB(nameTable, updateFieldHash);
+                        continue;
+                    }
+                    updateFieldHash = NeedUpdateData(localBase.columns, localRow, onlineBase);
                     UnityEngine.Debug.Log("对应表需要更新的基础数量:" + updateFieldHash.Count + ",tableStr:" + nameTable);
                     if (updateFieldHash.Count > 0)
                     {
-                        // The first column is used as the key for the WHERE clause; quotes in the
-                        // key value are doubled so it stays one SQL string literal.
-                        updateKey = localBase.columns[0].name.ToString();
+                        // Quotes in the key value are doubled so it stays one SQL string literal.
                         UnityEngine.Debug.Log("updateKey:================" + updateKey + "value:==" + onlineBase[updateKey]);
                         Singleton.Instance.DBH.dbManager.UpdateDB(nameTable, updateFieldHash, updateKey + " = '" + Convert.ToString(onlineBase[updateKey]).Replace("'", "''") + "'");
                     }
