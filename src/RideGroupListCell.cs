@@ -313,8 +313,7 @@ public class RideGroupListCell : UIDataController<Base_ride_group>
                 {
                     buyInfo.SetActive(true);
                     imgCostType.sprite = spExpendType[2];
-                    // price holds "a:b" pairs and the part after the colon is shown as the cost;
-                    // OnClickBtnUpgrade later parses this text as an int.
+                    // price holds "a:b" pairs and the part after the colon is shown as the cost.
                     textCost.text = (bRideLast.price).ToArray(':', true, true)[1];
 
                     img_lock.SetActive(false);
@@ -641,9 +640,7 @@ public class RideGroupListCell : UIDataController<Base_ride_group>
         User_ride uRide = DataPort.ride.GetUserRideId(bRideLast.id);
         if (uRide.lv < bRideLast.lvMax)
         {
-            // Upgrade cost comes from the shown text, so the text must be a plain integer here or
-            // Parse throws.
-            int price = int.Parse(textCost.text);
+            int price = DataPort.ride.GetRideNextCostCoin(bRideLast, (int)uRide.lv);
             if (DataPort.user.data.gold < price) { DataPort.tip.ViewSys(Language.Get(12013)); return; }
 
             JsonData jd = new JsonData();
