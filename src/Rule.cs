@@ -82,18 +82,18 @@ public class Rule : MonoBehaviour {
         List<Base_composite> baseList = DataPort.composite.getBaseByType(typeID);
         for (int i = 0; i < baseList.Count; i++)
         {
-            string quality = string.Empty;
+            string quality = Number2String.QUALITY_CH[baseList[i].need_q] + nameType;
             string name = string.Empty;
             int numMax = baseList[i].generate_q_List.Count;
             for (int j = 0; j < numMax; j++)
             {
                 if (j == numMax - 1)
                 {
-                    name += string.Empty + nameType;
+                    name += Number2String.QUALITY_CH[int.Parse(baseList[i].generate_q_List[j])] + nameType;
                 }
                 else
                 {
-                    name += "/";
+                    name += Number2String.QUALITY_CH[int.Parse(baseList[i].generate_q_List[j])] + "/";
                 }
             } 
             string rate = string.Empty;
