@@ -135,9 +135,9 @@ public class ChatPrivateController : MonoBehaviour
             if (!DataPort.chat.FriendOpenChannel.Equals(string.Empty))
             {
                 curSelectFid = DataPort.chat.FriendOpenChannel;
-                DataPort.chat.FriendOpenChannel = string.Empty;
             }
             UpdateUI();
+            DataPort.chat.FriendOpenChannel = string.Empty;
         }
     }
 
