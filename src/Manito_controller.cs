@@ -90,15 +90,12 @@ public class Manito_controller : MonoBehaviour
             , true);
     }
 
-    /// <summary>
-    /// Slots that already hold data are skipped, so a refresh does not rebuild existing models.
-    /// </summary>
     public void updateUI()
     {
         txt_times.text = Language.Get(23004, new string[] { (playNum - DataPort.manito.userData.num).ToString(), playNum.ToString() });
         for (int i = 0; i < role.Length; i++)
         {
-            if (i < DataPort.manito.listData.Count && role[i].uData == null)
+            if (i < DataPort.manito.listData.Count)
             {
                 role[i].setData(DataPort.manito.listData[i],i);
             }
