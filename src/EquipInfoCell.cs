@@ -46,7 +46,7 @@ public class EquipInfoCell : UIViewController<User_equip>
 		{
 			User_equip _equip = this.Data;
 			Base_equip _baseEquip = _equip.BaseEquip;
-			txtEquipName.text = _baseEquip.name;
+			txtEquipName.text = LanguageKit.GetLabel(_baseEquip.name);
 			Dictionary<string,string> _baseProperty = _equip.BaseProperty.ToDictionary (false);
 			// The bonus is the full stats minus the base stats, per key.
 			Dictionary<string,string> _plusProperty = (_equip.Property - _equip.BaseProperty).ToDictionary (false);
