@@ -104,6 +104,27 @@ public class JobsEquipTests
 		}
 	}
 	[Fact]
+	public void EquipRefine_ATitleTheRefineEarnsPopsUpOnceTheRefiningEnds()
+	{
+		// the refine's reply as stored, with the title Valiant earned and not yet seen
+		string refined = "{\"Equip.GrownUpEquip\": {\"user_equip\": [{\"id\": 3, \"eid\": 9404, \"lv\": 3, \"riselv\": 0, \"rank\": 0, \"energy\": 20}],"
+			+ " \"user_item\": [{\"id\": 4, \"uid\": 10001, \"iid\": 2101, \"num\": 3}],"
+			+ " \"user_title\": [{\"id\": 2, \"uid\": 10001, \"tid\": 2, \"status\": 1, \"progress\": 30, \"timeType\": 1, \"ET\": 1700999999, \"isGet\": 0}]}}";
+		using (MainCity city = new MainCity("refiner", game => game.Pay("refiner", "{}", refined)))
+		{
+			city.OpenUI("EquipsRefine");
+			Panel<EquipDataListController>().transform.Find("equipsTrans3").GetComponentInChildren<CommonCell>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			EquipUpgradeRefineController refine = Panel<EquipUpgradeRefineController>();
+			CommonCell dust = refine.transform.Find("cellsTipMat0").GetComponentInChildren<CommonCell>();
+			dust.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			dust.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+			Assert.DoesNotContain("text_title", city.Screen());
+			refine.OnEquipRefineClick();
+			city.Until(() => DataPort.equip.queue[3].energy == 20, "the boots' energy");
+			city.Until(() => city.Screen().Contains("text_title \"Valiant\""), "the title's tip");
+		}
+	}
+	[Fact]
 	public void EquipRise_ShortOfRiseStonesIsRefused_TheShieldRisesToTheIronShield()
 	{
 		using (MainCity city = new MainCity())
