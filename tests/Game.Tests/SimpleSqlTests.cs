@@ -19,6 +19,7 @@ public class SimpleSqlTests : IDisposable
 			setup.Execute("CREATE TABLE item (id INTEGER PRIMARY KEY, name TEXT, price, icon BLOB, note)");
 			setup.Execute("INSERT INTO item VALUES (?, ?, ?, ?, ?)", 1, "sword", 12.5, new byte[] { 1, 2, 3 }, null);
 			setup.Execute("INSERT INTO item VALUES (?, ?, ?, ?, ?)", 2, "shield", 7, null, 42);
+			setup.Execute("INSERT INTO item VALUES (?, ?, ?, ?, ?)", 5000000000L, "bow", 3, null, null);
 		}
 	}
 
@@ -38,7 +39,7 @@ public class SimpleSqlTests : IDisposable
 
 		Assert.Equal(new[] { "itemId", "name", "price", "icon", "remark" },
 			new[] { tbl.Columns[0].ColumnName, tbl.Columns[1].ColumnName, tbl.Columns[2].ColumnName, tbl.Columns[3].ColumnName, tbl.Columns[4].ColumnName });
-		Assert.Equal(2, tbl.Rows.Count);
+		Assert.Equal(3, tbl.Rows.Count);
 
 		DataRow first = tbl.Rows[0];
 		Assert.Equal(1, first["itemId"]);
@@ -53,5 +54,8 @@ public class SimpleSqlTests : IDisposable
 		Assert.Equal(7, second["price"]);
 		Assert.Equal(DBNull.Value, second["icon"]);
 		Assert.Equal(42, second["remark"]);
+
+		// An integer beyond the 32-bit range reads whole, as an Int64.
+		Assert.Equal(5000000000L, tbl.Rows[2]["itemId"]);
 	}
 }
