@@ -129,7 +129,7 @@ public class FightRulesTests
 	}
 
 	[Fact]
-	public void Buffs_OneSourceRefreshes_AnotherStacks_StacksAddUp_ExpiryDropsThem_RefusedWhileInvincibleOrDead()
+	public void Buffs_OneSourceRefreshes_AnotherStacks_StacksAddUp_ExpiryDropsThem_CritDamageLeavesCritSub_RefusedWhileInvincibleOrDead()
 	{
 		using (MainCity city = new MainCity())
 		{
@@ -166,6 +166,14 @@ public class FightRulesTests
 			buffs.AddBuff(hero.Data.eid, hero, SkillBuff(9102, BaseBuff.BuffType.MissRate, "{\"d%\":0.1}", 5), null, null);
 			city.Frames(20);
 			Assert.Equal(0.1f, buffs.MissRate, 3);
+
+			// crit damage +0.5, as a crit-damage buff's {"d":0.5} adds it (its icon has no prefab here):
+			// critDamageRate rises by it, critSub keeps its own value
+			woodcutter.Data.property.critSub = 0.2f;
+			buffs.CritHurtAdd += 0.5f;
+			Property crit = buffs.GetPro(woodcutter.Data.property, woodcutter.Data.career);
+			Assert.Equal(woodcutter.Data.property.critDamageRate + 0.5f, crit.critDamageRate, 3);
+			Assert.Equal(0.2f, crit.critSub, 3);
 
 			// refused while invincible (a state-0 buff), under a steel body (unless the buff pierces it) and once dead
 			woodcutter.invincible = true;
