@@ -34,6 +34,26 @@ public class JobsGuildMembersTests
 	}
 
 	[Fact]
+	public void GuildMembers_TheRequestsTabShowsTheOldestRequestFirst()
+	{
+		// Dale asked after Eve, and the server lists him first
+		using (MainCity city = new MainCity("leader", game => game.Pay("leader", "{}",
+			"{\"Guild.applyMember\": {\"applylist\": [{\"id\": 6, \"gid\": 303, \"uid\": 20013, \"time\": 1700000500}, {\"id\": 5, \"gid\": 303, \"uid\": 20014, \"time\": 1700000000}],"
+			+ " \"userlist\": [{\"uid\": 20013, \"name\": \"Dale\", \"lv\": 14, \"fight\": 1800}, {\"uid\": 20014, \"name\": \"Eve\", \"lv\": 12, \"fight\": 1500}]}}")))
+		{
+			JobsGuildMainTests.MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
+			city.Until(() => city.Screen().Contains("txt_member \"Members 3/20\""), "the member list");
+			Panel<Guild_Member>().OnClickApply();
+			city.Until(() => city.Screen().Contains("txt_name \"Dale   Lv.14\"") && city.Screen().Contains("txt_name \"Eve   Lv.12\""), "the join requests");
+
+			// the top row sits at the list's start
+			Assert.Equal(0f, Row("Eve").GetComponent<RectTransform>().anchoredPosition.y);
+			Assert.True(Row("Dale").GetComponent<RectTransform>().anchoredPosition.y < 0f);
+		}
+	}
+
+	[Fact]
 	public void GuildList_TheTenthRowFetchesTheNextPage()
 	{
 		using (MainCity city = new MainCity("elder"))
