@@ -37,6 +37,13 @@ public class JobsGuildMainTests
 	/// <summary>The visitor joins Dawn (a level-two guild that takes members at once) and opens its war board.</summary>
 	internal static void WarBoard(MainCity city)
 	{
+		DawnActivities(city);
+		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs3").onClick();
+	}
+
+	/// <summary>The visitor joins Dawn and opens its activities.</summary>
+	static void DawnActivities(MainCity city)
+	{
 		city.OpenUI("GuildMain");
 		city.Until(() => Object.FindObjectsOfType<Guild_ListCell>().Length == 2, "the guild list");
 		System.Array.Find(Object.FindObjectsOfType<Guild_ListCell>(), c => c.transform.Find("txt_name").GetComponent<Text>().text == "Dawn").OnClickApply();
@@ -44,7 +51,6 @@ public class JobsGuildMainTests
 		city.OpenUI("GuildMain");
 		Panel<GuildMain>().OnClickFloorBtn("GuildPlay");
 		city.Frames(10);
-		System.Array.Find(Object.FindObjectsOfType<GuildPlay_Cell>(), c => c.name == "Objs3").onClick();
 	}
 
 	[Fact]
@@ -172,6 +178,22 @@ public class JobsGuildMainTests
 			// the ready clock shows on the panel's next one-second tick
 			city.Until(() => city.Screen().Contains("txtReadyTime \"Getting ready00:"), "the ready clock");
 			Assert.Equal("Dusk", Panel<GuildFightList>().transform.Find("topCellEnemy/txtName").GetComponent<Text>().text);
+		}
+	}
+
+	[Fact]
+	public void GuildWar_WithTheWarTurnedOffInTheSettings_ALevelTwoGuildIsRefusedTheBoard()
+	{
+		using (MainCity city = new MainCity("nowar", game => game.Pay("nowar", "{\"init\": {\"guildFight\": -1}}")))
+		{
+			DawnActivities(city);
+			GuildPlay_Cell war = Panel<GuildPlay>().transform.Find("Objs3").GetComponent<GuildPlay_Cell>();
+			Assert.False(war.gameObject.activeSelf);
+
+			war.onClick();
+			city.Until(() => city.Screen().Contains("txtContent \"The guild war opens at a higher guild level\""), "the refusal");
+			Assert.Null(Panel<GuildFightList>());
+			Assert.Null(city.LastCommand("GuildFight.open"));
 		}
 	}
 
