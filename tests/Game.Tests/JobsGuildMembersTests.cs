@@ -94,6 +94,32 @@ public class JobsGuildMembersTests
 		}
 	}
 
+	// the worship ranking, best first, as Guild_manito.init gives it: Brook and Cinder are 20011 and 20012
+	static string Ranked(params string[] names)
+	{
+		string list = "";
+		for (int i = 0; i < names.Length; i++)
+			list += (i > 0 ? ", " : "") + "{\"gid\": 303, \"uid\": " + (names[i] == "Brook" ? 20011 : 20012) + ", \"name\": \"" + names[i] + "\", \"fight\": " + (2000 - 500 * i)
+				+ ", \"fight_show\": " + (2000 - 500 * i) + ", \"num\": 0, \"extraNum\": 0, \"manitoRole\": \"0,0,0,0,0\", \"datetime\": 0}";
+		return "[" + list + "]";
+	}
+
+	[Fact]
+	public void GuildWorship_WhenTheRankingRefreshesTheTopSlotShowsTheNewLeader()
+	{
+		// the ranking refreshes ten seconds after the login (the server's time then), and Cinder has gone ahead of Brook
+		using (MainCity city = new MainCity("devotee", game => game.Pay("devotee", "{}",
+			"{\"Guild_manito.init\": {\"user_guild_manito\": " + Ranked("Brook", "Cinder") + ", \"user_guild\": {\"manitoTime\": 1700000010000}},"
+			+ " \"Guild_manito.init>Guild_manito.init\": {\"user_guild_manito\": " + Ranked("Cinder", "Brook") + "}}")))
+		{
+			JobsGuildMainTests.MakeGuild(city);
+			ManitoRole_controller role0 = System.Array.Find(JobsGuildMainTests.OpenWorship(city), r => r.name == "role0");
+			Assert.Equal("Brook", Text(role0, "txt_name"));
+
+			city.Until(() => Text(role0, "txt_name") == "Cinder", "the refreshed ranking");
+		}
+	}
+
 	[Fact]
 	public void GuildWorship_BefriendingAndFlowersForATopMember_NotForYourself()
 	{
