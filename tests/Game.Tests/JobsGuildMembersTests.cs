@@ -34,6 +34,26 @@ public class JobsGuildMembersTests
 	}
 
 	[Fact]
+	public void GuildMembers_TheRequestsTabShowsTheOldestRequestFirst()
+	{
+		// Dale asked after Eve, and the server lists him first
+		using (MainCity city = new MainCity("leader", game => game.Pay("leader", "{}",
+			"{\"Guild.applyMember\": {\"applylist\": [{\"id\": 6, \"gid\": 303, \"uid\": 20013, \"time\": 1700000500}, {\"id\": 5, \"gid\": 303, \"uid\": 20014, \"time\": 1700000000}],"
+			+ " \"userlist\": [{\"uid\": 20013, \"name\": \"Dale\", \"lv\": 14, \"fight\": 1800}, {\"uid\": 20014, \"name\": \"Eve\", \"lv\": 12, \"fight\": 1500}]}}")))
+		{
+			JobsGuildMainTests.MakeGuild(city);
+			Panel<GuildMain>().OnClickFloorBtn("GuildMember");
+			city.Until(() => city.Screen().Contains("txt_member \"Members 3/20\""), "the member list");
+			Panel<Guild_Member>().OnClickApply();
+			city.Until(() => city.Screen().Contains("txt_name \"Dale   Lv.14\"") && city.Screen().Contains("txt_name \"Eve   Lv.12\""), "the join requests");
+
+			// the top row sits at the list's start
+			Assert.Equal(0f, Row("Eve").GetComponent<RectTransform>().anchoredPosition.y);
+			Assert.True(Row("Dale").GetComponent<RectTransform>().anchoredPosition.y < 0f);
+		}
+	}
+
+	[Fact]
 	public void GuildList_TheTenthRowFetchesTheNextPage()
 	{
 		using (MainCity city = new MainCity("elder"))
@@ -71,6 +91,32 @@ public class JobsGuildMembersTests
 			city.Until(() => city.Screen().Contains("txtName \"Brook\""), "Brook's card");
 			Assert.Contains("txtFight \"2000\"", city.Screen());
 			Assert.Equal("20011", city.LastCommand("Chat.GetChatPlayerData")["ouid"].ToString());
+		}
+	}
+
+	// the worship ranking, best first, as Guild_manito.init gives it: Brook and Cinder are 20011 and 20012
+	static string Ranked(params string[] names)
+	{
+		string list = "";
+		for (int i = 0; i < names.Length; i++)
+			list += (i > 0 ? ", " : "") + "{\"gid\": 303, \"uid\": " + (names[i] == "Brook" ? 20011 : 20012) + ", \"name\": \"" + names[i] + "\", \"fight\": " + (2000 - 500 * i)
+				+ ", \"fight_show\": " + (2000 - 500 * i) + ", \"num\": 0, \"extraNum\": 0, \"manitoRole\": \"0,0,0,0,0\", \"datetime\": 0}";
+		return "[" + list + "]";
+	}
+
+	[Fact]
+	public void GuildWorship_WhenTheRankingRefreshesTheTopSlotShowsTheNewLeader()
+	{
+		// the ranking refreshes ten seconds after the login (the server's time then), and Cinder has gone ahead of Brook
+		using (MainCity city = new MainCity("devotee", game => game.Pay("devotee", "{}",
+			"{\"Guild_manito.init\": {\"user_guild_manito\": " + Ranked("Brook", "Cinder") + ", \"user_guild\": {\"manitoTime\": 1700000010000}},"
+			+ " \"Guild_manito.init>Guild_manito.init\": {\"user_guild_manito\": " + Ranked("Cinder", "Brook") + "}}")))
+		{
+			JobsGuildMainTests.MakeGuild(city);
+			ManitoRole_controller role0 = System.Array.Find(JobsGuildMainTests.OpenWorship(city), r => r.name == "role0");
+			Assert.Equal("Brook", Text(role0, "txt_name"));
+
+			city.Until(() => Text(role0, "txt_name") == "Cinder", "the refreshed ranking");
 		}
 	}
 
